@@ -1,0 +1,34 @@
+namespace Solridex.Core.Json.Serializers;
+
+/// <summary>
+/// JSON serializer implementation for handling strings.
+/// </summary>
+public class StringSerializer : IJsonSerializer<string>
+{
+    public static IJsonSerializer<string> Instance = new StringSerializer();
+
+    private StringSerializer()
+    {
+    }
+
+    async Task<string> IJsonSerializer<string>.DeserializeAsync(IJsonReader reader)
+    {
+        // Numbers are read as double and formatted with the current culture, so 3 comes back as
+        // "3".
+        var value = reader.TokenType switch
+        {
+            JsonToken.Null => null,
+            JsonToken.String => reader.Value as string,
+            JsonToken.Number => (await NullableDoubleSerializer.Instance.DeserializeAsync(reader)).ToString(),
+            JsonToken.Boolean => (await NullableBooleanSerializer.Instance.DeserializeAsync(reader)).GetValueOrDefault() ? "true" : "false",
+            var unhandled => throw new InvalidOperationException($"Unexpected token for deserialization: {unhandled}"),
+        };
+        return value;
+    }
+
+    Task IJsonSerializer<string>.SerializeAsync(string element, IJsonWriter writer)
+    {
+        writer.WriteString(element);
+        return Task.CompletedTask;
+    }
+}

@@ -1,0 +1,49 @@
+using System.Threading.Tasks;
+
+namespace Solridex.Core.Json.Serializers
+{
+    /// <summary>
+    /// Provides an implementation of <see cref="IJsonSerializer{T}"/> for string.
+    /// </summary>
+    public class StringSerializer : IJsonSerializer<string>
+    {
+        /// <summary>
+        /// Represents an instance of the StringSerializer for sharing.
+        /// </summary>
+        public static IJsonSerializer<string> Instance = new StringSerializer();
+
+        private StringSerializer()
+        {
+        }
+
+        async Task<string> IJsonSerializer<string>.DeserializeAsync(IJsonReader reader)
+        {
+            switch (reader.TokenType)
+            {
+                case JsonToken.Null:
+                    return null;
+
+                case JsonToken.String:
+                    return reader.Value as string;
+
+                case JsonToken.Number:
+                    // Numbers pass through double, so a long integer such as 9007199254740993
+                    // loses precision, and ToString follows the current culture's number format.
+                    return (await NullableDoubleSerializer.Instance.DeserializeAsync(reader)).ToString();
+
+                case JsonToken.Boolean:
+                    // Booleans come back as lowercase "true" or "false", matching JSON literals
+                    // rather than bool.ToString().
+                    return ((await NullableBooleanSerializer.Instance.DeserializeAsync(reader)) ?? false) ? "true" : "false";
+            }
+
+            throw new System.InvalidOperationException($"Unexpected token for deserialization: {reader.TokenType}");
+        }
+
+        Task IJsonSerializer<string>.SerializeAsync(string element, IJsonWriter writer)
+        {
+            writer.WriteString(element);
+            return Task.CompletedTask;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Solridex.ShadowSync.Model
+{
+	/// <summary>
+	/// One dictation prompt of an emulation, linked back by EmulationId and ordered by SortOrder.
+	/// </summary>
+	public class EmulationPrompt
+	{
+		public int? EmulationId { get; set; }
+		public int? EmulationPromptId { get; set; }
+		public string Name { get; set; }
+		public string TagName { get; set; }
+		public int? SortOrder { get; set; }
+		public EmulationPromptType EmulationPromptType { get; set; }
+	}
+}

@@ -1,0 +1,26 @@
+using Solridex.InScribe.Controls.AutoComplete;
+using Solridex.InScribe.Model.Patient;
+using System.Windows.Controls;
+
+namespace Solridex.InScribe.Controls
+{
+    /// <summary>
+    /// Interaction logic for AdditionalAuthenticatorsControl.xaml
+    /// </summary>
+    public partial class AdditionalAuthenticatorsControl : UserControl
+    {        
+
+        public AdditionalAuthenticatorsControl()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Focus goes to the auto-complete combo box, the only element in this control's layout.
+        /// </summary>
+        public void FocusTextBox()
+        {
+            authenticatorComboBox.Focus();
+        }
+    }
+}

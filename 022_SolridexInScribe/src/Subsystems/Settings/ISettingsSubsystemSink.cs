@@ -1,0 +1,18 @@
+using Solridex.InScribe.Subsystems.Database.Entities;
+using Solridex.InScribe.Windows.Main;
+
+using System.Threading.Tasks;
+
+namespace Solridex.InScribe.Subsystems.Settings
+{
+    public interface ISettingsSubsystemSink
+    {
+      /// <summary>
+      /// Both callbacks pass the subsystem and the whole settings entity, not only the changed
+      /// fields.
+      /// </summary>
+      Task SettingsLoadedAsync(SettingsSubsystem settingsSubsystem, Entities.Settings settings);
+
+      Task SettingsSavedAsync(SettingsSubsystem settingsSubsystem, Entities.Settings settings);
+    }
+}
