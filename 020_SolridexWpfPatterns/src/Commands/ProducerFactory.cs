@@ -5,19 +5,33 @@ using System.ComponentModel;
 
 namespace Solridex.WpfPatterns.Commands;
 
-/// <summary>
-/// Where an item sits within a list; NotFound covers an item that is absent from the list.
-/// </summary>
-public enum ListPosition
+public partial struct ListPosition
 {
-    NotFound,
-    First,
-    Last,
-    Middle,
     /// <summary>
-    /// Used when the list holds just this one item.
+    /// Where an item sits within a list; NotFound covers an item that is absent from the list.
     /// </summary>
-    Only
+    public enum Placement
+    {
+        NotFound,
+        First,
+        Last,
+        Middle,
+        /// <summary>
+        /// Used when the list holds just this one item.
+        /// </summary>
+        Only
+    }
+
+    /// <summary>
+    /// Read from Index and Count: a negative Index (as IndexOf gives for a missing item) is
+    /// NotFound, a one-item list is Only.
+    /// </summary>
+    public Placement Place =>
+        Index < 0 ? Placement.NotFound
+        : Count == 1 ? Placement.Only
+        : Index == 0 ? Placement.First
+        : Index == Count - 1 ? Placement.Last
+        : Placement.Middle;
 }
 
 /// <summary>
