@@ -451,7 +451,7 @@ namespace Solridex.Audio
                 {
                     case WavePlayer.WaveOut:
                         traceSource.TraceEvent(TraceEventType.Information, 0, "Using WaveOut");
-                        wavePlayer = new WaveOut();
+                        wavePlayer = new WaveOutEvent();
                         break;
 
                     case WavePlayer.WASAPI:

@@ -31,7 +31,7 @@ public interface ISpellchecker
     /// Checks from the given position and returns a single result, so repeated calls step through
     /// the text.
     /// </summary>
-    CheckResult CheckText(string text, IEnumerable<string> ignoreList, Dictionary<string, string> changeList, int position);
+    CheckResult CheckText(string text, IEnumerable<string> ignoreList, Dictionary<string, string> changeList = null, int startIndex = 0);
     void AddToUserDictionary(string word);
     void AddToChangeAll(string word, string word2);
     void RemoveFromChangeAll(string word);
