@@ -17,6 +17,11 @@ namespace Solridex.OAuth2
         string GrantType { get; }
 
         string ClientId { get; }
+
+        /// <summary>
+        /// Null for public clients and for clients that authenticate by other means.
+        /// </summary>
+        string ClientSecret { get; }
     }
 
     /// <summary>
@@ -28,9 +33,6 @@ namespace Solridex.OAuth2
 
         public string ClientId { get; set; }
 
-        /// <summary>
-        /// ClientSecret belongs only to the mutable type and is not part of the interface.
-        /// </summary>
         public string ClientSecret { get; set; }
     }
 }

@@ -1,0 +1,11 @@
+using Solridex.OAuth2.Flows;
+
+namespace Solridex.OAuth2.OpenId
+{
+    /// <summary>
+    /// Open ID authorization response; it carries the same fields as the OAuth2 one.
+    /// </summary>
+    public interface IOpenIdCodeFlowAuthorizationResponse : ICodeFlowAuthorizationResponse
+    {
+    }
+}
