@@ -77,8 +77,8 @@ namespace Solridex.BenchmarkKb
                 City = new BenchmarkKbString { Value = city },
                 State = new BenchmarkKbString { Value = state },
                 Zip = new BenchmarkKbString { Value = zip },
-                Direction = "lastName",
-                SortBy = "ASC",
+                Direction = "ASC",
+                SortBy = "lastName",
             }, xmlSerializer, BenchmarkKBHelper.LOOKUP_ELEMENT_NAME, BenchmarkKBHelper.BENCHMARKKB_NAMESPACE);
             // The root declares the schema-instance prefix once, so nil attributes on child
             // elements can reuse it instead of each declaring it again.

@@ -6,7 +6,7 @@ namespace Solridex.BenchmarkKb
     /// <summary>
     /// This class provides an interface to the BenchmarkKB Api
     /// </summary>
-    public class BenchmarkKbLibrary
+    public class BenchmarkKbLibrary : IBenchmarkKBLibrary
     {
         /// <summary>
         /// The trace source is named after the runtime type, so a listener configured for that full

@@ -86,7 +86,7 @@ namespace Solridex.Model.HeaderConfiguration
 			this.externalSerializer1 = new RFC3339Serializer();
 			this.externalSerializer2 = new ValidatingBooleanSerializer();
 			this.externalSerializer3 = new ValidatingNullableEnumSerializer<QueryParameterFieldDataOperator>();
-			this.externalSerializer4 = new DateOnlySerializer();
+			this.externalSerializer4 = new Solridex.InScribe.XmlSerializers.DateOnlyXmlObjectSerializer();
 			this.externalSerializer5 = new RFC3339Serializer();
 			this.internalSerializer6 = new __InternalSerializer6(this);
 			this.internalSerializer7 = new __InternalSerializer7(this);
@@ -1160,7 +1160,7 @@ namespace Solridex.Model.HeaderConfiguration
 		}
 
 		/// <summary>
-		/// when Data is set, DateOnlySerializer writes the value and closes the element. Only the
+		/// when Data is set, DateOnlyXmlObjectSerializer writes the value and closes the element. Only the
 		/// null branch closes it here.
 		/// </summary>
 		async Task IXmlSerializer<DateData>.SerializeAsync(DateData element, XmlWriter xmlWriter)

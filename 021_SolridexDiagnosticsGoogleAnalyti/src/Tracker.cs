@@ -12,7 +12,10 @@ namespace Solridex.Diagnostics.GoogleAnalytics
     /// </summary>
     public class Tracker
     {
-        readonly Uri COLLECT_URI = new Uri("https://www.google-analytics.com/collect");
+        /// <summary>
+        /// Address hits are posted to; a setting may point it elsewhere (e.g. a local listener).
+        /// </summary>
+        public Uri CollectUri { get; set; } = new Uri("https://www.google-analytics.com/collect");
         private readonly Uri DEBUG_COLLECT_URI = new Uri("https://www.google-analytics.com/debug/collect");
         private readonly Uri BATCH_URI = new Uri("https://www.google-analytics.com/batch");
         private readonly Uri DEBUG_BATCH_URI = new Uri("https://www.google-analytics.com/debug/batch");
@@ -73,7 +76,7 @@ namespace Solridex.Diagnostics.GoogleAnalytics
             var s = await Build(hit);
             var httpClient = new HttpClient();
             var content = new StringContent(s);
-            var httpResponse = await httpClient.PostAsync(COLLECT_URI, content);
+            var httpResponse = await httpClient.PostAsync(CollectUri, content);
             await httpResponse.Content.ReadAsStringAsync();
         }
 

@@ -12,6 +12,9 @@ namespace Solridex.Model.HeaderConfiguration.Fields
         AdmittingPhysician,
         AdmittingPhysicianName,
         AppointmentDate,
+        /// <summary>
+        /// Combined date-and-time choice alongside the separate date and time entries.
+        /// </summary>
         AppointmentDateAndTime,
         AppointmentTime,
         AttendingPhysician,

@@ -39,7 +39,7 @@ namespace Solridex.ShadowSync.Model.Serializers {
 							// breaking the read. Duplicates are kept in document order.
 							if (xmlReader.LocalName == "Folder")
 							{
-								DeviceFolder tempElement3 = await (parent as IXmlSerializer<DeviceFolder>).DeserializeAsync(xmlReader);
+								DeviceFolder tempElement3 = await (outerClassReference as IXmlSerializer<DeviceFolder>).DeserializeAsync(xmlReader);
 								data.Add(tempElement3);
 							}
 							else

@@ -17,7 +17,7 @@ namespace Solridex.ShadowSync.Model.Serializers
         /// </summary>
         public async Task WriteTranscriptionAsync(Transcription data, XmlWriter xmlWriter)
         {
-            var constNamespace = "http://solridex.example/ShadowSync";
+            var constNamespace = "http://solridex.com/ShadowSync";
             if (data.Id is not null)
             {
                 xmlWriter.WriteElementString("Id", constNamespace, data.Id.ToString());
@@ -58,7 +58,7 @@ namespace Solridex.ShadowSync.Model.Serializers
             {
                 // Data goes in its own namespace, not the ShadowSync one shared by the sibling
                 // elements, so readers must match it separately.
-                xmlWriter.WriteStartElement("Data", "http://solridex.example/Transcription/LegacyUserFields");
+                xmlWriter.WriteStartElement("Data", "http://solridex.com/Transcription/LegacyUserFields");
                 await this.WriteUserFieldsConstructAsync(data.Data, xmlWriter);
                 xmlWriter.WriteEndElement();
             }

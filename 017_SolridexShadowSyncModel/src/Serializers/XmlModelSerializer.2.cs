@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Xml;
 
 using Solridex.Core;
-using Solridex.ShadowSync.Model.Constructs;
 
 namespace Solridex.ShadowSync.Model.Serializers;
 

@@ -38,7 +38,7 @@ public partial class XmlModelSerializer
 					// Matching is by namespace URI plus local name, so the prefix in the document
 					// does not matter, but an element with a known name in any other namespace is
 					// skipped, not read.
-					if (xmlReader.NamespaceURI == "http://solridex.example/ShadowSync")
+					if (xmlReader.NamespaceURI == "http://solridex.com/ShadowSync")
 					{
 						switch (xmlReader.LocalName)
 						{
@@ -106,13 +106,13 @@ public partial class XmlModelSerializer
 		// throw on characters XML does not allow. A value holding such characters therefore does
 		// not survive a write and read unchanged.
 		if (null != data.Id)
-			xmlWriter.WriteElementString("Id", "http://solridex.example/ShadowSync", data.Id.ToString().RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Id", "http://solridex.com/ShadowSync", data.Id.ToString().RemoveInvalidXmlCharacters());
 
 		if (null != data.Code)
-			xmlWriter.WriteElementString("Code", "http://solridex.example/ShadowSync", data.Code.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Code", "http://solridex.com/ShadowSync", data.Code.RemoveInvalidXmlCharacters());
 
 		if (null != data.Name)
-			xmlWriter.WriteElementString("Name", "http://solridex.example/ShadowSync", data.Name.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Name", "http://solridex.com/ShadowSync", data.Name.RemoveInvalidXmlCharacters());
 
 		// The writes are synchronous; awaiting a completed task only lets this method keep the
 		// async signature of the other serializers.
@@ -141,7 +141,7 @@ public partial class XmlModelSerializer
 			{
 				case XmlNodeType.Element:
 				{
-					if (xmlReader.NamespaceURI == "http://solridex.example/ShadowSync")
+					if (xmlReader.NamespaceURI == "http://solridex.com/ShadowSync")
 					{
 						switch (xmlReader.LocalName)
 						{
@@ -269,50 +269,50 @@ public partial class XmlModelSerializer
 		// Integers are written with ToString() using the current culture; the reader must be able
 		// to parse that text back.
 		if (data.Number.HasValue)
-			xmlWriter.WriteElementString("Number", "http://solridex.example/ShadowSync", data.Number.Value.ToString());
+			xmlWriter.WriteElementString("Number", "http://solridex.com/ShadowSync", data.Number.Value.ToString());
 
 		if (null != data.User)
-			xmlWriter.WriteElementString("User", "http://solridex.example/ShadowSync", data.User.ToString().RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("User", "http://solridex.com/ShadowSync", data.User.ToString().RemoveInvalidXmlCharacters());
 
 		if (null != data.Application)
-			xmlWriter.WriteElementString("Application", "http://solridex.example/ShadowSync", data.Application.ToString().RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Application", "http://solridex.com/ShadowSync", data.Application.ToString().RemoveInvalidXmlCharacters());
 
 		if (null != data.Assignee)
-			xmlWriter.WriteElementString("Assignee", "http://solridex.example/ShadowSync", data.Assignee.ToString().RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Assignee", "http://solridex.com/ShadowSync", data.Assignee.ToString().RemoveInvalidXmlCharacters());
 
 		if (null != data.Caller)
-			xmlWriter.WriteElementString("Caller", "http://solridex.example/ShadowSync", data.Caller.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Caller", "http://solridex.com/ShadowSync", data.Caller.RemoveInvalidXmlCharacters());
 
 		if (null != data.PhoneNumber)
-			xmlWriter.WriteElementString("PhoneNumber", "http://solridex.example/ShadowSync", data.PhoneNumber.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("PhoneNumber", "http://solridex.com/ShadowSync", data.PhoneNumber.RemoveInvalidXmlCharacters());
 
 		if (null != data.EmailAddress)
-			xmlWriter.WriteElementString("EmailAddress", "http://solridex.example/ShadowSync", data.EmailAddress.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("EmailAddress", "http://solridex.com/ShadowSync", data.EmailAddress.RemoveInvalidXmlCharacters());
 
 		if (null != data.Message)
-			xmlWriter.WriteElementString("Message", "http://solridex.example/ShadowSync", data.Message.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Message", "http://solridex.com/ShadowSync", data.Message.RemoveInvalidXmlCharacters());
 
 		// Dates use the Atom format so that ReadElementContentAsAtomDateTimeOffset can parse them
 		// back.
 		if (data.DateOpened.HasValue)
-			xmlWriter.WriteElementString("DateOpened", "http://solridex.example/ShadowSync",
+			xmlWriter.WriteElementString("DateOpened", "http://solridex.com/ShadowSync",
 				data.DateOpened.Value.ToAtomDateString());
 
 		if (data.DateClosed.HasValue)
-			xmlWriter.WriteElementString("DateClosed", "http://solridex.example/ShadowSync",
+			xmlWriter.WriteElementString("DateClosed", "http://solridex.com/ShadowSync",
 				data.DateClosed.Value.ToAtomDateString());
 
 		if (null != data.Submitter)
-			xmlWriter.WriteElementString("Submitter", "http://solridex.example/ShadowSync", data.Submitter.ToString().RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Submitter", "http://solridex.com/ShadowSync", data.Submitter.ToString().RemoveInvalidXmlCharacters());
 
 		if (null != data.Priority)
-			xmlWriter.WriteElementString("Priority", "http://solridex.example/ShadowSync", data.Priority.ToString().RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Priority", "http://solridex.com/ShadowSync", data.Priority.ToString().RemoveInvalidXmlCharacters());
 
 		if (null != data.Status)
-			xmlWriter.WriteElementString("Status", "http://solridex.example/ShadowSync", data.Status.ToString().RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Status", "http://solridex.com/ShadowSync", data.Status.ToString().RemoveInvalidXmlCharacters());
 
 		if (data.TranscriptionID.HasValue)
-			xmlWriter.WriteElementString("TranscriptionID", "http://solridex.example/ShadowSync", data.TranscriptionID.Value.ToString());
+			xmlWriter.WriteElementString("TranscriptionID", "http://solridex.com/ShadowSync", data.TranscriptionID.Value.ToString());
 
 		await Task.FromResult(0);
 	}
@@ -339,7 +339,7 @@ public partial class XmlModelSerializer
 			{
 				case XmlNodeType.Element:
 				{
-					if (xmlReader.NamespaceURI == "http://solridex.example/ShadowSync")
+					if (xmlReader.NamespaceURI == "http://solridex.com/ShadowSync")
 					{
 						switch (xmlReader.LocalName)
 						{
@@ -379,7 +379,7 @@ public partial class XmlModelSerializer
 	public async Task WriteTicketAttachmentAsync(TicketAttachment data, XmlWriter xmlWriter)
 	{
 		if (null != data.Name)
-			xmlWriter.WriteElementString("Name", "http://solridex.example/ShadowSync", data.Name.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Name", "http://solridex.com/ShadowSync", data.Name.RemoveInvalidXmlCharacters());
 
 		await Task.FromResult(0);
 	}
@@ -406,7 +406,7 @@ public partial class XmlModelSerializer
 			{
 				case XmlNodeType.Element:
 				{
-					if (xmlReader.NamespaceURI == "http://solridex.example/ShadowSync")
+					if (xmlReader.NamespaceURI == "http://solridex.com/ShadowSync")
 					{
 						switch (xmlReader.LocalName)
 						{
@@ -446,7 +446,7 @@ public partial class XmlModelSerializer
 	public async Task WriteTranscriptionAppendsAsync(TranscriptionAppends data, XmlWriter xmlWriter)
 	{
 		if (data.Count.HasValue)
-			xmlWriter.WriteElementString("Count", "http://solridex.example/ShadowSync", data.Count.Value.ToString());
+			xmlWriter.WriteElementString("Count", "http://solridex.com/ShadowSync", data.Count.Value.ToString());
 
 		await Task.FromResult(0);
 	}
@@ -474,7 +474,7 @@ public partial class XmlModelSerializer
 			{
 				case XmlNodeType.Element:
 				{
-					if (xmlReader.NamespaceURI == "http://solridex.example/ShadowSync")
+					if (xmlReader.NamespaceURI == "http://solridex.com/ShadowSync")
 					{
 						switch (xmlReader.LocalName)
 						{
@@ -570,34 +570,34 @@ public partial class XmlModelSerializer
 		// bool.ToString() gives "True" or "False", so ReadElementContentAsNullableBoolean must
 		// accept that capitalised form for the flags to round-trip.
 		if (data.UseAAMT.HasValue)
-			xmlWriter.WriteElementString("UseAAMT", "http://solridex.example/ShadowSync", data.UseAAMT.Value.ToString());
+			xmlWriter.WriteElementString("UseAAMT", "http://solridex.com/ShadowSync", data.UseAAMT.Value.ToString());
 
 		if (data.UseQT.HasValue)
-			xmlWriter.WriteElementString("UseQT", "http://solridex.example/ShadowSync", data.UseQT.Value.ToString());
+			xmlWriter.WriteElementString("UseQT", "http://solridex.com/ShadowSync", data.UseQT.Value.ToString());
 
 		if (null != data.CharacterCountType)
-			xmlWriter.WriteElementString("CharacterCountType", "http://solridex.example/ShadowSync", data.CharacterCountType.ToString().RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("CharacterCountType", "http://solridex.com/ShadowSync", data.CharacterCountType.ToString().RemoveInvalidXmlCharacters());
 
 		if (data.CharactersPerUnit.HasValue)
-			xmlWriter.WriteElementString("CharactersPerUnit", "http://solridex.example/ShadowSync", data.CharactersPerUnit.Value.ToString());
+			xmlWriter.WriteElementString("CharactersPerUnit", "http://solridex.com/ShadowSync", data.CharactersPerUnit.Value.ToString());
 
 		if (data.TotalLineCount.HasValue)
-			xmlWriter.WriteElementString("TotalLineCount", "http://solridex.example/ShadowSync", data.TotalLineCount.Value.ToString());
+			xmlWriter.WriteElementString("TotalLineCount", "http://solridex.com/ShadowSync", data.TotalLineCount.Value.ToString());
 
 		if (data.TotalCharacterCount.HasValue)
-			xmlWriter.WriteElementString("TotalCharacterCount", "http://solridex.example/ShadowSync", data.TotalCharacterCount.Value.ToString());
+			xmlWriter.WriteElementString("TotalCharacterCount", "http://solridex.com/ShadowSync", data.TotalCharacterCount.Value.ToString());
 
 		if (data.StandardLineCount.HasValue)
-			xmlWriter.WriteElementString("StandardLineCount", "http://solridex.example/ShadowSync", data.StandardLineCount.Value.ToString());
+			xmlWriter.WriteElementString("StandardLineCount", "http://solridex.com/ShadowSync", data.StandardLineCount.Value.ToString());
 
 		if (data.StandardCharacterCount.HasValue)
-			xmlWriter.WriteElementString("StandardCharacterCount", "http://solridex.example/ShadowSync", data.StandardCharacterCount.Value.ToString());
+			xmlWriter.WriteElementString("StandardCharacterCount", "http://solridex.com/ShadowSync", data.StandardCharacterCount.Value.ToString());
 
 		if (data.QTLineCount.HasValue)
-			xmlWriter.WriteElementString("QTLineCount", "http://solridex.example/ShadowSync", data.QTLineCount.Value.ToString());
+			xmlWriter.WriteElementString("QTLineCount", "http://solridex.com/ShadowSync", data.QTLineCount.Value.ToString());
 
 		if (data.QTCharacterCount.HasValue)
-			xmlWriter.WriteElementString("QTCharacterCount", "http://solridex.example/ShadowSync", data.QTCharacterCount.Value.ToString());
+			xmlWriter.WriteElementString("QTCharacterCount", "http://solridex.com/ShadowSync", data.QTCharacterCount.Value.ToString());
 
 		await Task.FromResult(0);
 	}
@@ -625,7 +625,7 @@ public partial class XmlModelSerializer
 			{
 				case XmlNodeType.Element:
 				{
-					if (xmlReader.NamespaceURI == "http://solridex.example/ShadowSync")
+					if (xmlReader.NamespaceURI == "http://solridex.com/ShadowSync")
 					{
 						switch (xmlReader.LocalName)
 						{
@@ -688,21 +688,21 @@ public partial class XmlModelSerializer
 		{
 			// The wrapper element is written here because WriteTranscriptionAsync writes only the
 			// inner children, the same split used for the records in this file.
-			xmlWriter.WriteStartElement("Transcription", "http://solridex.example/ShadowSync");
+			xmlWriter.WriteStartElement("Transcription", "http://solridex.com/ShadowSync");
 			await WriteTranscriptionAsync(data.Transcription, xmlWriter);
 			xmlWriter.WriteEndElement();
 		}
 
 		if (data.Lines.HasValue)
-			xmlWriter.WriteElementString("Lines", "http://solridex.example/ShadowSync", data.Lines.Value.ToString());
+			xmlWriter.WriteElementString("Lines", "http://solridex.com/ShadowSync", data.Lines.Value.ToString());
 
 		if (data.QTLines.HasValue)
-			xmlWriter.WriteElementString("QTLines", "http://solridex.example/ShadowSync", data.QTLines.Value.ToString());
+			xmlWriter.WriteElementString("QTLines", "http://solridex.com/ShadowSync", data.QTLines.Value.ToString());
 
 		// Prices are formatted with the invariant culture, so 12.5 is always written as "12.5" and
 		// never "12,5", whatever the thread culture.
 		if (data.DocumentPrice.HasValue)
-			xmlWriter.WriteElementString("DocumentPrice", "http://solridex.example/ShadowSync", data.DocumentPrice.Value.ToString(CultureInfo.InvariantCulture));
+			xmlWriter.WriteElementString("DocumentPrice", "http://solridex.com/ShadowSync", data.DocumentPrice.Value.ToString(CultureInfo.InvariantCulture));
 	}
 
 	/// <summary>
@@ -728,7 +728,7 @@ public partial class XmlModelSerializer
 			{
 				case XmlNodeType.Element:
 				{
-					if (xmlReader.NamespaceURI == "http://solridex.example/ShadowSync")
+					if (xmlReader.NamespaceURI == "http://solridex.com/ShadowSync")
 					{
 						switch (xmlReader.LocalName)
 						{
@@ -786,20 +786,20 @@ public partial class XmlModelSerializer
 		{
 			// Each wrapper is written around WriteDateRangeConstructAsync, which writes only the
 			// content of the range.
-			xmlWriter.WriteStartElement("DateTranscribed", "http://solridex.example/ShadowSync");
+			xmlWriter.WriteStartElement("DateTranscribed", "http://solridex.com/ShadowSync");
 			await WriteDateRangeConstructAsync(data.DateTranscribed, xmlWriter);
 			xmlWriter.WriteEndElement();
 		}
 
 		if (null != data.DateDelivered)
 		{
-			xmlWriter.WriteStartElement("DateDelivered", "http://solridex.example/ShadowSync");
+			xmlWriter.WriteStartElement("DateDelivered", "http://solridex.com/ShadowSync");
 			await WriteDateRangeConstructAsync(data.DateDelivered, xmlWriter);
 			xmlWriter.WriteEndElement();
 		}
 
 		if (null != data.Client)
-			xmlWriter.WriteElementString("Client", "http://solridex.example/ShadowSync", data.Client.ToString().RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Client", "http://solridex.com/ShadowSync", data.Client.ToString().RemoveInvalidXmlCharacters());
 	}
 
 	/// <summary>
@@ -825,7 +825,7 @@ public partial class XmlModelSerializer
 			{
 				case XmlNodeType.Element:
 				{
-					if (xmlReader.NamespaceURI == "http://solridex.example/ShadowSync")
+					if (xmlReader.NamespaceURI == "http://solridex.com/ShadowSync")
 					{
 						switch (xmlReader.LocalName)
 						{
@@ -934,42 +934,42 @@ public partial class XmlModelSerializer
 	public async Task WriteTranscriptionReportEntryAsync(TranscriptionReportEntry data, XmlWriter xmlWriter)
 	{
 		if (data.TranscriptionId.HasValue)
-			xmlWriter.WriteElementString("TranscriptionId", "http://solridex.example/ShadowSync", data.TranscriptionId.Value.ToString());
+			xmlWriter.WriteElementString("TranscriptionId", "http://solridex.com/ShadowSync", data.TranscriptionId.Value.ToString());
 
 		if (null != data.PatientId)
-			xmlWriter.WriteElementString("PatientId", "http://solridex.example/ShadowSync", data.PatientId.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("PatientId", "http://solridex.com/ShadowSync", data.PatientId.RemoveInvalidXmlCharacters());
 
 		if (null != data.PatientName)
-			xmlWriter.WriteElementString("PatientName", "http://solridex.example/ShadowSync", data.PatientName.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("PatientName", "http://solridex.com/ShadowSync", data.PatientName.RemoveInvalidXmlCharacters());
 
 		if (null != data.Author)
-			xmlWriter.WriteElementString("Author", "http://solridex.example/ShadowSync", data.Author.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Author", "http://solridex.com/ShadowSync", data.Author.RemoveInvalidXmlCharacters());
 
 		if (null != data.DocumentType)
-			xmlWriter.WriteElementString("DocumentType", "http://solridex.example/ShadowSync", data.DocumentType.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("DocumentType", "http://solridex.com/ShadowSync", data.DocumentType.RemoveInvalidXmlCharacters());
 
 		if (null != data.Location)
-			xmlWriter.WriteElementString("Location", "http://solridex.example/ShadowSync", data.Location.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("Location", "http://solridex.com/ShadowSync", data.Location.RemoveInvalidXmlCharacters());
 
 		if (null != data.ReceiptCode)
-			xmlWriter.WriteElementString("ReceiptCode", "http://solridex.example/ShadowSync", data.ReceiptCode.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("ReceiptCode", "http://solridex.com/ShadowSync", data.ReceiptCode.RemoveInvalidXmlCharacters());
 
 		if (data.Lines.HasValue)
-			xmlWriter.WriteElementString("Lines", "http://solridex.example/ShadowSync", data.Lines.Value.ToString());
+			xmlWriter.WriteElementString("Lines", "http://solridex.com/ShadowSync", data.Lines.Value.ToString());
 
 		if (data.QTLines.HasValue)
-			xmlWriter.WriteElementString("QTLines", "http://solridex.example/ShadowSync", data.QTLines.Value.ToString());
+			xmlWriter.WriteElementString("QTLines", "http://solridex.com/ShadowSync", data.QTLines.Value.ToString());
 
 		// The invariant culture keeps the decimal separator as a dot, matching how the reader
 		// parses it.
 		if (data.DocumentPrice.HasValue)
-			xmlWriter.WriteElementString("DocumentPrice", "http://solridex.example/ShadowSync", data.DocumentPrice.Value.ToString(CultureInfo.InvariantCulture));
+			xmlWriter.WriteElementString("DocumentPrice", "http://solridex.com/ShadowSync", data.DocumentPrice.Value.ToString(CultureInfo.InvariantCulture));
 
 		if (data.IsStat.HasValue)
-			xmlWriter.WriteElementString("IsStat", "http://solridex.example/ShadowSync", data.IsStat.Value.ToString());
+			xmlWriter.WriteElementString("IsStat", "http://solridex.com/ShadowSync", data.IsStat.Value.ToString());
 
 		if (data.IsShadowScribe.HasValue)
-			xmlWriter.WriteElementString("IsShadowScribe", "http://solridex.example/ShadowSync", data.IsShadowScribe.Value.ToString());
+			xmlWriter.WriteElementString("IsShadowScribe", "http://solridex.com/ShadowSync", data.IsShadowScribe.Value.ToString());
 
 		await Task.FromResult(0);
 	}
@@ -997,7 +997,7 @@ public partial class XmlModelSerializer
 			{
 				case XmlNodeType.Element:
 				{
-					if (xmlReader.NamespaceURI == "http://solridex.example/ShadowSync")
+					if (xmlReader.NamespaceURI == "http://solridex.com/ShadowSync")
 					{
 						switch (xmlReader.LocalName)
 						{
@@ -1050,19 +1050,19 @@ public partial class XmlModelSerializer
 	{
 		if (null != data.DateTranscribed)
 		{
-			xmlWriter.WriteStartElement("DateTranscribed", "http://solridex.example/ShadowSync");
+			xmlWriter.WriteStartElement("DateTranscribed", "http://solridex.com/ShadowSync");
 			await WriteDateRangeConstructAsync(data.DateTranscribed, xmlWriter);
 			xmlWriter.WriteEndElement();
 		}
 
 		if (null != data.DateDelivered)
 		{
-			xmlWriter.WriteStartElement("DateDelivered", "http://solridex.example/ShadowSync");
+			xmlWriter.WriteStartElement("DateDelivered", "http://solridex.com/ShadowSync");
 			await WriteDateRangeConstructAsync(data.DateDelivered, xmlWriter);
 			xmlWriter.WriteEndElement();
 		}
 
 		if (null != data.ClientCode)
-			xmlWriter.WriteElementString("ClientCode", "http://solridex.example/ShadowSync", data.ClientCode.RemoveInvalidXmlCharacters());
+			xmlWriter.WriteElementString("ClientCode", "http://solridex.com/ShadowSync", data.ClientCode.RemoveInvalidXmlCharacters());
 	}
 }
