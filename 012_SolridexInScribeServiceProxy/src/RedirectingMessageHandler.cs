@@ -35,8 +35,9 @@ namespace Solridex.InScribe.ServiceProxy
                 // Only 302, 303 and 307 are followed; 301 and 308 come back to the caller as they
                 // are.
                 if (status == HttpStatusCode.Found || status == HttpStatusCode.SeeOther) {
-                    // These redirects require that the verb becomes a 'Get'
+                    // These redirects require that the verb becomes a 'Get', which carries no body
                     request.Method = HttpMethod.Get;
+                    request.Content = null;
                     // A missing Location header leaves RequestUri null, so the next send fails.
                     request.RequestUri = response.Headers.Location;
                 } else if (status == HttpStatusCode.RedirectKeepVerb) {

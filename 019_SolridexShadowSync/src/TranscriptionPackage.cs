@@ -63,9 +63,9 @@ namespace Solridex.ShadowSync
 
         public static async Task WritePackageAsync(Stream outputStream, TranscriptionPackage transcriptionPackage)
         {
-            // FileMode.Create starts a new package in the stream, and disposing the package
-            // flushes every part to it.
-            using (Package package = Package.Open(outputStream, FileMode.Create))
+            // FileMode.Create with write access starts a new package in the stream, which may be write-only
+            // (an HTTP request body); disposing the package flushes every part to it.
+            using (Package package = Package.Open(outputStream, FileMode.Create, FileAccess.Write))
             {
                 PackagePart packagePart = package.CreatePart(
                     WorkItemUri,
