@@ -1,5 +1,3 @@
-using Solridex.InScribe.Controls.AutoComplete;
-using Solridex.InScribe.Model.Patient;
 using System.Windows.Controls;
 
 namespace Solridex.InScribe.Controls

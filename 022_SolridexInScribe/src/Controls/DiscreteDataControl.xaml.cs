@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Diagnostics;
-using Solridex.InScribe.Common;
 
 namespace Solridex.InScribe.Controls
 {

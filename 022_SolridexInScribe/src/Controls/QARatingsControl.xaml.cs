@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Solridex.InScribe.ClipboardManagement;
-using Solridex.InScribe.Common;
 using Solridex.InScribe.Subsystems.Jump;
 using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.Main;

@@ -11,7 +11,7 @@ namespace Solridex.InScribe.Extensions
     {
         public static void AlignToWindow(this Window window, Window that, AlignLocation alignLocation)
         {
-            if(alignLocation == AlignLocation.BelowTop)
+            if(alignLocation == AlignLocation.TopCenter)
             {
                 window.Top = that.Top;
                 // Centers horizontally over the other window, e.g. that at Left 100, Width 400 and

@@ -1,4 +1,3 @@
-using Solridex.InScribe.Windows.Shortcuts;
 using System;
 using System.Globalization;
 using System.Windows;

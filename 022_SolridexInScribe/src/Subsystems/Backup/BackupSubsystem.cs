@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.IO;
 using Solridex.InScribe.Subsystems.Backup.Entities;
 using Solridex.InScribe.ZipArchives;
 using Microsoft.Win32;

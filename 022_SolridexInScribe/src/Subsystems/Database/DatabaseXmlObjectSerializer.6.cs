@@ -4,7 +4,6 @@ namespace Solridex.InScribe.Subsystems.Database {
     using System.Xml;
     using System.Xml.Serialization;
     using Solridex.Core;
-    using Solridex.Core.Dump;
     
     
     /// <summary>

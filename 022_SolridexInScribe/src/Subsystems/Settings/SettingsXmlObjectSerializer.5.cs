@@ -1,17 +1,10 @@
 using Solridex.Core;
 using Solridex.InScribe.Subsystems.Settings.Entities;
-using Solridex.InScribe.TrainingProxy.Data;
-using Solridex.Model.HeaderConfiguration.Entities;
-using Solridex.Model.ServiceProxy.Data;
-using Solridex.Model.ServiceProxy.Messages;
-using Solridex.Model.ShadowSync.Enum;
 using System;
 using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Serialization;
 using Solridex.InScribe.Subsystems.Shortcuts.Entities;
-using Solridex.Core.EventAggregation;
-using Solridex.Audio.MediaPlayer.Model;
 
 namespace Solridex.InScribe.Subsystems.Settings
 {

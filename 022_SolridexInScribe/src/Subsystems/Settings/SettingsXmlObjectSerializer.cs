@@ -48,18 +48,18 @@ public partial class SettingsXmlObjectSerializer : IXmlSerializer<Entities.Autho
         externalSerializer2 = new Solridex.InScribe.XmlSerializers.DoubleCurrentCultureXmlSerializer();
         externalSerializer3 = new Solridex.InScribe.XmlSerializers.SecureStringXmlSerializer();
         externalSerializer4 = new Solridex.InScribe.XmlSerializers.KeyGestureXmlSerializer();
-        externalSerializer5 = new Solridex.Core.XmlSerializers.EnumSerializer<FootPedalAction>();
+        externalSerializer5 = new Solridex.Core.XmlSerializers.ValidatingNullableEnumSerializer<FootPedalAction>();
         externalSerializer6 = new Solridex.InScribe.XmlSerializers.DateTimeOffsetParseXmlObjectSerializer();
-        externalSerializer7 = new Solridex.Core.XmlSerializers.EnumSerializer<AudioPlayerTypes>();
+        externalSerializer7 = new Solridex.Core.XmlSerializers.ValidatingNullableEnumSerializer<AudioPlayerTypes>();
         externalSerializer8 = new Solridex.InScribe.XmlSerializers.ColorXmlObjectSerializer();
-        externalSerializer9 = new Solridex.Core.XmlSerializers.EnumSerializer<WavePlayerTypes>();
-        externalSerializer10 = new Solridex.Core.XmlSerializers.EnumSerializer<QAPromptBehavior>();
-        externalSerializer11 = new Solridex.Core.XmlSerializers.EnumSerializer<ShortcutTypes>();
+        externalSerializer9 = new Solridex.Core.XmlSerializers.ValidatingNullableEnumSerializer<WavePlayerTypes>();
+        externalSerializer10 = new Solridex.Core.XmlSerializers.ValidatingNullableEnumSerializer<QAPromptBehavior>();
+        externalSerializer11 = new Solridex.Core.XmlSerializers.ValidatingNullableEnumSerializer<ShortcutTypes>();
         // This and externalSerializer6 both handle DateTimeOffset? in different formats, so a
         // member must keep the serializer it was saved with or older files stop parsing.
         externalSerializer12 = new Solridex.Core.XmlSerializers.RFC3339Serializer();
         externalSerializer13 = new Solridex.InScribe.XmlSerializers.TimeSpanInSecondsXmlSerializer();
-        externalSerializer14 = new Solridex.Core.XmlSerializers.EnumSerializer<FieldReplacementBehavior>();
+        externalSerializer14 = new Solridex.Core.XmlSerializers.ValidatingNullableEnumSerializer<FieldReplacementBehavior>();
         externalSerializer15 = new Solridex.InScribe.XmlSerializers.DataGridLengthXmlSerializer();
         // Construction order does not matter here, because the internal serializers only hold the
         // reference and call back into it during serialization.

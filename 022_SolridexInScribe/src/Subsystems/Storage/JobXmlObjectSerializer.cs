@@ -76,7 +76,7 @@ namespace Solridex.InScribe.Subsystems.Storage
 			externalSerializer4 = new DateTimeXmlObjectSerializer();
 			externalSerializer5 = new CheaterBooleanXmlObjectSerializer();
 			externalSerializer6 = new CheaterInt32XmlObjectSerializer();
-			externalSerializer7 = new Solridex.Core.XmlSerializers.EnumSerializer<AssociateCreationType>();
+			externalSerializer7 = new Solridex.Core.XmlSerializers.ValidatingNullableEnumSerializer<AssociateCreationType>();
 			// The list helpers get this before the constructor returns. They only store the
 			// reference, so nothing is called on the half-built parent.
 			internalSerializer8 = new __InternalSerializer8( this );

@@ -8,7 +8,6 @@ using System.Windows.Navigation;
 
 using Solridex.Core;
 using Solridex.InScribe.Controls;
-using Solridex.InScribe.Helper;
 using Solridex.InScribe.Messages;
 using Solridex.InScribe.ServiceProxy.Channels;
 using Solridex.WpfPatterns.CommandMediators;

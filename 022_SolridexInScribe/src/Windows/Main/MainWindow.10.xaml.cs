@@ -20,12 +20,10 @@ using Solridex.InScribe.Subsystems.Activity;
 using Solridex.InScribe.Subsystems.AudioPlayer;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database.Entities;
-using Solridex.InScribe.Subsystems.Device;
 using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Jump;
-using Solridex.InScribe.Subsystems.Logging;
 using Solridex.InScribe.Subsystems.Operation;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Settings;
@@ -34,7 +32,6 @@ using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.Main.FieldVisitors;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Demographics;
-using Solridex.Model.HeaderConfiguration.Sections;
 
 using HtmlAgilityPack;
 

@@ -8,7 +8,6 @@ namespace Solridex.InScribe.Windows.Main
     using Solridex.InScribe.Subsystems.ConnectionSettings;
     using Solridex.InScribe.Subsystems.Database.Entities;
     using Solridex.InScribe.Subsystems.Dictionary.Entities;
-    using Solridex.InScribe.Subsystems.Echo;
     using Solridex.InScribe.Subsystems.Job;
     using Solridex.InScribe.Subsystems.Jump;
     using Solridex.InScribe.Subsystems.Localization.Entities;
@@ -22,7 +21,6 @@ namespace Solridex.InScribe.Windows.Main
     using Solridex.InScribe.Windows.Visitors;
     using Solridex.ShadowSync.Model;
     using Solridex.InScribe.Windows;
-    using Solridex.InScribe.Windows.Progress;
     using Solridex.FootPedals;
     using Solridex.InScribe.Subsystems.FootPedal;
     using Solridex.InScribe.Subsystems.Transfer;
@@ -30,7 +28,6 @@ namespace Solridex.InScribe.Windows.Main
     using Solridex.Model.HeaderConfiguration.Searching;
     using Solridex.InScribe.Subsystems.Settings;
     using Solridex.WpfPatterns.AttachedProperties;
-    using Solridex.InScribe.Subsystems.Searching;
     using Solridex.Editor.Common;
     using Microsoft.Win32;
     using System.Collections.Generic;
@@ -47,7 +44,6 @@ namespace Solridex.InScribe.Windows.Main
     using System.Windows.Media;
     using Window = System.Windows.Window;
 
-    using InScribePublication;
     using LanguageViewModel = Solridex.InScribe.ViewModels.LanguageViewModel;
     using Solridex.Editor.TelerikEx;
 
@@ -55,7 +51,6 @@ namespace Solridex.InScribe.Windows.Main
     using System;
     using System.Threading.Tasks.Dataflow;
 
-    using Solridex.ServiceModel;
     using ContainerChangeType = Solridex.InScribe.Training.ContainerChangeType;
 
     /// <summary>Interaction logic for MainWindow.xaml.</summary>

@@ -10,7 +10,6 @@ using Solridex.InScribe.Subsystems.Operation;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Settings;
 using Solridex.InScribe.Subsystems.Transfer;
-using Solridex.InScribe.ViewModel.Settings;
 
 using Solridex.Audio.MediaPlayer;
 using Solridex.Editor.Common;

@@ -20,7 +20,6 @@ using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.FootPedal;
-using Solridex.InScribe.Subsystems.HeaderConfigurationProxy;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Jump;

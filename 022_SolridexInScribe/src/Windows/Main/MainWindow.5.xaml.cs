@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Solridex.InScribe.Logic;
 using Solridex.InScribe.Subsystems;
-using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.Job;

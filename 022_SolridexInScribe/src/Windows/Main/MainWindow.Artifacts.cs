@@ -13,7 +13,6 @@ using Solridex.InScribe.Extensions;
 using Solridex.InScribe.Logic;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ServiceProxy.Containers;
-using Solridex.InScribe.ServiceProxy.Fields;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.Job;

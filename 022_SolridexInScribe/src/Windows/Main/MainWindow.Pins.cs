@@ -12,9 +12,7 @@ using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Settings.Entities;
 using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.ViewModels;
-using Solridex.InScribe.Windows.MTCounts;
 using Solridex.InScribe.Windows.MTNotes;
-using Solridex.InScribe.Windows.SubmitReport;
 
 namespace Solridex.InScribe.Windows.Main;
 

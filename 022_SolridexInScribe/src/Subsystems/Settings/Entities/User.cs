@@ -1,5 +1,3 @@
-using Solridex.InScribe.ServiceProxy.Artifacts;
-using Solridex.InScribe.Subsystems.Authorization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
