@@ -38,7 +38,7 @@ namespace Solridex.InScribe.TrainingProxy
             return CombineFilter(CombineFilter(f0, f1, f2, f3), f4);
         }
 
-        internal static IEnumerable<T> FilterResults<T>(IEnumerable<T> currentItems, Func<T, bool> filter)
+        internal static IEnumerable<T> FilterResults<T>(this IEnumerable<T> currentItems, Func<T, bool> filter)
         {
             //Return result or empty is null
             if (currentItems == null)

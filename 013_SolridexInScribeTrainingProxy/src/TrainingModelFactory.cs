@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Solridex.Core.Trace;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.TrainingProxy.ArtifactSearch;

@@ -1,4 +1,6 @@
-using Solridex.InScribe.ShadowSync.Model;
+using Solridex.InScribe.TrainingProxy.Entities;
+using PatientLetter = Solridex.ShadowSync.Model.PatientLetter;
+using PoolCounts = Solridex.ShadowSync.Model.PoolCounts;
 using Solridex.InScribe.TrainingProxy.Extensions;
 using Solridex.Model.HeaderConfiguration;
 
@@ -166,15 +168,15 @@ public static class TrainingModelUriFactory
     /// The parent here is a support-information address, not a company. The notes are nested one
     /// level below the company.
     /// </summary>
-    public static Uri GetInScribeNotesId(Uri companySupportInformationId) => new(companySupportInformationId.ToBaseUri(), nameof(InScribeNotes));
+    public static Uri GetInScribeNotesId(Uri companySupportInformationId) => new(companySupportInformationId.ToBaseUri(), "InScribeNotes");
 
     public static Uri GetDictationTemplateId(Uri clientId, int templateId) => new(clientId.ToBaseUri(), $"{nameof(ClientUserDictationTemplate)}/{templateId}");
 
     public static Uri GetDocumentTemplateId(Uri clientId, int templateId) => new(clientId.ToBaseUri(), $"{nameof(ClientUserDocumentTemplate)}/{templateId}");
 
-    public static Uri GetAuthorAssociatesId(Uri authorId) => new(authorId.ToBaseUri(), nameof(Associates));
+    public static Uri GetAuthorAssociatesId(Uri authorId) => new(authorId.ToBaseUri(), "Associates");
 
-    public static Uri GetAuthorAuthenticatorsId(Uri authorId) => new(authorId.ToBaseUri(), nameof(Authenticators));
+    public static Uri GetAuthorAuthenticatorsId(Uri authorId) => new(authorId.ToBaseUri(), "Authenticators");
 
     public static Uri GetAuthorDictationTemplatesId(Uri authorId) => new(authorId.ToBaseUri(), "DictationTemplates");
 
@@ -204,18 +206,15 @@ public static class TrainingModelUriFactory
     /// Previews live under the fixed root rather than under a user, so the Guid alone must keep
     /// them apart.
     /// </summary>
-    public static Uri GetTranscriptionPreviewId(Guid guid) => new(DEFAULT_NAMESPACE.ToBaseUri(), $"{nameof(TranscriptionPreview)}/{guid}");
+    public static Uri GetTranscriptionPreviewId(Guid guid) => new(DEFAULT_NAMESPACE.ToBaseUri(), $"TranscriptionPreview/{guid}");
 
-    /// <summary>
-    /// nameof on a member yields only "Counts", not the type-qualified name.
-    /// </summary>
-    public static Uri GetTranscriptionPreviewCountsId(Uri previewId) => new(previewId.ToBaseUri(), nameof(TranscriptionPreview.Counts));
+    public static Uri GetTranscriptionPreviewCountsId(Uri previewId) => new(previewId.ToBaseUri(), "Counts");
 
     /// <summary>
     /// Pool jobs hang off the company user, not the client, so the same transcription number under
     /// two users gives two addresses.
     /// </summary>
-    public static Uri GetClientPoolTranscriptionJobId(Uri companyUserId, int transcriptionID) => new(companyUserId.ToBaseUri(), $"{nameof(ClientPoolTranscriptionJob)}/{transcriptionID}");
+    public static Uri GetClientPoolTranscriptionJobId(Uri companyUserId, int transcriptionID) => new(companyUserId.ToBaseUri(), $"ClientPoolTranscriptionJob/{transcriptionID}");
 
     public static Uri GetClientPoolTranscriptionJobEditMediaId(Uri clientPoolTranscriptionJobId) => new(clientPoolTranscriptionJobId.ToBaseUri(), "EditMedia");
 

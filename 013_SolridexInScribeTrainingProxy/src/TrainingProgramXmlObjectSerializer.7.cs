@@ -9,7 +9,6 @@ using Solridex.Core;
 using Solridex.Model.HeaderConfiguration;
 using System.IO.Compression;
 using Solridex.InScribe.TrainingProxy.Entities;
-using Solridex.ShadowSync.Model.Entities;
 
 namespace Solridex.InScribe.TrainingProxy
 {

@@ -8,6 +8,24 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Xml;
+using AddressConfiguration = Solridex.InScribe.TrainingProxy.Entities.AddressConfiguration;
+using CDAOptions = Solridex.InScribe.TrainingProxy.Entities.CDAOptions;
+using CDASection = Solridex.InScribe.TrainingProxy.Entities.CDASection;
+using Client = Solridex.InScribe.TrainingProxy.Entities.Client;
+using ClientLabels = Solridex.InScribe.TrainingProxy.Entities.ClientLabels;
+using ClientSettings = Solridex.InScribe.TrainingProxy.Entities.ClientSettings;
+using Company = Solridex.InScribe.TrainingProxy.Entities.Company;
+using CompanyClientRelationship = Solridex.InScribe.TrainingProxy.Entities.CompanyClientRelationship;
+using CompanySupportInformation = Solridex.InScribe.TrainingProxy.Entities.CompanySupportInformation;
+using CompanyUser = Solridex.InScribe.TrainingProxy.Entities.CompanyUser;
+using CompanyUserContactInfo = Solridex.InScribe.TrainingProxy.Entities.CompanyUserContactInfo;
+using CompanyUserSettings = Solridex.InScribe.TrainingProxy.Entities.CompanyUserSettings;
+using DocumentType = Solridex.InScribe.TrainingProxy.Entities.DocumentType;
+using DocumentTypeSettings = Solridex.InScribe.TrainingProxy.Entities.DocumentTypeSettings;
+using Location = Solridex.InScribe.TrainingProxy.Entities.Location;
+using Program = Solridex.InScribe.TrainingProxy.Entities.Program;
+using TranscriptionTag = Solridex.InScribe.TrainingProxy.Entities.TranscriptionTag;
+using WorkItem = Solridex.InScribe.TrainingProxy.Entities.WorkItem;
 
 namespace Solridex.InScribe.TrainingProxy
 {

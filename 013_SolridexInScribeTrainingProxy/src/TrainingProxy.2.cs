@@ -41,7 +41,6 @@ using Location = Solridex.InScribe.TrainingProxy.Entities.Location;
 using Program = Solridex.InScribe.TrainingProxy.Entities.Program;
 using TranscriptionTag = Solridex.InScribe.TrainingProxy.Entities.TranscriptionTag;
 using WorkItem = Solridex.InScribe.TrainingProxy.Entities.WorkItem;
-using Association = Solridex.InScribe.TrainingProxy.Entities.Association;
 
 namespace Solridex.InScribe.TrainingProxy
 {
@@ -177,7 +176,7 @@ namespace Solridex.InScribe.TrainingProxy
                 ShowFinalCounts = false,
                 MaximumLocalWorkItemCount = 10,
                 MaximumIncompleteLocalWorkItemCount = 3,
-                EmailVerificationPolicy = (EmailVerificationPolicy)ServiceProxy.EmailVerificationPolicy.Disabled
+                EmailVerificationPolicy = ServiceProxy.EmailVerificationPolicyType.None
             };
         }
 

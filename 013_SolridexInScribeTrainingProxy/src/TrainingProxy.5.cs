@@ -14,9 +14,9 @@ using Solridex.InScribe.ServiceProxy.Data;
 using Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors;
 using Solridex.InScribe.TrainingProxy.Entities;
 using Solridex.InScribe.TrainingProxy.Extensions;
-using Solridex.InScribe.TrainingProxy.Properties;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.ShadowSync.Model;
+using WorkItem = Solridex.ShadowSync.Model.WorkItem;
 
 namespace Solridex.InScribe.TrainingProxy
 {

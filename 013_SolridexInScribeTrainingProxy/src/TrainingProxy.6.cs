@@ -1,14 +1,8 @@
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.ServiceProxy.Data;
-using Solridex.InScribe.ServiceProxy.Data.Interfaces;
-using Solridex.InScribe.ServiceProxy.ErrorHandling;
-using Solridex.InScribe.ServiceProxy.Factories;
-using Solridex.InScribe.ServiceProxy.Http;
-using Solridex.InScribe.ServiceProxy.Serializer.HL7;
 using Solridex.InScribe.TrainingProxy.ArtifactSearch;
 using Solridex.InScribe.TrainingProxy.Entities;
-using Solridex.InScribe.TrainingProxy.Entities.Data;
 using System;
 using System.Collections.Generic;
 using System.IO.Compression;
@@ -50,7 +44,7 @@ namespace Solridex.InScribe.TrainingProxy
             // entity kinds.
             areFiltered = false;
             // Get all the client patients
-            var results = GetPatients(i => i.Client == parameters.Client);
+            IEnumerable<ClientPatient> results = GetPatients(i => i.Client == parameters.Client);
 
             // Filter the data 
             // Patient
@@ -129,7 +123,7 @@ namespace Solridex.InScribe.TrainingProxy
         {
             areFiltered = false;
             // Get all the client patient visit
-            var results = GetPatientVisits(i => i.Client == parameters.Client);
+            IEnumerable<ClientPatientVisit> results = GetPatientVisits(i => i.Client == parameters.Client);
 
             // Client Patient Visit
             if (parameters.AppointmentAppointmentDate != null)
@@ -167,7 +161,7 @@ namespace Solridex.InScribe.TrainingProxy
         {
             areFiltered = false;
             // Get all the client patient orders
-            var results = GetPatientOrders(i => i.Client == parameters.Client);
+            IEnumerable<ClientPatientOrder> results = GetPatientOrders(i => i.Client == parameters.Client);
             // Client Patient Order
             if (parameters.OrderOrderNumber != null)
             {

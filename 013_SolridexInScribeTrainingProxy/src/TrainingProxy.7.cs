@@ -1,10 +1,18 @@
-using Solridex.Core.Linq;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.TrainingProxy.Entities;
 using Solridex.ShadowSync.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AddressConfiguration = Solridex.InScribe.TrainingProxy.Entities.AddressConfiguration;
+using Client = Solridex.InScribe.TrainingProxy.Entities.Client;
+using ClientLabels = Solridex.InScribe.TrainingProxy.Entities.ClientLabels;
+using ClientSettings = Solridex.InScribe.TrainingProxy.Entities.ClientSettings;
+using Company = Solridex.InScribe.TrainingProxy.Entities.Company;
+using CompanyClientRelationship = Solridex.InScribe.TrainingProxy.Entities.CompanyClientRelationship;
+using DocumentType = Solridex.InScribe.TrainingProxy.Entities.DocumentType;
+using DocumentTypeSettings = Solridex.InScribe.TrainingProxy.Entities.DocumentTypeSettings;
+using Location = Solridex.InScribe.TrainingProxy.Entities.Location;
 
 namespace Solridex.InScribe.TrainingProxy
 {
@@ -25,7 +33,7 @@ namespace Solridex.InScribe.TrainingProxy
         {
             // Every later filter narrows this per-client set, so associates of other clients can
             // never be returned.
-            var clientAssociates = GetAssociates(i => i.Client == clientId);
+            IEnumerable<ClientAssociate> clientAssociates = GetAssociates(i => i.Client == clientId);
             string findByCode = parameters.Code;
             string findByName = parameters.Name?.FullName;
             string firstName = parameters.Name?.First;

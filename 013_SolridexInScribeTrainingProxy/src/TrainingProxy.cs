@@ -5,7 +5,6 @@ using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Demographics;
 using Solridex.Model.HeaderConfiguration.Fields;
 using Solridex.Model.HeaderConfiguration.Searching;
-using Solridex.ShadowSync.Model;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -293,6 +292,60 @@ namespace Solridex.InScribe.TrainingProxy
         }
 
         /// <summary>
+        /// Merges one program's records into the caches, then gives each client, author and
+        /// document type the default records it still lacks.
+        /// </summary>
+        private void UpdateProgramData(Program program)
+        {
+            Update(program.Clients, Update);
+            Update(program.HeaderConfigurations, Update);
+            Update(program.Authors, Update);
+            Update(program.DocumentTypes, Update);
+            Update(program.Locations, Update);
+            Update(program.ClientLabels, Update);
+            Update(program.ClientSettings, Update);
+            Update(program.ClientAddressConfigurations, Update);
+            Update(program.CompanyClientRelationships, Update);
+            Update(program.AuthorSettings, Update);
+            Update(program.DocumentTypeSettings, Update);
+            Update(program.DocumentTypeGroups, Update);
+            Update(program.ClientUserDictationTemplates, Update);
+            Update(program.ClientUserDocumentTemplates, Update);
+            Update(program.TemplateContentItems, Update);
+            Update(program.CDAOptions, Update);
+            Update(program.Patients, Update);
+            Update(program.PatientVisits, Update);
+            Update(program.PatientOrders, Update);
+            Update(program.Associates, Update);
+            Update(program.AssociateTypes, Update);
+            Update(program.TranscriptionTags, Update);
+            Update(program.PoolItems, Update);
+
+            if (program.CompanyUser != null) Update(program.CompanyUser);
+            if (program.Company != null) Update(program.Company);
+            if (program.CompanyUserSettings != null) Update(program.CompanyUserSettings);
+            if (program.CompanySupportInformation != null) Update(program.CompanySupportInformation);
+            if (program.PasswordComplexitySettings != null) Update(program.PasswordComplexitySettings);
+
+            foreach (Client client in GetClients())
+            {
+                if (GetClientLabels(i => i.Client == client.Id) == null) Update(GetDefaultClientLabels(client));
+                if (GetClientSettings(i => i.Client == client.Id) == null) Update(GetDefaultClientSettings(client));
+                if (GetClientAddressConfiguration(i => i.Client == client.Id) == null) Update(GetDefaultClientAddressConfiguration(client));
+                if (GetCompanyClientRelationship(i => i.Client == client.Id) == null) Update(GetDefaultCompanyClientRelationship(client));
+                if (GetDocumentTypeGroups(i => i.Client == client.Id).Count == 0) Update(GetDefaultClientDocumentTypeGroup(client));
+            }
+            foreach (Author author in GetAuthors(i => true))
+            {
+                if (GetAuthorSettings(i => i.Author == author.Id) == null) Update(GetDefaultAuthorSettings(author));
+            }
+            foreach (DocumentType documentType in GetDocumentTypes(i => true))
+            {
+                if (GetDocumentTypeSettings(i => i.DocumentType == documentType.Id) == null) Update(GetDefaultDocumentTypeSettings(documentType));
+            }
+        }
+
+        /// <summary>
         /// Builds the layout used when no program supplies its own: the demographic header fields,
         /// then the patient and visit search definitions.
         /// </summary>
@@ -305,26 +358,26 @@ namespace Solridex.InScribe.TrainingProxy
                 Demographics = new DemographicConfiguration()
                 {
                     Controls = new List<DemographicControl>() {
-                        new DemographicControl() { DataType = FieldDataType.String, Field = new Field() { Source = SOURCE_PATIENT, Attribute = PatientFieldProperty.FirstName.ToString() }, IsRequired = false },
-                        new DemographicControl() { DataType = FieldDataType.String, Field = new Field() { Source = SOURCE_PATIENT, Attribute = PatientFieldProperty.Gender.ToString() }, IsRequired = false },
-                        new DemographicControl() { DataType = FieldDataType.String, Field = new Field() { Source = SOURCE_PATIENT, Attribute = PatientFieldProperty.LastName.ToString() }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Text, Field = new Field() { Source = SOURCE_PATIENT, Attribute = PatientFieldProperty.FirstName.ToString() }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Text, Field = new Field() { Source = SOURCE_PATIENT, Attribute = PatientFieldProperty.Gender.ToString() }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Text, Field = new Field() { Source = SOURCE_PATIENT, Attribute = PatientFieldProperty.LastName.ToString() }, IsRequired = false },
                         new DemographicControl() { DataType = FieldDataType.Date, Field = new Field() { Source = SOURCE_PATIENT, Attribute = PatientFieldProperty.Birthdate.ToString() }, IsRequired = false },
                         new DemographicControl() { DataType = FieldDataType.Date, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.AppointmentDate.ToString() }, IsRequired = false },
                         new DemographicControl() { DataType = FieldDataType.Time, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.AppointmentTime.ToString() }, IsRequired = false },
 
                         // this control is being used to simulate a combobox that uses the SchedulingResource enum
-                        new DemographicControl() { DataType = FieldDataType.Enumeration, Field = new Field() { Source = "Header", Attribute = HeaderFieldProperty.SchedulingResource.ToString() }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Uri, Field = new Field() { Source = "Header", Attribute = "SchedulingResource" }, IsRequired = false },
 
-                        new DemographicControl() { DataType = FieldDataType.String, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.SchedulingResource1.ToString() }, IsRequired = false },
-                        new DemographicControl() { DataType = FieldDataType.Combobox, Field = new Field() { Source = "Header", Attribute = HeaderFieldProperty.AssociateId.ToString() }, IsRequired = false },
-                        new DemographicControl() { DataType = FieldDataType.Combobox, Field = new Field() { Source = "Header", Attribute = HeaderFieldProperty.AuthorId.ToString() }, IsRequired = false },
-                        new DemographicControl() { DataType = FieldDataType.Combobox, Field = new Field() { Source = "Header", Attribute = HeaderFieldProperty.DocumentTypeId.ToString() }, IsRequired = false },
-                        new DemographicControl() { DataType = FieldDataType.Combobox, Field = new Field() { Source = "Header", Attribute = HeaderFieldProperty.LocationId.ToString() }, IsRequired = false },
-                        new DemographicControl() { DataType = FieldDataType.String, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.OrderNumber.ToString() }, IsRequired = false },
-                        new DemographicControl() { DataType = FieldDataType.String, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.UserField1.ToString() }, IsRequired = false },
-                        new DemographicControl() { DataType = FieldDataType.String, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.UserField2.ToString() }, IsRequired = false },
-                        new DemographicControl() { DataType = FieldDataType.String, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.UserField3.ToString() }, IsRequired = false },
-                        new DemographicControl() { DataType = FieldDataType.String, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.UserField4.ToString() }, IsRequired = false }
+                        new DemographicControl() { DataType = FieldDataType.Text, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.SchedulingResource.ToString() }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Uri, Field = new Field() { Source = "Header", Attribute = "AssociateId" }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Uri, Field = new Field() { Source = "Header", Attribute = HeaderFieldProperty.Author.ToString() }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Uri, Field = new Field() { Source = "Header", Attribute = HeaderFieldProperty.DocumentType.ToString() }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Uri, Field = new Field() { Source = "Header", Attribute = HeaderFieldProperty.Location.ToString() }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Text, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.OrderNumber.ToString() }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Text, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.UserField1.ToString() }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Text, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.UserField2.ToString() }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Text, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.UserField3.ToString() }, IsRequired = false },
+                        new DemographicControl() { DataType = FieldDataType.Text, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = PatientVisitFieldProperty.UserField4.ToString() }, IsRequired = false }
                     }
                 },
                 PatientSearching = new SearchingConfiguration()
@@ -332,17 +385,17 @@ namespace Solridex.InScribe.TrainingProxy
                     Sources = new List<string>() { SOURCE_PATIENT },
                     Target = SOURCE_PATIENT,
                     Criteria = new List<Criterion>() {
-                            new Criterion() { Label = "Last Name", Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_LastName }, Type = FieldDataType.String },
-                            new Criterion() { Label = "First Name", Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_FirstName }, Type = FieldDataType.String },
+                            new Criterion() { Label = "Last Name", Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_LastName }, Type = FieldDataType.Text },
+                            new Criterion() { Label = "First Name", Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_FirstName }, Type = FieldDataType.Text },
                             new Criterion() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_Birthdate }, Type = FieldDataType.Date },
                     },
                     Columns = new List<Column>() {
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_FirstName }, Type = FieldDataType.String },
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_LastName }, Type = FieldDataType.String },
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_Gender }, Type = FieldDataType.String },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_FirstName }, Type = FieldDataType.Text },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_LastName }, Type = FieldDataType.Text },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_Gender }, Type = FieldDataType.Text },
                             new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_Birthdate }, Type = FieldDataType.Date },
                             new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_AppointmentDate }, Type = FieldDataType.Date },
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_Id }, Type = FieldDataType.String },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_Id }, Type = FieldDataType.Text },
                     }
                 },
                 ArtifactSearching = new SearchingConfiguration()
@@ -355,19 +408,19 @@ namespace Solridex.InScribe.TrainingProxy
 
                             new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_AppointmentDate }, Type = FieldDataType.Date },
                             new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_AppointmentTime }, Type = FieldDataType.Time },
-                            new Column() { Label = ATTRIBUTE_Description, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_Description }, Type = FieldDataType.String },
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_Id }, Type = FieldDataType.String },
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_FullName }, Type = FieldDataType.String },
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_Gender }, Type = FieldDataType.String },
+                            new Column() { Label = ATTRIBUTE_Description, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_Description }, Type = FieldDataType.Text },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_Id }, Type = FieldDataType.Text },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_FullName }, Type = FieldDataType.Text },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_Gender }, Type = FieldDataType.Text },
                             new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENT, Attribute = ATTRIBUTE_Birthdate }, Type = FieldDataType.Date },
-                            new Column() { Label = "Location ID", Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_ClientLocationId }, Type = FieldDataType.String },
-                            new Column() { Label = "Location Name", Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_ClientLocationName }, Type = FieldDataType.String },
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_OrderNumber }, Type = FieldDataType.String },
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_UserField1 }, Type = FieldDataType.String },
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_UserField2 }, Type = FieldDataType.String },
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_UserField3 }, Type = FieldDataType.String },
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_UserField4 }, Type = FieldDataType.String },
-                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_UserField5 }, Type = FieldDataType.String },
+                            new Column() { Label = "Location ID", Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_ClientLocationId }, Type = FieldDataType.Text },
+                            new Column() { Label = "Location Name", Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_ClientLocationName }, Type = FieldDataType.Text },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_OrderNumber }, Type = FieldDataType.Text },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_UserField1 }, Type = FieldDataType.Text },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_UserField2 }, Type = FieldDataType.Text },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_UserField3 }, Type = FieldDataType.Text },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_UserField4 }, Type = FieldDataType.Text },
+                            new Column() { Label = null, Field = new Field() { Source = SOURCE_PATIENTVISIT, Attribute = ATTRIBUTE_UserField5 }, Type = FieldDataType.Text },
                     }
                 }
             };

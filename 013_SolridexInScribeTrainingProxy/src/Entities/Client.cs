@@ -70,7 +70,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_UsersURL is null)
-                    _UsersURL = Entities.TrainingModelUriFactory.GetClientUsersId(this.Id).ToLocationUri();
+                    _UsersURL = TrainingModelUriFactory.GetClientUsersId(this.Id).ToLocationUri();
                 return _UsersURL;
             }
             set => _UsersURL = value;
@@ -81,7 +81,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_DocumentTypesURL is null)
-                    _DocumentTypesURL = Entities.TrainingModelUriFactory.GetClientDocumentTypesId(this.Id).ToLocationUri();
+                    _DocumentTypesURL = TrainingModelUriFactory.GetClientDocumentTypesId(this.Id).ToLocationUri();
                 return _DocumentTypesURL;
             }
             set => _DocumentTypesURL = value;
@@ -92,7 +92,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_LocationsURL is null)
-                    _LocationsURL = Entities.TrainingModelUriFactory.GetClientLocationsId(this.Id).ToLocationUri();
+                    _LocationsURL = TrainingModelUriFactory.GetClientLocationsId(this.Id).ToLocationUri();
                 return _LocationsURL;
             }
             set => _LocationsURL = value;
@@ -103,7 +103,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_HeaderConfigurationsURL is null)
-                    _HeaderConfigurationsURL = Entities.TrainingModelUriFactory.GetClientHeaderConfigurationsId(this.Id).ToLocationUri();
+                    _HeaderConfigurationsURL = TrainingModelUriFactory.GetClientHeaderConfigurationsId(this.Id).ToLocationUri();
                 return _HeaderConfigurationsURL;
             }
             set => _HeaderConfigurationsURL = value;
@@ -114,7 +114,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_HeaderConfigurationSearchURL is null)
-                    _HeaderConfigurationSearchURL = Entities.TrainingModelUriFactory.GetClientHeaderConfigurationSearchId(this.Id).ToLocationUri();
+                    _HeaderConfigurationSearchURL = TrainingModelUriFactory.GetClientHeaderConfigurationSearchId(this.Id).ToLocationUri();
                 return _HeaderConfigurationSearchURL;
             }
             set => _HeaderConfigurationSearchURL = value;
@@ -127,7 +127,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
                 // The factory method drops the "Client" prefix but is still passed this client's
                 // Id.
                 if (_CompanyClientRelationshipURL is null)
-                    _CompanyClientRelationshipURL = Entities.TrainingModelUriFactory.GetCompanyClientRelationshipId(this.Id).ToLocationUri();
+                    _CompanyClientRelationshipURL = TrainingModelUriFactory.GetCompanyClientRelationshipId(this.Id).ToLocationUri();
                 return _CompanyClientRelationshipURL;
             }
             set => _CompanyClientRelationshipURL = value;
@@ -138,7 +138,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_DocumentTemplateInfoSearchURL is null)
-                    _DocumentTemplateInfoSearchURL = Entities.TrainingModelUriFactory.GetDocumentTemplateInfoSearchId(this.Id).ToLocationUri();
+                    _DocumentTemplateInfoSearchURL = TrainingModelUriFactory.GetDocumentTemplateInfoSearchId(this.Id).ToLocationUri();
                 return _DocumentTemplateInfoSearchURL;
             }
             set => _DocumentTemplateInfoSearchURL = value;
@@ -149,7 +149,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_DictationTemplateInfoSearchURL is null)
-                    _DictationTemplateInfoSearchURL = Entities.TrainingModelUriFactory.GetDictationTemplateInfoSearchId(this.Id).ToLocationUri();
+                    _DictationTemplateInfoSearchURL = TrainingModelUriFactory.GetDictationTemplateInfoSearchId(this.Id).ToLocationUri();
                 return _DictationTemplateInfoSearchURL;
             }
             set => _DictationTemplateInfoSearchURL = value;
@@ -160,7 +160,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_DocumentTypeLocationsURL is null)
-                    _DocumentTypeLocationsURL = Entities.TrainingModelUriFactory.GetDocumentTypeLocationsId(this.Id).ToLocationUri();
+                    _DocumentTypeLocationsURL = TrainingModelUriFactory.GetDocumentTypeLocationsId(this.Id).ToLocationUri();
                 return _DocumentTypeLocationsURL;
             }
             set => _DocumentTypeLocationsURL = value;
@@ -170,7 +170,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_DocumentTypeQAProgramsURL is null)
-                    _DocumentTypeQAProgramsURL = Entities.TrainingModelUriFactory.GetDocumentTypeQAProgramsId(this.Id).ToLocationUri();
+                    _DocumentTypeQAProgramsURL = TrainingModelUriFactory.GetDocumentTypeQAProgramsId(this.Id).ToLocationUri();
                 return _DocumentTypeQAProgramsURL;
             }
             set => _DocumentTypeQAProgramsURL = value;
@@ -183,7 +183,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
                 // The property name is plural while the factory method is singular; both refer to
                 // the same resource.
                 if (_CompanyUserClientPoolDefaultsURL is null)
-                    _CompanyUserClientPoolDefaultsURL = Entities.TrainingModelUriFactory.GetCompanyUserClientPoolDefaultId(this.Id).ToLocationUri();
+                    _CompanyUserClientPoolDefaultsURL = TrainingModelUriFactory.GetCompanyUserClientPoolDefaultId(this.Id).ToLocationUri();
                 return _CompanyUserClientPoolDefaultsURL;
             }
             set => _CompanyUserClientPoolDefaultsURL = value;
@@ -193,7 +193,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_LabelsURL is null)
-                    _LabelsURL = Entities.TrainingModelUriFactory.GetClientLabelsId(this.Id).ToLocationUri();
+                    _LabelsURL = TrainingModelUriFactory.GetClientLabelsId(this.Id).ToLocationUri();
                 return _LabelsURL;
             }
             set => _LabelsURL = value;
@@ -204,7 +204,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_TranscriptionTagsURL is null)
-                    _TranscriptionTagsURL = Entities.TrainingModelUriFactory.GetTranscriptionTagsId(this.Id).ToLocationUri();
+                    _TranscriptionTagsURL = TrainingModelUriFactory.GetTranscriptionTagsId(this.Id).ToLocationUri();
                 return _TranscriptionTagsURL;
             }
             set => _TranscriptionTagsURL = value;
@@ -215,7 +215,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_PatientsSearchURL is null)
-                    _PatientsSearchURL = Entities.TrainingModelUriFactory.GetPatientsSearchId(this.Id).ToLocationUri();
+                    _PatientsSearchURL = TrainingModelUriFactory.GetPatientsSearchId(this.Id).ToLocationUri();
                 return _PatientsSearchURL;
             }
             set => _PatientsSearchURL = value;
@@ -226,7 +226,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_AppointmentsSearchURL is null)
-                    _AppointmentsSearchURL = Entities.TrainingModelUriFactory.GetAppointmentsSearchId(this.Id).ToLocationUri();
+                    _AppointmentsSearchURL = TrainingModelUriFactory.GetAppointmentsSearchId(this.Id).ToLocationUri();
                 return _AppointmentsSearchURL;
             }
             set => _AppointmentsSearchURL = value;
@@ -237,7 +237,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_AssociatesSearchURL is null)
-                    _AssociatesSearchURL = Entities.TrainingModelUriFactory.GetAssociatesSearchId(this.Id).ToLocationUri();
+                    _AssociatesSearchURL = TrainingModelUriFactory.GetAssociatesSearchId(this.Id).ToLocationUri();
                 return _AssociatesSearchURL;
             }
             set => _AssociatesSearchURL = value;
@@ -248,7 +248,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_AssociateTypesURL is null)
-                    _AssociateTypesURL = Entities.TrainingModelUriFactory.GetAssociatesTypesId(this.Id).ToLocationUri();
+                    _AssociateTypesURL = TrainingModelUriFactory.GetAssociatesTypesId(this.Id).ToLocationUri();
                 return _AssociateTypesURL;
             }
             set => _AssociateTypesURL = value;
@@ -259,7 +259,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_ClientSettingsURL is null)
-                    _ClientSettingsURL = Entities.TrainingModelUriFactory.GetClientSettingsId(this.Id).ToLocationUri();
+                    _ClientSettingsURL = TrainingModelUriFactory.GetClientSettingsId(this.Id).ToLocationUri();
                 return _ClientSettingsURL;
             }
             set => _ClientSettingsURL = value;
@@ -276,7 +276,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_DocumentTypeGroupsURL is null)
-                    _DocumentTypeGroupsURL = Entities.TrainingModelUriFactory.GetDocumentTypeGroupsId(this.Id).ToLocationUri();
+                    _DocumentTypeGroupsURL = TrainingModelUriFactory.GetDocumentTypeGroupsId(this.Id).ToLocationUri();
                 return _DocumentTypeGroupsURL;
             }
             set => _DocumentTypeGroupsURL = value;
@@ -287,7 +287,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_ProblemListCategoriesURL is null)
-                    _ProblemListCategoriesURL = Entities.TrainingModelUriFactory.GetProblemListCategoriesId(this.Id).ToLocationUri();
+                    _ProblemListCategoriesURL = TrainingModelUriFactory.GetProblemListCategoriesId(this.Id).ToLocationUri();
                 return _ProblemListCategoriesURL;
             }
             set => _ProblemListCategoriesURL = value;
@@ -298,7 +298,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_PatientsURL is null)
-                    _PatientsURL = Entities.TrainingModelUriFactory.GetClientPatientsId(this.Id).ToLocationUri();
+                    _PatientsURL = TrainingModelUriFactory.GetClientPatientsId(this.Id).ToLocationUri();
                 return _PatientsURL;
             }
             set => _PatientsURL = value;
@@ -309,7 +309,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_PatientLettersURL is null)
-                    _PatientLettersURL = Entities.TrainingModelUriFactory.GetPatientLettersId(this.Id).ToLocationUri();
+                    _PatientLettersURL = TrainingModelUriFactory.GetPatientLettersId(this.Id).ToLocationUri();
                 return _PatientLettersURL;
             }
             set => _PatientLettersURL = value;
@@ -320,7 +320,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get
             {
                 if (_ArtifactSearchURL is null)
-                    _ArtifactSearchURL = Entities.TrainingModelUriFactory.GetArtifactsSearchId(this.Id).ToLocationUri();
+                    _ArtifactSearchURL = TrainingModelUriFactory.GetArtifactsSearchId(this.Id).ToLocationUri();
                 return _ArtifactSearchURL;
             }
             set => _ArtifactSearchURL = value;
@@ -331,7 +331,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
             get 
             {
                 if (_DocumentTypesPatientLettersURL is null)
-                    _DocumentTypesPatientLettersURL = Entities.TrainingModelUriFactory.GetDocumentTypesPatientLettersId(this.Id).ToLocationUri();
+                    _DocumentTypesPatientLettersURL = TrainingModelUriFactory.GetDocumentTypesPatientLettersId(this.Id).ToLocationUri();
                 return _DocumentTypesPatientLettersURL; 
             }
             set => _DocumentTypesPatientLettersURL = value;
@@ -344,7 +344,7 @@ namespace Solridex.InScribe.TrainingProxy.Entities
                 // Gives the location of the client's AddressConfiguration record, which builds its
                 // own URL from its own Id.
                 if (_AddressConfigurationURL is null)
-                    _AddressConfigurationURL = Entities.TrainingModelUriFactory.GetClientAddressConfigurationId(this.Id).ToLocationUri();
+                    _AddressConfigurationURL = TrainingModelUriFactory.GetClientAddressConfigurationId(this.Id).ToLocationUri();
                 return _AddressConfigurationURL;
             }
             set => _AddressConfigurationURL = value;

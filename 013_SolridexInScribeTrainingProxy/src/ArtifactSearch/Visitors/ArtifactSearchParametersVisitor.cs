@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using Solridex.InScribe.TrainingProxy.Fields.Visitors;
+using Solridex.Model.HeaderConfiguration.DataVisitors;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Fields;
 
@@ -31,12 +31,12 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
         public ArtifactSearchParametersVisitor(Uri clientId, TraceSource traceSource)
         {
             this.traceSource = traceSource;
-            dateDataVisitor = new DateDataVisitor();
-            stringDataVisitor = new StringDataVisitor();
-            integerDataVisitor = new IntegerDataVisitor();
-            momentDataVisitor = new MomentDataVisitor();
+            dateDataVisitor = DateDataVisitor.Instance;
+            stringDataVisitor = StringDataVisitor.Instance;
+            integerDataVisitor = IntegerDataVisitor.Instance;
+            momentDataVisitor = MomentDataVisitor.Instance;
 
-            uriDataVisitor = new UriDataVisitor();
+            uriDataVisitor = UriDataVisitor.Instance;
             SearchParameters = new ArtifactSearchParameters
             {
                 Client = clientId
@@ -112,7 +112,7 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
                     break;
                 }
 
-                case PatientFieldProperty.PatientId:
+                case PatientFieldProperty.Id:
                 {
                     var patientId = data.ApplyVisitor(stringDataVisitor);
                     SearchParameters.PatientID = patientId;
@@ -123,7 +123,7 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
 
                 // Unlike the other date cases, a null date is neither copied nor counted, which
                 // leaves HasCriteria as it was.
-                case PatientFieldProperty.PatientAppointmentDate:
+                case PatientFieldProperty.AppointmentDate:
                 {
                     var patientAppointmentDate = data.ApplyVisitor(dateDataVisitor);
                     if (patientAppointmentDate != null)
@@ -138,7 +138,7 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
                     break;
                 }
 
-                case PatientFieldProperty.PatientFullname:
+                case PatientFieldProperty.FullName:
                 {
                     var result = data.ApplyVisitor(stringDataVisitor);
                     SearchParameters.Fullname = result;
@@ -147,7 +147,7 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
                     break;
                 }
 
-                // Properties without a case here, such as PatientAppointmentDatetime, which the
+                // Properties without a case here, such as AppointmentTime, which the
                 // results visitor does handle, make the whole search unusable rather than being
                 // ignored.
                 default:
@@ -208,7 +208,7 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
                     break;
                 }
 
-                case PatientVisitFieldProperty.AdmitDate:
+                case PatientVisitFieldProperty.AdmissionDate:
                 {
                     var result = data.ApplyVisitor(dateDataVisitor);
                     SearchParameters.AppointmentAdmissionDate = result;
@@ -217,7 +217,7 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
                     break;
                 }
 
-                case PatientVisitFieldProperty.Age:
+                case PatientVisitFieldProperty.PatientAge:
                 {
                     var patientAge = data.ApplyVisitor(integerDataVisitor);
                     SearchParameters.Age = patientAge;

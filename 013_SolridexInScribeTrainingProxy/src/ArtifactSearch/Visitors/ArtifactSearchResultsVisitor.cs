@@ -51,19 +51,19 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
                 case PatientFieldProperty.Gender:
                     return FieldDataFactory.CreateTextFieldData(field, patient?.Gender);
 
-                case PatientFieldProperty.PatientId:
+                case PatientFieldProperty.Id:
                     return FieldDataFactory.CreateTextFieldData(field, patient?.Code);
 
                 case PatientFieldProperty.LastName:
                     return FieldDataFactory.CreateTextFieldData(field, patient?.LastName);
 
-                case PatientFieldProperty.PatientAppointmentDate:
+                case PatientFieldProperty.AppointmentDate:
                     return FieldDataFactory.CreateDateFieldData(field, patient?.AppointmentDate);
 
-                case PatientFieldProperty.PatientFullname:
+                case PatientFieldProperty.FullName:
                     return FieldDataFactory.CreateTextFieldData(field, patient?.FullName);
 
-                case PatientFieldProperty.PatientAppointmentDatetime:
+                case PatientFieldProperty.AppointmentTime:
                     // The same AppointmentDate feeds both the date field and this time-of-day
                     // field.
                     return FieldDataFactory.CreateTimeFieldData(field, patient?.AppointmentDate);
@@ -87,7 +87,7 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
 
             switch (field.Property)
             {
-                case PatientVisitFieldProperty.AppointmentTimestamp:
+                case PatientVisitFieldProperty.AppointmentDateAndTime:
                     return FieldDataFactory.CreateMomentFieldData(field, visit?.AppointmentDate);
 
                 case PatientVisitFieldProperty.AppointmentDate:
@@ -99,32 +99,30 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
                 case PatientVisitFieldProperty.OrderNumber:
                     return FieldDataFactory.CreateTextFieldData(field, visit?.OrderNumber);
 
-                // StateProvince through PatientStatusCode read the visit's numbered user fields in
-                // order, UserField1 to UserField5; reordering these cases changes what is shown.
-                case PatientVisitFieldProperty.StateProvince:
+                case PatientVisitFieldProperty.UserField1:
                     return FieldDataFactory.CreateTextFieldData(field, visit?.UserField1);
 
-                case PatientVisitFieldProperty.PatientCategory:
+                case PatientVisitFieldProperty.UserField2:
                     return FieldDataFactory.CreateTextFieldData(field, visit?.UserField2);
 
-                case PatientVisitFieldProperty.PatientCategoryCode:
+                case PatientVisitFieldProperty.UserField3:
                     return FieldDataFactory.CreateTextFieldData(field, visit?.UserField3);
 
-                case PatientVisitFieldProperty.PatientStatus:
+                case PatientVisitFieldProperty.UserField4:
                     return FieldDataFactory.CreateTextFieldData(field, visit?.UserField4);
 
-                case PatientVisitFieldProperty.PatientStatusCode:
+                case PatientVisitFieldProperty.UserField5:
                     return FieldDataFactory.CreateTextFieldData(field, visit?.UserField5);
 
-                case PatientVisitFieldProperty.ApptType:
+                case PatientVisitFieldProperty.Description:
                     return FieldDataFactory.CreateTextFieldData(field, visit?.Description);
 
-                case PatientVisitFieldProperty.LocationID:
+                case PatientVisitFieldProperty.ClientLocationId:
                     // Shows the location's own LocationId, not the visit's Location value used for
                     // the lookup.
                     return FieldDataFactory.CreateIntegerFieldData(field, location?.LocationId);
 
-                case PatientVisitFieldProperty.Location:
+                case PatientVisitFieldProperty.ClientLocationName:
                     return FieldDataFactory.CreateTextFieldData(field, location?.Name);
 
                 case PatientVisitFieldProperty.AccountNumber:
@@ -145,18 +143,16 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
                 case PatientVisitFieldProperty.Floor:
                     return FieldDataFactory.CreateTextFieldData(field, visit?.Floor);
 
-                case PatientVisitFieldProperty.Wing:
-                    // Wing is filled from the visit's Bed value.
+                case PatientVisitFieldProperty.Bed:
                     return FieldDataFactory.CreateTextFieldData(field, visit?.Bed);
 
-                case PatientVisitFieldProperty.AdmitDate:
+                case PatientVisitFieldProperty.AdmissionDate:
                     return FieldDataFactory.CreateDateFieldData(field, visit?.AdmitDate);
 
                 case PatientVisitFieldProperty.DischargeDate:
                     return FieldDataFactory.CreateDateFieldData(field, visit?.DischargeDate);
 
-                case PatientVisitFieldProperty.ImagingCenter:
-                    // ImagingCenter is filled from the visit's PatientClass value.
+                case PatientVisitFieldProperty.PatientClass:
                     return FieldDataFactory.CreateTextFieldData(field, visit?.PatientClass);
 
                 case PatientVisitFieldProperty.PatientType:
@@ -167,7 +163,7 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
 
                 // Age is worked out from the appointment date rather than today, so it is the age
                 // at the visit; if either date is missing the field holds null instead of failing.
-                case PatientVisitFieldProperty.Age:
+                case PatientVisitFieldProperty.PatientAge:
                     var patientVisit = visit?.AppointmentDate;
                     var patientBirthDate = patient?.Birthdate;
                     // Both dates are needed; with a birth date of 1980-06-15 and a visit on
@@ -193,13 +189,13 @@ namespace Solridex.InScribe.TrainingProxy.ArtifactSearch.Visitors
                 case OrderFieldProperty.OrderNumber:
                     return FieldDataFactory.CreateTextFieldData(field, patientOrder?.OrderNumber);
 
-                case OrderFieldProperty.Name:
+                case OrderFieldProperty.Description:
                     return FieldDataFactory.CreateTextFieldData(field, patientOrder?.Description);
 
-                case OrderFieldProperty.Physician:
+                case OrderFieldProperty.OrderingPhysician:
                     return FieldDataFactory.CreateTextFieldData(field, patientOrder?.OrderingPhysician);
 
-                case OrderFieldProperty.Status:
+                case OrderFieldProperty.OrderStatus:
                     // Status shows the raw status code.
                     return FieldDataFactory.CreateTextFieldData(field, patientOrder?.OrderStatusCode);
 
