@@ -7,7 +7,6 @@ using Solridex.Editor.TelerikEx.QT;
 using Solridex.Editor.TelerikEx.Utils;
 using Solridex.Editor.TelerikEx.VoiceCursor;
 using Telerik.Windows.Documents;
-using Telerik.Windows.Documents.DocumentStructure;
 using Telerik.Windows.Documents.FormatProviders.Xaml;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;

@@ -191,83 +191,6 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
         typeof(TelerikEditor),
         new PropertyMetadata(false, IsScaytEnabledPropertyChanged));
 
-    public AutoTextSettings AutoTextSettings
-    {
-        get => (AutoTextSettings) GetValue(AutoTextSettingsProperty);
-        set => SetValue(AutoTextSettingsProperty, value);
-    }
-
-    public bool IsAutoCapitalizationEnabled
-    {
-        get => (bool) GetValue(IsAutoCapitalizationEnabledProperty);
-        set => SetValue(IsAutoCapitalizationEnabledProperty, value);
-    }
-
-    public SelectionState Selection
-    {
-        get => (SelectionState) GetValue(SelectionProperty);
-        set => SetValue(SelectionProperty, value);
-    }
-
-    public double ZoomLevel
-    {
-        get => (double) GetValue(ZoomLevelProperty);
-        set => SetValue(ZoomLevelProperty, value);
-    }
-
-    public bool ControlLeftMovesToBeginningOfPreviousWord
-    {
-        get => (bool) GetValue(ControlLeftMovesToBeginningOfPreviousWordProperty);
-        set => SetValue(ControlLeftMovesToBeginningOfPreviousWordProperty, value);
-    }
-
-    public bool ControlRightMovesToBeginningOfNextWord
-    {
-        get => (bool) GetValue(ControlRightMovesToBeginningOfNextWordProperty);
-        set => SetValue(ControlRightMovesToBeginningOfNextWordProperty, value);
-    }
-
-    public bool IsCopyPriorTranscriptionAsQTEnabled
-    {
-        get => (bool) GetValue(IsCopyPriorTranscriptionAsQTEnabledProperty);
-        set => SetValue(IsCopyPriorTranscriptionAsQTEnabledProperty, value);
-    }
-
-    public bool IsDoubleSpaceAfterSentenceEnabled
-    {
-        get => (bool) GetValue(IsDoubleSpaceAfterSentenceEnabledProperty);
-        set => SetValue(IsDoubleSpaceAfterSentenceEnabledProperty, value);
-    }
-
-    public SpellcheckSettings SpellcheckSettings
-    {
-        get => (SpellcheckSettings) GetValue(SpellcheckSettingsProperty);
-        set => SetValue(SpellcheckSettingsProperty, value);
-    }
-
-    public IEnumerable<DictionaryFile> SpellcheckDictionaries
-    {
-        get => (IEnumerable<DictionaryFile>) GetValue(SpellcheckDictionariesProperty);
-        set => SetValue(SpellcheckDictionariesProperty, value);
-    }
-
-    public bool DisableCopyPaste
-    {
-        get => (bool) GetValue(DisableCopyPasteProperty);
-        set => SetValue(DisableCopyPasteProperty, value);
-    }
-
-    public object ClipboardManager
-    {
-        get => GetValue(ClipboardManagerProperty);
-        set => SetValue(ClipboardManagerProperty, value);
-    }
-
-    public bool IsScaytEnabled
-    {
-        get => (bool) GetValue(IsScaytEnabledProperty);
-        set => SetValue(IsScaytEnabledProperty, value);
-    }
 
     /// <summary>
     /// Evaluates to 5000 milliseconds, the time span searched on each side of a position.
@@ -307,29 +230,6 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
         new PropertyMetadata(VoiceCursorSearchDirection.Backward,
             VoiceCursorSearchDirectionPropertyPropertyChanged));
 
-    public bool IsVoiceCursorAttached
-    {
-        get => (bool) GetValue(IsVoiceCursorAttachedProperty);
-        set => SetValue(IsVoiceCursorAttachedProperty, value);
-    }
-
-    public Color VoiceCursorColor
-    {
-        get => (Color) GetValue(VoiceCursorColorProperty);
-        set => SetValue(VoiceCursorColorProperty, value);
-    }
-
-    public Color VoiceCursorBorderColor
-    {
-        get => (Color) GetValue(VoiceCursorBorderColorProperty);
-        set => SetValue(VoiceCursorBorderColorProperty, value);
-    }
-
-    public VoiceCursorSearchDirection VoiceCursorSearchDirection
-    {
-        get => (VoiceCursorSearchDirection) GetValue(VoiceCursorSearchDirectionProperty);
-        set => SetValue(VoiceCursorSearchDirectionProperty, value);
-    }
 
     /// <summary>
     /// Runs once per AppDomain, before the first instance is created or any static member is used.

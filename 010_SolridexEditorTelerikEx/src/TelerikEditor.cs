@@ -65,8 +65,6 @@ namespace Solridex.Editor.TelerikEx
 
         private AutoTextLogic _autoTextLogic;
 
-        public static readonly DependencyProperty AutoTextSettingsProperty =
-            Common.DependencyPropertyFactory.RegisterDependencyProperty<TelerikEditor>("AutoTextSettings", default(AutoTextSettings), IsAutoTextSettingsPropertyPropertyChanged);
 
         #endregion AutoText
 
@@ -74,18 +72,6 @@ namespace Solridex.Editor.TelerikEx
 
         private const string REMOVE_ALL_FIELDS_UNDO_UNIT_NAME = "Remove All Fields";
 
-        private static readonly IEnumerable<ClipboardHandler> DefaultClipboardHandlers =
-            ClipboardManager.Manager.Handlers;
-        /// <summary>
-        /// The same handler list with the RTF handler left out, so clipboard exchange cannot go
-        /// through RTF when this set is in use.
-        /// </summary>
-        private static readonly IEnumerable<ClipboardHandler> SolridexClipboardHandlers = ClipboardManager.Manager.Handlers.Where(h => h is not RtfClipboardHandler);
-
-        public static readonly RoutedUICommand ReportDisabledCommand =
-            new RoutedUICommand("Exception", "Exception", typeof(TelerikEditor));
-
-        protected static readonly TraceSource s_editorTraceSource = Common.EditorTracing.EditorTrace;
 
         #endregion Fields
 
@@ -104,32 +90,11 @@ namespace Solridex.Editor.TelerikEx
 
         #region Regex
 
-        /// <summary>
-        /// Matches a bracketed number of one to three digits. The number may have a single decimal
-        /// digit or a trailing dot, and may be followed by any character and two digits, e.g.
-        /// "[12]", "[12.5]" or "[123.:45]".
-        /// </summary>
-        private static readonly Regex VALID_MSECTIME_FIELDS_REGEX = new Regex(@"\[(\d{1,3}|\d{1,3}\.\d{1}|\d{1,3}\.)(.\d{2})?\]");
-        // SECTION_START_REGEX captures the root section title tag, eg. <title>, or any child section title
-        private static readonly Regex SECTION_START_REGEX = new Regex(@"(?m)<(?!\/)\s*title\s*(?:[^>]*)>");
-        // SECTION_END_REGEX captures the ending section title tag of an open section, eg. </title>
-        private static readonly Regex SECTION_END_REGEX = new Regex(@"(?m)<\s*\/\s*title\s*(?:[^>]*)>");
 
         #endregion Regex
 
         #region Dependency Properties
 
-        public static readonly DependencyProperty IsAutoCapitalizationEnabledProperty;
-        public static readonly DependencyProperty SelectionProperty;
-        public static readonly DependencyProperty ZoomLevelProperty;
-        public static readonly DependencyProperty ControlLeftMovesToBeginningOfPreviousWordProperty;
-        public static readonly DependencyProperty ControlRightMovesToBeginningOfNextWordProperty;
-        public static readonly DependencyProperty IsCopyPriorTranscriptionAsQTEnabledProperty;
-        public static readonly DependencyProperty IsDoubleSpaceAfterSentenceEnabledProperty;
-        public static readonly DependencyProperty SpellcheckSettingsProperty;
-        public static readonly DependencyProperty SpellcheckDictionariesProperty;
-        public static readonly DependencyProperty DisableCopyPasteProperty;
-        public static readonly DependencyProperty ClipboardManagerProperty;
 
         #endregion Dependency Properties
 
@@ -137,8 +102,6 @@ namespace Solridex.Editor.TelerikEx
 
         internal ScaytManager _scaytManager;
 
-        public static readonly DependencyProperty IsScaytEnabledProperty =
-            DependencyPropertyFactory.RegisterDependencyProperty<TelerikEditor>("IsScaytEnabled", false, OnIsScaytEnabledChanged);
 
         #endregion Scayt Spellcheck
 
@@ -156,23 +119,9 @@ namespace Solridex.Editor.TelerikEx
         private VoiceCursorSearchDirection _voiceCursorSearchDirection;
         //constant for Left and Right Voice Cursor search
 
-        private static readonly double VR_SEARCH_LEFT_RIGHT_MAX_TIME_DISTANCE;
         private double firstAsrSpanStartTime;
         private double lastAsrSpanStartTime;
 
-        public static readonly DependencyProperty IsVoiceCursorAttachedProperty =
-           DependencyPropertyFactory.RegisterDependencyProperty<TelerikEditor>("IsVoiceCursorAttached", default(bool),
-                                                                       OnIsVoiceCursorAttachedChanged, OnIsVoiceCursorAttachedCoerced);
-
-        public static readonly DependencyProperty VoiceCursorColorProperty =
-            DependencyPropertyFactory.RegisterDependencyProperty<TelerikEditor>("VoiceCursorColor", default(Color?));
-
-        public static readonly DependencyProperty VoiceCursorBorderColorProperty =
-            DependencyPropertyFactory.RegisterDependencyProperty<TelerikEditor>("VoiceCursorBorderColor", default(Color?));
-        
-        public static readonly DependencyProperty VoiceCursorSearchDirectionProperty = 
-            DependencyPropertyFactory.RegisterDependencyProperty<TelerikEditor>("VoiceCursorSearchDirection", VoiceCursorSearchDirection.Left,
-                                                                       OnVoiceCursorSearchDirectionChanged, OnVoiceCursorSearchDirectionCoerced);
 
         #endregion VoiceCursor
 

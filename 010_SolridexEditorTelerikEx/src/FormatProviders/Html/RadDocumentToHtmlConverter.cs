@@ -14,6 +14,7 @@ using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Lists;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.Model.Styles;
+using BaselineAlignment = Telerik.Windows.Documents.Model.BaselineAlignment;
 
 
 namespace Solridex.Editor.TelerikEx.FormatProviders.Html

@@ -76,7 +76,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
             if (action == VisitorAction.Stop)
                 return false;
 
-            if (action == VisitorAction.VisitChildren)
+            if (action == VisitorAction.Continue)
             {
                 if (_node.ChildNodes.Count > 0)
                 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Solridex.Editor.Common.Extensions;
 using Solridex.Editor.TelerikEx.FormatProviders.Cda.Model;
 
 using Telerik.Windows.Documents.Model;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Solridex.Editor.Common.Extensions;
 using Solridex.Editor.TelerikEx.FormatProviders.Cda.Model;
 
 using DocumentTable = Telerik.Windows.Documents.Model.Table;

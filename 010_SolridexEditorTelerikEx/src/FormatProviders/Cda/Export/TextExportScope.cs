@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Solridex.Editor.Common.Extensions;
 
 using Telerik.Windows.Documents.Model;
 

@@ -1,0 +1,91 @@
+// Stand-in for Telerik's UI layers (Telerik.Windows.Documents.UI.Layers): decoration layers that
+// draw over the document view. With no rendering, a layer only collects the elements it adds;
+// the update context hands it the laid-out boxes of the document.
+using System.Windows;
+using System.Windows.Controls;
+using Telerik.Windows.Documents.Layout;
+using Telerik.Windows.Documents.Model;
+
+namespace Telerik.Windows.Documents.UI.Layers
+{
+    public abstract class DecorationUILayerBase
+    {
+        private readonly List<UIElement> _elements = new();
+
+        public abstract string Name { get; }
+
+        public Canvas Container { get; } = new Canvas();
+
+        public IEnumerable<UIElement> DecorationElements => _elements;
+
+        public virtual void UpdateUIViewPortOverride(UILayerUpdateContext context)
+        {
+        }
+
+        /// <summary>Clears what the layer drew last and asks it to draw for the context.</summary>
+        public void UpdateUIViewPort(UILayerUpdateContext context)
+        {
+            ClearDecorations();
+            UpdateUIViewPortOverride(context);
+        }
+
+        protected void AddDecorationElement(UIElement element)
+        {
+            _elements.Add(element);
+            Container.Children.Add(element);
+        }
+
+        protected void ClearDecorations()
+        {
+            _elements.Clear();
+            Container.Children.Clear();
+        }
+    }
+
+    public interface IUILayerPresenter
+    {
+        object Owner { get; }
+    }
+
+    public class UILayerUpdateContext
+    {
+        private readonly RadDocument _document;
+
+        public UILayerUpdateContext(RadDocument document, IUILayerPresenter presenter, Rect viewPort)
+        {
+            _document = document;
+            Presenter = presenter;
+            ViewPort = viewPort;
+        }
+
+        public IUILayerPresenter Presenter { get; }
+
+        public Rect ViewPort { get; }
+
+        public SectionLayoutBox CurrentSectionBox => new() { AssociatedDocumentElement = _document?.Sections.First, BoundingRectangle = new RectangleF(0, 0, (float)ViewPort.Width, (float)ViewPort.Height) };
+
+        /// <summary>Every laid-out box of type T (all boxes count as visible).</summary>
+        public IEnumerable<T> GetVisibleLayoutBoxes<T>() where T : LayoutBox => GetVisibleLayoutBoxes<T>(_ => true);
+
+        public IEnumerable<T> GetVisibleLayoutBoxes<T>(Func<T, bool> filter) where T : LayoutBox
+        {
+            if (_document == null) return Enumerable.Empty<T>();
+            return _document.Layout.Lines.Values.SelectMany(l => l).OfType<T>().Where(filter).ToList();
+        }
+    }
+
+    /// <summary>The layers the editor has registered for observation.</summary>
+    public static class CustomUILayersBuilder
+    {
+        private static readonly List<DecorationUILayerBase> Layers = new();
+
+        public static void RegisterObservableUILayer(DecorationUILayerBase layer)
+        {
+            if (!Layers.Contains(layer)) Layers.Add(layer);
+        }
+
+        public static void UnregisterObservableUILayer(DecorationUILayerBase layer) => Layers.Remove(layer);
+
+        public static IEnumerable<DecorationUILayerBase> GetObservableUILayers() => Layers.ToList();
+    }
+}
