@@ -340,7 +340,7 @@ namespace Solridex.InScribe.Subsystems.ConnectionSettings
 					throw new InvalidOperationException("Unable to read settings.");
 				}
 
-				var serializer = new ConnectionSettingsXmlObjectSerializer();
+				Solridex.Core.IXmlSerializer<ConnectionSettings> serializer = new ConnectionSettingsXmlObjectSerializer();
 
 				return await serializer.DeserializeAsync(xmlReader);
 			}
@@ -357,7 +357,7 @@ namespace Solridex.InScribe.Subsystems.ConnectionSettings
 				{
 					using (var xmlWriter = XmlWriter.Create(dataStream, new XmlWriterSettings { Indent = true, Async = true }))
 					{
-						var serializer = new ConnectionSettingsXmlObjectSerializer();
+						Solridex.Core.IXmlSerializer<ConnectionSettings> serializer = new ConnectionSettingsXmlObjectSerializer();
 						// The root element is written here, so the serializer writes only its
 						// content. Disposing the writer closes the root and flushes into the
 						// stream before it is handed on.

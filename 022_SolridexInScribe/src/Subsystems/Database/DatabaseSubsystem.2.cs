@@ -9,42 +9,6 @@ using System.Xml;
 public partial class DatabaseSubsystem
 {
     /// <summary>
-    /// One table per record kind, keyed by the record's Id. The load step fills each table with the
-    /// indexer, so each table holds at most one record per Id. GetEntityCount reads every table, so
-    /// none of them may be null when it runs.
-    /// </summary>
-    private Dictionary<Uri, Entities.Client> entitiesClient;
-    private Dictionary<Uri, Entities.ClientUser> entitiesClientUser;
-    private Dictionary<Uri, Entities.ClientLocation> entitiesClientLocation;
-    private Dictionary<Uri, Entities.ClientDocumentType> entitiesClientDocumentType;
-    private Dictionary<Uri, Entities.ClientAssociate> entitiesClientAssociate;
-    private Dictionary<Uri, Entities.Company> entitiesCompany;
-    private Dictionary<Uri, Entities.CompanyUser> entitiesCompanyUser;
-    private Dictionary<Uri, Entities.CompanyUserSettings> entitiesCompanyUserSettings;
-    private Dictionary<Uri, Entities.ClientLabels> entitiesClientLabels;
-    private Dictionary<Uri, Entities.TranscriptionTag> entitiesTranscriptionTag;
-    private Dictionary<Uri, Entities.CompanyPasswordComplexitySettings> entitiesCompanyPasswordComplexitySettings;
-    private Dictionary<Uri, Entities.ClientAssociateType> entitiesClientAssociateType;
-    private Dictionary<Uri, Entities.CompanyClientRelationship> entitiesCompanyClientRelationship;
-    private Dictionary<Uri, Entities.ClientPoolSettings> entitiesClientPoolSettings;
-    private Dictionary<Uri, Entities.ClientUserDictationTemplate> entitiesClientUserDictationTemplate;
-    private Dictionary<Uri, Entities.ClientUserDocumentTemplate> entitiesClientUserDocumentTemplate;
-    private Dictionary<Uri, Entities.CompanyQAProgram> entitiesCompanyQAProgram;
-    private Dictionary<Uri, Entities.CompanyQACategory> entitiesCompanyQACategory;
-    private Dictionary<Uri, Entities.CompanyQARating> entitiesCompanyQARating;
-    private Dictionary<Uri, Entities.ClientSettings> entitiesClientSettings;
-    private Dictionary<Uri, Entities.ClientUserSettings> entitiesClientUserSettings;
-    private Dictionary<Uri, Entities.ClientDocumentTypeSettings> entitiesClientDocumentTypeSettings;
-    private Dictionary<Uri, Entities.ClientDocumentTypeLocation> entitiesClientDocumentTypeLocation;
-    private Dictionary<Uri, Entities.ClientDocumentTypeProgram> entitiesClientDocumentTypeProgram;
-    private Dictionary<Uri, Entities.ClientProblemListCategory> entitiesClientProblemListCategory;
-    private Dictionary<Uri, Entities.ClientPatientLetter> entitiesClientPatientLetter;
-    private Dictionary<Uri, Entities.ClientDocumentTypeGroup> entitiesClientDocumentTypeGroup;
-    private Dictionary<Uri, Entities.CompanySupportInformation> entitiesCompanySupportInformation;
-    private Dictionary<Uri, Entities.HeaderConfigurationContainer> entitiesHeaderConfigurationContainer;
-    private Dictionary<Uri, Entities.ClientAddressConfiguration> entitiesClientAddressConfiguration;
-
-    /// <summary>
     /// Total number of cached records across every table. Each table counts distinct Ids, so
     /// records that shared an Id on load count once. The leading and trailing zeros only make every
     /// table line alike. For example, 3 clients, 12 client users and no other records give 15.

@@ -1,6 +1,9 @@
 using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.ShadowSync.Model;
+using Client = Solridex.InScribe.Subsystems.Database.Entities.Client;
+using ClientUser = Solridex.InScribe.Subsystems.Database.Entities.ClientUser;
+using TranscriptionTag = Solridex.InScribe.Subsystems.Database.Entities.TranscriptionTag;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -19,6 +19,9 @@ namespace Solridex.InScribe.Subsystems.Database
         private readonly byte[] iv = new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
         private string databaseFilePath = default!;
 
+        // One table per record kind, keyed by the record's Id. The load step fills each table with the
+        // indexer, so each table holds at most one record per Id. GetEntityCount reads every table, so
+        // none of them may be null when it runs.
         private Dictionary<Uri, Client> entitiesClient = [];
         private Dictionary<Uri, ClientUser> entitiesClientUser = [];
         private Dictionary<Uri, ClientLocation> entitiesClientLocation = [];

@@ -17,7 +17,7 @@ namespace Solridex.InScribe.Subsystems.Job
         /// Null whenever no job is active. Only ActivateJobAsync sets it, and only
         /// OnDeactivateJobAsync clears it.
         /// </summary>
-        private Model.Job currentJob;
+        private Job currentJob;
 
         /// <summary>
         /// A set, so the same sink is held once. Equality follows the sink type's own Equals and
@@ -27,7 +27,7 @@ namespace Solridex.InScribe.Subsystems.Job
         /// <summary>
         /// Keyed by Job.LocalId, so a LocalId appears at most once.
         /// </summary>
-        private Dictionary<Guid, Model.Job> jobDictionary = new Dictionary<Guid, Model.Job>();
+        private Dictionary<Guid, Job> jobDictionary = new Dictionary<Guid, Job>();
         /// <summary>
         /// Maps a removed job's RemoteId to the time it was removed. PurgeRecentJobs ages entries
         /// out by that time.
@@ -105,29 +105,29 @@ namespace Solridex.InScribe.Subsystems.Job
         }
 
         /// <summary>
-        /// Gets the currently active <see cref="Model.Job"/> object.
+        /// Gets the currently active <see cref="Job"/> object.
         /// </summary>
-        /// <returns>The currently active <see cref="Model.Job"/> object. Will return null if not set.</returns>
-        public Model.Job GetCurrentJob()
+        /// <returns>The currently active <see cref="Job"/> object. Will return null if not set.</returns>
+        public Job GetCurrentJob()
         {
             return currentJob;
         }
 
         /// <summary>
-        /// Gets the list of loaded <see cref="Model.Job"/> objects.
+        /// Gets the list of loaded <see cref="Job"/> objects.
         /// </summary>
-        /// <returns>The array of loaded <see cref="Model.Job"/> objects.</returns>
-        public Model.Job[] GetLoadedJobs()
+        /// <returns>The array of loaded <see cref="Job"/> objects.</returns>
+        public Job[] GetLoadedJobs()
         {
             // A copy, so later adds and removes do not change the returned array.
             return jobDictionary.Values.ToArray();
         }
 
         /// <summary>
-        /// Gets the list of <see cref="Model.Job"/> objects marked as incomplete.
+        /// Gets the list of <see cref="Job"/> objects marked as incomplete.
         /// </summary>
-        /// <returns>The array of <see cref="Model.Job"/> objects marked as incomplete.</returns>
-        public Model.Job[] GetIncompleteJobs()
+        /// <returns>The array of <see cref="Job"/> objects marked as incomplete.</returns>
+        public Job[] GetIncompleteJobs()
         {
             // Filters on IsDone, which the complete and uncomplete methods set. This is separate
             // from HasTranscription, used below.
@@ -135,16 +135,16 @@ namespace Solridex.InScribe.Subsystems.Job
         }
 
         /// <summary>
-        /// Gets the list of <see cref="Model.Job"/>s that do not have a completed transcription.
+        /// Gets the list of <see cref="Job"/>s that do not have a completed transcription.
         /// </summary>
-        /// <returns>The array of <see cref="Model.Job"/> objects with no completed transcription document.</returns>
-        public Model.Job[] GetUntranscribedJobs()
+        /// <returns>The array of <see cref="Job"/> objects with no completed transcription document.</returns>
+        public Job[] GetUntranscribedJobs()
         {
             return jobDictionary.Values.Where(i => i.HasTranscription == false).ToArray();
         }
 
         /// <summary>
-        /// Gets the list of recent <see cref="Uri"/> that identify an <see cref="Model.Job"/>.
+        /// Gets the list of recent <see cref="Uri"/> that identify an <see cref="Job"/>.
         /// </summary>
         /// <returns>The array of recent <see cref="Uri"/>.</returns>
         public List<Uri> GetRecentJobs()
@@ -153,36 +153,36 @@ namespace Solridex.InScribe.Subsystems.Job
         }
 
         /// <summary>
-        /// Gets the <see cref="Model.Job"/> for the specified localId.
+        /// Gets the <see cref="Job"/> for the specified localId.
         /// </summary>
-        /// <param name="localId">The <see cref="Model.Job.LocalId"/> of the <see cref="Model.Job"/>.</param>
-        /// <param name="job">The output for the requested <see cref="Model.Job"/>.</param>
-        /// <returns>Returns true if the <see cref="Model.Job"/> was found.</returns>
-        public bool TryGetJob(Guid localId, out Model.Job job)
+        /// <param name="localId">The <see cref="Job.LocalId"/> of the <see cref="Job"/>.</param>
+        /// <param name="job">The output for the requested <see cref="Job"/>.</param>
+        /// <returns>Returns true if the <see cref="Job"/> was found.</returns>
+        public bool TryGetJob(Guid localId, out Job job)
         {
             return jobDictionary.TryGetValue(localId, out job);
         }
 
         /// <summary>
-        /// Checks to see if the JobSubsystem contains the <see cref="Model.Job"/> object.
+        /// Checks to see if the JobSubsystem contains the <see cref="Job"/> object.
         /// </summary>
-        /// <param name="job">The <see cref="Model.Job"/> to check in the queue for.</param>
-        /// <returns>True if the <see cref="Model.Job"/> exists in the queue, else false.</returns>
-        public bool ContainsJob(Model.Job job)
+        /// <param name="job">The <see cref="Job"/> to check in the queue for.</param>
+        /// <returns>True if the <see cref="Job"/> exists in the queue, else false.</returns>
+        public bool ContainsJob(Job job)
         {
             // job must not be null, because its LocalId is read directly.
             return jobDictionary.ContainsKey(job.LocalId);
         }
         
         /// <summary>
-        /// Asynchronously adds a <see cref="Model.Job"/> to the JobSubsystem.
+        /// Asynchronously adds a <see cref="Job"/> to the JobSubsystem.
         /// <para><remarks>
-        /// Will throw InvalidOperationException if the <see cref="Model.Job"/> already exists.
+        /// Will throw InvalidOperationException if the <see cref="Job"/> already exists.
         /// </remarks></para>
         /// </summary>
-        /// <param name="job">The <see cref="Model.Job"/> to add to the JobSubsystem.</param>
+        /// <param name="job">The <see cref="Job"/> to add to the JobSubsystem.</param>
         /// <param name="cancellationToken">Will cancel the async task if the token is cancelled.</param>
-        public async Task AddJobAsync(Model.Job job, CancellationToken cancellationToken)
+        public async Task AddJobAsync(Job job, CancellationToken cancellationToken)
         {
             traceSource.TraceEvent(TraceEventType.Start, 0, nameof(AddJobAsync));
 
@@ -241,16 +241,16 @@ namespace Solridex.InScribe.Subsystems.Job
         }
 
         /// <summary>
-        /// Asynchronously removes a <see cref="Model.Job"/> from the JobSubsystem.
+        /// Asynchronously removes a <see cref="Job"/> from the JobSubsystem.
         /// <remarks>
         /// Will throw InvalidOperationException if:
-        /// 1.) The <see cref="Model.Job"/> does not exist.
-        /// 2.) The JobSubsystem is currently activating a <see cref="Model.Job"/>.
+        /// 1.) The <see cref="Job"/> does not exist.
+        /// 2.) The JobSubsystem is currently activating a <see cref="Job"/>.
         /// </remarks>
         /// </summary>
-        /// <param name="job">The <see cref="Model.Job"/> to remove from the JobSubsystem.</param>
+        /// <param name="job">The <see cref="Job"/> to remove from the JobSubsystem.</param>
         /// <param name="cancellationToken">Will cancel the async task if the token is cancelled.</param>
-        public async Task RemoveJobAsync(Model.Job job, CancellationToken cancellationToken)
+        public async Task RemoveJobAsync(Job job, CancellationToken cancellationToken)
         {
             traceSource.TraceEvent(TraceEventType.Start, 0, nameof(RemoveJobAsync));
 
@@ -322,11 +322,11 @@ namespace Solridex.InScribe.Subsystems.Job
         }
         
         /// <summary>
-        /// Asynchronously deactivates an active <see cref="Model.Job"/> object.
+        /// Asynchronously deactivates an active <see cref="Job"/> object.
         /// <remarks>
         /// Will throw an InvalidOperationException if:
-        /// 1.) There is no currently active <see cref="Model.Job"/>.
-        /// 2.) The JobSubsystem is already busy activating or deactivating a <see cref="Model.Job"/>.
+        /// 1.) There is no currently active <see cref="Job"/>.
+        /// 2.) The JobSubsystem is already busy activating or deactivating a <see cref="Job"/>.
         /// </remarks>
         /// </summary>
         /// <param name="cancellationToken">Will cancel the async task if the token is cancelled.</param>
@@ -374,7 +374,7 @@ namespace Solridex.InScribe.Subsystems.Job
         /// can fail, so the job counts as inactive even when a listener throws. Those exceptions
         /// are logged and not rethrown.
         /// </summary>
-        private async Task OnDeactivateJobAsync(Model.Job job, IJobSubsystemSink[] currentObservers, bool isActivationFailure, CancellationToken cancellationToken)
+        private async Task OnDeactivateJobAsync(Job job, IJobSubsystemSink[] currentObservers, bool isActivationFailure, CancellationToken cancellationToken)
         {
             currentJob = null;
             try
@@ -400,22 +400,22 @@ namespace Solridex.InScribe.Subsystems.Job
         }
 
         /// <summary>
-        /// Asynchrnously activates a <see cref="Model.Job"/> object with a specific id as the active <see cref="Model.Job"/>.
+        /// Asynchrnously activates a <see cref="Job"/> object with a specific id as the active <see cref="Job"/>.
         /// <remarks>
         /// Will throw an InvalidOperationException if:
-        /// 1.) The <see cref="Model.Job"/> does not exist.
-        /// 2.) There is already an active <see cref="Model.Job"/>. Active <see cref="Model.Job"/> objects must be deactivated first.
-        /// 3.) The JobSubsystem is already busy activating or deactivating a <see cref="Model.Job"/>.
-        /// 4.) The JobSubsystem failed to activate the <see cref="Model.Job"/>. Use <see cref="AddListener(IJobSubsystemSink)"/> to be notified before this exception is thrown.
+        /// 1.) The <see cref="Job"/> does not exist.
+        /// 2.) There is already an active <see cref="Job"/>. Active <see cref="Job"/> objects must be deactivated first.
+        /// 3.) The JobSubsystem is already busy activating or deactivating a <see cref="Job"/>.
+        /// 4.) The JobSubsystem failed to activate the <see cref="Job"/>. Use <see cref="AddListener(IJobSubsystemSink)"/> to be notified before this exception is thrown.
         /// </remarks> 
         /// </summary>
-        /// <param name="localId">The Guid of the <see cref="Model.Job"/></param>
+        /// <param name="localId">The Guid of the <see cref="Job"/></param>
         /// <param name="cancellationToken">Will cancel the async task if the token is cancelled.</param>
         public Task ActivateJobAsync(Guid localId, CancellationToken cancellationToken)
         {
             // This overload is not async, so an unknown id throws at the call itself, not through
             // the returned task.
-            if (jobDictionary.TryGetValue(localId, out Model.Job job) == false)
+            if (jobDictionary.TryGetValue(localId, out Job job) == false)
             {
                 traceSource.TraceEvent(TraceEventType.Warning, 0, "There is no Job with the provided LocalId: " + localId.ToString());
                 throw new InvalidOperationException("There is no Job with the provided LocalId: " + localId.ToString());
@@ -424,18 +424,18 @@ namespace Solridex.InScribe.Subsystems.Job
            return ActivateJobAsync(job, cancellationToken);
         }
         /// <summary>
-        /// Asynchronously activates a <see cref="Model.Job"/> object as the active <see cref="Model.Job"/> object.
+        /// Asynchronously activates a <see cref="Job"/> object as the active <see cref="Job"/> object.
         /// <remarks>
         /// Will throw an InvalidOperationException if:
-        /// 1.) The <see cref="Model.Job"/> does not exist.
-        /// 2.) There is already an active <see cref="Model.Job"/>. Active <see cref="Model.Job"/> objects must be deactivated first.
-        /// 3.) The JobSubsystem is already busy activating or deactivating a <see cref="Model.Job"/>.
-        /// 4.) The JobSubsystem failed to activate the <see cref="Model.Job"/>. Use <see cref="AddListener(IJobSubsystemSink)"/> to be notified before this exception is thrown.
+        /// 1.) The <see cref="Job"/> does not exist.
+        /// 2.) There is already an active <see cref="Job"/>. Active <see cref="Job"/> objects must be deactivated first.
+        /// 3.) The JobSubsystem is already busy activating or deactivating a <see cref="Job"/>.
+        /// 4.) The JobSubsystem failed to activate the <see cref="Job"/>. Use <see cref="AddListener(IJobSubsystemSink)"/> to be notified before this exception is thrown.
         /// </remarks>
         /// </summary>
-        /// <param name="job">The <see cref="Model.Job"/> object to activate.</param>
+        /// <param name="job">The <see cref="Job"/> object to activate.</param>
         /// <param name="cancellationToken">Will cancel the async task if the token is cancelled.</param>
-        public async Task ActivateJobAsync(Model.Job job, CancellationToken cancellationToken)
+        public async Task ActivateJobAsync(Job job, CancellationToken cancellationToken)
         {
             traceSource.TraceEvent(TraceEventType.Start, 0, nameof(ActivateJobAsync));
 
@@ -521,12 +521,12 @@ namespace Solridex.InScribe.Subsystems.Job
         }
         
         /// <summary>
-        /// Asynchronously marks the current <see cref="Model.Job"/> object as complete.
+        /// Asynchronously marks the current <see cref="Job"/> object as complete.
         /// <remarks>
         /// Will return false if:
-        /// 1.) There is no current <see cref="Model.Job"/> object.
-        /// 2.) The JobSubsystem is busy activating or deactivating a <see cref="Model.Job"/>
-        /// 3.) The JobSubsystem failed to mark the <see cref="Model.Job"/> as complete. Use <see cref="AddListener(IJobSubsystemSink)"/> to be notified before this value is returned.
+        /// 1.) There is no current <see cref="Job"/> object.
+        /// 2.) The JobSubsystem is busy activating or deactivating a <see cref="Job"/>
+        /// 3.) The JobSubsystem failed to mark the <see cref="Job"/> as complete. Use <see cref="AddListener(IJobSubsystemSink)"/> to be notified before this value is returned.
         /// </remarks>
         /// </summary>
         /// <param name="cancellationToken">Will cancel the async task if the token is cancelled.</param>
@@ -550,7 +550,7 @@ namespace Solridex.InScribe.Subsystems.Job
                     }
 
                     IJobSubsystemSink[] currentObservers;
-                    Model.Job job;
+                    Job job;
 
                     try
                     {
@@ -633,12 +633,12 @@ namespace Solridex.InScribe.Subsystems.Job
         }
 
         /// <summary>
-        /// Asynchronously marks the current <see cref="Model.Job"/> object as not complete.
+        /// Asynchronously marks the current <see cref="Job"/> object as not complete.
         /// <remarks>
         /// Will return false if:
-        /// 1.) There is no current <see cref="Model.Job"/> object.
-        /// 2.) The JobSubsystem is busy activating or deactivating a <see cref="Model.Job"/>
-        /// 3.) The JobSubsystem failed to mark the <see cref="Model.Job"/> as not complete. Use <see cref="AddListener(IJobSubsystemSink)"/> to be notified before this value is returned.
+        /// 1.) There is no current <see cref="Job"/> object.
+        /// 2.) The JobSubsystem is busy activating or deactivating a <see cref="Job"/>
+        /// 3.) The JobSubsystem failed to mark the <see cref="Job"/> as not complete. Use <see cref="AddListener(IJobSubsystemSink)"/> to be notified before this value is returned.
         /// </remarks>
         /// </summary>
         /// <param name="cancellationToken">Will cancel the async task if the token is cancelled.</param>
@@ -663,7 +663,7 @@ namespace Solridex.InScribe.Subsystems.Job
                     }
 
                     IJobSubsystemSink[] currentObservers;
-                    Model.Job job;
+                    Job job;
 
                     try
                     {
@@ -735,7 +735,7 @@ namespace Solridex.InScribe.Subsystems.Job
         }
 
         /// <summary>
-        /// Asynchronously removes all loaded <see cref="Model.Job"/> objects.
+        /// Asynchronously removes all loaded <see cref="Job"/> objects.
         /// </summary>
         /// <param name="cancellationToken">Will cancel the async task if the token is cancelled.</param>
         public async Task ClearJobsAsync(CancellationToken cancellationToken)

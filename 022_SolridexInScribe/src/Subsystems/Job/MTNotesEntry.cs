@@ -1,5 +1,3 @@
-using Solridex.InScribe.Model.Template;
-using Solridex.InScribe.Model.Template.DataGrid;
 using System;
 using System.ComponentModel;
 

@@ -107,6 +107,15 @@ public class Session : IDisposable, INotifyPropertyChanged {
     }
 
     /// <summary>
+    /// The sub folder that keeps this user's files (database, jobs) apart from other users of the
+    /// same workstation: the company code, then the user name, e.g. "ACME\jsmith".
+    /// </summary>
+    public string GetUserFolderSuffix ()
+    {
+        return Path.Combine (CompanyCode, UserName);
+    }
+
+    /// <summary>
     /// Set by SessionSubsystem.TryExclusiveLock. While this stream stays open, a second open of the
     /// same lock file fails, until Dispose closes it.
     /// </summary>

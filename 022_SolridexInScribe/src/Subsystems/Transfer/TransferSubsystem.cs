@@ -2,7 +2,7 @@ using Solridex.DataFlow;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.ServiceProxy.Data;
-using Solridex.InScribe.ServiceProxy.ProxyDelegates;
+using static Solridex.InScribe.ServiceProxy.ProxyDelegates;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;

@@ -55,17 +55,17 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                     return '4';
                 case PatientVisitFieldProperty.UserField5:
                     return '5';
-                // AppointmentDate and AppointmentDateTime share 'E', and so does the patient
+                // AppointmentDate and AppointmentDateAndTime share 'E', and so does the patient
                 // LastName below, so one key can match more than one field.
                 case PatientVisitFieldProperty.AppointmentDate:
                     return 'E';
-                case PatientVisitFieldProperty.AppointmentDateTime:
+                case PatientVisitFieldProperty.AppointmentDateAndTime:
                     return 'E';
                 case PatientVisitFieldProperty.AppointmentTime:
                     return 'T';
                 case PatientVisitFieldProperty.AccountNumber:
                     return 'C';
-                case PatientVisitFieldProperty.AdmitDate:
+                case PatientVisitFieldProperty.AdmissionDate:
                     return 'J';
                 case PatientVisitFieldProperty.Bed:
                     return 'H';
@@ -85,7 +85,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
         {
             switch (field.Property)
             {
-                case PatientFieldProperty.Identifier:
+                case PatientFieldProperty.Id:
                     return 'I';
                 case PatientFieldProperty.LastName:
                     return 'E';

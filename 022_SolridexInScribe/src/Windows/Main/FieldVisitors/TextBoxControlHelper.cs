@@ -40,7 +40,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
         /// PropertyChanged writes every keystroke to the source. The mode is chosen by the caller,
         /// so OneWay prevents write-back.
         /// </summary>
-        public static TextBox CreateControl(string bindingPath, bool isReadOnly, int maxLength, BindingMode mode)
+        public static TextBox CreateControl(string bindingPath, bool isReadOnly, int maxLength = 0, BindingMode mode = BindingMode.Default)
         {
             return CreateControl(
                 new Binding(bindingPath) {

@@ -44,7 +44,7 @@ public class TextDataFieldVisitor : IFieldVisitor<TextBox, DemographicControl>
                     PatientVisitFieldProperty.AccountNumber => TextBoxControlHelper.CreateControl("CurrentJob.AccountNumber",
                                                                                                   state.IsReadOnly,
                                                                                                   AccountNumberMaxLength),
-                    PatientVisitFieldProperty.AdmitDate => TextBoxControlHelper.CreateControl("CurrentJob.AdmitDate", 
+                    PatientVisitFieldProperty.AdmissionDate => TextBoxControlHelper.CreateControl("CurrentJob.AdmitDate", 
                                                                                               state.IsReadOnly,
                                                                                               0),
                     PatientVisitFieldProperty.AppointmentDate => TextBoxControlHelper.CreateControl("CurrentJob.AppointmentDate", 
@@ -102,7 +102,7 @@ public class TextDataFieldVisitor : IFieldVisitor<TextBox, DemographicControl>
                     PatientVisitFieldProperty.ReferringPhysician => TextBoxControlHelper.CreateControl("CurrentJob.PatientVisit.ReferringPhysician", 
                                                                                               isReadOnly: true,
                                                                                               mode: BindingMode.OneWay),
-                    PatientVisitFieldProperty.PatientAgeText => CreateAgeText(),
+                    PatientVisitFieldProperty.PatientAge => CreateAgeText(),
                     _ => null                  
                 };
     }
@@ -115,13 +115,13 @@ public class TextDataFieldVisitor : IFieldVisitor<TextBox, DemographicControl>
     {
         return field.Property switch
                 {
-                    PatientFieldProperty.Code => CreatePatientCode(),
+                    PatientFieldProperty.Id => CreatePatientCode(),
                     PatientFieldProperty.FullName => CreatePatientFullName(),
                     PatientFieldProperty.Gender => TextBoxControlHelper.CreateControl(
                                                                         "CurrentJob.Patient.Gender",
                                                                         state.IsReadOnly,
                                                                         PatientGenderMaxLength),
-                    PatientFieldProperty.BirthDate => TextBoxControlHelper.CreateControl(
+                    PatientFieldProperty.Birthdate => TextBoxControlHelper.CreateControl(
                                                                         "CurrentJob.Patient.Birthdate",
                                                                         state.IsReadOnly,
                                                                         DefaultMaxLength),

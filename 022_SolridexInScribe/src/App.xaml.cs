@@ -1,0 +1,112 @@
+using System.Security;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using Solridex.InScribe.Subsystems.Action;
+using Solridex.InScribe.Subsystems.Activity;
+using Solridex.InScribe.Subsystems.Analytics;
+using Solridex.InScribe.Subsystems.AudioPlayer;
+using Solridex.InScribe.Subsystems.AutoText;
+using Solridex.InScribe.Subsystems.Backup;
+using Solridex.InScribe.Subsystems.Caching;
+using Solridex.InScribe.Subsystems.ConnectionSettings;
+using Solridex.InScribe.Subsystems.Database;
+using Solridex.InScribe.Subsystems.Database.Entities;
+using Solridex.InScribe.Subsystems.Dictionary;
+using Solridex.InScribe.Subsystems.HotKeys;
+using Solridex.InScribe.Subsystems.Job;
+using Solridex.InScribe.Subsystems.Localization;
+using Solridex.InScribe.Subsystems.Operation;
+using Solridex.InScribe.Subsystems.Reporting;
+using Solridex.InScribe.Subsystems.Session;
+using Solridex.InScribe.Subsystems.Settings;
+using Solridex.InScribe.Subsystems.Shortcuts;
+using Solridex.InScribe.Subsystems.Storage;
+using Solridex.InScribe.Subsystems.Training;
+using Solridex.InScribe.Subsystems.Transfer;
+using Solridex.InScribe.ViewModels;
+using Solridex.InScribe.Windows.Authentication;
+using Solridex.InScribe.Windows.Main;
+
+namespace Solridex.InScribe
+{
+    /// <summary>
+    /// The program's start: creates the shared subsystems once, hands them to the main window
+    /// through IMainWindowSink and opens it.
+    /// </summary>
+    public partial class App : Application, IMainWindowSink
+    {
+        public App()
+        {
+            ApplicationState = new ApplicationState(this);
+        }
+
+        public JobSubsystem JobSubsystem { get; } = new JobSubsystem();
+        public SettingsSubsystem SettingsSubsystem { get; } = new SettingsSubsystem();
+        public DatabaseSubsystem DatabaseSubsystem { get; } = new DatabaseSubsystem();
+        public SessionSubsystem SessionSubsystem { get; } = new SessionSubsystem();
+        public StorageSubsystem StorageSubsystem { get; } = new StorageSubsystem();
+        public ActionSubsystem ActionSubsystem { get; } = new ActionSubsystem();
+        public OperationSubsystem OperationSubsystem { get; } = new OperationSubsystem();
+        public AutoTextSubsystem AutoTextSubsystem { get; } = new AutoTextSubsystem();
+        public ReportingSubsystem ReportingSubsystem { get; } = new ReportingSubsystem();
+        public DictionarySubsystem DictionarySubsystem { get; } = new DictionarySubsystem();
+        public BackupSubsystem BackupSubsystem { get; } = new BackupSubsystem();
+        public LocalizationSubsystem LocalizationSubsystem { get; } = new LocalizationSubsystem();
+        public ShortcutSubsystem ShortcutSubsystem { get; } = new ShortcutSubsystem();
+        public HotKeySubsystem HotKeySubsystem { get; } = new HotKeySubsystem();
+        public TrainingSubsystem TrainingSubsystem { get; } = new TrainingSubsystem();
+        public ConnectionSettingsSubsystem ConnectionSettingsSubsystem { get; } = new ConnectionSettingsSubsystem();
+        public CachingSubsystem CachingSubsystem { get; } = new CachingSubsystem();
+        public TransferSubsystem TransferSubsystem { get; } = new TransferSubsystem();
+        public AnalyticsSubsystem AnalyticsSubsystem { get; } = new AnalyticsSubsystem();
+        public AudioPlayerSubsystem AudioPlayerSubsystem { get; } = new AudioPlayerSubsystem();
+        public ActivitySubsystem ActivitySubsystem { get; } = new ActivitySubsystem();
+
+        public string ApplicationVersion { get; } = typeof(App).Assembly.GetName().Version?.ToString();
+
+        public ApplicationState ApplicationState { get; }
+
+        public Timer Uptime { get; } = new Timer();
+
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            MainWindow = new MainWindow(this);
+            MainWindow.Show();
+        }
+
+        /// <summary>
+        /// Shows the change-password window; gives the new password the user confirmed, or null
+        /// when the window is closed without a change (or the token is cancelled).
+        /// </summary>
+        public Task<string> AskUserToChangePasswordAsync(string userName, string companyCode, SecureString currentPassword, bool isExpired, bool isTrainingMode, PasswordComplexitySettingsViewModel passwordComplexitySettings, CancellationToken cancellationToken)
+        {
+            var viewModel = new ChangePasswordViewModel
+            {
+                UserName = userName,
+                CompanyCode = companyCode,
+                CurrentPassword = currentPassword,
+                IsExpired = isExpired,
+                IsTrainingMode = isTrainingMode,
+                PasswordComplexitySettings = passwordComplexitySettings,
+            };
+            var window = new ChangePasswordWindow { Owner = MainWindow, ChangePasswordViewModel = viewModel };
+
+            using (cancellationToken.Register(window.Close))
+            {
+                var changed = window.ShowDialog() == true && viewModel.NewPassword != null;
+                return Task.FromResult(changed ? new System.Net.NetworkCredential(string.Empty, viewModel.NewPassword).Password : null);
+            }
+        }
+
+        /// <summary>
+        /// No support-ticket service can be reached from this program, so no ticket is filed and
+        /// the ticket number is missing (null), which the callers handle.
+        /// </summary>
+        public Task<int?> SubmitTicketAsync(string email, string phone, string comments, CompanyUser companyUser, Session currentSession, CancellationToken cancellationToken)
+        {
+            return Task.FromResult<int?>(null);
+        }
+    }
+}
