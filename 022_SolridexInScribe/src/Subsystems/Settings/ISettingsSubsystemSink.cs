@@ -1,5 +1,4 @@
 using Solridex.InScribe.Subsystems.Database.Entities;
-using Solridex.InScribe.Windows.Main;
 
 using System.Threading.Tasks;
 

@@ -1,18 +1,8 @@
 using Solridex.InScribe.Extensions;
-using Solridex.InScribe.RdaApi.Client.ApiMessages;
-using Solridex.InScribe.RdaApi.Client.ApiMessages.RdaSegmentUploadRequestMessages;
-using Solridex.InScribe.RdaApi.Client.ApiMessages.TranscriptionUpdateSegmentMessages;
-using Solridex.InScribe.ServiceProxy.ClientMessages;
-using Solridex.InScribe.Subsystems.JobAssignment;
-using Solridex.InScribe.Subsystems.Project;
-using Solridex.InScribe.Subsystems.Segment;
 using Solridex.InScribe.Subsystems.Session;
-using Solridex.InScribe.TrainingProxy.TrainingClientMessages;
 using Solridex.InScribe.ZipArchives;
 using System.Diagnostics;
 using System.Globalization;
-using Telerik.Windows.Controls;
-using Solridex.InScribe.Subsystems.UserInfo;
 
 using Solridex.InScribe.Subsystems.Job;
 using System.IO.Compression;
