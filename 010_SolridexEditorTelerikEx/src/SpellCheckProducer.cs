@@ -9,7 +9,6 @@ using System.Windows.Input;
 using Solridex.Editor.Common;
 using Solridex.Editor.Common.Spellchecking;
 using Solridex.Editor.TelerikEx.Cda;
-using Solridex.Editor.TelerikEx.Spellcheck.Common;
 using Solridex.Editor.TelerikEx.Utils;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Layout;

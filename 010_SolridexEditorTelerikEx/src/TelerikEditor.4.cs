@@ -1,27 +1,17 @@
+using Telerik.Windows.Documents.RichTextBoxCommands;
 using Solridex.Editor.Common;
-using Solridex.Editor.Common.CustomStyles;
-using Solridex.Editor.Common.Spellcheck;
-using Solridex.Editor.Common.Utils;
 using Solridex.Editor.TelerikEx.AutoText;
 using Solridex.Editor.TelerikEx.Cda;
-using Solridex.Editor.TelerikEx.ContextMenu;
-using Solridex.Editor.TelerikEx.CustomStyles;
 using Solridex.Editor.TelerikEx.Extension;
 using Solridex.Editor.TelerikEx.Highlighter;
 using Solridex.Editor.TelerikEx.HorizontalRule;
-using Solridex.Editor.TelerikEx.MarkOnName;
 using Solridex.Editor.TelerikEx.QT;
-using Solridex.Editor.TelerikEx.SupportingFunctions;
-using Solridex.Editor.TelerikEx.Table;
 using Solridex.Editor.TelerikEx.Utils;
 using Solridex.Editor.TelerikEx.VoiceCursor;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents;
-using Telerik.Windows.Documents.EditorCommands;
 using Telerik.Windows.Documents.Lists;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.Model.ContentProviders.ExportProviders;
-using Telerik.Windows.Documents.RichTextBoxCommands;
 using Telerik.Windows.Documents.Selection;
 using Telerik.Windows.Documents.UI;
 using Telerik.Windows.Documents.UI.Layers;
@@ -35,7 +25,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Telerik.Windows.Documents.Layout;
-using Telerik.Windows.Documents.Model.Tables;
 using PropertyPath = System.Windows.PropertyPath;
 
 #pragma warning disable 1591

@@ -12,7 +12,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.UI.TextBlocks;
 using Color = System.Windows.Media.Color;
 
 namespace Solridex.Editor.TelerikEx

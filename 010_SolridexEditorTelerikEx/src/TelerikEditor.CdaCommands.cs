@@ -1,3 +1,4 @@
+using Telerik.Windows.Documents.RichTextBoxCommands;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -6,14 +7,12 @@ using System.Windows;
 using System.Windows.Input;
 using Solridex.Editor.Common;
 using Solridex.Editor.Common.CDA;
-using Solridex.Editor.Common.Document;
 using Solridex.Editor.TelerikEx.Cda;
 using Solridex.Editor.TelerikEx.Extension;
 using Solridex.Editor.TelerikEx.Utils;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.RichTextBoxCommands;
 using Telerik.Windows.Documents.Selection;
 
 namespace Solridex.Editor.TelerikEx;

@@ -11,24 +11,14 @@ using System.Xml.Linq;
 
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents;
-using Telerik.Windows.Documents.Base;
-using Telerik.Windows.Documents.Commands;
-using Telerik.Windows.Documents.Common.Model;
-using Telerik.Windows.Documents.Common.UserInterface;
-using Telerik.Windows.Documents.Common.UserInterface.Dialogs;
 using Telerik.Windows.Documents.FormatProviders;
 using Telerik.Windows.Documents.FormatProviders.Html;
 using Telerik.Windows.Documents.FormatProviders.OpenXml.Docx;
-using Telerik.Windows.Documents.FormatProviders.TextBased;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Media;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.Model.Styles;
-using Telerik.Windows.Documents.Model.Styles.Resolving;
-using Telerik.Windows.Documents.Proofing;
-using Telerik.Windows.Documents.Richness;
 using Telerik.Windows.Documents.Selection;
-using Telerik.Windows.Media.Imaging;
 
 using Solridex.Editor.Common;
 using Solridex.Editor.Common.CDA;
@@ -36,9 +26,7 @@ using Solridex.Editor.TelerikEx.Cda;
 using Solridex.Editor.TelerikEx.Extension;
 using Solridex.Editor.TelerikEx.FormatProviders.Cda;
 using Solridex.Editor.TelerikEx.FormatProviders.Generic;
-using Solridex.Editor.TelerikEx.FormatProviders.Markdown;
 using Solridex.Editor.TelerikEx.HorizontalRule;
-using Solridex.Editor.TelerikEx.PatientSearchControl;
 
 namespace Solridex.Editor.TelerikEx
 {

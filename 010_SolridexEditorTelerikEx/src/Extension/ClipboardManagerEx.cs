@@ -1,3 +1,4 @@
+using Telerik.Windows.Documents.Base;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -5,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using Telerik.Windows.Documents.Base;
 using Telerik.Windows.Documents.FormatProviders;
 using Telerik.Windows.Documents.Model;
 

@@ -18,6 +18,7 @@ namespace Telerik.Windows.Documents.FormatProviders
         bool CanExport { get; }
         RadDocument Import(Stream input);
         void Export(RadDocument document, Stream output);
+        RadDocument Import(byte[] input) => Import(new MemoryStream(input));
     }
 
     public abstract class DocumentFormatProviderBase : IDocumentFormatProvider

@@ -3,6 +3,10 @@
 // is no layout or rendering.
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+using Telerik.Windows.Controls.RichTextBoxUI.Menus;
+using Telerik.Windows.Documents.RichTextBoxCommands;
+using Telerik.Windows.Documents.UI.Layers;
 using Telerik.Windows.Documents.Model;
 
 namespace Telerik.Windows.Controls
@@ -32,6 +36,65 @@ namespace Telerik.Windows.Controls
 
         public bool IsReadOnly { get; set; }
 
+        public bool ShowFormattingSymbols
+        {
+            get => Document.ShowFormattingSymbols;
+            set => Document.ShowFormattingSymbols = value;
+        }
+
+        public static readonly DependencyProperty LayoutModeProperty = DependencyProperty.Register(
+            nameof(LayoutMode), typeof(DocumentLayoutMode), typeof(RadRichTextBox), new PropertyMetadata(DocumentLayoutMode.Paged));
+
+        public DocumentLayoutMode LayoutMode
+        {
+            get => (DocumentLayoutMode)GetValue(LayoutModeProperty);
+            set => SetValue(LayoutModeProperty, value);
+        }
+
+        /// <summary>The control's own context menu; it hides the WPF one.</summary>
+        public new IContextMenu ContextMenu { get; set; } = new Telerik.Windows.Controls.RichTextBoxUI.Menus.ContextMenu();
+
+        /// <summary>Builds the decoration layers; setting it builds them at once.</summary>
+        public UILayersBuilder UILayersBuilder
+        {
+            get => _uiLayersBuilder;
+            set
+            {
+                _uiLayersBuilder = value;
+                _uiLayersBuilder?.BuildUILayers();
+            }
+        }
+
+        private UILayersBuilder _uiLayersBuilder = new();
+
+        /// <summary>Raised for each key before the control handles it; a handler can mark it handled.</summary>
+        public event EventHandler<PreviewEditorKeyEventArgs> PreviewEditorKeyDown;
+
+        protected override void OnPreviewKeyDown(KeyEventArgs e)
+        {
+            var args = new PreviewEditorKeyEventArgs(e);
+            PreviewEditorKeyDown?.Invoke(this, args);
+            e.Handled |= args.SuppressDefaultAction;
+            base.OnPreviewKeyDown(e);
+        }
+
+        /// <summary>Runs a command the way the control does: the executing hook may cancel it.</summary>
+        public void ExecuteCommand(ICommand command, object parameter)
+        {
+            var executing = new CommandExecutingEventArgs(command, parameter);
+            OnCommandExecuting(executing);
+            if (executing.Cancel) return;
+            command.Execute(executing.CommandParameter);
+            OnCommandExecuted(new CommandExecutedEventArgs(command, executing.CommandParameter));
+        }
+
+        protected virtual void OnCommandExecuting(CommandExecutingEventArgs e) => CommandExecuting?.Invoke(this, e);
+
+        protected virtual void OnCommandExecuted(CommandExecutedEventArgs e) => CommandExecuted?.Invoke(this, e);
+
+        public event EventHandler<CommandExecutingEventArgs> CommandExecuting;
+        public event EventHandler<CommandExecutedEventArgs> CommandExecuted;
+
         public event EventHandler DocumentChanging;
         public event EventHandler DocumentChanged;
 
@@ -40,5 +103,15 @@ namespace Telerik.Windows.Controls
         public void InsertFragment(DocumentFragment fragment) => ActiveDocumentEditor.InsertFragment(fragment);
 
         public void Delete(bool backspace) => ActiveDocumentEditor.Delete(backspace);
+    }
+
+    public class PreviewEditorKeyEventArgs : EventArgs
+    {
+        public PreviewEditorKeyEventArgs(KeyEventArgs originalArgs) => OriginalArgs = originalArgs;
+
+        public KeyEventArgs OriginalArgs { get; }
+        public Key Key => OriginalArgs.Key;
+        /// <summary>Set to keep the control from handling the key.</summary>
+        public bool SuppressDefaultAction { get; set; }
     }
 }

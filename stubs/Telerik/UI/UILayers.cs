@@ -74,18 +74,25 @@ namespace Telerik.Windows.Documents.UI.Layers
         }
     }
 
-    /// <summary>The layers the editor has registered for observation.</summary>
-    public static class CustomUILayersBuilder
+    /// <summary>Builds the layers of a document presenter; derived builders add their own.</summary>
+    public class UILayersBuilder
     {
-        private static readonly List<DecorationUILayerBase> Layers = new();
+        private readonly List<DecorationUILayerBase> _layers = new();
 
-        public static void RegisterObservableUILayer(DecorationUILayerBase layer)
+        public IEnumerable<DecorationUILayerBase> Layers => _layers;
+
+        public event EventHandler UILayersChanged;
+
+        /// <summary>Asks the builder for its layers again, as a presenter does when it is built.</summary>
+        public void BuildUILayers()
         {
-            if (!Layers.Contains(layer)) Layers.Add(layer);
+            _layers.Clear();
+            BuildUILayersOverride(_layers);
+            UILayersChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        public static void UnregisterObservableUILayer(DecorationUILayerBase layer) => Layers.Remove(layer);
-
-        public static IEnumerable<DecorationUILayerBase> GetObservableUILayers() => Layers.ToList();
+        protected virtual void BuildUILayersOverride(IList<DecorationUILayerBase> layers)
+        {
+        }
     }
 }

@@ -6,7 +6,6 @@ using System.Xml;
 
 using Solridex.Editor.TelerikEx.Feedback;
 using Solridex.Editor.TelerikEx.HorizontalRule;
-using Solridex.Editor.TelerikEx.InvalidValueDetection;
 using Solridex.Editor.TelerikEx.QT;
 using Solridex.Editor.TelerikEx.VoiceCursor;
 using Telerik.Windows.Documents;

@@ -1,3 +1,4 @@
+using Telerik.Windows.Controls.RichTextBoxUI.Menus;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -7,12 +8,9 @@ using System.Threading.Tasks;
 using System.Windows.Threading;
 using Solridex.Editor.Common.Spellchecking;
 using Solridex.Editor.TelerikEx.Cda;
-using Solridex.Editor.TelerikEx.Spellcheck.Common;
 using Solridex.Editor.TelerikEx.Utils;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.RichTextBoxUI;
-using Telerik.Windows.Controls.RichTextBoxUI.Menus;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;

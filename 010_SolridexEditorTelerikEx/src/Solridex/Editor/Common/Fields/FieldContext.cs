@@ -23,6 +23,10 @@ namespace Solridex.Editor.Common.Fields
         UseBindingMarkers = 1u << 0x07,
     }
 
+#if SOLRIDEX_010_TIMECODE_STATUS
+    // Left out of the build: the same enum, with all these members, is
+    // Solridex.Editor.Common.Fields.TimeCodeValidationStatus in 008 (Fields/TimeCodeValidationStatus.cs),
+    // which ITimecodeValidationConsumer takes.
     /// <summary>
     /// Determines the status of time code validation for a particular time code.
     /// </summary>
@@ -68,4 +72,5 @@ namespace Solridex.Editor.Common.Fields
         /// </summary>
         ValueOutOfBounds,
     }
+#endif
 }
