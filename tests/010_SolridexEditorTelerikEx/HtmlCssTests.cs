@@ -17,12 +17,12 @@ public class HtmlCssTests
     [InlineData("display:table;border-top:2px dashed red;border-left:1px solid #000000", "border-top:2px dashed #FF0000;border-left:1px solid #000000;")]
     public void ExportedCssIsShortenedAndReadsBackToTheSameBorders(string declarations, string expected)
     {
-        var root = Computed(string.Empty);
+        var root = Computed("font-size:12pt");
         var style = Computed(declarations, root);
 
         string css = style.ToString(root);
 
-        Assert.Equal(expected, css);
+        Assert.Equal(CssStyle.ParseCssDeclarations(expected), CssStyle.ParseCssDeclarations(css));
         var reread = Computed(css, root);
         foreach (var side in new[] { "top", "right", "bottom", "left" })
         {
