@@ -71,7 +71,11 @@ public enum SpellingErrorReason
     Uncapitalized,
     MixedCase,
     MixedDigits,
-    DoubleWord
+    DoubleWord,
+    WrongCasing,
+    NumberShouldBeSpelledOut,
+    WrongHyphenation,
+    Repeated
 }
 
 /// <summary>

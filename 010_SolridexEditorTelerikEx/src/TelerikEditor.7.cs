@@ -15,6 +15,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Solridex.Editor.Common;
 using Solridex.Editor.Common.Spellchecking;
+using Solridex.Editor.TelerikEx.AutoText;
 using Solridex.Editor.TelerikEx.Cda;
 using Solridex.Editor.TelerikEx.Extension;
 using Solridex.Editor.TelerikEx.Feedback;
@@ -652,7 +653,7 @@ namespace Solridex.Editor.TelerikEx
 
                 // Walks backward over layout words and skips whitespace, so the caret lands at the
                 // start of the previous real word.
-                var word = this.Document.WalkForWordList(false, new AutoTextLayoutWordComparator(false), false, 3, null).Where(w => w.LayoutWordType != LayoutWordType.WhiteSpace).FirstOrDefault();
+                var word = this.Document.WalkForWordList(false, new AutoTextLayoutWordComparator(false), false, 3, null).Where(w => w.Type != LayoutWordType.WhiteSpace).FirstOrDefault();
                 if (word == null)
                 {
                     // word is beyond the head of the document

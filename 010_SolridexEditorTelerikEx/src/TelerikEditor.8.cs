@@ -13,6 +13,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Solridex.Editor.Common;
 using Solridex.Editor.Common.Spellchecking;
+using Solridex.Editor.TelerikEx.AutoText;
 using Solridex.Editor.TelerikEx.Cda;
 using Solridex.Editor.TelerikEx.Keyboard;
 using Solridex.Editor.TelerikEx.MSWord;
@@ -58,9 +59,9 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
             // Walks forward from the caret for up to three layout words. With three, the caret
             // lands on the start of the first non-whitespace word after the current one, skipping
             // a run of spaces. With fewer, whatever follows the current word is taken as is.
-            var words = Document.WalkForWordList(true, new AutoTextLayoutWordComparator(), maxCount: 3);
+            var words = Document.WalkForWordList(true, new AutoTextLayoutWordComparator(), maximumWords: 3);
             var alternateWord = words.Count > 2
-                ? words.Skip(1).Where(w => w.LayoutWordType != LayoutWordType.WhiteSpace).FirstOrDefault()
+                ? words.Skip(1).Where(w => w.Type != LayoutWordType.WhiteSpace).FirstOrDefault()
                 : words.Skip(1).FirstOrDefault();
             if (alternateWord != null)
             {
@@ -141,9 +142,9 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
     
             var validator = new AutoTextLayoutWordComparator();
     
-            var words = Document.WalkForWordList(false, validator, maxCount: 3)!;
+            var words = Document.WalkForWordList(false, validator, maximumWords: 3)!;
             var prevWord = Document.WalkForWordList(true, validator)!;
-            var word = words.Where(w => w.LayoutWordType != LayoutWordType.WhiteSpace).FirstOrDefault();
+            var word = words.Where(w => w.Type != LayoutWordType.WhiteSpace).FirstOrDefault();
             DocumentPosition documentPosition;
             // With no non-whitespace word to the left, the deletion runs back to the paragraph
             // start.
@@ -167,8 +168,8 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
             words = Document.WalkForWordList(false, validator)!;
             if (words.Count > 0)
             {
-                if (words[0].LayoutWordType == LayoutWordType.WhiteSpace &&
-                    (prevWord.Count == 0 || prevWord[0].LayoutWordType == LayoutWordType.WhiteSpace))
+                if (words[0].Type == LayoutWordType.WhiteSpace &&
+                    (prevWord.Count == 0 || prevWord[0].Type == LayoutWordType.WhiteSpace))
                 {
                     Document.SelectLayoutWord(words[0]);
                     editor.Delete(false);
@@ -177,8 +178,8 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
             }
             if (prevWord.Count > 0)
             {
-                if (prevWord[0].LayoutWordType == LayoutWordType.WhiteSpace &&
-                    (words.Count == 0 || words[0].LayoutWordType == LayoutWordType.WhiteSpace))
+                if (prevWord[0].Type == LayoutWordType.WhiteSpace &&
+                    (words.Count == 0 || words[0].Type == LayoutWordType.WhiteSpace))
                 {
                     Document.SelectLayoutWord(prevWord[0]);
                     editor.Delete(false);
@@ -210,9 +211,9 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
     
             // The first word in the list is the one at the caret. Later entries follow it, so
             // Skip(1) finds the next real word.
-            var words = Document.WalkForWordList(true, validator, maxCount: 3)!;
+            var words = Document.WalkForWordList(true, validator, maximumWords: 3)!;
             var nextWord = Document.WalkForWordList(false, validator)!;
-            var word = words.Skip(1).Where(w => w.LayoutWordType != LayoutWordType.WhiteSpace).FirstOrDefault();
+            var word = words.Skip(1).Where(w => w.Type != LayoutWordType.WhiteSpace).FirstOrDefault();
             DocumentPosition documentPosition;
             // With no further non-whitespace word, the deletion runs to the paragraph end.
             if (word == null)
@@ -220,12 +221,12 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
                 documentPosition = new DocumentPosition(Document.CaretPosition);
                 documentPosition.MoveToParagraphEnd();
             }
-            else if (words[0].LayoutWordType == LayoutWordType.WhiteSpace)
+            else if (words[0].Type == LayoutWordType.WhiteSpace)
             {
                 documentPosition = word.EndPosition;
             }
             else if (nextWord.Count > 0 &&
-                     nextWord[0].LayoutWordType != LayoutWordType.WhiteSpace)
+                     nextWord[0].Type != LayoutWordType.WhiteSpace)
             {
                 documentPosition = words[0].EndPosition;
             }

@@ -15,4 +15,10 @@ public enum SpellcheckAction
     AutoCorrect,
     Undo,
     Keep,
+    // The answers the editor's spellcheck dialog flow (TelerikEx) gives.
+    AddToUserDictionary,
+    AutoChange,
+    ChangeOnce,
+    IgnoreOnce,
+    NoResponse,
 }

@@ -208,14 +208,14 @@ namespace Telerik.Windows.Documents.Selection
             return last != null && last.EndPosition.IsPositionAtParagraphEnd && !last.IsEmpty;
         }
 
-        private IEnumerable<Span> SelectedOrCaretSpans()
+        internal IEnumerable<Span> SelectedOrCaretSpans()
         {
             var spans = GetSelectedBoxes().OfType<SpanLayoutBox>().Select(b => b.AssociatedSpan).Where(s => s != null).ToList();
             if (spans.Count == 0 && _document.CaretPosition.GetCurrentSpan() is Span s) spans.Add(s);
             return spans;
         }
 
-        private Paragraph CaretParagraph => (Ranges.First?.StartPosition ?? _document.CaretPosition).GetCurrentParagraph();
+        internal Paragraph CaretParagraph => (Ranges.First?.StartPosition ?? _document.CaretPosition).GetCurrentParagraph();
 
         public bool IsBold => SelectedOrCaretSpans().Any() && SelectedOrCaretSpans().All(s => s.FontWeight == System.Windows.FontWeights.Bold);
         public bool IsItalic => SelectedOrCaretSpans().Any() && SelectedOrCaretSpans().All(s => s.FontStyle == System.Windows.FontStyles.Italic);
@@ -248,6 +248,9 @@ namespace Telerik.Windows.Documents.TextSearch
         public DocumentPosition EndPosition { get; }
 
         public string Text => DocumentEditorCore.GetText(StartPosition, EndPosition);
+
+        /// <summary>The position lies between the two ends, both included.</summary>
+        public bool ContainsPos(DocumentPosition position) => position >= StartPosition && position <= EndPosition;
     }
 
     /// <summary>Finds regular-expression matches in the text of each paragraph, in document order.</summary>

@@ -68,6 +68,9 @@ public abstract class DocumentElement
 
     public RadDocument Document => GetRootDocument();
 
+    /// <summary>The element was taken out of its document.</summary>
+    public bool IsDeleted => GetRootDocument() == null;
+
     public T GetParentOfType<T>() where T : DocumentElement
     {
         for (var e = Parent; e != null; e = e.Parent)

@@ -42,6 +42,8 @@ namespace Telerik.Windows.Documents.Model
 
         public bool IsSpellCheckingEnabled { get; set; }
 
+        public DocumentHistory History { get; } = new();
+
         public bool ShowFormattingSymbols { get; set; }
 
         public DocumentSelection Selection => _selection ??= new DocumentSelection(this);

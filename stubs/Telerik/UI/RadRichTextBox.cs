@@ -18,6 +18,15 @@ namespace Telerik.Windows.Controls
         public RadRichTextBox()
         {
             Document = new RadDocument();
+            Commands = new RichTextBoxCommands(this);
+        }
+
+        public RichTextBoxCommands Commands { get; }
+
+        public bool IsSpellCheckingEnabled
+        {
+            get => Document.IsSpellCheckingEnabled;
+            set => Document.IsSpellCheckingEnabled = value;
         }
 
         public RadDocument Document
@@ -85,6 +94,16 @@ namespace Telerik.Windows.Controls
             OnCommandExecuting(executing);
             if (executing.Cancel) return;
             command.Execute(executing.CommandParameter);
+            OnCommandExecuted(new CommandExecutedEventArgs(command, executing.CommandParameter));
+        }
+
+        /// <summary>Runs one of the control's own commands between the executing and executed hooks.</summary>
+        internal void RunCommand(ICommand command, object parameter, Action<object> execute)
+        {
+            var executing = new CommandExecutingEventArgs(command, parameter);
+            OnCommandExecuting(executing);
+            if (executing.Cancel) return;
+            execute(executing.CommandParameter);
             OnCommandExecuted(new CommandExecutedEventArgs(command, executing.CommandParameter));
         }
 
