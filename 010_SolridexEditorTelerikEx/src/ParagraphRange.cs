@@ -13,6 +13,13 @@ internal class ParagraphRange
     public ParagraphRange(Paragraph paragraph)
     {
         Paragraph = paragraph;
+        Repopulate();
+    }
+
+    /// <summary>Takes the paragraph's range, text map and text afresh, after an edit inside it.</summary>
+    public void Repopulate()
+    {
+        var paragraph = Paragraph;
         var document = paragraph.GetRootDocument();
         var start = new DocumentPosition(document);
         start.MoveToStartOfDocumentElement(paragraph);
@@ -26,11 +33,11 @@ internal class ParagraphRange
 
     public Paragraph Paragraph { get; }
 
-    public TextRange Range { get; }
+    public TextRange Range { get; private set; }
 
-    public DocumentTextMap Map { get; }
+    public DocumentTextMap Map { get; private set; }
 
-    public string CachedText { get; }
+    public string CachedText { get; private set; }
 
     /// <summary>Where the next check of CachedText starts.</summary>
     public int ScanStartPos { get; set; }
@@ -40,6 +47,9 @@ internal class ParagraphRange
     public bool IsCompleted { get; set; }
 
     /// <summary>The paragraph is still in the document and its text is what was cached.</summary>
+    /// <summary>False once the paragraph has left the document.</summary>
+    public bool HasValidContent => !Paragraph.IsDeleted;
+
     public bool IsIntact => !Paragraph.IsDeleted && string.Equals(CachedText, new ParagraphRange(Paragraph).CachedText);
 
     public bool ContainsPos(DocumentPosition position) => Range.ContainsPos(position);

@@ -283,6 +283,23 @@ public static class RadDocumentExt
 
     #endregion
 
+    /// <summary>
+    /// Whether the position lies between the range's start and end markers; with inclusive set,
+    /// the positions at the markers themselves count as inside.
+    /// </summary>
+    public static bool ContainsPos(this AnnotationRangeStart @this, DocumentPosition position, bool inclusive)
+    {
+        if (@this.End == null)
+        {
+            return false;
+        }
+        var startPos = new DocumentPosition(position.Document);
+        startPos.MoveToStartOfDocumentElement(@this);
+        var endPos = new DocumentPosition(position.Document);
+        endPos.MoveToEndOfDocumentElement(@this.End);
+        return inclusive ? position >= startPos && position <= endPos : position > startPos && position < endPos;
+    }
+
     #region IsXChar & IsNullOrXChar
 
     /// <summary>

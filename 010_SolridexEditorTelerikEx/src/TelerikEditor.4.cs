@@ -620,7 +620,7 @@ namespace Solridex.Editor.TelerikEx
 
         #region IEditor
 
-        private ContentFormat _currentContentType = ContentFormat.Rtf;
+        private ContentFormat _currentContentType = ContentFormat.RTF;
 
         private HashSet<string> _mappedSections = new HashSet<string>();
 

@@ -16,6 +16,7 @@ using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.Selection;
 using Solridex.Editor.Common;
 using Solridex.Editor.TelerikEx.Cda;
+using Solridex.Editor.TelerikEx.FormatProviders;
 using Solridex.Editor.TelerikEx.HorizontalRule;
 using Solridex.Editor.TelerikEx.QT;
 

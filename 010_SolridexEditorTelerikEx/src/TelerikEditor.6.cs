@@ -215,7 +215,7 @@ namespace Solridex.Editor.TelerikEx
 		{
 			// In CDA documents indenting is offered only for list paragraphs. Elsewhere the
 			// CanExecute result is left unchanged.
-			if (this._currentContentType == ContentFormat.Cda)
+			if (this._currentContentType == ContentFormat.CDA)
 			{
 				Paragraph p = GetCurrentParagraph();
 				if (p != null && p.IsInList)
@@ -237,7 +237,7 @@ namespace Solridex.Editor.TelerikEx
 		private void Outdent_CanExecute(object sender, CanExecuteRoutedEventArgs e)
 		{
 			// Uses the same CDA rule as indenting: outdent is offered only inside lists.
-			if (this._currentContentType == ContentFormat.Cda)
+			if (this._currentContentType == ContentFormat.CDA)
 			{
 				Paragraph p = GetCurrentParagraph();
 				if (p != null && p.IsInList)
@@ -498,7 +498,7 @@ namespace Solridex.Editor.TelerikEx
 		public async Task LoadContentAsync(string content)
 		{
             // The string is encoded as UTF-8 and loaded as Generic content.
-            await this.LoadDocumentAsync(new MemoryStream(Encoding.UTF8.GetBytes(content)), ContentFormat.Generic);
+            await this.LoadDocumentAsync(new MemoryStream(Encoding.UTF8.GetBytes(content)), ContentFormat.RTF);
         }
 
         public async Task CreateNewDocumentAsync(Stream documentTemplateStream, ContentFormat contentType, Encoding encoding)
@@ -544,23 +544,23 @@ namespace Solridex.Editor.TelerikEx
 		{
 			// A null encoding is handed to the HTML and CDA providers as given. RTF, Word and XAML
 			// ignore the encoding.
-			if (contentType == ContentFormat.Cda)
+			if (contentType == ContentFormat.CDA)
 			{
 				return new SolridexCdaFormatProvider(encoding);
 			}
-			else if (contentType == ContentFormat.Html)
+			else if (contentType == ContentFormat.HTML)
 			{
 				return new SolridexHtmlFormatProvider(encoding);
 			}
-			else if (contentType == ContentFormat.Rtf)
+			else if (contentType == ContentFormat.RTF)
 			{
 				return new SolridexGenericFormatProvider(new RtfFormatProvider());
 			}
-			else if (contentType == ContentFormat.Word)
+			else if (contentType == ContentFormat.DOCX)
 			{
 				return new SolridexGenericFormatProvider(new DocxFormatProvider());
 			}
-			else if (contentType == ContentFormat.Xaml)
+			else if (contentType == ContentFormat.XAML)
 			{
 				return new XamlFormatProvider();
 			}
@@ -626,7 +626,7 @@ namespace Solridex.Editor.TelerikEx
 
         public void InsertHTML(string html)
         {
-            var radDoc = GetFormatProvider(ContentFormat.Html, Encoding.UTF8).Import(Encoding.UTF8.GetBytes(html));
+            var radDoc = GetFormatProvider(ContentFormat.HTML, Encoding.UTF8).Import(Encoding.UTF8.GetBytes(html));
             InsertDocument(radDoc, InsertDocumentFormattingOption.MatchDestinationFormatting);
         }
 
@@ -660,7 +660,7 @@ namespace Solridex.Editor.TelerikEx
                 // Anchoring to the box index lets the position be restored after the insertion
                 // changes the layout.
                 startFieldPosition.AnchorToCurrentBoxIndex();
-                if (_currentContentType == ContentFormat.Cda)
+                if (_currentContentType == ContentFormat.CDA)
                 {
                     InsertCda(stream, encoding);
                 }
@@ -797,7 +797,7 @@ namespace Solridex.Editor.TelerikEx
 
             if (currentSpanBox == null)
             {
-                currentSpanBox = position.GetNextSpan();
+                currentSpanBox = position.GetNextSpanBox();
             }
 
             if (currentSpanBox == null)

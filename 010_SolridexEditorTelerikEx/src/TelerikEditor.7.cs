@@ -1,6 +1,7 @@
 using Telerik.Windows.Controls.RichTextBoxUI.Menus;
 using Telerik.Windows.Documents.RichTextBoxCommands;
 using System;
+using Microsoft.Extensions.DependencyInjection;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
@@ -39,7 +40,7 @@ namespace Solridex.Editor.TelerikEx
     {
         public async Task SplitDocumentAsync(Stream stream, ContentFormat format)
         {
-            var document = DocumentSerializer.Deserialize(stream, format);
+            var document = GetFormatProvider(format, null).Import(stream);
             await Task.Delay(0);
         }
 
@@ -98,25 +99,13 @@ namespace Solridex.Editor.TelerikEx
         {
             switch (contextMenuGroup)
             {
-                case ContextMenuGroups.ParagraphsOperations:
-                    return (ContextMenuGroupType)1;
-                case ContextMenuGroups.Hyperlink:
+                case ContextMenuGroups.HyperlinkCommands:
                     return (ContextMenuGroupType)7;
-                case ContextMenuGroups.Images:
+                case ContextMenuGroups.ImageCommands:
                     return (ContextMenuGroupType)6;
-                case ContextMenuGroups.Custom:
-                    return (ContextMenuGroupType)8;
-                case ContextMenuGroups.Spelling:
-                    return (ContextMenuGroupType)3;
-                case ContextMenuGroups.Identifiers:
-                    return (ContextMenuGroupType)5;
-                case ContextMenuGroups.SpellweaverPronunciation:
-                    return (ContextMenuGroupType)10;
-                case ContextMenuGroups.ExperimentalBuild:
-                    return (ContextMenuGroupType)2;
-                case ContextMenuGroups.ClipboardOperations:
+                case ContextMenuGroups.ClipboardCommands:
                     return (ContextMenuGroupType)4;
-                case ContextMenuGroups.Tables:
+                case ContextMenuGroups.TableCommands:
                     return (ContextMenuGroupType)9;
                 default:
                     return (ContextMenuGroupType)1000;
@@ -303,12 +292,12 @@ namespace Solridex.Editor.TelerikEx
                 CheckResult checkResult = this.SpellChecker.CheckText(text, ignoreAll.Words, (Dictionary<string, string>)null, searchStartPosition);
                 // The start index moves past the word just reported before the status is checked,
                 // so the next CheckText call resumes after it. The loop ends when the checker
-                // reports Success (no more errors) or MaxErrorsCount, or when the index reaches
+                // reports Correct (no more errors) or MaxErrorsCount, or when the index reaches
                 // the end of the text.
                 searchStartPosition = checkResult.Position + checkResult.Word.Length;
                 switch (checkResult.Status)
                 {
-                    case CheckResultStatus.Success:
+                    case CheckResultStatus.Correct:
                     case CheckResultStatus.MaxErrorsCount:
                         yield break;
                 }
@@ -339,7 +328,7 @@ namespace Solridex.Editor.TelerikEx
                         ? SpellingErrorReason.WrongCasing
                         : (checkResult.Status == CheckResultStatus.NumberShouldBeSpelledOut
                         ? SpellingErrorReason.NumberShouldBeSpelledOut
-                        : (checkResult.Status == CheckResultStatus.Repeated
+                        : (checkResult.Status == CheckResultStatus.Double
                         ? SpellingErrorReason.Repeated
                         : (checkResult.Status == CheckResultStatus.WrongHyphenation ? SpellingErrorReason.WrongHyphenation : SpellingErrorReason.Misspelled)))))
                     };
@@ -534,7 +523,7 @@ namespace Solridex.Editor.TelerikEx
                         // Cancelling the default one-character move replaces it with a move by one
                         // word.
                         e.Cancel = true;
-                        if (Keyboard.Modifiers.HasFlag(ModifierKeys.Shift))
+                        if (System.Windows.Input.Keyboard.Modifiers.HasFlag(ModifierKeys.Shift))
                         {
                             EditorCommands.ExtendSelectionToNextWord.Execute(null, (RadRichTextBox)this);
                         }
@@ -546,7 +535,7 @@ namespace Solridex.Editor.TelerikEx
                     else if (direction.Value == MoveCaretDirections.Previous)
                     {
                         e.Cancel = true;
-                        if (Keyboard.Modifiers.HasFlag(ModifierKeys.Shift))
+                        if (System.Windows.Input.Keyboard.Modifiers.HasFlag(ModifierKeys.Shift))
                         {
                             EditorCommands.ExtendSelectionToPreviousWord.Execute(null, (RadRichTextBox)this);
                         }
@@ -559,7 +548,7 @@ namespace Solridex.Editor.TelerikEx
                     {
                         // This applies only when Shift is the sole modifier. On the last line the
                         // caret jumps to the very end of the document instead of staying put.
-                        if (Keyboard.Modifiers == ModifierKeys.Shift && this.Document.CaretPosition.IsOnLastLineOfDocument())
+                        if (System.Windows.Input.Keyboard.Modifiers == ModifierKeys.Shift && this.Document.CaretPosition.IsOnLastLineOfDocument())
                         {
                             this.Document.CaretPosition.MoveToLastPositionInDocument();
                             e.Cancel = true;
@@ -569,7 +558,7 @@ namespace Solridex.Editor.TelerikEx
                     {
                         // This applies only when Shift is the sole modifier. On the first line the
                         // caret jumps to the very start of the document.
-                        if (Keyboard.Modifiers == ModifierKeys.Shift && this.Document.CaretPosition.IsOnFirstLineOfDocument())
+                        if (System.Windows.Input.Keyboard.Modifiers == ModifierKeys.Shift && this.Document.CaretPosition.IsOnFirstLineOfDocument())
                         {
                             this.Document.CaretPosition.MoveToFirstPositionInDocument();
                             e.Cancel = true;

@@ -1,5 +1,6 @@
 using Telerik.Windows.Documents.RichTextBoxCommands;
 using System;
+using Microsoft.Extensions.DependencyInjection;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -403,7 +404,7 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
 	/// <summary>
 	/// Word editing is offered only while the content format is RTF.
 	/// </summary>
-	internal bool CanEditWithWord => _currentContentType == ContentFormat.Rtf;
+	internal bool CanEditWithWord => _currentContentType == ContentFormat.RTF;
 
 	private void EditWithWord_CanExecute(object sender, CanExecuteRoutedEventArgs e)
 	{
@@ -566,8 +567,9 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
 			{
 				// Errors other than cancellation are only traced. The SCAYT run ends quietly and
 				// does not reach the listeners.
-				using var scaytLogic = new ScaytLogic(this);
-				await scaytLogic.StartAsync(token);
+				using var scaytLogic = new ScaytManager(this, token);
+				_scaytManager = scaytLogic;
+				await scaytLogic.WorkAsync();
 			}
 			catch (Exception e)
 			{

@@ -239,7 +239,7 @@ namespace Solridex.Editor.TelerikEx
             if (voice_fragment == null)
             {
                 //Get SPAN at Carat
-                var carat_span_layout = pos.GetCurrentSpanBox() ?? pos.GetPreviousSpanBox() ?? pos.GetNextSpan();
+                var carat_span_layout = pos.GetCurrentSpanBox() ?? pos.GetPreviousSpanBox() ?? pos.GetNextSpanBox();
 
                 if (carat_span_layout == null)
                 {
@@ -262,7 +262,7 @@ namespace Solridex.Editor.TelerikEx
                     }
 
                     // Get next element - search direction depends on setting
-                    if (_voiceCursorSearchDirection == VoiceCursorSearchDirection.Backwards)
+                    if (_voiceCursorSearchDirection == VoiceCursorSearchDirection.Backward)
                     {
                         element_in_search = element_in_search.PreviousSibling;
                     }
@@ -286,7 +286,7 @@ namespace Solridex.Editor.TelerikEx
                         if (voice_fragment != null) break;
                     }
 
-                    if (_voiceCursorSearchDirection == VoiceCursorSearchDirection.Backwards)
+                    if (_voiceCursorSearchDirection == VoiceCursorSearchDirection.Backward)
                     {
                         element_in_search = element_in_search.NextSibling;
                     }

@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Input;
 using Solridex.Editor.Common;
 using Solridex.Editor.Common.CDA;
+using Solridex.Editor.TelerikEx.AutoText;
 using Solridex.Editor.TelerikEx.Cda;
 using Solridex.Editor.TelerikEx.Extension;
 using Solridex.Editor.TelerikEx.Utils;
@@ -389,7 +390,7 @@ public partial class TelerikEditor
     /// single "Add Section" undo step. Returning early when the dialog is cancelled still disposes
     /// the scope.
     /// </summary>
-    private void AddSectionAtTheCaret(CDASection sectionData, bool isSubSection = false, bool prompt = true)
+    private void AddSectionAtTheCaret(CDASection sectionData, bool isSubSection = false, bool prompt = true, bool trackDirty = false)
     {
         IsVoiceCursorAttached = false;
         RadDocument document = Document;
@@ -466,7 +467,7 @@ public partial class TelerikEditor
             {
                 IEnumerable<CDASection> availableSections = this._cdaOptions?.AvailableSections ?? Enumerable.Empty<CDASection>();
                 IEnumerable<CDASection> filteredSections = GetFilteredCdaSections(curInline, sectionLevel);
-                if (ShowSectionDialog("Add Section", sectionData, availableSections, filteredSections, false) is false)
+                if (ShowSectionDialog("Add Section", sectionData, availableSections, filteredSections, trackDirty) is false)
                 {
                     return;
                 }

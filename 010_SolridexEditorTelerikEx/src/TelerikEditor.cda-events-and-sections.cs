@@ -54,7 +54,7 @@ namespace Solridex.Editor.TelerikEx
 
         // The level change deletes and re-inserts the title markers, so everything runs inside one
         // undo scope. A single undo then restores the original section along with its selection.
-        using (new UndoScope(this, promote ? "Promote Section" : "Demote Section", recordSelection: true))
+        using (new UndoScope(this, promote ? "Promote Section" : "Demote Section", restoreCaretPosition: true))
         {
           var newSectionLevel = currentSection.SectionLevel + (promote ? -1 : 1);
           // Code, code system and title are carried over unchanged, so only the level differs. The
@@ -134,8 +134,8 @@ namespace Solridex.Editor.TelerikEx
       // child count, including zero, is reported as not empty.
       if (paragraph?.Children.Count == 1)
       {
-        var spanLayoutBox = paragraph.Children.First as SpanLayoutBox;
-        return (spanLayoutBox != null && string.IsNullOrEmpty(spanLayoutBox.AssociatedSpan.Text));
+        var span = paragraph.Children.First as Span;
+        return (span != null && string.IsNullOrEmpty(span.Text));
       }
 
       return false;
@@ -271,7 +271,7 @@ namespace Solridex.Editor.TelerikEx
                   // promote: true is passed for unmatched children so they are added as
                   // subsections under the merged section. trackDirty: false lets the template
                   // values apply without the dialog needing an edit.
-                  AddSectionAtTheCaret(new CDASection { Code = childSection.Code, CodeSystem = childSection.CodeSystem, CodeSystemName = childSection.CodeSystemName, Title = childSection.Title }, promote: true, trackDirty: false);
+                  AddSectionAtTheCaret(new CDASection { Code = childSection.Code, CodeSystem = childSection.CodeSystem, CodeSystemName = childSection.CodeSystemName, Title = childSection.Title }, isSubSection: true, trackDirty: false);
 
                   InsertCdaText(childSection.Content);
                 }
@@ -299,7 +299,7 @@ namespace Solridex.Editor.TelerikEx
         // OK to add any remaining sections as new sections.
         foreach (var section in cdaTemplate.Sections)
         {
-          AddSectionAtTheCaret(new CDASection { Code = section.Code, CodeSystem = section.CodeSystem, CodeSystemName = section.CodeSystemName, Title = section.Title }, promote: false, trackDirty: false);
+          AddSectionAtTheCaret(new CDASection { Code = section.Code, CodeSystem = section.CodeSystem, CodeSystemName = section.CodeSystemName, Title = section.Title }, isSubSection: false, trackDirty: false);
 
           InsertCdaText(section.Content);
 
@@ -307,7 +307,7 @@ namespace Solridex.Editor.TelerikEx
           {
             // Every child section follows its parent's content and is inserted at subsection
             // level.
-            AddSectionAtTheCaret(new CDASection { Code = childSection.Code, CodeSystem = childSection.CodeSystem, CodeSystemName = childSection.CodeSystemName, Title = childSection.Title }, promote: true, trackDirty: false);
+            AddSectionAtTheCaret(new CDASection { Code = childSection.Code, CodeSystem = childSection.CodeSystem, CodeSystemName = childSection.CodeSystemName, Title = childSection.Title }, isSubSection: true, trackDirty: false);
             InsertCdaText(childSection.Content);
           }
         }
@@ -653,7 +653,7 @@ namespace Solridex.Editor.TelerikEx
 
     private void SetClipboardHandlers()
     {
-      if (_currentContentType == ContentFormat.CDA || _currentContentType == ContentFormat.CDAR2)
+      if (_currentContentType == ContentFormat.CDA)
       {
         // The handler list is global, so it is rebuilt on every call. Clearing it first stops the
         // CDA and default handler sets from piling up.

@@ -606,7 +606,7 @@ namespace Solridex.Editor.TelerikEx
             }
 
 
-            if (ShowSectionDialog("Edit Section", sectionModel, availableSections: availableSections, filteredSections: filteredSections))
+            if (ShowSectionDialog("Edit Section", sectionModel, allSections: availableSections, filteredSections: filteredSections))
             {
                 // The property update runs only when the dialog is confirmed, and it is recorded
                 // as one undo step. The section level is kept as it is; the title is normalized

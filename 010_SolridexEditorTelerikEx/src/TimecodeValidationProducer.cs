@@ -11,7 +11,6 @@ using Telerik.Windows.Documents.TextSearch;
 using Solridex.Editor.Common;
 using Solridex.Editor.Common.Fields;
 using Solridex.Editor.TelerikEx.Cda;
-using Solridex.Editor.TelerikEx.Spellcheck.Common;
 using Solridex.Editor.TelerikEx.Utils;
 
 namespace Solridex.Editor.TelerikEx

@@ -14,5 +14,11 @@ namespace Solridex.Editor.TelerikEx
         {
             return string.IsNullOrEmpty(text) ? text : ContiguousWhiteSpace.Replace(text, " ");
         }
+
+        /// <summary>The text in lower case by the current culture's rules.</summary>
+        public static string ConvertToLowerCase(this string text) => text?.ToLower(System.Globalization.CultureInfo.CurrentCulture);
+
+        /// <summary>The text in upper case by the current culture's rules.</summary>
+        public static string ConvertToUpperCase(this string text) => text?.ToUpper(System.Globalization.CultureInfo.CurrentCulture);
     }
 }

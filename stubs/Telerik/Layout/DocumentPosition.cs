@@ -19,6 +19,8 @@ namespace Telerik.Windows.Documents
 
         public DocumentPosition(RadDocument document, bool trackDocumentChanges) : this(document) { }
 
+        public DocumentPosition(DocumentLayoutBox documentBox, bool trackDocumentChanges) : this(documentBox.AssociatedDocument) { }
+
         public DocumentPosition(DocumentPosition other) : this(other.Document)
         {
             _paragraph = other.Resolve().paragraph;
@@ -108,6 +110,17 @@ namespace Telerik.Windows.Documents
             return pos.MoveToNextInline() ? pos.GetCurrentInline() : null;
         }
 
+        public SpanLayoutBox GetNextSpanBox()
+        {
+            var span = GetNextSpan();
+            return span == null ? null : Document.Layout.BoxesOfInline.TryGetValue(span, out var boxes) ? boxes.OfType<SpanLayoutBox>().FirstOrDefault() : null;
+        }
+
+        /// <summary>The text from this position to the other, whichever comes first.</summary>
+        public string GetTextBetweenPositions(DocumentPosition other) => this <= other ? DocumentEditorCore.GetText(this, other) : DocumentEditorCore.GetText(other, this);
+
+        public string GetTextBetweenPositions(DocumentPosition other, bool includeParagraphEnds) => GetTextBetweenPositions(other);
+
         public Span GetNextSpan()
         {
             var pos = new DocumentPosition(this);
@@ -130,7 +143,7 @@ namespace Telerik.Windows.Documents
             return pos.MoveToPrevious() ? pos.GetCurrentInlineBox() : null;
         }
 
-        public InlineLayoutBox GetPreviousSpanBox()
+        public SpanLayoutBox GetPreviousSpanBox()
         {
             var pos = new DocumentPosition(this);
             return pos.MoveToPreviousSpanBox() ? pos.GetCurrentSpanBox() : null;
@@ -418,7 +431,12 @@ namespace Telerik.Windows.Documents
 
         public void MoveToParagraphEnd() => MoveToLastPositionInParagraph();
 
-        public void MoveToCurrentLineStart() => MoveToFirstPositionInParagraph();
+        /// <summary>Each paragraph is one line here, so the line start is the paragraph start and is always reached.</summary>
+        public bool MoveToCurrentLineStart()
+        {
+            MoveToFirstPositionInParagraph();
+            return true;
+        }
 
         public void MoveToCurrentLineEnd() => MoveToLastPositionInParagraph();
 

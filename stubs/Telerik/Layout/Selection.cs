@@ -9,16 +9,28 @@ using Telerik.Windows.Documents.Model;
 
 namespace Telerik.Windows.Documents.Selection
 {
+    public enum SelectionRangeType
+    {
+        Text,
+        Cell,
+        Row,
+        Table
+    }
+
     public class SelectionRange
     {
+        public SelectionRange() { }
+
         public SelectionRange(DocumentPosition start, DocumentPosition end)
         {
             StartPosition = start;
             EndPosition = end;
         }
 
-        public DocumentPosition StartPosition { get; internal set; }
-        public DocumentPosition EndPosition { get; internal set; }
+        public DocumentPosition StartPosition { get; set; }
+        public DocumentPosition EndPosition { get; set; }
+        /// <summary>Cell when the range was added as a whole table cell.</summary>
+        public SelectionRangeType RangeType { get; internal set; }
         public bool IsEmpty => StartPosition == EndPosition;
         public bool IsReversed { get; internal set; }
     }
@@ -138,6 +150,7 @@ namespace Telerik.Windows.Documents.Selection
             e.MoveToEndOfDocumentElement(cell);
             AddSelectionStart(s);
             AddSelectionEnd(e);
+            if (Ranges.Last != null) Ranges.Last.RangeType = SelectionRangeType.Cell;
         }
 
         public string GetSelectedText()
@@ -146,6 +159,8 @@ namespace Telerik.Windows.Documents.Selection
             foreach (var r in Ranges) sb.Append(DocumentEditorCore.GetText(r.StartPosition, r.EndPosition));
             return sb.ToString();
         }
+
+        public string GetSelectedText(bool includeParagraphEnds) => GetSelectedText();
 
         public override string ToString() => GetSelectedText();
 
@@ -178,14 +193,16 @@ namespace Telerik.Windows.Documents.Selection
             }
         }
 
+        public IEnumerable<T> GetSelectedBoxes<T>() where T : LayoutBox => GetSelectedBoxes().OfType<T>();
+
         public bool ContainsAnnotationMarkersOfType<T>() where T : AnnotationMarkerBase =>
             GetSelectedBoxes().OfType<InlineLayoutBox>().Any(b => b.AssociatedInline is T);
 
-        public IEnumerable<DocumentElement> CopySelectedDocumentElements() => CopySelectedContent().Sections.SelectMany(s => s.Blocks);
+        public DocumentFragment CopySelectedDocumentElements() => new DocumentFragment(this);
 
-        public IEnumerable<DocumentElement> CopySelectedDocumentElements(bool includeTablesWhenSelected) => CopySelectedDocumentElements();
+        public DocumentFragment CopySelectedDocumentElements(bool includeTablesWhenSelected) => new DocumentFragment(this, includeTablesWhenSelected);
 
-        public RadDocument CreateDocumentFromSelection() => CopySelectedContent();
+        public RadDocument CreateDocumentFromSelection(bool includeStructureAnnotations = true) => CopySelectedContent();
 
         /// <summary>A new document holding copies of the selected paragraphs, cut to the selection.</summary>
         internal RadDocument CopySelectedContent()
@@ -437,6 +454,15 @@ namespace Telerik.Windows.Documents
             foreach (var inline in p.Inlines.Skip(index).ToList()) next.Inlines.Add(inline);
             p.Parent.Children.AddAfter(p, next);
             return next;
+        }
+
+        /// <summary>Ends the paragraph at the position; the caret goes to the start of the new one.</summary>
+        internal void InsertParagraph(DocumentPosition position)
+        {
+            DeleteSelection();
+            var (p, o) = position.Resolve();
+            var next = SplitParagraph(p, SplitAt(p, o, _document.Layout));
+            position.MoveToStartOfDocumentElement(next);
         }
 
         internal void InsertInline(Inline inline, DocumentPosition position)

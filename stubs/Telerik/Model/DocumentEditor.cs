@@ -1,6 +1,7 @@
 // Stand-in for Telerik's document editor (Telerik.Windows.Documents.Model.IDocumentEditor and
 // RadDocumentEditor): the editing commands the project calls, done on the document content at
 // the caret and selection. There is no undo history: undo groups only nest.
+using Telerik.Windows.Documents.Lists;
 using Telerik.Windows.Documents.Selection;
 
 namespace Telerik.Windows.Documents.Model
@@ -9,10 +10,11 @@ namespace Telerik.Windows.Documents.Model
     {
         RadDocument Document { get; }
         void BeginUndoGroup();
-        void EndUndoGroup(string displayText);
+        void EndUndoGroup(string displayText = null);
         void CancelUndoGroup();
         void Insert(string text);
         void InsertInline(Inline inline);
+        void InsertParagraph();
         void InsertFragment(DocumentFragment fragment);
         void Delete(bool backspace);
         void InsertAnnotationRange(AnnotationRangeStart start, AnnotationRangeEnd end);
@@ -32,13 +34,23 @@ namespace Telerik.Windows.Documents.Model
 
         public RadDocument Document { get; }
 
+        // The stand-in does not guard read-only ranges, non-deletable ranges or protection; the
+        // switches are kept for the callers that turn them off.
+        public bool RespectReadOnlyRanges { get; set; } = true;
+        public bool RespectNonDeletableRanges { get; set; } = true;
+        public bool RespectDocumentProtection { get; set; } = true;
+
         private DocumentEditorCore Core => new(Document);
 
         public void BeginUndoGroup() => _undoDepth++;
 
-        public void EndUndoGroup(string displayText)
+        public void EndUndoGroup(string displayText = null) => EndUndoGroupIfOpen(displayText);
+
+        internal bool EndUndoGroupIfOpen(string displayText)
         {
-            if (_undoDepth > 0) _undoDepth--;
+            if (_undoDepth == 0) return false;
+            _undoDepth--;
+            return true;
         }
 
         public void CancelUndoGroup()
@@ -49,6 +61,36 @@ namespace Telerik.Windows.Documents.Model
         public void Insert(string text) => Core.InsertText(text, Document.CaretPosition);
 
         public void InsertInline(Inline inline) => Core.InsertInline(inline, Document.CaretPosition);
+
+        public void InsertParagraph() => Core.InsertParagraph(Document.CaretPosition);
+
+        /// <summary>The list paragraphs from the caret's on get a new list of the same style, so their numbering starts again.</summary>
+        public void RestartListNumbering()
+        {
+            var paragraph = Document.CaretPosition.GetCurrentParagraph();
+            var list = paragraph == null ? null : Document.ListManager.GetDocumentListById(paragraph.ListId);
+            if (list == null) return;
+            var rest = list.Paragraphs.SkipWhile(p => p != paragraph).ToList();
+            var restarted = new DocumentList(new ListStyle(list.Style), Document);
+            foreach (var p in rest) p.ListId = restarted.ID;
+        }
+
+        /// <summary>Cuts the range in two at the caret.</summary>
+        public void SplitAnnotationRange(AnnotationRangeStart start) => SplitAnnotationRange(start, Document.CaretPosition);
+
+        /// <summary>Cuts the range in two at the position: a new end closes the first part there and a new start opens the second.</summary>
+        public void SplitAnnotationRange(AnnotationRangeStart start, DocumentPosition position)
+        {
+            var oldEnd = start.End;
+            if (oldEnd == null) return;
+            var newEnd = (AnnotationRangeEnd)oldEnd.CreateShallowCopy();
+            var newStart = (AnnotationRangeStart)start.CreateShallowCopy();
+            newStart.Id = System.Guid.NewGuid().ToString("N");
+            Core.InsertInline(newStart, position);
+            newStart.Parent.Children.AddBefore(newStart, newEnd);
+            newEnd.PairWithStart(start);
+            oldEnd.PairWithStart(newStart);
+        }
 
         public void InsertFragment(DocumentFragment fragment) => Core.InsertFragment(fragment, Document.CaretPosition);
 

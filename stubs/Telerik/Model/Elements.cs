@@ -32,7 +32,7 @@ namespace Telerik.Windows.Documents.Model
     {
         public InlineCollection Inlines => new(this);
 
-        public static StylePropertyDefinition<int, Styles.ParagraphProperties> ListIdProperty => new("ListId");
+        public static StylePropertyDefinition<int, Styles.ParagraphProperties> ListIdProperty => new("ListId", -1);
         public static StylePropertyDefinition<RadTextAlignment, Styles.ParagraphProperties> TextAlignmentProperty => new("TextAlignment");
         public static StylePropertyDefinition<double, Styles.ParagraphProperties> LeftIndentProperty => new("LeftIndent");
 

@@ -234,6 +234,9 @@ namespace Telerik.Windows.Documents.Model
 
         public RadDocument ToDocument() => _document.CreateDeepCopy();
 
+        /// <summary>The fragment's text, paragraphs separated by line ends.</summary>
+        public string GetText() => string.Join(Environment.NewLine, _document.EnumerateChildrenOfType<Paragraph>().Select(p => p.GetText()));
+
         internal RadDocument Content => _document;
     }
 
@@ -360,13 +363,24 @@ namespace Telerik.Windows.Documents.Lists
             }
         }
 
-        internal DocumentList CopyTo(RadDocument document) => new DocumentList(new ListStyle(Style), document, ID);
+        internal DocumentList CopyTo(RadDocument document) => new DocumentList(new ListStyle(Style), document, ID, false);
 
-        private DocumentList(ListStyle style, RadDocument document, int id)
+        /// <summary>A list that takes the given id in the document.</summary>
+        public DocumentList(ListStyle style, RadDocument document, int id) : this(style, document, id, true) { }
+
+        private DocumentList(ListStyle style, RadDocument document, int id, bool register)
         {
             Style = style;
             _document = document;
             ID = id;
+            if (register) document.ListManager.Register(this);
+        }
+
+        public void RemoveParagraph(Paragraph paragraph, bool keepIndentation)
+        {
+            double indent = paragraph.LeftIndent;
+            RemoveParagraph(paragraph);
+            if (keepIndentation) paragraph.LeftIndent = indent;
         }
     }
 

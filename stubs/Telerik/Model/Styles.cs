@@ -37,7 +37,20 @@ namespace Telerik.Windows.Documents.Model.Styles
     public sealed class StylePropertyDefinition<TValue, TContainer> : IStylePropertyDefinition
     {
         public StylePropertyDefinition(string name) => Name = name;
+
+        public StylePropertyDefinition(string name, TValue defaultValue) : this(name) => DefaultValue = new StyleDefaultValue<TValue>(defaultValue);
+
         public string Name { get; }
+
+        /// <summary>The value an element has when neither it nor its style sets one.</summary>
+        public StyleDefaultValue<TValue> DefaultValue { get; } = new StyleDefaultValue<TValue>(default);
+    }
+
+    public sealed class StyleDefaultValue<TValue>
+    {
+        internal StyleDefaultValue(TValue value) => Value = value;
+
+        public TValue Value { get; }
     }
 
     /// <summary>A property as seen on one element: which definition and where its value comes from.</summary>

@@ -208,6 +208,10 @@ namespace Telerik.Windows.Documents.Model
 
         public int GridRowIndex => Table?.Rows.IndexOf(this) ?? 0;
 
+        public bool IsFirst => Table?.Rows.First == this;
+
+        public bool IsLast => Table?.Rows.Last == this;
+
         public double Height { get => GetEffective(nameof(Height), 0d); set => Properties.SetLocal(nameof(Height), value); }
     }
 

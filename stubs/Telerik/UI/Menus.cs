@@ -16,6 +16,8 @@ namespace Telerik.Windows.Controls.RichTextBoxUI.Menus
 
     public class ContextMenuGroup : List<object>
     {
+        public ContextMenuGroup() { }
+
         public ContextMenuGroup(ContextMenuGroupType type) => Type = type;
 
         public ContextMenuGroupType Type { get; }

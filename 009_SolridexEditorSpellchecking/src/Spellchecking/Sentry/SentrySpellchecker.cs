@@ -86,7 +86,7 @@ namespace Solridex.Editor.Spellchecking.Spellchecking.Sentry
             var ignored = ignoreList?.ToList();
             var results = new List<CheckResult>();
             for (var result = CheckText(text, ignored, changeList, 0);
-                 result.Status != CheckResultStatus.EndOfFile;
+                 result.Status != CheckResultStatus.Correct;
                  result = CheckText(text, ignored, changeList, result.Position + result.Word.Length))
             {
                 results.Add(result);
@@ -95,8 +95,9 @@ namespace Solridex.Editor.Spellchecking.Spellchecking.Sentry
         }
 
         /// <summary>
-        /// Returns the first finding at or after startIndex: a change-list hit (AutoCorrect, with its
-        /// Replacement), a doubled word or a misspelling; EndOfFile at the end of the text.
+        /// Returns the first finding at or after startIndex: a change-list hit (ChangeAll, with its
+        /// Replacement), a doubled word (Double) or a misspelling (Misspelled); Correct when the
+        /// rest of the text holds none, as the editor's spellcheck loops read it.
         /// </summary>
         public CheckResult CheckText(string text, IEnumerable<string> ignoreList, Dictionary<string, string> changeList = null, int startIndex = 0)
         {
@@ -111,7 +112,7 @@ namespace Solridex.Editor.Spellchecking.Spellchecking.Sentry
                     var result = new CheckResult { Word = word, Position = match.Index };
                     if ((changeList != null && changeList.TryGetValue(word, out var replacement)) || _changeAll.TryGetValue(word, out replacement))
                     {
-                        result.Status = CheckResultStatus.AutoCorrect;
+                        result.Status = CheckResultStatus.ChangeAll;
                         result.Replacement = replacement;
                         return result;
                     }
@@ -119,7 +120,7 @@ namespace Solridex.Editor.Spellchecking.Spellchecking.Sentry
                         && string.Equals(previous.Value, word, StringComparison.OrdinalIgnoreCase)
                         && string.IsNullOrWhiteSpace(text.Substring(previous.Index + previous.Length, match.Index - previous.Index - previous.Length)))
                     {
-                        result.Status = CheckResultStatus.DoubleWord;
+                        result.Status = CheckResultStatus.Double;
                         return result;
                     }
                     if (ignored.Contains(word) || _ignoreAll.Contains(word) || IsSkipped(word))
@@ -140,7 +141,7 @@ namespace Solridex.Editor.Spellchecking.Spellchecking.Sentry
                     }
                     return result;
                 }
-                return new CheckResult { Position = text.Length, Status = CheckResultStatus.EndOfFile };
+                return new CheckResult { Word = string.Empty, Position = text.Length, Status = CheckResultStatus.Correct };
             }
         }
 
