@@ -24,6 +24,16 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using Solridex.Core;
 using TranscriptionTag = Solridex.InScribe.Subsystems.Database.Entities.TranscriptionTag;
+using ClientAssociate = Solridex.InScribe.Subsystems.Database.Entities.ClientAssociate;
+using ClientAssociateType = Solridex.InScribe.Subsystems.Database.Entities.ClientAssociateType;
+using ClientUser = Solridex.InScribe.Subsystems.Database.Entities.ClientUser;
+using ClientLabels = Solridex.InScribe.Subsystems.Database.Entities.ClientLabels;
+using CompanyClientRelationship = Solridex.InScribe.Subsystems.Database.Entities.CompanyClientRelationship;
+using ClientUserDictationTemplate = Solridex.InScribe.Subsystems.Database.Entities.ClientUserDictationTemplate;
+using ClientUserDocumentTemplate = Solridex.InScribe.Subsystems.Database.Entities.ClientUserDocumentTemplate;
+using WorkItem = Solridex.ShadowSync.Model.WorkItem;
+using QAFeedbackRating = Solridex.InScribe.Subsystems.Job.QAFeedbackRating;
+using Device = Solridex.FootPedals.Device;
 using System.IO;
 
 namespace Solridex.InScribe

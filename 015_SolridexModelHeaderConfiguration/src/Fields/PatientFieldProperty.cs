@@ -13,6 +13,7 @@ namespace Solridex.Model.HeaderConfiguration.Fields
         AppointmentDate,
         AppointmentTime,
         FullName,
-        URI
+        URI,
+        MiddleName
     }
 }

@@ -104,7 +104,7 @@ namespace Solridex.InScribe.ZipArchives
             using (var partStream = backupContentEntry.Open())
             using (var xmlWriter = XmlWriter.Create(partStream, new XmlWriterSettings { Indent = true, Async = true }))
             {
-                var serializer = new BackupXmlObjectSerializer();
+                IXmlSerializer<BackupContent> serializer = new BackupXmlObjectSerializer();
 
                 // The Backup root is opened here and is closed when the writer is disposed at the
                 // end of the using block.
@@ -188,7 +188,7 @@ namespace Solridex.InScribe.ZipArchives
                     throw new InvalidOperationException("Unable to read backup.");
                 }
 
-                var serializer = new BackupXmlObjectSerializer();
+                IXmlSerializer<BackupContent> serializer = new BackupXmlObjectSerializer();
                 return await serializer.DeserializeAsync(reader);
             }
         }

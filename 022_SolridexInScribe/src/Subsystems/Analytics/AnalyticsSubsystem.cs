@@ -1,4 +1,3 @@
-using Solridex.InScribe.Logging;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
@@ -43,7 +42,7 @@ namespace Solridex.InScribe.Subsystems.Analytics
                 }
                 AppCenter.LogLevel = Microsoft.AppCenter.LogLevel.Info;
                 // Start must come before the OS event below, or that first event is not sent.
-                AppCenter.Start(appCenterId, typeof(Analytics), typeof(Crashes));
+                AppCenter.Start(appCenterId, typeof(Microsoft.AppCenter.Analytics.Analytics), typeof(Crashes));
 
                 // Attach Operating System type name
                 using (RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", false))
@@ -163,7 +162,7 @@ namespace Solridex.InScribe.Subsystems.Analytics
             try
             {
 #pragma warning disable CS0618 // Type or member is obsolete
-                Analytics.TrackEvent(eventName, properties);
+                Microsoft.AppCenter.Analytics.Analytics.TrackEvent(eventName, properties);
 #pragma warning restore CS0618 // Type or member is obsolete
             }
             catch (Exception exception)

@@ -1,4 +1,3 @@
-using Solridex.InScribe.Subsystems.FileSystem;
 using Solridex.InScribe.Subsystems.Reporting.CSVReports;
 using Solridex.InScribe.Subsystems.Reporting.FlowDocumentReports;
 using System;
@@ -40,8 +39,10 @@ public class ReportingSubsystem
                 var flowDocument = report.GetReport(documentSize);
                 // Matching the paginator's page size to the printable area keeps pages from being
                 // split at the default size.
-                flowDocument.DocumentPaginator.PageSize = documentSize;
-                printDialog.PrintDocument(flowDocument.DocumentPaginator, report.Title);
+                // FlowDocument exposes its paginator only through IDocumentPaginatorSource.
+                var documentPaginator = ((System.Windows.Documents.IDocumentPaginatorSource)flowDocument).DocumentPaginator;
+                documentPaginator.PageSize = documentSize;
+                printDialog.PrintDocument(documentPaginator, report.Title);
             }
         }
         finally

@@ -1,4 +1,5 @@
 using Solridex.InScribe.Extensions;
+using System.IO;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.ZipArchives;
 using System.Diagnostics;

@@ -10,6 +10,8 @@ using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Storage;
 using Solridex.ShadowSync.Model;
+using CompanyUser = Solridex.InScribe.Subsystems.Database.Entities.CompanyUser;
+using CompanyUserSettings = Solridex.InScribe.Subsystems.Database.Entities.CompanyUserSettings;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

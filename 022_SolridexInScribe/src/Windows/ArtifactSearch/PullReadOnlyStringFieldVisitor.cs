@@ -29,7 +29,7 @@ public class PullReadOnlyStringFieldVisitor : IFieldVisitor<string>
 
         switch(field.Property)
         {
-            case PatientFieldProperty.Code:
+            case PatientFieldProperty.Id:
                 return job.Patient.Code;
             case PatientFieldProperty.FirstName:
                 return job.Patient.FirstName;

@@ -45,14 +45,14 @@ namespace Solridex.InScribe.Windows.Visitors
             if( !string.IsNullOrEmpty( state ) ) {
                 return state;
             }
-            // Only Dictator and PatientLetter consult a client label here. The other header fields
+            // Only Author and PatientLetter consult a client label here. The other header fields
             // go straight to the localized default, so client configuration cannot rename them.
             switch( field.Property ) {
-                case HeaderFieldProperty.Dictator:
+                case HeaderFieldProperty.Author:
                     return this.clientLabels.Dictator
                         ?? this.localizedStrings.GlobalStrings.DefaultAuthorLabel
                         ?? "Author";
-                case HeaderFieldProperty.DictationDate:
+                case HeaderFieldProperty.DateDictated:
                     return this.localizedStrings.GlobalStrings.DefaultDictationDateLabel
                         ?? "Date Dictated";
                 case HeaderFieldProperty.DocumentType:
@@ -84,7 +84,7 @@ namespace Solridex.InScribe.Windows.Visitors
                     return this.clientLabels.AccountNumber
                         ?? this.localizedStrings.GlobalStrings.DefaultAccountNumberLabel
                         ?? "Account Number";
-                case PatientVisitFieldProperty.AdmitDate:
+                case PatientVisitFieldProperty.AdmissionDate:
                     return this.clientLabels.AdmitDate
                         ?? this.localizedStrings.GlobalStrings.DefaultAdmitDateLabel
                         ?? "Admission Date";
@@ -94,7 +94,7 @@ namespace Solridex.InScribe.Windows.Visitors
                 // Both appointment date properties share one client label and one default, so
                 // renaming one renames both.
                 case PatientVisitFieldProperty.AppointmentDate:
-                case PatientVisitFieldProperty.AppointmentDate2:
+                case PatientVisitFieldProperty.AppointmentDateAndTime:
                     return this.clientLabels.AppointmentDate
                         ?? this.localizedStrings.GlobalStrings.DefaultAppointmentDateLabel
                         ?? "DOS";
@@ -197,7 +197,7 @@ namespace Solridex.InScribe.Windows.Visitors
                     return this.clientLabels.AppointmentDate
                         ?? this.localizedStrings.GlobalStrings.DefaultAppointmentDateLabel
                         ?? "DOS";
-                case PatientFieldProperty.BirthDate:
+                case PatientFieldProperty.Birthdate:
                     return this.clientLabels.BirthDate
                         ?? this.localizedStrings.GlobalStrings.DefaultBirthDateLabel
                         ?? "DOB";
@@ -206,7 +206,7 @@ namespace Solridex.InScribe.Windows.Visitors
                 case PatientFieldProperty.FirstName:
                     return this.localizedStrings.GlobalStrings.DefaultPatientFirstNameLabel
                         ?? "First Name";
-                case PatientFieldProperty.Name:
+                case PatientFieldProperty.FullName:
                     return this.clientLabels.PatientName
                         ?? this.localizedStrings.GlobalStrings.DefaultPatientNameLabel
                         ?? "Name";
@@ -214,7 +214,7 @@ namespace Solridex.InScribe.Windows.Visitors
                     return this.clientLabels.Gender
                         ?? this.localizedStrings.GlobalStrings.DefaultGenderLabel
                         ?? "Gender";
-                case PatientFieldProperty.ID:
+                case PatientFieldProperty.Id:
                     return this.clientLabels.PatientId
                         ?? this.localizedStrings.GlobalStrings.DefaultPatientIDLabel
                         ?? "ID";

@@ -50,7 +50,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                     };
                     control.SetBinding(DatePicker.SelectedDateProperty, appointmentDateBinding);
                     break;
-                case PatientVisitFieldProperty.AdmitDate:
+                case PatientVisitFieldProperty.AdmissionDate:
                     // A separate converter instance is made per binding; none is shared between
                     // controls.
                     var admitDateConverter = new DateTimeOffsetToDateTimeValueConverter();

@@ -74,13 +74,13 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
             {
                 case PatientVisitFieldProperty.AccountNumber:
                     return Check(job.AccountNumber);
-                case PatientVisitFieldProperty.AdmitDate:
+                case PatientVisitFieldProperty.AdmissionDate:
                     return Check(job.AdmitDate);
                 case PatientVisitFieldProperty.AppointmentDate:
                     // The cast picks the DateTimeOffset? overload so the value is tested only for
                     // null.
                     return Check((DateTimeOffset?)job.AppointmentDate);
-                case PatientVisitFieldProperty.AppointmentDateTime:
+                case PatientVisitFieldProperty.AppointmentDateAndTime:
                     // Date and time must both be present; a date alone makes this false.
                     return Check((DateTimeOffset?)job.AppointmentDate) && Check((DateTimeOffset?)job.AppointmentTime);
                 case PatientVisitFieldProperty.Bed:
@@ -126,7 +126,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                     return Check(job.Patient.FullName);
                 case PatientFieldProperty.Gender:
                     return Check(job.Patient.Gender);
-                case PatientFieldProperty.Identifier:
+                case PatientFieldProperty.Id:
                     return Check(job.Patient.Id);
                 case PatientFieldProperty.MiddleName:
                     // MiddleName is checked against FullName, so it reports data whenever a full

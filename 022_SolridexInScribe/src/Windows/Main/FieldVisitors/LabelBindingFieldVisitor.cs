@@ -134,12 +134,12 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
             switch (field.Property)
             {
                 case PatientVisitFieldProperty.AccountNumber: return CreateMultiBinding("Labels.AccountNumber", "GlobalStrings.DefaultAccountNumberLabel", "Account Number");
-                case PatientVisitFieldProperty.AdmitDateTime: return CreateMultiBinding("Labels.AdmitDate", "GlobalStrings.DefaultAdmitDateLabel", "Admission Date");
+                case PatientVisitFieldProperty.AdmissionDate: return CreateMultiBinding("Labels.AdmitDate", "GlobalStrings.DefaultAdmitDateLabel", "Admission Date");
                 case PatientVisitFieldProperty.AdmittingPhysician: return CreateMultiBinding(null, "GlobalStrings.DefaultAdmittingPhysicianLabel", "Admitting Physician");
                 // AppointmentDate and AppointmentDateTime share one caption. Changing one entry
                 // without the other would make the two fields disagree.
                 case PatientVisitFieldProperty.AppointmentDate: return CreateMultiBinding("Labels.AppointmentDate", "GlobalStrings.DefaultAppointmentDateLabel", "DOS");
-                case PatientVisitFieldProperty.AppointmentDateTime: return CreateMultiBinding("Labels.AppointmentDate", "GlobalStrings.DefaultAppointmentDateLabel", "DOS");
+                case PatientVisitFieldProperty.AppointmentDateAndTime: return CreateMultiBinding("Labels.AppointmentDate", "GlobalStrings.DefaultAppointmentDateLabel", "DOS");
                 case PatientVisitFieldProperty.AppointmentTime: return CreateMultiBinding(null, "GlobalStrings.DefaultAppointmentTimeLabel", "Time");
                 case PatientVisitFieldProperty.AttendingPhysician: return CreateMultiBinding(null, "GlobalStrings.DefaultAttendingPhysicianLabel", "Attending Physician");
                 case PatientVisitFieldProperty.Bed: return CreateMultiBinding("Labels.Bed", "GlobalStrings.DefaultBedLabel", "Bed");
@@ -147,10 +147,10 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                 case PatientVisitFieldProperty.ClientLocationName: return CreateMultiBinding(null, "GlobalStrings.DefaultClientLocationNameLabel", "Location Name");
                 case PatientVisitFieldProperty.ConsultingPhysician: return CreateMultiBinding(null, "GlobalStrings.DefaultConsultingPhysicianLabel", "Consulting Physician");
                 case PatientVisitFieldProperty.Description: return CreateMultiBinding(null, "GlobalStrings.DefaultAppointmentDescriptionLabel", "Description");
-                case PatientVisitFieldProperty.DischargeDateTime: return CreateMultiBinding("Labels.DischargeDate", "GlobalStrings.DefaultDischargeDateLabel", "Discharge Date");
+                case PatientVisitFieldProperty.DischargeDate: return CreateMultiBinding("Labels.DischargeDate", "GlobalStrings.DefaultDischargeDateLabel", "Discharge Date");
                 case PatientVisitFieldProperty.Floor: return CreateMultiBinding("Labels.Floor", "GlobalStrings.DefaultFloorLabel", "Floor");
                 case PatientVisitFieldProperty.OrderNumber: return CreateMultiBinding("Labels.OrderNumber", "GlobalStrings.DefaultOrderNumberLabel", "Order");
-                case PatientVisitFieldProperty.Age: return CreateMultiBinding(null, "GlobalStrings.DefaultPatientAgeLabel", "Age");
+                case PatientVisitFieldProperty.PatientAge: return CreateMultiBinding(null, "GlobalStrings.DefaultPatientAgeLabel", "Age");
                 case PatientVisitFieldProperty.PatientClass: return CreateMultiBinding("Labels.PatientClass", "GlobalStrings.DefaultPatientClassLabel", "Patient Class");
                 case PatientVisitFieldProperty.PatientType: return CreateMultiBinding("Labels.PatientType", "GlobalStrings.DefaultPatientTypeLabel", "Patient Type");
                 case PatientVisitFieldProperty.PrimaryCarePhysician: return CreateMultiBinding(null, "GlobalStrings.DefaultPrimaryCarePhysicianLabel", "Primary Care Physician");
@@ -180,11 +180,11 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                 // This uses the same job label and localized key as the visit's AppointmentDate,
                 // so the two captions stay identical.
                 case PatientFieldProperty.AppointmentDate: return CreateMultiBinding("Labels.AppointmentDate", "GlobalStrings.DefaultAppointmentDateLabel", "DOS");
-                case PatientFieldProperty.BirthDate: return CreateMultiBinding("Labels.BirthDate", "GlobalStrings.DefaultBirthDateLabel", "DOB");
+                case PatientFieldProperty.Birthdate: return CreateMultiBinding("Labels.BirthDate", "GlobalStrings.DefaultBirthDateLabel", "DOB");
                 case PatientFieldProperty.FirstName: return CreateMultiBinding(null, "GlobalStrings.DefaultFirstNameLabel", "First Name");
                 case PatientFieldProperty.FullName: return CreateMultiBinding("Labels.PatientName", "GlobalStrings.DefaultPatientNameLabel", "Name");
                 case PatientFieldProperty.Gender: return CreateMultiBinding("Labels.Gender", "GlobalStrings.DefaultGenderLabel", "Gender");
-                case PatientFieldProperty.PatientID: return CreateMultiBinding("Labels.PatientId", "GlobalStrings.DefaultPatientIDLabel", "ID");
+                case PatientFieldProperty.Id: return CreateMultiBinding("Labels.PatientId", "GlobalStrings.DefaultPatientIDLabel", "ID");
                 case PatientFieldProperty.LastName: return CreateMultiBinding(null, "GlobalStrings.DefaultLastNameLabel", "Last Name");
             }
 

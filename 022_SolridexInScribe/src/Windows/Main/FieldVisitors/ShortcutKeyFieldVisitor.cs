@@ -62,7 +62,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                 case PatientVisitFieldProperty.UserField3: binding = "JumpToUserField3"; break;
                 case PatientVisitFieldProperty.UserField4: binding = "JumpToUserField4"; break;
                 case PatientVisitFieldProperty.UserField5: binding = "JumpToUserField5"; break;
-                case PatientVisitFieldProperty.Age:
+                case PatientVisitFieldProperty.PatientAge:
                 { 
                     // Do not Jump to age field.
                     return null;
@@ -80,10 +80,10 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
             switch (field.Property)
             {
                 case PatientFieldProperty.AppointmentDate: binding = "JumpToAppointmentDate"; break;
-                case PatientFieldProperty.BirthDate: binding = "JumpToBirthDate"; break;
+                case PatientFieldProperty.Birthdate: binding = "JumpToBirthDate"; break;
                 case PatientFieldProperty.FullName: binding = "JumpToPatientName"; break;
                 case PatientFieldProperty.Gender: binding = "JumpToGender"; break;
-                case PatientFieldProperty.PatientID: binding = "JumpToPatientID"; break;
+                case PatientFieldProperty.Id: binding = "JumpToPatientID"; break;
                 default:
                     return null;
             }

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace Solridex.InScribe.ViewModels;
+
+/// <summary>
+/// A spellcheck dictionary file.
+/// </summary>
+public class DictionaryFileViewModel : ObservableViewModel
+{
+  private string _Name;
+  public string Name { get => _Name; set => Set(ref _Name, value); }
+  private string _FilePath;
+  public string FilePath { get => _FilePath; set => Set(ref _FilePath, value); }
+  private bool _IsCompiledDictionary;
+  public bool IsCompiledDictionary { get => _IsCompiledDictionary; set => Set(ref _IsCompiledDictionary, value); }
+}
