@@ -38,9 +38,10 @@ using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.Training;
 using HtmlAgilityPack;
-using Nuance.Him.Audio;
 using Telerik.Windows.Controls;
 
+
+using Settings = Solridex.InScribe.Subsystems.Settings;
 
 namespace Solridex.InScribe.Windows.Main;
 

@@ -44,14 +44,12 @@ namespace Solridex.InScribe.Windows.Main
     using System.Windows.Media;
     using Window = System.Windows.Window;
 
-    using LanguageViewModel = Solridex.InScribe.ViewModels.LanguageViewModel;
+    using LanguageViewModel = Solridex.InScribe.LanguageViewModel;
     using Solridex.Editor.TelerikEx;
 
-    using ServiceHandleType = Solridex.ServiceModel.ServiceHandleType;
     using System;
     using System.Threading.Tasks.Dataflow;
 
-    using ContainerChangeType = Solridex.InScribe.Training.ContainerChangeType;
 
     /// <summary>Interaction logic for MainWindow.xaml.</summary>
     public partial class MainWindow : IAudioPlayerSubsystemSink, IConnectionSettingsSubsystemSink, IEditorSink, IAutoTextListener, IFootPedalSubsystemSink, IJumpSubsystemSink, IJobSubsystemSink, ISessionSubsystemSink, IHotKeySubsystemSink, IOperationSubsystemSink, ISettingsSubsystemSink, ITransferSubsystemSink

@@ -1,4 +1,3 @@
-using Solridex.Audio.MediaPlayer;
 using Solridex.BenchmarkKb;
 using Solridex.Core;
 using Solridex.DataFlow;
@@ -37,8 +36,6 @@ using Solridex.InScribe.Windows.Training;
 using Solridex.Model.HeaderConfiguration.Searching;
 using HtmlAgilityPack;
 using Microsoft.Web.WebView2.Core;
-using Nuance.Him.Audio.Data;
-using Nuance.Him.Audio.Model;
 using Nuance.Him.Environment.Client;
 using System.Collections.Concurrent;
 using System.Diagnostics.CodeAnalysis;

@@ -1,4 +1,3 @@
-using Solridex.Audio.MediaPlayer;
 using Solridex.Editor.Common;
 using Solridex.Editor.TelerikEx;
 using Solridex.FootPedals;

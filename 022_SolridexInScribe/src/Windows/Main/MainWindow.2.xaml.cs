@@ -14,7 +14,6 @@ using System.Windows.Controls.Ribbon;
 using System.Windows.Input;
 using System.Windows.Threading;
 using System.Windows.Markup;
-using Solridex.Audio.MediaPlayer;
 using Solridex.BenchmarkKb;
 using Solridex.Core;
 using Solridex.DataFlow;
@@ -49,14 +48,12 @@ using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Microsoft.Win32;
-using Nuance.Him.Audio.Model;
 using Nuance.Him.Environment.Client;
 using NuanceEnvironmentSetup;
 using System.IO;
 using Microsoft.Web.WebView2.Core;
 using HtmlAgilityPack;
 using Newtonsoft.Json.Linq;
-using Telerik.Windows.Documents.Fixed.Flow.Model.Editing;
 using Solridex.Encryption;
 
 namespace Solridex.InScribe.Windows.Main

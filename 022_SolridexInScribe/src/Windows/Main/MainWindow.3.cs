@@ -1,7 +1,6 @@
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
-using Solridex.Audio.MediaPlayer;
 using Solridex.DataFlow;
 using Solridex.Editor.Common;
 using Solridex.Editor.Common.Fields;
@@ -43,7 +42,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Controls.Ribbon;
 using System.Windows.Markup;
-using ActionCommand = Solridex.InScribe.Subsystems.Shared.ActionCommand;
+using ActionCommand = Solridex.InScribe.Windows.ActionCommand;
 using ClientUser = Solridex.InScribe.Subsystems.Database.Entities.ClientUser;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using UserSettings = Solridex.InScribe.Subsystems.Settings.Entities.User;

@@ -11,7 +11,6 @@ using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Settings;
 using Solridex.InScribe.Subsystems.Transfer;
 
-using Solridex.Audio.MediaPlayer;
 using Solridex.Editor.Common;
 using Solridex.Editor.TelerikEx;
 using Solridex.FootPedals;

@@ -50,7 +50,6 @@ using Solridex.ShadowSync;
 using Nuance.Him.Environment.Client;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.RichTextBoxUI;
-using SettingsSubsystemSettingSections = Solridex.InScribe.Subsystems.Settings.SettingsSubsystemSettingSections;
 using Task = System.Threading.Tasks.Task;
 
 namespace Solridex.InScribe.Windows.Main;

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Solridex.Audio.MediaPlayer;
-using Solridex.Audio.MediaPlayer.Wrappers;
 using Solridex.DataFlow;
 using Solridex.Editor;
 using Solridex.Editor.Common;

@@ -48,6 +48,9 @@ using System.Threading;
 using System.Windows.Documents;
 using System.Net.Http.Headers;
 using System.Text;
+using Job = Solridex.InScribe.Subsystems.Job;
+using Operation = Solridex.InScribe.Subsystems.Operation;
+using Session = Solridex.InScribe.Subsystems.Session;
 
 #pragma warning disable CS0618 // Type or member is obsolete
 

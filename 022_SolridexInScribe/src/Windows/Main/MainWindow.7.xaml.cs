@@ -49,12 +49,8 @@ using Solridex.ShadowSync.Model;
 using Solridex.WpfPatterns.Commands;
 using Microsoft.Win32;
 using Microsoft.Extensions.Logging;
-using Nuance.Him.Environment.Client.Model;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.RichTextBoxUI.Dialogs;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.Spell;
-using Telerik.Windows.Documents.Spell.Extensions;
 
 
 namespace Solridex.InScribe.Windows.Main

@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.RichTextBox.Commands;
 using Solridex.DataFlow;
 using Solridex.Editor;
 using Solridex.Editor.Common;
@@ -42,20 +41,7 @@ using Solridex.InScribe.ZipArchives;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.ShadowSync.Model;
 using Solridex.WpfPatterns;
-using Nuance.Him.Audio;
-using Nuance.Him.Audio.Model;
-using DataObjectInquiry = Solridex.InScribe.Subsystems.Transfer.Messages.DataObjectInquiry;
-using DataObjectInquiryResponse = Solridex.InScribe.Subsystems.Transfer.Messages.DataObjectInquiryResponse;
-using DocumentInquiry = Solridex.InScribe.Subsystems.Transfer.Messages.DocumentInquiry;
-using DocumentInquiryResponse = Solridex.InScribe.Subsystems.Transfer.Messages.DocumentInquiryResponse;
-using EditorSelectionChangedMessage = Solridex.InScribe.Subsystems.Editor.Messages.EditorSelectionChangedMessage;
 using Job = Solridex.InScribe.Subsystems.Job.Job;
-using JobList = Solridex.InScribe.Subsystems.Job.JobList;
-using ReportInquiry = Solridex.InScribe.Subsystems.Transfer.Messages.ReportInquiry;
-using ReportInquiryResponse = Solridex.InScribe.Subsystems.Transfer.Messages.ReportInquiryResponse;
-using ReportQueryResult = Solridex.InScribe.Subsystems.Transfer.Messages.ReportQueryResult;
-using TranscriptionInquiry = Solridex.InScribe.Subsystems.Transfer.Messages.TranscriptionInquiry;
-using TranscriptionInquiryResponse = Solridex.InScribe.Subsystems.Transfer.Messages.TranscriptionInquiryResponse;
 
 namespace Solridex.InScribe.Windows.Main;
 /// <summary>

@@ -17,7 +17,6 @@ using Solridex.InScribe.Subsystems.Settings;
 using Solridex.InScribe.Subsystems.Settings.Entities;
 using Solridex.InScribe.Subsystems.Transfer;
 using Job = Solridex.InScribe.Subsystems.Job.Job;
-using Pool = Solridex.InScribe.Pool;
 using Task = System.Threading.Tasks.Task;
 
 namespace Solridex.InScribe.Windows.Main;

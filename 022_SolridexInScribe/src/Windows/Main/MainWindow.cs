@@ -32,7 +32,6 @@ using Solridex.InScribe.XmlSerializers;
 using Solridex.ShadowSync.Model;
 using Solridex.WpfPatterns;
 using HtmlAgilityPack;
-using Nuance.Him.Audio;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

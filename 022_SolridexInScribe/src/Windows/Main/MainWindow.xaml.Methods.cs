@@ -15,7 +15,6 @@ using System.Windows.Documents;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using Solridex.Audio.MediaPlayer.Extensions;
 using Solridex.DataFlow;
 using Solridex.Editor.Common;
 using Solridex.Editor.TelerikEx;

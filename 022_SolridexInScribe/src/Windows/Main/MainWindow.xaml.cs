@@ -21,8 +21,6 @@ using Solridex.InScribe.Windows.Options;
 using Solridex.InScribe.Windows.NewTranscription;
 using Solridex.InScribe.Windows.TemplateChange;
 using Solridex.InScribe.Windows.Training;
-using Nuance.Him.Audio;
-using Nuance.Him.Audio.Model;
 using System.Diagnostics;
 using System.Windows;
 using Solridex.InScribe.Windows.Associates;
