@@ -47,8 +47,6 @@ namespace Solridex.InScribe.Windows.Main;
 
 public partial class MainWindow
 {
-    private Storyboard _operationStoryboard;
-    private bool _operationDidReplacePulsingText;
 
     public async Task SelectTargetAsync( IEnumerable<string> identifierChain )
     {

@@ -49,6 +49,7 @@ namespace Solridex.InScribe.Windows.Main
 
     using System;
     using System.Threading.Tasks.Dataflow;
+    using Device = Solridex.FootPedals.Device;
 
 
     /// <summary>Interaction logic for MainWindow.xaml.</summary>

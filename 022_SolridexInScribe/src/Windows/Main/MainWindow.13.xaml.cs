@@ -43,6 +43,7 @@ using Telerik.Windows.Documents.Model;
 using Point = System.Windows.Point;
 using Solridex.InScribe.ViewModels;
 using Task = System.Threading.Tasks.Task;
+using Field = Solridex.Editor.Common.Fields.Field;
 
 namespace Solridex.InScribe.Windows.Main
 {

@@ -49,7 +49,6 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Microsoft.Win32;
 using Nuance.Him.Environment.Client;
-using NuanceEnvironmentSetup;
 using System.IO;
 using Microsoft.Web.WebView2.Core;
 using HtmlAgilityPack;
@@ -64,7 +63,6 @@ namespace Solridex.InScribe.Windows.Main
 
 	public partial class MainWindow: RibbonWindow, IAudioPlayerSubsystemSink, IConnectionSettingsSubsystemSink, IEditorSink, IAutoTextListener, IFootPedalSubsystemSink, IHotKeySubsystemSink, IJobSubsystemSink, IJumpSubsystemSink, IOperationSubsystemSink, ISessionSubsystemSink, ISettingsSubsystemSink, ITransferSubsystemSink
 	{
-		private TraceSource traceSource;
 
 		private async Task<List<AssociateViewModel>> SearchBenchmarkAssociatesAsync(AssociateSearchCriteriaViewModel associateSearchCriteriaViewModel, Solridex.InScribe.Subsystems.Settings.Entities.User userSettings, CancellationToken cancellationToken)
 		{

@@ -42,7 +42,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Controls.Ribbon;
 using System.Windows.Markup;
-using ActionCommand = Solridex.InScribe.Windows.ActionCommand;
+using ActionCommand = Solridex.InScribe.ActionCommand;
 using ClientUser = Solridex.InScribe.Subsystems.Database.Entities.ClientUser;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using UserSettings = Solridex.InScribe.Subsystems.Settings.Entities.User;

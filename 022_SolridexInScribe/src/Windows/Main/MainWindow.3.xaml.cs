@@ -20,7 +20,6 @@ namespace Solridex.InScribe.Windows.Main {
     /// Interaction logic for MainWindow.xaml
     /// </summary>
     public partial class MainWindow : RibbonWindow, IAudioPlayerSubsystemSink, IConnectionSettingsSubsystemSink, IEditorSink, IAutoTextListener, IFootPedalSubsystemSink, IHotKeySubsystemSink, IJobSubsystemSink, IJumpSubsystemSink, IOperationSubsystemSink, ISessionSubsystemSink, ISettingsSubsystemSink, ITransferSubsystemSink {
-        private FindReplaceWindow _findReplacedialog;
         /// <summary>
         /// Lazily creates a single find-and-replace dialog and returns the same one while it stays
         /// open.

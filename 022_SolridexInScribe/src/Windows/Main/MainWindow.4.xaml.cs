@@ -35,6 +35,7 @@ using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Fields;
 using Solridex.WpfPatterns;
+using HeaderConfigurationContainer = Solridex.InScribe.Subsystems.Database.Entities.HeaderConfigurationContainer;
 
 namespace Solridex.InScribe.Windows.Main
 {

@@ -53,6 +53,9 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.Model;
 
 
+
+using HeaderConfigurationContainer = Solridex.InScribe.Subsystems.Database.Entities.HeaderConfigurationContainer;
+
 namespace Solridex.InScribe.Windows.Main
 {
     public partial class MainWindow : ISettingsSubsystemSink

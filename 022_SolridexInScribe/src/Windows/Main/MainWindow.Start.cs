@@ -8,6 +8,7 @@ namespace Solridex.InScribe.Windows.Main
         /// </summary>
         public MainWindow(IMainWindowSink sink)
         {
+            traceSource = InScribeLoggerFactory.GetLogger(GetType().FullName);
             InitializeComponent();
             InitializeGlobalSubsystems(sink);
             InitializeLocalSubsystems();

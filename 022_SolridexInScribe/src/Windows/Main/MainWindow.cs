@@ -48,6 +48,8 @@ using System.Windows.Controls.Ribbon;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
+using CompanyUser = Solridex.InScribe.Subsystems.Database.Entities.CompanyUser;
+using CompanyUserSettings = Solridex.InScribe.Subsystems.Database.Entities.CompanyUserSettings;
 
 namespace Solridex.InScribe.Windows.Main
 {

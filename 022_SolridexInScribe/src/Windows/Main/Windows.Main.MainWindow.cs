@@ -29,6 +29,7 @@ using Solridex.InScribe.Subsystems.Action;
 using Solridex.InScribe.Subsystems.Activity;
 using Solridex.InScribe.Subsystems.Analytics;
 using Solridex.InScribe.Subsystems.AudioPlayer;
+using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.AutoText;
 using Solridex.InScribe.Subsystems.Backup;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
@@ -61,6 +62,8 @@ using System.Text.Encodings.Web;
 using System.Threading.Tasks.Dataflow;
 using System.Net.NetworkInformation;
 using System.IO.Compression;
+using CompanyUser = Solridex.InScribe.Subsystems.Database.Entities.CompanyUser;
+using ClientUserDictationTemplate = Solridex.InScribe.Subsystems.Database.Entities.ClientUserDictationTemplate;
 
 namespace Solridex.InScribe.Windows.Main
 {

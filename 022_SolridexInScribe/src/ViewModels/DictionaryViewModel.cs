@@ -1,0 +1,13 @@
+namespace Solridex.InScribe.ViewModels;
+
+/// <summary>
+/// The dictionaries dialog: its Result flag, read by the caller once the dialog is done.
+/// </summary>
+public class DictionaryViewModel : ObservableViewModel, ICanBeDone
+{
+  private bool _Result;
+  public bool Result { get => _Result; set => Set(ref _Result, value); }
+
+  private bool _IsDone;
+  public bool IsDone { get => _IsDone; set => Set(ref _IsDone, value); }
+}
