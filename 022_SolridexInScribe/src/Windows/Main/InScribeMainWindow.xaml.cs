@@ -40,6 +40,9 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Telerik.Windows.Controls;
 using TextBlock = System.Windows.Controls.TextBlock;
+using CompanyUser = Solridex.InScribe.Subsystems.Database.Entities.CompanyUser;
+using Company = Solridex.InScribe.Subsystems.Database.Entities.Company;
+using CompanyUserSettings = Solridex.InScribe.Subsystems.Database.Entities.CompanyUserSettings;
 
 namespace Solridex.InScribe.Windows.Main;
 

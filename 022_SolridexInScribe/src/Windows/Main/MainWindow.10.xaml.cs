@@ -57,14 +57,14 @@ public partial class MainWindow :
     /// </summary>
     public void OnException(IEditor sender, Exception exception)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Editor Exception: {0}", exception);
+        traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Editor Exception: {0}", exception);
         OperationSubsystem.UpdateStatus("Editor Error has occurred.");
         _ = MessageBox.Show("An editor error has occurred.", "Editor Error", MessageBoxButton.OK, MessageBoxImage.Warning);
     }
 
     public void OnSpellCheck(IEditor editor)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(OnSpellCheck));
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(OnSpellCheck));
         try
         {
             // Runs on the dispatcher with its own try/catch, because errors in the async work
@@ -78,32 +78,32 @@ public partial class MainWindow :
                 }
                 catch (Exception exc)
                 {
-                    _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in OnSpellCheck: {0}", exc);
+                    traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in OnSpellCheck: {0}", exc);
                     OperationSubsystem.UpdateStatus("Unable to Execute Spellcheck.");
                 }
             });
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
 
     public void OnVoiceCursorFragmentDoubleClick(IEditor? sender, VoiceCursorFragment voiceCursorFragment)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(OnVoiceCursorFragmentDoubleClick));
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(OnVoiceCursorFragmentDoubleClick));
         try
         {
             MovePlaybackToCursor(voiceCursorFragment);
         }
         catch (Exception exc)
         {
-            _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in OnVoiceCursorFragmentDoubleClick: {0}", exc);
+            traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in OnVoiceCursorFragmentDoubleClick: {0}", exc);
             OperationSubsystem.UpdateStatus("Unable to Move Playback To Cursor.");
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
 
@@ -115,7 +115,7 @@ public partial class MainWindow :
     #region IFootPedalSubsystemSink
     public void DeviceConnected(Device device)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(DeviceConnected));
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(DeviceConnected));
         try
         {
             // Check if we've seen this device before
@@ -132,36 +132,36 @@ public partial class MainWindow :
         }
         catch (Exception exc)
         {
-            _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in DeviceConnected: {0}", exc);
+            traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in DeviceConnected: {0}", exc);
             OperationSubsystem.UpdateStatus("Unable to Connect Foot Pedal.");
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
 
     public void DeviceDisconnected(Device device)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(DeviceDisconnected));
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(DeviceDisconnected));
         try
         {
             OperationSubsystem.UpdateStatus("FootPedal Disconnected.");
         }
         catch (Exception exc)
         {
-            _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in DeviceDisconnected: {0}", exc);
+            traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in DeviceDisconnected: {0}", exc);
             OperationSubsystem.UpdateStatus("Unable to Disconnect Foot Pedal.");
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
 
     public void PressedButton(Device device, string button)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(PressedButton));
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(PressedButton));
         try
         {
             // When the window is not active, pedals are ignored unless global pedals are enabled.
@@ -257,12 +257,12 @@ public partial class MainWindow :
         }
         catch (Exception exc)
         {
-            _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in PressedButton: {0}", exc);
+            traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in PressedButton: {0}", exc);
             OperationSubsystem.UpdateStatus("Unable to Execute Foot Pedal Command.");
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
 
@@ -274,7 +274,7 @@ public partial class MainWindow :
     /// </summary>
     private async Task WaitForButtonReleaseAsync(Device device, string button, CancellationToken cancellationToken)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(WaitForButtonReleaseAsync));
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(WaitForButtonReleaseAsync));
         try
         {
             while (!cancellationToken.IsCancellationRequested)
@@ -318,18 +318,18 @@ public partial class MainWindow :
         }
         catch (Exception exc)
         {
-            _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in WaitForButtonReleaseAsync: {0}", exc);
+            traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in WaitForButtonReleaseAsync: {0}", exc);
             OperationSubsystem.UpdateStatus("Unable to Execute Foot Pedal Command.");
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
 
     public void ReleasedButton(Device device, string button)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(ReleasedButton));
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(ReleasedButton));
         try
         {
             if (FootPedalSubsystem.IsConfiguringFootPedal)
@@ -362,12 +362,12 @@ public partial class MainWindow :
         }
         catch (Exception exc)
         {
-            _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in ReleasedButton: {0}", exc);
+            traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in ReleasedButton: {0}", exc);
             OperationSubsystem.UpdateStatus("Unable to Execute Foot Pedal Command.");
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
     /// <summary>
@@ -375,38 +375,38 @@ public partial class MainWindow :
     /// </summary>
     public void DeviceEnumerationError(Exception exc)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(DeviceEnumerationError));
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(DeviceEnumerationError));
         try
         {
-            _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "DeviceEnumerationError: {0}", exc);
+            traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "DeviceEnumerationError: {0}", exc);
             OperationSubsystem.UpdateStatus("Unable to Update Devices.");
         }
         catch (Exception localExc)
         {
-            _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in DeviceEnumerationError: {0}", localExc);
+            traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in DeviceEnumerationError: {0}", localExc);
             OperationSubsystem.UpdateStatus("Unable to Update Devices.");
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
     public void DeviceError(Device device, Exception exc)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(DeviceError));
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(DeviceError));
         try
         {
-            _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "DeviceError: {0}", exc);
+            traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "DeviceError: {0}", exc);
             OperationSubsystem.UpdateStatus("Unable to Connect Device.");
         }
         catch (Exception localExc)
         {
-            _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in DeviceError: {0}", localExc);
+            traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in DeviceError: {0}", localExc);
             OperationSubsystem.UpdateStatus("Unable to Connect Device.");
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
     #endregion
@@ -418,7 +418,7 @@ public partial class MainWindow :
     /// </summary>
     public void SendKey(KeyGesture keyGesture)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(SendKey));
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(SendKey));
         try
         {
             FunctionKeysViewModel functionKeys = MainWindowViewModel.FunctionKeys;
@@ -465,25 +465,25 @@ public partial class MainWindow :
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
 
     void IHotKeySubsystemSink.OnHotKey(KeyGesture keyGesture)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, "OnHotKey: {0}", keyGesture.Key);
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, "OnHotKey: {0}", keyGesture.Key);
         try
         {
             SendKey(keyGesture);
         }
         catch (Exception exc)
         {
-            _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in OnHotKey: {0}", exc);
+            traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in OnHotKey: {0}", exc);
             OperationSubsystem.UpdateStatus("Unable to Execute Hot Key.");
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
 
@@ -495,17 +495,17 @@ public partial class MainWindow :
 
     void IHotKeySubsystemSink.OnHotKeyFailed()
     {
-        _ = traceSource.TraceEvent(TraceEventType.Warning, (int)LogEvent.UIEvent, "OnHotKeyFailed");
+        traceSource.TraceEvent(TraceEventType.Warning, (int)LogEvent.UIEvent, "OnHotKeyFailed");
     }
 
     void IHotKeySubsystemSink.OnRegisterHotKeyFailed(KeyGesture key)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Warning, (int)LogEvent.UIEvent, "OnRegisterHotKeyFailed: {0}", key.DisplayString);
+        traceSource.TraceEvent(TraceEventType.Warning, (int)LogEvent.UIEvent, "OnRegisterHotKeyFailed: {0}", key.DisplayString);
     }
 
     void IHotKeySubsystemSink.OnUnregisterHotKeyFailed(KeyGesture key)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Warning, (int)LogEvent.UIEvent, "OnUnregisterHotKeyFailed");
+        traceSource.TraceEvent(TraceEventType.Warning, (int)LogEvent.UIEvent, "OnUnregisterHotKeyFailed");
     }
     #endregion
 
@@ -516,24 +516,24 @@ public partial class MainWindow :
     /// </summary>
     private async Task SaveJobToDiskAsync(Job job)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(SaveJobToDiskAsync));
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(SaveJobToDiskAsync));
         try
         {
             if (TransferSubsystem.IsUploadingJob(job))
             {
-                _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Attempted to save job while being transferred.");
+                traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Attempted to save job while being transferred.");
                 return;
             }
 
             if (!JobSubsystem.ContainsJob(job))
             {
-                _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Attempted to save job that is no longer available.");
+                traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Attempted to save job that is no longer available.");
                 return;
             }
 
             if (!DatabaseSubsystem.TryGetHeaderConfigurationContainer(job.HeaderConfiguration, out HeaderConfigurationContainer headerConfigurationContainer))
             {
-                _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Unable to retrieve header configuration");
+                traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Unable to retrieve header configuration");
                 throw new InvalidOperationException("Missing Header Configuration");
             }
 
@@ -556,10 +556,10 @@ public partial class MainWindow :
             job.TotalIdleTime = activityTimerStats.TotalIdleTime;
             job.TotalActiveTime = activityTimerStats.TotalActiveTime;
 
-            _ = traceSource.TraceEvent(TraceEventType.Information, (int)LogEvent.DataExchange, "Activity Updated for {0}", job.LocalId);
-            _ = traceSource.TraceEvent(TraceEventType.Information, (int)LogEvent.DataExchange, "Active Time: {0} for {1}", job.TotalActiveTime, job.LocalId);
-            _ = traceSource.TraceEvent(TraceEventType.Information, (int)LogEvent.DataExchange, "Initial Idle Time: {0} for {1}", job.InitialIdleTime, job.LocalId);
-            _ = traceSource.TraceEvent(TraceEventType.Information, (int)LogEvent.DataExchange, "Total Idle Time: {0} for {1}", job.TotalIdleTime, job.LocalId);
+            traceSource.TraceEvent(TraceEventType.Information, (int)LogEvent.DataExchange, "Activity Updated for {0}", job.LocalId);
+            traceSource.TraceEvent(TraceEventType.Information, (int)LogEvent.DataExchange, "Active Time: {0} for {1}", job.TotalActiveTime, job.LocalId);
+            traceSource.TraceEvent(TraceEventType.Information, (int)LogEvent.DataExchange, "Initial Idle Time: {0} for {1}", job.InitialIdleTime, job.LocalId);
+            traceSource.TraceEvent(TraceEventType.Information, (int)LogEvent.DataExchange, "Total Idle Time: {0} for {1}", job.TotalIdleTime, job.LocalId);
 
             TimeSpan threshold = TimeSpan.FromMilliseconds(1);
             // Once true, this stays true. Otherwise a missing or zero dictation length gives null,
@@ -573,7 +573,7 @@ public partial class MainWindow :
                 _ => job.DictationLength.GetValueOrDefault(TimeSpan.Zero) switch
                 {
                     // If the dictation has no length, we don't know if playback occurred
-                    TimeSpan.Zero => null,
+                    TimeSpan z when z == TimeSpan.Zero => null,
                     _ => job.DictationMaxPlaybackPosition.GetValueOrDefault(TimeSpan.Zero) switch
                     {
                         TimeSpan x when x > threshold => true,
@@ -593,7 +593,7 @@ public partial class MainWindow :
                 _ => job.DictationLength.GetValueOrDefault(TimeSpan.Zero) switch
                 {
                     // If the dictation has no length, we don't know if playback occurred
-                    TimeSpan.Zero => null,
+                    TimeSpan z when z == TimeSpan.Zero => null,
                     _ => job.DictationMaxPlaybackPosition.GetValueOrDefault(TimeSpan.Zero) switch
                     {
                         TimeSpan x when x >= job.DictationLength.Value - threshold => true,
@@ -635,7 +635,7 @@ public partial class MainWindow :
             // how other rows are shown.
             foreach (AvailableJobViewModel x in MainWindowViewModel.AvailableJobs)
             {
-                _ = ViewModelFactory.RefreshAvailableJobViewModel(x, JobSubsystem, DatabaseSubsystem, TransferSubsystem, TrainingSubsystem,
+                ViewModelFactory.RefreshAvailableJobViewModel(x, JobSubsystem, DatabaseSubsystem, TransferSubsystem, TrainingSubsystem,
                     MainWindowViewModel.ShowDocumentTypesByDescription);
             }
             // Save Database
@@ -643,7 +643,7 @@ public partial class MainWindow :
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
 
@@ -655,7 +655,7 @@ public partial class MainWindow :
     /// <param name="job">Job to scroll into view</param>
     public void ScrollAvailableJobIntoView(Job job)
     {
-        _ = traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(ScrollAvailableJobIntoView));
+        traceSource.TraceEvent(TraceEventType.Start, (int)LogEvent.UIEvent, nameof(ScrollAvailableJobIntoView));
         try
         {
             if (job is not null)
@@ -665,17 +665,17 @@ public partial class MainWindow :
                 AvailableJobViewModel? localJob = MainWindowViewModel.AvailableJobs.FirstOrDefault(i => i.LocalId == job.LocalId);
                 if (localJob is not null)
                 {
-                    _ = jobsDataGridControl.ScrollIntoView(localJob);
+                    jobsDataGridControl.ScrollIntoView(localJob);
                 }
             }
         }
         catch (Exception exc)
         {
-            _ = traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in ScrollAvailableJobIntoView: {0}", exc);
+            traceSource.TraceEvent(TraceEventType.Error, (int)LogEvent.Error, "Exception in ScrollAvailableJobIntoView: {0}", exc);
         }
         finally
         {
-            _ = traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
+            traceSource.TraceEvent(TraceEventType.Stop, (int)LogEvent.UIEvent);
         }
     }
     #endregion

@@ -50,6 +50,7 @@ namespace Solridex.InScribe.Windows.Main
     using System;
     using System.Threading.Tasks.Dataflow;
     using Device = Solridex.FootPedals.Device;
+    using PatientOrder = Solridex.InScribe.Subsystems.Job.PatientOrder;
 
 
     /// <summary>Interaction logic for MainWindow.xaml.</summary>

@@ -21,6 +21,7 @@ using Solridex.InScribe.Windows.Associates;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Fields;
 using Solridex.Model.HeaderConfiguration.Searching;
+using Field = Solridex.Model.HeaderConfiguration.Field;
 
 namespace Solridex.InScribe.Windows.Main;
 

@@ -30,6 +30,7 @@ using Solridex.InScribe.Subsystems.Settings;
 using Solridex.InScribe.Subsystems.Settings.Entities;
 using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.ViewModels;
+using HeaderConfigurationContainer = Solridex.InScribe.Subsystems.Database.Entities.HeaderConfigurationContainer;
 
 namespace Solridex.InScribe.Windows.Main;
 

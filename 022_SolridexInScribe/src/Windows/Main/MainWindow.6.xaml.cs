@@ -51,6 +51,8 @@ using System.Text;
 using Job = Solridex.InScribe.Subsystems.Job;
 using Operation = Solridex.InScribe.Subsystems.Operation;
 using Session = Solridex.InScribe.Subsystems.Session;
+using CompanyUserSettings = Solridex.InScribe.Subsystems.Database.Entities.CompanyUserSettings;
+using Client = Solridex.InScribe.Subsystems.Database.Entities.Client;
 
 #pragma warning disable CS0618 // Type or member is obsolete
 

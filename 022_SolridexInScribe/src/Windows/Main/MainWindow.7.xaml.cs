@@ -55,6 +55,8 @@ using Telerik.Windows.Documents.Model;
 
 
 using HeaderConfigurationContainer = Solridex.InScribe.Subsystems.Database.Entities.HeaderConfigurationContainer;
+using ClientSettings = Solridex.InScribe.Subsystems.Database.Entities.ClientSettings;
+using CompanyUser = Solridex.InScribe.Subsystems.Database.Entities.CompanyUser;
 
 namespace Solridex.InScribe.Windows.Main
 {

@@ -42,6 +42,10 @@ using Solridex.Model.HeaderConfiguration;
 using Solridex.ShadowSync.Model;
 using Solridex.WpfPatterns;
 using Job = Solridex.InScribe.Subsystems.Job.Job;
+using Client = Solridex.InScribe.Subsystems.Database.Entities.Client;
+using ClientSettings = Solridex.InScribe.Subsystems.Database.Entities.ClientSettings;
+using ClientUser = Solridex.InScribe.Subsystems.Database.Entities.ClientUser;
+using ClientUserSettings = Solridex.InScribe.Subsystems.Database.Entities.ClientUserSettings;
 
 namespace Solridex.InScribe.Windows.Main;
 /// <summary>

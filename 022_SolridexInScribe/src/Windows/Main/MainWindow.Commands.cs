@@ -1406,7 +1406,7 @@ public partial class MainWindow
       CreateCommand(
         nameof(MainWindowViewModel.OnFocusComments),
         commentsControl,
-        OnFocusCommentsAsync);
+        MaximizeCommentsPanelAsync);
 
     MainWindowViewModel.AddCommentTag =
       CreateCommand(
@@ -1429,7 +1429,7 @@ public partial class MainWindow
       CreateCommand(
         nameof(MainWindowViewModel.OnFocusCommentTags),
         commentTagsControl,
-        OnFocusCommentTagsAsync);
+        MaximizeCommentTagsPanel);
 
     MainWindowViewModel.EditDiscreteData =
       CreateCommand(
@@ -1458,7 +1458,7 @@ public partial class MainWindow
       CreateCommand(
         nameof(MainWindowViewModel.OnFocusDiscreteData),
         discreteDataControl,
-        OnFocusDiscreteDataAsync);
+        MaximizeDiscreteDataPanel);
 
     // Transport commands depend only on the audio player allowing media controls, not on a job
     // being loaded.
@@ -1612,7 +1612,7 @@ public partial class MainWindow
       CreateCommand(
         nameof(MainWindowViewModel.OnFocusAuthenticators),
         additionalAuthenticatorsControl,
-        OnFocusAuthenticatorsAsync);
+        MaximizeAuthorizersPanelAsync);
 
     MainWindowViewModel.LoadJobFromDisk =
       CreateCommand(

@@ -47,6 +47,7 @@ using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
 using Telerik.Windows.Documents.Model;
 using JsonSerializer = System.Text.Json.JsonSerializer;
+using ClientSettings = Solridex.InScribe.Subsystems.Database.Entities.ClientSettings;
 
 namespace Solridex.InScribe.Windows.Main
 {

@@ -9,7 +9,7 @@ namespace Solridex.InScribe.Windows.Main
     /// the QA rating tree. The collection view sources sit over the lists, so the demographic
     /// combo boxes share one current item per list.
     /// </summary>
-    public class MainWindowViewModel : ObservableViewModel
+    public partial class MainWindowViewModel : ObservableViewModel
     {
         public MainWindowViewModel()
         {
