@@ -317,7 +317,7 @@ namespace Solridex.InScribe.Windows.Main
 
                 viewModel.PersonalFilesCommand = new ActionCommand(async _ => await personalFilesFunction());
 
-                void configureFootPedalFunction() => this.FootPedalsSubsystem.InstallFootPedalDeviceInfo();
+                void configureFootPedalFunction() => this.FootPedalSubsystem.InstallFootPedalDeviceInfo();
                 viewModel.ConfigureFootPedalCommand = new ActionCommand(_ => configureFootPedalFunction());
 
                 void openBenchmarkKBWebsiteFunction()

@@ -93,7 +93,7 @@ namespace Solridex.InScribe.Windows.Main
 
                 AssociateSearchViewModel searchAssociateModel = CreateAssociateSearchViewModel(criteria, session, clientEntity, settings, cancellationToken);
 
-                AssociateViewModel? selectedAssociate = await AskForAssociateAsync(searchAssociateModel, shouldSearch: true, shouldDoInitialSeach: true, this, cancellationToken);
+                AssociateViewModel? selectedAssociate = await AskForAssociateAsync(searchAssociateModel, true, true, this, cancellationToken);
 
                 if (selectedAssociate == null)
                 {

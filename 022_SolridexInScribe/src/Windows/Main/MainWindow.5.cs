@@ -396,7 +396,7 @@ namespace Solridex.InScribe.Windows.Main
 	    // Search is enabled only while no search is running, which keeps two searches from
 	    // overlapping on the shared rows and Results.
 	    viewModel.SearchCommand = viewModelProducer
-		.CreateChildEquals(c => c.IsSearching, false)
+		.CreateChildEquals(nameof(viewModel.IsSearching), c => c.IsSearching, false)
 		.ToCommand(async ( i ) => 
 		           {
 				await searchFunction(createQuery(null));

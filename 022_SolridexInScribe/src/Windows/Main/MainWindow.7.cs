@@ -58,6 +58,7 @@ using System.Windows.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Ribbon;
+using Solridex.InScribe.Windows.Shortcuts;
 
 namespace Solridex.InScribe.Windows.Main
 {
@@ -621,42 +622,42 @@ namespace Solridex.InScribe.Windows.Main
                 i => i.FontSize,
                 j => j is double && j > ShortcutFactory.MIN_FONT_SIZE);
 
-            result.CollapseAll = source.Create(settingsFlow, (vmShortcuts, vmSettings) =>
+            result.CollapseAll = CommandFactory.Create(source, settingsFlow, (vmShortcuts, vmSettings) =>
             {
                 SetShortcutCategoriesExpanded(vmShortcuts, vmSettings, false);
             });
 
-            result.ExpandAll = source.Create(settingsFlow, (vmShortcuts, vmSettings) =>
+            result.ExpandAll = CommandFactory.Create(source, settingsFlow, (vmShortcuts, vmSettings) =>
             {
                 SetShortcutCategoriesExpanded(vmShortcuts, vmSettings, true);
             });
 
-            result.Print = source.Create(vmShortcuts =>
+            result.Print = CommandFactory.Create(source, vmShortcuts =>
             {
                 PrintShortcutKeyList(shortcutKeyListWindow, vmShortcuts);
             });
 
-            result.ResetFavorites = source.Create(settingsFlow, (vmShortcuts, vmSettings) =>
+            result.ResetFavorites = CommandFactory.Create(source, settingsFlow, (vmShortcuts, vmSettings) =>
             {
                 ResetShortcutFavorites(vmShortcuts, vmSettings);
             });
 
-            result.DecreaseTextSize = source.Create(settingsFlow, decreaseTextSizeFlow, (vmShortcuts, vmSettings, textSize) =>
+            result.DecreaseTextSize = CommandFactory.Create(source, settingsFlow, decreaseTextSizeFlow, (vmShortcuts, vmSettings, textSize) =>
             {
                 DecreaseShortcutTextSize(vmShortcuts, vmSettings, textSize);
             });
 
-            result.IncreaseTextSize = source.Create(settingsFlow, increaseTextSizeFlow, (vmShortcuts, vmSettings, textSize) =>
+            result.IncreaseTextSize = CommandFactory.Create(source, settingsFlow, increaseTextSizeFlow, (vmShortcuts, vmSettings, textSize) =>
             {
                 IncreaseShortcutTextSize(vmShortcuts, vmSettings, textSize);
             });
 
-            result.ResetTextSize = source.Create(settingsFlow, (vmShortcuts, vmSettings) =>
+            result.ResetTextSize = CommandFactory.Create(source, settingsFlow, (vmShortcuts, vmSettings) =>
             {
                 ResetShortcutTextSize(vmShortcuts, vmSettings);
             });
 
-            result.ClearFilter = source.Create(vmShortcuts =>
+            result.ClearFilter = CommandFactory.Create(source, vmShortcuts =>
             {
                 ClearShortcutFilter(vmShortcuts);
             });

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Xml;
 using Microsoft.Win32;
 using Solridex.InScribe.Controls;
+using Solridex.InScribe.Extensions;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Localization;
 using Solridex.InScribe.Subsystems.Operation;
@@ -13,6 +14,7 @@ using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Settings;
 using Solridex.InScribe.Subsystems.Settings.Entities;
 using Solridex.InScribe.ViewModels;
+using Solridex.InScribe.Windows.FootPedals;
 using Solridex.InScribe.Windows.Pool;
 using Solridex.InScribe.Windows.PriorTranscriptions;
 
@@ -26,6 +28,9 @@ public partial class MainWindow
 {
   private const decimal PLAYBACK_STEP = 0.1m;
   private const double ZOOM_STEP = 0.1d;
+
+  /// <summary>Whether the player skips the silences in the dictation's latent information.</summary>
+  private bool skipSilences;
 
   #region Application
 
@@ -276,8 +281,17 @@ public partial class MainWindow
     {
       var proxy = GetProxy();
       var cancellationToken = GetJobCancellationToken();
-      var reprocess = await proxy.PostReprocessInstaNoteJobAsync(job.ReprocessInstaNoteJobURL, session.Token, cancellationToken);
-      var document = reprocess == null ? null : await proxy.GetReprocessedInstaNoteDocumentAsync(reprocess.DocumentURL, session.Token, cancellationToken);
+      // The job's current demographics and its speech-to-text draft are sent for a new document.
+      var reprocessJobInfo = new Solridex.ShadowSync.Model.InstaNoteReprocessJobInfo
+      {
+        Author = job.Author,
+        DocumentType = job.DocumentType,
+        Location = job.Location,
+        STTDraftContent = job.STTDraft?.Content,
+        DraftFormatID = job.STTDraft?.DraftFormatID,
+      };
+      var reprocess = await proxy.PostReprocessInstaNoteJobAsync(job.ReprocessInstaNoteJobURL, reprocessJobInfo, session.Token, cancellationToken);
+      var document = reprocess == null ? null : await proxy.GetReprocessedInstaNoteDocumentAsync(reprocess.ReprocessedURL, session.Token, cancellationToken);
       if (document?.ContentString != null)
       {
         using var stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(document.ContentString));
@@ -321,7 +335,7 @@ public partial class MainWindow
         }
         var proxy = GetProxy();
         var cancellationToken = GetJobCancellationToken();
-        var info = new Solridex.InScribe.ServiceProxy.Containers.InstaNoteHighlightTermsInfo { Client = job.Client, DraftContent = draftContent };
+        var info = new Solridex.ShadowSync.Model.InstaNoteHighlightTermsInfo { Client = job.Client, DraftContent = draftContent };
         var posted = await proxy.PostFilterMedicalTermsAsync(job.FilterMedicalTermsURL, info, session.Token, cancellationToken);
         var result = posted == null ? null : await proxy.GetFilterMedicalTermsDocumentAsync(posted.MedicalTermsURL, session.Token, cancellationToken);
         if (result == null)
@@ -343,10 +357,10 @@ public partial class MainWindow
     }
   }
 
-  private async Task OnSelectNextJobAsync(object availableJobs, Job job, Operation operation) =>
+  private async Task OnSelectNextJobAsync(System.Collections.ObjectModel.ObservableCollection<AvailableJobViewModel> availableJobs, Job job, Operation operation) =>
     await SelectAdjacentJobAsync(job, 1);
 
-  private async Task OnSelectPreviousJobAsync(object availableJobs, Job job, Operation operation) =>
+  private async Task OnSelectPreviousJobAsync(System.Collections.ObjectModel.ObservableCollection<AvailableJobViewModel> availableJobs, Job job, Operation operation) =>
     await SelectAdjacentJobAsync(job, -1);
 
   /// <summary>
@@ -612,7 +626,8 @@ public partial class MainWindow
 
   private Task OnSkipSilencesAsync(bool hasLatentInformation)
   {
-    MainWindowViewModel.SkipSilences = !MainWindowViewModel.SkipSilences;
+    skipSilences = !skipSilences;
+    AudioPlayerSubsystem.SkipSilences(skipSilences);
     return Task.CompletedTask;
   }
 
@@ -687,7 +702,7 @@ public partial class MainWindow
 
   private Task ShowFindReplaceAsync()
   {
-    new FindReplaceWindow(editorControl) { Owner = this, WindowStartupLocation = WindowStartupLocation.CenterOwner, Language = Language }.Show();
+    new Solridex.InScribe.Windows.FindReplaceWindow(editorControl) { Owner = this, WindowStartupLocation = WindowStartupLocation.CenterOwner, Language = Language }.Show();
     return Task.CompletedTask;
   }
 
@@ -709,9 +724,14 @@ public partial class MainWindow
     return Task.CompletedTask;
   }
 
-  private Task OnDecreaseZoomLevelAsync(double zoomLevel) => SetZoomLevelAsync(zoomLevel - ZOOM_STEP);
+  /// <summary>
+  /// Steps to the next lower offered zoom level (or by ZOOM_STEP when none is offered below).
+  /// </summary>
+  private Task OnDecreaseZoomLevelAsync(double zoomLevel) =>
+    SetZoomLevelAsync(MainWindowViewModel.ZoomLevels?.Select(i => i.Value).Where(i => i < zoomLevel).DefaultIfEmpty(zoomLevel - ZOOM_STEP).Max() ?? zoomLevel - ZOOM_STEP);
 
-  private Task OnIncreaseZoomLevelAsync(double zoomLevel) => SetZoomLevelAsync(zoomLevel + ZOOM_STEP);
+  private Task OnIncreaseZoomLevelAsync(double zoomLevel) =>
+    SetZoomLevelAsync(MainWindowViewModel.ZoomLevels?.Select(i => i.Value).Where(i => i > zoomLevel).DefaultIfEmpty(zoomLevel + ZOOM_STEP).Min() ?? zoomLevel + ZOOM_STEP);
 
   private Task OnSetEditorZoomLevelAsync(Session session, object? parameter) =>
     parameter == null ? Task.CompletedTask : SetZoomLevelAsync(Convert.ToDouble(parameter, System.Globalization.CultureInfo.InvariantCulture));
@@ -866,7 +886,8 @@ public partial class MainWindow
 
   private Task OnShowCommentsAsync()
   {
-    MainWindowViewModel.WindowConfiguration.ShowComments = !MainWindowViewModel.WindowConfiguration.ShowComments.GetValueOrDefault();
+    // Comments share the panel with discrete data (OnShowDiscreteDataAsync sets it true).
+    MainWindowViewModel.WindowConfiguration.ShowDiscreteData = false;
     return Task.CompletedTask;
   }
 
@@ -917,8 +938,16 @@ public partial class MainWindow
   {
     var errorMarker = Guid.NewGuid().ToString("N");
     editorControl.AddBookmark(errorMarker);
-    var feedbackRating = new QAFeedbackRatingViewModel { Parent = rating, Rating = rating, ErrorMarker = errorMarker };
-    rating.Items.Add(feedbackRating);
+    var feedbackRating = new QAFeedbackRatingViewModel
+    {
+      Parent = rating,
+      Name = rating.Name,
+      RatingId = rating.Id,
+      CategoryId = rating.Parent?.Id,
+      DictationTime = MainWindowViewModel.DictationPosition,
+      ErrorMarker = errorMarker,
+    };
+    rating.Items?.Add(feedbackRating);
     MainWindowViewModel.CurrentJobQAFeedbackRatings.Add(feedbackRating);
     feedbackRating.IsSelected = true;
     MainWindowViewModel.SelectedQARating = feedbackRating;
@@ -944,8 +973,9 @@ public partial class MainWindow
     try
     {
       var patientDetailsViewModel = CreatePatientDetailsViewModel(job);
-      if (await GetPatientDetailsAsync(patientDetailsViewModel, GetJobCancellationToken()))
+      if (await GetPatientDetailsAsync(patientDetailsViewModel, this, GetJobCancellationToken()))
       {
+        MainWindow.ModelPersistence.ApplyEditPatientViewModelToJob(patientDetailsViewModel, job);
         OperationSubsystem.UpdateOperationStatus(operation, strings.EditPatientUpdated);
       }
       else
@@ -1006,7 +1036,17 @@ public partial class MainWindow
     var strings = LocalizationSubsystem.Current.MainWindow.CommandBindings;
     try
     {
-      var associate = await AskForAssociateAsync(associateName, session, job, GetJobCancellationToken());
+      var cancellationToken = GetJobCancellationToken();
+      var userSettings = SettingsSubsystem.GetInScribeUserSettingsWithDefaults();
+      if (job.Client == null || !DatabaseSubsystem.TryGetClient(job.Client, out var clientEntity))
+      {
+        throw new InvalidOperationException("Client entity not found.");
+      }
+      var criteria = CreateAssociateSearchCriteriaViewModel(null, null, null, associateName, null, null, null, null,
+        userSettings.AssociateSettings?.PunctuateGreeting ?? false, 0, 100);
+      var searchViewModel = CreateAssociateSearchViewModel(criteria, session, clientEntity, userSettings, cancellationToken);
+      // One match is taken as is; several open the search window; none shows nothing.
+      var associate = await AskForAssociateAsync(searchViewModel, false, false, this, cancellationToken);
       if (associate == null)
       {
         OperationSubsystem.UpdateOperationStatus(operation, strings.SearchAssociateNotFound);
@@ -1045,10 +1085,10 @@ public partial class MainWindow
     return Task.CompletedTask;
   }
 
-  private Task OnMoveAuthenticatorUpAsync(Job job, bool isJobDone, AuthenticatorViewModel authenticator, object position, Operation operation) =>
+  private Task OnMoveAuthenticatorUpAsync(Job job, bool isJobDone, AuthenticatorViewModel authenticator, Solridex.DataFlow.Flows.CollectionPosition position, Operation operation) =>
     MoveAuthenticator(job, authenticator, -1);
 
-  private Task OnMoveAuthenticatorDownAsync(Job job, bool isJobDone, AuthenticatorViewModel authenticator, object position, Operation operation) =>
+  private Task OnMoveAuthenticatorDownAsync(Job job, bool isJobDone, AuthenticatorViewModel authenticator, Solridex.DataFlow.Flows.CollectionPosition position, Operation operation) =>
     MoveAuthenticator(job, authenticator, 1);
 
   /// <summary>

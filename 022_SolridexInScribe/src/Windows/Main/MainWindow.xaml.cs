@@ -25,6 +25,7 @@ using System.Diagnostics;
 using System.Windows;
 using Solridex.InScribe.Windows.Associates;
 using Solridex.InScribe.Windows.ArtifactTypeChange;
+using Solridex.InScribe.Windows.WorkflowOverride;
 using Solridex.Encryption;
 
 namespace Solridex.InScribe.Windows.Main
@@ -315,7 +316,7 @@ namespace Solridex.InScribe.Windows.Main
                     // The loop leaves only when Result moves off Unknown or cancellation is
                     // requested. On cancellation Unknown is returned, so callers must treat
                     // Unknown as "no decision".
-                    while (templateChangeViewModel.Result == TemplateChangeAction.Unknown && !cancellationToken.IsCancellationRequested)
+                    while (templateChangeViewModel.Result == TemplateChangeAction.None && !cancellationToken.IsCancellationRequested)
                     {
                         await templateChangeViewModel.PropertyChangedAsync(nameof(TemplateChangeViewModel.Result), cancellationToken);
                     }
@@ -349,9 +350,9 @@ namespace Solridex.InScribe.Windows.Main
                 window.ShowDialogAsync();
                 try
                 {
-                    // On cancellation this returns InsertAssociateFormatChangeAction.Unknown, so
+                    // On cancellation this returns InsertAssociateFormatChangeAction.None, so
                     // callers must handle Unknown as "no choice made".
-                    while (insertAssociateFormatViewModel.Result == InsertAssociateFormatChangeAction.Unknown && !cancellationToken.IsCancellationRequested)
+                    while (insertAssociateFormatViewModel.Result == InsertAssociateFormatChangeAction.None && !cancellationToken.IsCancellationRequested)
                     {
                         await insertAssociateFormatViewModel.PropertyChangedAsync(nameof(TemplateChangeViewModel.Result), cancellationToken);
                     }
@@ -656,9 +657,9 @@ namespace Solridex.InScribe.Windows.Main
                 window.ShowDialogAsync();
                 try
                 {
-                    // If cancellation ends the wait first, ArtifactTypeChangeAction.Unknown is
+                    // If cancellation ends the wait first, ArtifactTypeChangeAction.None is
                     // returned.
-                    while (artifactTypeChangeViewModel.Result == ArtifactTypeChangeAction.Unknown && !cancellationToken.IsCancellationRequested)
+                    while (artifactTypeChangeViewModel.Result == ArtifactTypeChangeAction.None && !cancellationToken.IsCancellationRequested)
                     {
                         await artifactTypeChangeViewModel.PropertyChangedAsync(nameof(ArtifactTypeChangeViewModel.Result), cancellationToken);
                     }

@@ -1,0 +1,709 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls.Ribbon;
+using System.Windows.Threading;
+using Solridex.DataFlow;
+using Solridex.Editor.Common;
+using Solridex.Editor.Common.Fields;
+using Solridex.Editor.TelerikEx;
+using Solridex.Editor.TelerikEx.AutoText;
+using Solridex.InScribe.Controls;
+using Solridex.InScribe.ServiceProxy;
+using Solridex.InScribe.Subsystems.AudioPlayer;
+using Solridex.InScribe.Subsystems.ConnectionSettings;
+using Solridex.InScribe.Subsystems.Job;
+using Solridex.InScribe.Subsystems.Jump;
+using Solridex.InScribe.Subsystems.Operation;
+using Solridex.InScribe.Subsystems.Session;
+using Solridex.InScribe.Subsystems.Settings.Entities;
+using Solridex.InScribe.Subsystems.Transfer;
+using Field = Solridex.InScribe.Subsystems.Job.Field;
+using Solridex.InScribe.ViewModels;
+using CompanyUserSettings = Solridex.InScribe.Subsystems.Database.Entities.CompanyUserSettings;
+using HeaderConfigurationContainer = Solridex.InScribe.Subsystems.Database.Entities.HeaderConfigurationContainer;
+
+namespace Solridex.InScribe.Windows.Main;
+
+/// <summary>
+/// The rest of the main window: its view model, the flow containers the command bindings read,
+/// the subsystem sinks not written in the other pieces, and small helpers the pieces share.
+/// </summary>
+public partial class MainWindow
+{
+    /// <summary>Event ids of the trace lines written by the editor, pedal and hot key sinks.</summary>
+    private enum LogEvent
+    {
+        UIEvent = 1,
+        DataExchange = 2,
+        Error = 3,
+    }
+
+    /// <summary>The backup state offered when the user makes a backup of the personal files.</summary>
+    private enum InScribeBackupStatus
+    {
+        Empty,
+        Current,
+        OutOfDate,
+        Unknown,
+    }
+
+    /// <summary>Only these schemes are opened by the shell from a website setting.</summary>
+    private static class AllowedWebsiteSchemes
+    {
+        public static readonly string[] allowedUriProtocol = { Uri.UriSchemeHttp, Uri.UriSchemeHttps };
+    }
+
+    /// <summary>A backup older than this is reported as out of date.</summary>
+    private static readonly TimeSpan backupOutOfDateAge = TimeSpan.FromDays(30);
+
+    /// <summary>A session token this close to its expiry is refreshed; the timer checks at this interval.</summary>
+    private static readonly TimeSpan refreshExpirationInterval = TimeSpan.FromMinutes(5);
+    private static readonly TimeSpan refreshTokenInterval = TimeSpan.FromMinutes(1);
+
+    private readonly CancellationTokenSource appCancellationTokenSource = new CancellationTokenSource();
+
+    /// <summary>Cancelled when the window closes; linked into work that outlives one session.</summary>
+    public CancellationToken AppCancellationToken => appCancellationTokenSource.Token;
+
+    public MainWindowViewModel MainWindowViewModel { get; } = new MainWindowViewModel();
+
+    #region Flow containers
+
+    // Filled by the job, session and header activation, read by the command bindings.
+    private readonly Source<Job> __jobContainer = new Source<Job>();
+    private readonly Source<Session> __sessionContainer = new Source<Session>();
+    private readonly Source<HeaderConfigurationContainer> __headerConfigurationContainer = new Source<HeaderConfigurationContainer>();
+    private readonly Source<AudioPlayerSubsystem> _AudioPlayerSubsystemContainer = new Source<AudioPlayerSubsystem>();
+    private readonly Source<OperationSubsystem> _OperationSubsystemContainer = new Source<OperationSubsystem>();
+    private readonly Source<JumpSubsystem> _JumpSubsystemContainer = new Source<JumpSubsystem>();
+
+    private readonly Source<TranscriptionCCsControl> __ccControlContainer = new Source<TranscriptionCCsControl>();
+    private readonly Source<AdditionalAuthenticatorsControl> __additionalAuthenticatorsControlContainer = new Source<AdditionalAuthenticatorsControl>();
+    private readonly Source<CommentTagsControl> __commentTagsControlContainer = new Source<CommentTagsControl>();
+    private readonly Source<CommentsControl> __commentsControlContainer = new Source<CommentsControl>();
+    private readonly Source<DiscreteDataControl> __discreteDataControlContainer = new Source<DiscreteDataControl>();
+
+    // The header configuration builds one control per demographic; each fills its container.
+    private readonly Source<UIElement> __demographicsControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __patientIdControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __patientNameControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __patientGenderControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __patientBirthdateControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __appointmentDateControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __orderNumberControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __authorControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __documentTypeControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __locationControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __patientLetterControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __userField1ControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __userField2ControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __userField3ControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __userField4ControlContainer = new Source<UIElement>();
+    private readonly Source<UIElement> __userField5ControlContainer = new Source<UIElement>();
+
+    /// <summary>Jump targets of the demographic controls, keyed by their shortcut characters.</summary>
+    private readonly List<JumpTarget> demographicsControlJumpTargets = new List<JumpTarget>();
+
+    #endregion
+
+    #region Proxy
+
+    public IProxy GetProxy() => __privateProxy;
+
+    private void SetProxy(IProxy proxy) => __privateProxy = proxy;
+
+    void IConnectionSettingsSubsystemSink.ProxyChanged(IProxy proxy) => SetProxy(proxy);
+
+    #endregion
+
+    #region Flow selectors
+
+    /// <summary>The company user settings of the session's user, or null when none are stored.</summary>
+    private CompanyUserSettings CompanyUserSettingsFunc(Session session)
+    {
+        if (DatabaseSubsystem.TryGetCompanyUser(session.Identity, out var companyUser)
+            && DatabaseSubsystem.TryGetCompanyUserSettingsForCompanyUser(companyUser.Id, out CompanyUserSettings companyUserSettings))
+        {
+            return companyUserSettings;
+        }
+        return null;
+    }
+
+    /// <summary>A client with problem list categories can have its problem list inserted.</summary>
+    private bool IsTemplateClient(Uri clientId) =>
+        DatabaseSubsystem.TryGetClient(clientId, out var client) && client.ProblemListCateogiresURL != null;
+
+    private bool CanDecreaseZoomLevel(double zoomLevel) => MainWindowViewModel.ZoomLevels.Any(i => i.Value < zoomLevel);
+
+    private bool CanIncreaseZoomLevel(double zoomLevel) => MainWindowViewModel.ZoomLevels.Any(i => i.Value > zoomLevel);
+
+    #endregion
+
+    #region Helpers
+
+    /// <summary>Command parameters arrive as a Uri or as its string form.</summary>
+    private static Uri ConvertRoutedEventParameterToUri(object parameter) =>
+        parameter as Uri ?? new Uri(parameter.ToString(), UriKind.RelativeOrAbsolute);
+
+    private MessageBoxResult ShowMessageBox(string message, string caption, MessageBoxButton button, MessageBoxImage image) =>
+        MessageBox.Show(this, message, caption, button, image);
+
+    /// <summary>Opens a folder or address with the shell's handler for it.</summary>
+    private static void StartProcessWithUseShellExecute(string fileName) =>
+        Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true })?.Dispose();
+
+    private InScribeBackupStatus GetInScribeBackupStatus()
+    {
+        try
+        {
+            var lastBackupFile = BackupSubsystem.LastBackupFile;
+            if (string.IsNullOrEmpty(lastBackupFile) || !File.Exists(lastBackupFile))
+            {
+                return InScribeBackupStatus.Empty;
+            }
+            return DateTime.Now - File.GetLastWriteTime(lastBackupFile) <= backupOutOfDateAge
+                ? InScribeBackupStatus.Current
+                : InScribeBackupStatus.OutOfDate;
+        }
+        catch (Exception ex)
+        {
+            traceSource.TraceEvent(TraceEventType.Warning, 0, "Backup status unknown: {0}", ex);
+            return InScribeBackupStatus.Unknown;
+        }
+    }
+
+    /// <summary>The next loaded job after the given one that is not done, wrapping round; null when there is none.</summary>
+    private Job GetNextIncompleteJob(Job job)
+    {
+        var jobs = JobSubsystem.GetLoadedJobs();
+        int index = Array.IndexOf(jobs, job);
+        return jobs.Skip(index + 1).Concat(jobs.Take(Math.Max(index, 0))).FirstOrDefault(i => !i.IsDone);
+    }
+
+    /// <summary>The job to open after the given one leaves: the next incomplete job, else any other loaded job.</summary>
+    private Job GetNextActiveJob(Job job) =>
+        GetNextIncompleteJob(job) ?? JobSubsystem.GetLoadedJobs().FirstOrDefault(i => i != job);
+
+    /// <summary>The current job's value for a demographic field reference; empty when the job has none.</summary>
+    private string GetDemographicsFieldValue(DemographicsFieldReference reference)
+    {
+        var job = JobSubsystem.GetCurrentJob();
+        var patient = job?.Patient;
+        return reference switch
+        {
+            DemographicsFieldReference.PatientID => patient?.Code,
+            DemographicsFieldReference.PatientName => patient?.FullName,
+            DemographicsFieldReference.PatientNameFirst => patient?.FirstName,
+            DemographicsFieldReference.PatientNameLast => patient?.LastName,
+            DemographicsFieldReference.PatientGender => patient?.Gender,
+            DemographicsFieldReference.PatientBirthdate => patient?.Birthdate?.ToShortDateString(),
+            DemographicsFieldReference.EncounterDate => patient?.AppointmentDate?.ToShortDateString(),
+            DemographicsFieldReference.DictatedDate => job?.DateDictated?.ToShortDateString(),
+            DemographicsFieldReference.DictatedTime => job?.DateDictated?.ToShortTimeString(),
+            DemographicsFieldReference.OrderNumber => job?.OrderNumber,
+            DemographicsFieldReference.UserField1 => job?.UserField1,
+            DemographicsFieldReference.UserField2 => job?.UserField2,
+            DemographicsFieldReference.UserField3 => job?.UserField3,
+            DemographicsFieldReference.UserField4 => job?.UserField4,
+            DemographicsFieldReference.UserField5 => job?.UserField5,
+            _ => null,
+        } ?? string.Empty;
+    }
+
+    private static string GetUploadResultStatusMessage(UploadResult uploadResult) =>
+        uploadResult.Status == UploadResultStatus.Completed ? "Upload Jobs Completed." : "Upload Jobs Failed.";
+
+    #endregion
+
+    #region Transfers
+
+    /// <summary>
+    /// Uploads every finished job. A call made while an upload runs waits for that upload instead
+    /// of starting a second one.
+    /// </summary>
+    private async Task<UploadResult> DoUploadsAsync(Session session, CancellationToken cancellationToken)
+    {
+        if (__uploadTaskCompletionSource != null)
+        {
+            return await __uploadTaskCompletionSource.Task;
+        }
+        var completionSource = __uploadTaskCompletionSource = new TaskCompletionSource<UploadResult>();
+        var result = new UploadResult { Status = UploadResultStatus.Completed };
+        try
+        {
+            foreach (var job in JobSubsystem.GetLoadedJobs().Where(i => i.IsDone && !TransferSubsystem.IsUploadingJob(i)).ToList())
+            {
+                cancellationToken.ThrowIfCancellationRequested();
+                if (!await TransferSubsystem.UploadJobAsync(job, cancellationToken))
+                {
+                    result.Status = UploadResultStatus.Failed;
+                }
+            }
+            completionSource.SetResult(result);
+            return result;
+        }
+        catch (Exception ex)
+        {
+            completionSource.SetException(ex);
+            throw;
+        }
+        finally
+        {
+            __uploadTaskCompletionSource = null;
+        }
+    }
+
+    /// <summary>Fetches more jobs for the session's queue; ShouldFetchMoreJobs sets how many.</summary>
+    private Task DoDownloadsAsync(Session session, CancellationToken cancellationToken) =>
+        TransferSubsystem.DownloadMoreJobsAsync(false, cancellationToken);
+
+    #endregion
+
+    #region Timers
+
+    /// <summary>
+    /// Checks for new dictations at the user's interval while auto check is on. Every call stops
+    /// the timer first, so turning the setting off takes effect at once.
+    /// </summary>
+    private void ResetDownloadJobsTimer(User user, CompanyUserSettings companyUserSettings)
+    {
+        if (downloadJobsTimer == null)
+        {
+            downloadJobsTimer = new DispatcherTimer();
+            downloadJobsTimer.Tick += downloadJobsTimer_Tick;
+        }
+        downloadJobsTimer.Stop();
+        var interval = user.AutoCheckForNewDictationsDuration.GetValueOrDefault(TimeSpan.Zero);
+        if (user.AutoCheckForNewDictations.GetValueOrDefault() && interval != TimeSpan.Zero)
+        {
+            downloadJobsTimer.Interval = interval;
+            downloadJobsTimer.Start();
+        }
+    }
+
+    private async void downloadJobsTimer_Tick(object sender, EventArgs e)
+    {
+        traceSource.TraceEvent(TraceEventType.Start, 0, nameof(downloadJobsTimer_Tick));
+        try
+        {
+            // Skipped, not queued, while the user is busy or no one is signed in.
+            var session = SessionSubsystem.GetCurrentSession();
+            if (OperationSubsystem.IsBusy || session == null)
+            {
+                return;
+            }
+            await DoDownloadsAsync(session, GetSessionCancellationToken());
+        }
+        catch (Exception ex)
+        {
+            traceSource.TraceEvent(TraceEventType.Warning, 0, "Exception in downloadJobsTimer_Tick: {0}", ex);
+        }
+        finally
+        {
+            traceSource.TraceEvent(TraceEventType.Stop, 0);
+        }
+    }
+
+    private void ResetFeedbackCountTimer()
+    {
+        if (feedbackCountTimer == null)
+        {
+            feedbackCountTimer = new DispatcherTimer();
+            feedbackCountTimer.Tick += async (s, e) =>
+            {
+                try
+                {
+                    await FeedbackCountTimerTickAsync();
+                }
+                catch (Exception ex)
+                {
+                    traceSource.TraceEvent(TraceEventType.Warning, 0, "Exception in feedback count tick: {0}", ex);
+                }
+            };
+        }
+        feedbackCountTimer.Stop();
+        feedbackCountTimer.Interval = TimeSpan.FromMinutes(5);
+        feedbackCountTimer.Start();
+    }
+
+    private void ResetRecentJobTimer()
+    {
+        if (recentJobTimer == null)
+        {
+            recentJobTimer = new DispatcherTimer();
+            // Recent jobs older than a week are purged once a day.
+            recentJobTimer.Tick += (s, e) => JobSubsystem.PurgeRecentJobs(DateTimeOffset.Now.AddDays(-7));
+        }
+        recentJobTimer.Stop();
+        recentJobTimer.Interval = TimeSpan.FromDays(1);
+        recentJobTimer.Start();
+    }
+
+    #endregion
+
+    #region Window helpers
+
+    /// <summary>Selects a ribbon tab and gives it keyboard focus, as a click on its header would.</summary>
+    private void ActivateRibbonTab(RibbonTab ribbonTab)
+    {
+        ribbonTab.IsSelected = true;
+        ribbonTab.Focus();
+    }
+
+    /// <summary>Closes the named ribbon drop-down (its group's menu) if it is open.</summary>
+    private void CloseRibbonGroups(string name)
+    {
+        if (FindName(name) is RibbonMenuButton menuButton)
+        {
+            menuButton.IsDropDownOpen = false;
+        }
+    }
+
+    /// <summary>Puts the list panels back to their unfocused, shared widths.</summary>
+    private void ResetListPanelWidthsToDefault()
+    {
+        var windowConfiguration = MainWindowViewModel.WindowConfiguration;
+        windowConfiguration.AuthorizersPanelWidth = null;
+        windowConfiguration.AssociatesPanelWidth = null;
+        windowConfiguration.CommentTagsPanelWidth = null;
+        windowConfiguration.CommentsPanelWidth = null;
+    }
+
+    private static bool HasTwoMonitors() => System.Windows.Forms.Screen.AllScreens.Length > 1;
+
+    /// <summary>The company user's own address for a site when it has one, else the program's default.</summary>
+    private Uri GetWebsiteFromSettings(Session session, Func<CompanyUserSettings, Uri> selectAddress, Uri defaultAddress)
+    {
+        var companyUserSettings = session == null ? null : CompanyUserSettingsFunc(session);
+        return (companyUserSettings == null ? null : selectAddress(companyUserSettings)) ?? defaultAddress;
+    }
+
+    #endregion
+
+    #region Job lists
+
+    /// <summary>Writes the screen's QA feedback ratings back to the job.</summary>
+    private void SyncQARatings(Job job)
+    {
+        job.QAFeedbackRatings = MainWindowViewModel.CurrentJobQAFeedbackRatings
+            .Select(i => new QAFeedbackRating
+            {
+                RatingId = i.RatingId,
+                CategoryId = i.CategoryId,
+                Notes = i.Notes,
+                DictationTime = i.DictationTime,
+                ErrorMarker = i.ErrorMarker,
+            })
+            .ToList();
+    }
+
+    /// <summary>Shows the job's QA feedback ratings in place of the previous job's.</summary>
+    private void LoadQAFeedbackRatings(Job job)
+    {
+        MainWindowViewModel.CurrentJobQAFeedbackRatings.Clear();
+        foreach (var rating in job.QAFeedbackRatings ?? new List<QAFeedbackRating>())
+        {
+            MainWindowViewModel.CurrentJobQAFeedbackRatings.Add(ViewModelFactory.CreateQAFeedbackRatingViewModel(rating));
+        }
+    }
+
+    /// <summary>Shows the job's discrete data fields in place of the previous job's.</summary>
+    private void LoadDiscreteDataFields(Job job)
+    {
+        MainWindowViewModel.CurrentJobDiscreteDataFields.Clear();
+        foreach (var field in job.DiscreteDataFields ?? new List<Field>())
+        {
+            MainWindowViewModel.CurrentJobDiscreteDataFields.Add(ViewModelFactory.CreateFieldViewModel(field));
+        }
+    }
+
+    #endregion
+
+    #region Feedback count
+
+    /// <summary>
+    /// Asks the server how much QA feedback arrived since the user last viewed it, and shows the
+    /// count. Without a session, user or counts address nothing is asked.
+    /// </summary>
+    private async Task FeedbackCountTimerTickAsync()
+    {
+        var session = SessionSubsystem.GetCurrentSession();
+        if (session == null || session.IsTrainingMode
+            || !DatabaseSubsystem.TryGetCompanyUser(session.Identity, out var companyUser)
+            || companyUser.QAFeedbackCountsURL == null)
+        {
+            return;
+        }
+        var view = SettingsSubsystem.GetTranscriptionistFeedbackView(session.Identity);
+        var counts = new Solridex.ShadowSync.Model.FeedbackCounts { LastChecked = view.FeedbackLastViewed };
+        var container = await GetProxy().PostCompanyUserQAFeedbackCountsAsync(counts, companyUser.QAFeedbackCountsURL, session.Token, GetSessionCancellationToken());
+        MainWindowViewModel.FeedbackCount = container?.Content?.FeedbackCount.GetValueOrDefault() ?? 0;
+    }
+
+    #endregion
+
+    #region IAudioPlayerSubsystemSink
+
+    Task IAudioPlayerSubsystemSink.AudioPlayerLoaded(bool canUseMediaControls, TimeSpan? duration)
+    {
+        MainWindowViewModel.CanUseMediaControls = canUseMediaControls;
+        MainWindowViewModel.DictationDuration = duration.GetValueOrDefault(TimeSpan.Zero);
+        MainWindowViewModel.DictationPosition = TimeSpan.Zero;
+        return Task.CompletedTask;
+    }
+
+    Task IAudioPlayerSubsystemSink.AudioPlayerLoadFailed()
+    {
+        MainWindowViewModel.CanUseMediaControls = false;
+        OperationSubsystem.UpdateStatus("Unable to load the dictation.");
+        return Task.CompletedTask;
+    }
+
+    Task IAudioPlayerSubsystemSink.AudioPlayerAudioEmpty()
+    {
+        MainWindowViewModel.CanUseMediaControls = false;
+        OperationSubsystem.UpdateStatus("The dictation has no audio.");
+        return Task.CompletedTask;
+    }
+
+    Task IAudioPlayerSubsystemSink.AudioPlayerFormatInvalid()
+    {
+        MainWindowViewModel.CanUseMediaControls = false;
+        OperationSubsystem.UpdateStatus("The dictation's audio format is not supported.");
+        return Task.CompletedTask;
+    }
+
+    Task IAudioPlayerSubsystemSink.AudioPlayerUnloadedAsync()
+    {
+        MainWindowViewModel.CanUseMediaControls = false;
+        MainWindowViewModel.DictationDuration = TimeSpan.Zero;
+        MainWindowViewModel.DictationPosition = TimeSpan.Zero;
+        voiceCursorPosition = null;
+        return Task.CompletedTask;
+    }
+
+    /// <summary>
+    /// Follows playback: the position shown, the furthest point played of the current job, and the
+    /// voice cursor when it is attached.
+    /// </summary>
+    Task IAudioPlayerSubsystemSink.AudioPlayerPositionChangedAsync(TimeSpan position)
+    {
+        MainWindowViewModel.DictationPosition = position;
+        var job = JobSubsystem.GetCurrentJob();
+        if (job != null && position > job.DictationMaxPlaybackPosition.GetValueOrDefault(TimeSpan.Zero))
+        {
+            job.DictationMaxPlaybackPosition = position;
+        }
+        if (editorControl.IsVoiceCursorAttached && voiceCursorPosition != position)
+        {
+            voiceCursorPosition = position;
+            editorControl.MoveVoiceCursor(position);
+        }
+        return Task.CompletedTask;
+    }
+
+    Task IAudioPlayerSubsystemSink.AudioPlayerDurationChangedAsync(TimeSpan duration)
+    {
+        MainWindowViewModel.DictationDuration = duration;
+        return Task.CompletedTask;
+    }
+
+    #endregion
+
+    #region ITransferSubsystemSink
+
+    /// <summary>The jobs already held here are not checked out again.</summary>
+    IEnumerable<Uri> ITransferSubsystemSink.GetLocalWorkItems() =>
+        JobSubsystem.GetLoadedJobs().Where(i => i.RemoteId != null).Select(i => i.RemoteId).ToList();
+
+    /// <summary>
+    /// More jobs are fetched while the loaded and the incomplete jobs stay under the company user's
+    /// limits; without a signed-in user nothing is fetched.
+    /// </summary>
+    bool ITransferSubsystemSink.ShouldFetchMoreJobs(int countDownloadedJobs)
+    {
+        var session = SessionSubsystem.GetCurrentSession();
+        var settings = session == null ? null : CompanyUserSettingsFunc(session);
+        return settings != null
+            && JobSubsystem.GetLoadedJobs().Length + countDownloadedJobs < settings.MaximumLocalWorkItemCount
+            && JobSubsystem.GetIncompleteJobs().Length + countDownloadedJobs < settings.MaximumIncompleteLocalWorkItemCount;
+    }
+
+    Task ITransferSubsystemSink.StartingDownloadsAsync()
+    {
+        OperationSubsystem.UpdateStatus("Checking for new dictations...");
+        return Task.CompletedTask;
+    }
+
+    Task ITransferSubsystemSink.FinishedDownloadsAsync(List<Job> downloadedJobs)
+    {
+        OperationSubsystem.UpdateStatus(downloadedJobs.Count == 0 ? "No new dictations." : $"{downloadedJobs.Count} new dictation(s) downloaded.");
+        return Task.CompletedTask;
+    }
+
+    Task ITransferSubsystemSink.DownloadingJobAsync(Job job)
+    {
+        OperationSubsystem.UpdateStatus("Downloading dictation...");
+        return Task.CompletedTask;
+    }
+
+    Task ITransferSubsystemSink.DownloadedJobAsync(Job job)
+    {
+        OperationSubsystem.UpdateStatus("Dictation downloaded.");
+        return Task.CompletedTask;
+    }
+
+    void ITransferSubsystemSink.DownloadProgressUpdate(Job job, int transferredBytes, int totalBytes)
+    {
+        if (totalBytes > 0)
+        {
+            Dispatcher.InvokeAsync(() => OperationSubsystem.UpdateStatus($"Downloading dictation... {transferredBytes * 100L / totalBytes}%"));
+        }
+    }
+
+    #endregion
+
+    #region IJobSubsystemSink
+
+    /// <summary>The job's activation finishes with the editor focused and its list row shown.</summary>
+    Task IJobSubsystemSink.ActivatedJobAsync(JobSubsystem subsystem, Job job, CancellationToken cancellationToken)
+    {
+        ScrollAvailableJobIntoView(job);
+        editorControl.Focus();
+        return Task.CompletedTask;
+    }
+
+    /// <summary>A job is queued for upload only when it is done and not already uploading.</summary>
+    Task<bool> IJobSubsystemSink.QueuingJobAsync(JobSubsystem jobSubsystem, Job uploadJob, CancellationToken cancellationToken) =>
+        Task.FromResult(uploadJob.IsDone && !TransferSubsystem.IsUploadingJob(uploadJob));
+
+    #endregion
+
+    #region IJumpSubsystemSink
+
+    /// <summary>The areas SelectTargetAsync knows, each under its key.</summary>
+    IEnumerable<JumpTarget> IJumpSubsystemSink.GetJumpTargets()
+    {
+        var demographics = new JumpTarget('D', "Demographics Tab", Demographics_TabItem);
+        demographics.ChildTargets.AddRange(demographicsControlJumpTargets);
+        ordersPanelJumpTarget ??= new JumpTarget('O', "Orders Tab", Orders_TabItem);
+        var jobs = new JumpTarget('J', "Jobs", jobsDataGridControl);
+        for (int i = 0; i < 9 && i < MainWindowViewModel.AvailableJobs.Count; i++)
+        {
+            char keyChar = (char)('1' + i);
+            jobs.ChildTargets.Add(new JumpTarget(keyChar, keyChar.ToString(), jobsDataGridControl));
+        }
+        return new[]
+        {
+            new JumpTarget('E', "Editor", editorControl),
+            demographics,
+            ordersPanelJumpTarget,
+            new JumpTarget('G', "Orders Grid", OrdersGrid),
+            new JumpTarget('C', "CC", trancriptionCCsControl),
+            new JumpTarget('A', "Authenticators", additionalAuthenticatorsControl),
+            new JumpTarget('T', "Tags", commentTagsControl),
+            new JumpTarget('R', "Ratings Tab", Ratings_TabItem),
+            new JumpTarget('S', "STT Draft", STTDraft_TabItem),
+            new JumpTarget('I', "Discrete Data", discreteDataControl),
+            new JumpTarget('M', "Comments", commentsControl),
+            jobs,
+        };
+    }
+
+    #endregion
+
+    #region IAutoTextListener
+
+    /// <summary>
+    /// A word typed in the editor that names one of the user's auto text files is replaced by the
+    /// file's content.
+    /// </summary>
+    void IAutoTextListener.OnAutoText(IEditor sender, AutoTextWord autoTextWord)
+    {
+        try
+        {
+            var file = AutoTextSubsystem.GetFile(autoTextWord.Word, CancellationToken.None);
+            if (file == null)
+            {
+                return;
+            }
+            using var stream = new MemoryStream();
+            AutoTextSubsystem.LoadContent(file, stream, CancellationToken.None);
+            stream.Position = 0;
+            autoTextWord.Replacement = new HtmlAutoTextReplacement(stream, System.Text.Encoding.UTF8);
+        }
+        catch (Exception ex)
+        {
+            traceSource.TraceEvent(TraceEventType.Warning, 0, "Auto text {0} not expanded: {1}", autoTextWord.Word, ex);
+        }
+    }
+
+    /// <summary>After an expansion the job holds unsaved text.</summary>
+    void IAutoTextListener.OnAutoTextComplete(IEditor editor)
+    {
+        var job = JobSubsystem.GetCurrentJob();
+        if (job != null)
+        {
+            job.IsModified = true;
+        }
+    }
+
+    #endregion
+
+    #region FieldVisitor
+
+    /// <summary>
+    /// Fills the editor's current template field: the value it proposes goes through the field
+    /// functions and, by the replacement behaviour, a prompt, then is inserted at the caret.
+    /// </summary>
+    private partial class FieldVisitor
+    {
+        private readonly FieldReplacementBehavior fieldReplacementBehavior;
+        private readonly MainWindow mainWindow;
+        private readonly MainWindowViewModel mainWindowViewModel;
+        private readonly TelerikEditor editor;
+        private IEnumerable<string> choices;
+        private bool canChooseOther;
+
+        public FieldVisitor(FieldReplacementBehavior fieldReplacementBehavior, MainWindow mainWindow, TelerikEditor editor)
+        {
+            this.fieldReplacementBehavior = fieldReplacementBehavior;
+            this.mainWindow = mainWindow;
+            this.mainWindowViewModel = mainWindow.MainWindowViewModel;
+            this.editor = editor;
+        }
+
+        public Task<bool> VisitAsync(UnknownField field, CancellationToken cancellationToken) =>
+            ProcessFieldAsync(string.Empty, field, cancellationToken);
+
+        /// <summary>A demographic field proposes the current job's value for it.</summary>
+        public Task<bool> VisitAsync(DemographicsField field, CancellationToken cancellationToken) =>
+            ProcessFieldAsync(mainWindow.GetDemographicsFieldValue(field.Reference), field, cancellationToken);
+
+        /// <summary>A dictation template field inserts nothing itself; progression moves past it.</summary>
+        public Task<bool> VisitAsync(DictationTemplateField field, CancellationToken cancellationToken) =>
+            Task.FromResult(true);
+
+        public Task<bool> VisitAsync(DictationTimeMarkerField field, CancellationToken cancellationToken) =>
+            ProcessFieldAsync(field.UseMSecTimestamp ? field.Marker.ToString(@"hh\:mm\:ss\.fff") : field.Marker.ToString(@"hh\:mm\:ss"), field, cancellationToken);
+
+        /// <summary>A choice field offers its values in the list dialog, where another value may be typed.</summary>
+        public Task<bool> VisitAsync(ChoiceField field, CancellationToken cancellationToken)
+        {
+            choices = field.Values;
+            canChooseOther = true;
+            return ProcessFieldAsync(string.Empty, field, cancellationToken);
+        }
+
+        public Task<bool> VisitAsync(CurrentDateField field, CancellationToken cancellationToken) =>
+            ProcessFieldAsync(DateTime.Now.ToShortDateString(), field, cancellationToken);
+    }
+
+    #endregion
+}
