@@ -27,6 +27,7 @@ using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.Authentication;
 using Solridex.InScribe.Windows.Main;
+using Timer = Solridex.InScribe.Subsystems.Analytics.Timer;
 
 namespace Solridex.InScribe
 {

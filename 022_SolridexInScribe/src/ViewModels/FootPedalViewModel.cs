@@ -5,7 +5,7 @@ namespace Solridex.InScribe.ViewModels
     /// <summary>
     /// A foot pedal device as the pedal windows list it: its id and name, and the device itself.
     /// </summary>
-    public class FootPedalViewModel : INotifyPropertyChanged
+    public partial class FootPedalViewModel : INotifyPropertyChanged
     {
         private string _Id;
         private string _Name;

@@ -148,6 +148,8 @@ namespace Solridex.InScribe.Subsystems.AudioPlayer
 
         public void Stop() => mediaPlayer?.Stop();
 
+        public void SkipSilences(bool skipSilences) => mediaPlayer?.SkipSilences(skipSilences);
+
         /// <summary>Plays from the beginning.</summary>
         public void StartInternal()
         {

@@ -189,6 +189,10 @@ namespace Solridex.InScribe.Subsystems.Job
         public bool? AudioPlayed { get => _AudioPlayed; set => SetField(ref _AudioPlayed, value); }
         public bool? AudioPlayedFully { get => _AudioPlayedFully; set => SetField(ref _AudioPlayedFully, value); }
         public Patient Patient { get => _Patient; set => SetField(ref _Patient, value); }
+        /// <summary>The patient's first name, or null when the job has no patient.</summary>
+        public string PatientFirstName => Patient?.FirstName;
+        /// <summary>The patient's last name, or null when the job has no patient.</summary>
+        public string PatientLastName => Patient?.LastName;
         public PoolSettings PoolSettings { get => _PoolSettings; set => SetField(ref _PoolSettings, value); }
         public MTNotesEntry MTNotesEntry { get => _MTNotesEntry; set => SetField(ref _MTNotesEntry, value); }
         public QARatingSettings QARatingSettings { get => _QARatingSettings; set => SetField(ref _QARatingSettings, value); }

@@ -113,6 +113,12 @@ namespace Solridex.InScribe.Subsystems.Job
             return currentJob;
         }
 
+        /// <summary>The currently active job, or null (as GetCurrentJob).</summary>
+        public Job JobObject => currentJob;
+
+        /// <summary>The local id of the currently active job, or null when none is active.</summary>
+        public Guid? JobIdentifier => currentJob?.LocalId;
+
         /// <summary>
         /// Gets the list of loaded <see cref="Job"/> objects.
         /// </summary>

@@ -123,10 +123,10 @@ public partial class MainWindow : IAudioPlayerSubsystemSink, IConnectionSettings
                 // Credentials are only checked when there is no site license and a user name is
                 // set. With a site license the company's site ID and key come from the database,
                 // and the password is left as set above.
-                if (!userSettingsViewModel.HasBenchmarkSiteLicense.GetValueOrDefault() && !string.IsNullOrEmpty(userSettingsViewModelBenchmarkUserName))
+                if (!userSettingsViewModel.HasBenchmarkSiteLicense && !string.IsNullOrEmpty(userSettingsViewModelBenchmarkUserName))
                 {
                     // New credentials supplied.
-                    string benchmarkEndpointAddress = currentUserSettings.BenchmarkEndpointAddress
+                    Uri benchmarkEndpointAddress = currentUserSettings.BenchmarkEndpointAddress
                                                       ?? SettingsSubsystem.GetBenchmarkEndpointAddress();
 
                     // A newly typed password takes precedence. If none was typed, the current one

@@ -361,7 +361,7 @@ namespace Solridex.InScribe.Windows.Main
             {
                 if (uIElement is TextBox textBox)
                 {
-                    _ = AttachedProperties.CommitTextOnGotAndLostFocusAttachedProperty.TryCommit(textBox);
+                    _ = WpfPatterns.AttachedProperties.CommitTextOnGotAndLostFocusAttachedProperty.TryCommit(textBox);
                 }
             }
         }

@@ -118,7 +118,7 @@ public partial class MainWindow
                 if (documentTemplate != null && documentTemplate.EditMediaURL != null)
                 {
                     Uri editMediaURL = documentTemplate.EditMediaURL;
-                    string token = session.Token;
+                    var token = session.Token;
                     var cancellationToken1 = cancellationToken;
                     stringMediaContent = await proxy.GetDocumentTemplateContentAsync(editMediaURL, token, cancellationToken1);
                 }

@@ -74,7 +74,7 @@ namespace Solridex.InScribe.Windows.Main
             #region Initialization
             TranscriptionLogViewModel transcriptionLogViewModel;
             CancellationToken cancellationToken = GetSessionCancellationToken();
-            CancellationToken sessionToken = session.Token;
+            var sessionToken = session.Token;
 
             #endregion
 
@@ -281,7 +281,7 @@ namespace Solridex.InScribe.Windows.Main
                         // to SearchResults do not affect the entries being saved.
                         IEnumerable<TranscriptionLogEntity> entries = transcriptionLogViewModel.SearchResults.ToList().Select(i => ReportingModelFactory.CreateTranscriptionLogEntity(i));
                         
-                        ReportingLabelsEntity labels = ReportingModelFactory.CreateReportingLabelsEntity(LocalizationSubsystem.Current);
+                        ReportingLabelsEntity labels = ReportingModelFactory.CreateReportingLabelsEntity(MainWindowViewModel.Labels);
                         
                         string reportTitle = "Transcription Log";
                         
@@ -382,7 +382,7 @@ namespace Solridex.InScribe.Windows.Main
             #region Initialization
 
             CancellationToken cancellationToken = GetJobCancellationToken();
-            CancellationToken sessionToken = session.Token;
+            var sessionToken = session.Token;
             #endregion
 
             try

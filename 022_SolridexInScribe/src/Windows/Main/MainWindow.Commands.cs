@@ -96,7 +96,7 @@ public partial class MainWindow
     var jobAllowsToViewPriorFlow =
       jobFlow
         .PropertyNotNull(nameof(Job.Job.PoolSettings), static i => i.PoolSettings)
-        .PropertyHasValue(nameof(PoolSettings.CanViewPrior), static i => i.CanViewPrior)
+        .Select(static i => i.CanViewPrior == true)
         .IsTrue();
 
     var hceFlow = __headerConfigurationContainer;

@@ -25,6 +25,18 @@ using Solridex.InScribe.Subsystems.Settings.Entities;
 using Solridex.InScribe.Subsystems.Transfer;
 using Field = Solridex.InScribe.Subsystems.Job.Field;
 using Solridex.InScribe.ViewModels;
+using Solridex.InScribe.Extensions;
+using Solridex.Editor.Common.VoiceCursor;
+using Solridex.InScribe.Subsystems.Settings;
+using Solridex.InScribe.Subsystems.Shortcuts;
+using Solridex.InScribe.Subsystems.Spellcheck;
+using Solridex.InScribe.Subsystems.Reporting.FlowDocumentReports;
+using Solridex.InScribe.Windows.Shortcuts;
+using Solridex.InScribe.Windows.FootPedals;
+using Solridex.InScribe.Windows.PriorTranscriptions;
+using Solridex.InScribe.Windows.TranscriptionLog;
+using Solridex.InScribe.Windows.Training;
+using Solridex.Audio;
 using CompanyUserSettings = Solridex.InScribe.Subsystems.Database.Entities.CompanyUserSettings;
 using HeaderConfigurationContainer = Solridex.InScribe.Subsystems.Database.Entities.HeaderConfigurationContainer;
 
@@ -704,6 +716,439 @@ public partial class MainWindow
         public Task<bool> VisitAsync(CurrentDateField field, CancellationToken cancellationToken) =>
             ProcessFieldAsync(DateTime.Now.ToShortDateString(), field, cancellationToken);
     }
+
+    #endregion
+}
+
+/// <summary>
+/// The members the pieces expect that MainWindow.4.cs held (it stays out of the build, see the
+/// csproj), playback and job helpers, the dialogs and the shortcut list helpers.
+/// </summary>
+public partial class MainWindow
+{
+    #region Jump and prior transcriptions (MainWindow.4.cs)
+
+    /// <summary>
+    /// Gets the job subsystem ready for a jump, allowing it 15 seconds.
+    /// </summary>
+    private async Task OnJumpAsync(
+        OperationSubsystem operationSubsystem,
+        JumpSubsystem jumpSubsystem,
+        Operation operation)
+    {
+        this.traceSource.TraceEvent(TraceEventType.Start, 0, "InScribeCommands_Jump_Executed");
+        try
+        {
+            // Close key tips so that they are not dimmed by the MessageBox.
+            System.Windows.Controls.KeyTipService.DismissKeyTips();
+
+            using var cts = new CancellationTokenSource(TimeSpan.FromSeconds(15));
+            await jumpSubsystem.PrepareForJumpAsync(cts.Token);
+            // Runs when the time limit passed but preparation returned without throwing; the
+            // timeout status is shown instead of completed.
+            if (cts.IsCancellationRequested)
+            {
+                OperationSubsystem.UpdateOperationStatus(operation, LocalizationSubsystem.Current.MainWindow.CommandBindings.JumpTimeOut);
+                return;
+            }
+
+            OperationSubsystem.UpdateOperationStatus(operation, LocalizationSubsystem.Current.MainWindow.CommandBindings.JumpCompleted);
+        }
+        catch (OperationCanceledException)
+        {
+            // A cancellation, including one raised by the 15-second limit, goes to the caller
+            // without an error status.
+            throw;
+        }
+        catch (Exception)
+        {
+            OperationSubsystem.UpdateOperationStatus(operation, LocalizationSubsystem.Current.MainWindow.CommandBindings.JumpError);
+            throw;
+        }
+    }
+
+    /// <summary>
+    /// Opens the prior transcriptions window for the current job (or brings it forward), with the
+    /// filters the job's header allows and whether the job already appends a prior one.
+    /// </summary>
+    private Task OnViewPriorTranscriptionsAsync(
+        Session session,
+        Job job,
+        bool jobIsDone,
+        bool userCanViewPriors,
+        bool poolCanViewPriors,
+        Operation operation)
+    {
+        try
+        {
+            var viewModel = new PriorTranscriptionsViewModel
+            {
+                HasPatient = !string.IsNullOrEmpty(job.Patient?.Code),
+                HasAuthor = job.Author != null,
+                HasDocumentType = job.DocumentType != null,
+                ByPatient = !string.IsNullOrEmpty(job.Patient?.Code),
+                IsJobAppended = job.AppendTranscriptionID != null,
+                Labels = MainWindowViewModel.Labels,
+                DictationVolume = MainWindowViewModel.DictationVolume,
+            };
+            if (priorTranscriptionsWindow == null)
+            {
+                priorTranscriptionsWindow = new PriorTranscriptionsWindow { Owner = this, Language = Language };
+                priorTranscriptionsWindow.Closed += (s, e) => priorTranscriptionsWindow = null;
+            }
+            priorTranscriptionsWindow.DataContext = viewModel;
+            priorTranscriptionsWindow.Show();
+            priorTranscriptionsWindow.Activate();
+            return Task.CompletedTask;
+        }
+        catch (Exception)
+        {
+            OperationSubsystem.UpdateOperationStatus(operation, LocalizationSubsystem.Current.MainWindow.CommandBindings.ViewPriorError);
+            throw;
+        }
+    }
+
+    #endregion
+
+    #region Playback
+
+    private void AttachVoiceCursorOnPlay(PlaybackSettings playbackSettings)
+    {
+        if (playbackSettings.AttachVoiceCursorOnPlay == true)
+            editorControl.IsVoiceCursorAttached = true;
+    }
+
+    private void AttachVoiceCursorOnRewindAndFastForward(PlaybackSettings playbackSettings)
+    {
+        if (playbackSettings.AttachVoiceCursorOnRewindAndFastForward == true)
+            editorControl.IsVoiceCursorAttached = true;
+    }
+
+    /// <summary>Playback stops after a seek unless the user chose to continue it.</summary>
+    private void CheckPlaybackAfterSeek(PlaybackSettings playbackSettings)
+    {
+        if (playbackSettings.ContinuePlaybackAfterRewindOrForward != true && AudioPlayerSubsystem.GetPlaybackState() == MediaPlayerState.Playing)
+            AudioPlayerSubsystem.Pause();
+    }
+
+    /// <summary>Moves playback to the start of the recognised fragment.</summary>
+    private void MovePlaybackToCursor(VoiceCursorFragment voiceCursorFragment)
+    {
+        MainWindowViewModel.DictationPosition = TimeSpan.FromMilliseconds(voiceCursorFragment.StartMillis);
+        AudioPlayerSubsystem.Position = MainWindowViewModel.DictationPosition;
+    }
+
+    /// <summary>Pauses a prior transcription's dictation, so two recordings never sound at once.</summary>
+    private void PausePriorDictation()
+    {
+        var pause = (priorTranscriptionsWindow?.DataContext as PriorTranscriptionsViewModel)?.PauseCommand;
+        if (pause != null && pause.CanExecute(null))
+            pause.Execute(null);
+    }
+
+    /// <summary>The player and output device follow the user's playback settings.</summary>
+    private Task UpdateMediaPlayerSettingsAsync(Subsystems.Settings.Entities.Settings settings)
+    {
+        var playbackSettings = settings.InScribeUser?.PlaybackSettings;
+        if (playbackSettings?.AudioPlayerType is { } audioPlayerType)
+            AudioPlayerSubsystem.CurrentAudioPlayer = audioPlayerType;
+        if (playbackSettings?.WavePlayerType is { } wavePlayerType)
+            AudioPlayerSubsystem.CurrentWavePlayer = wavePlayerType;
+        return Task.CompletedTask;
+    }
+
+    /// <summary>Remembers the current volume and rate for the current job's author.</summary>
+    private async Task SavePlaybackSettingsAsync()
+    {
+        var author = JobSubsystem.GetCurrentJob()?.Author;
+        if (author == null)
+            return;
+        var userSettings = SettingsSubsystem.GetInScribeUserSettingsWithDefaults();
+        userSettings.PlaybackSettingsForAuthors ??= new List<AuthorPlaybackSettings>();
+        var authorSettings = userSettings.PlaybackSettingsForAuthors.FirstOrDefault(i => i.Author == author);
+        if (authorSettings == null)
+        {
+            authorSettings = new AuthorPlaybackSettings { Author = author };
+            userSettings.PlaybackSettingsForAuthors.Add(authorSettings);
+        }
+        authorSettings.Volume = MainWindowViewModel.DictationVolume;
+        authorSettings.Rate = MainWindowViewModel.DictationSpeed;
+        SettingsSubsystem.UpdateInScribeUserSettings(userSettings);
+        await SettingsSubsystem.SaveAsync();
+    }
+
+    #endregion
+
+    #region Jobs and settings
+
+    /// <summary>Empties what the window shows of the job that was left.</summary>
+    private async Task ClearCurrentJobAsync()
+    {
+        MainWindowViewModel.CurrentJob = null;
+        __jobContainer.Empty();
+        __headerConfigurationContainer.Empty();
+        __ccControlContainer.Empty();
+        __additionalAuthenticatorsControlContainer.Empty();
+        __commentTagsControlContainer.Empty();
+        __commentsControlContainer.Empty();
+        __discreteDataControlContainer.Empty();
+        await AudioPlayerSubsystem.UnloadAsync();
+    }
+
+    /// <summary>An invalidated job is dropped from the job list.</summary>
+    private Task InvalidateJobAsync(Job job, CancellationToken cancellationToken) =>
+        JobSubsystem.RemoveJobAsync(job, cancellationToken);
+
+    /// <summary>A job cannot be completed without an author and a document type.</summary>
+    private Task<bool> ValidateJobForCompletionAsync(Job job, User userSettings, CancellationToken cancellationToken)
+    {
+        if (job.Author != null && job.DocumentType != null)
+            return Task.FromResult(true);
+        MessageBox.Show(this, "The transcription needs an author and a document type before it can be completed.", Title, MessageBoxButton.OK, MessageBoxImage.Warning);
+        return Task.FromResult(false);
+    }
+
+    /// <summary>The highlighted medical and PHI terms belong to one job; they are cleared on a job change.</summary>
+    private void ResetHighlightingTermsForCurrentJob()
+    {
+        editorControl.ClearHighlighterWords("Medical");
+        editorControl.ClearHighlighterWords("PHI");
+    }
+
+    /// <summary>Shows the user's settings in the window: zoom, spell check as you type and the highlight colours.</summary>
+    private Task ApplyUserSettingsToWindowAsync(User userSettings, bool includeToolbarSettings, bool includeSpellcheckSettings, CancellationToken cancellationToken)
+    {
+        var zoomLevel = userSettings.EditorZoomLevel.GetValueOrDefault(1.0);
+        MainWindowViewModel.ZoomLevel = zoomLevel;
+        editorControl.ZoomLevel = zoomLevel;
+        if (includeSpellcheckSettings)
+            MainWindowViewModel.EnableSpellcheckAsYouType = userSettings.SpellcheckSettings?.SpellcheckAsYouType;
+        if (userSettings.MedicalTermsHighlightColor is { } medical)
+            editorControl.SetHighlighterColor("Medical", medical);
+        if (userSettings.PHITermsHighlightColor is { } phi)
+            editorControl.SetHighlighterColor("PHI", phi);
+        return Task.CompletedTask;
+    }
+
+    private Task<bool> CheckConnectionAsync(CancellationToken cancellationToken) =>
+        Task.FromResult(System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable());
+
+    /// <summary>Gives the keyboard focus back to the main window after another program took it.</summary>
+    private void ToggleFocusBackToDeepl()
+    {
+        Activate();
+        editorControl.Focus();
+    }
+
+    /// <summary>Offers to configure a foot pedal that was plugged in for the first time.</summary>
+    private async Task UnconfiguredDeviceConnectedAsync(FootPedalViewModel footPedal, CancellationToken cancellationToken)
+    {
+        if (!await AskForUnconfiguredFootPedalActionAsync(new UnconfiguredFootPedalViewModel(), cancellationToken))
+            return;
+        var settings = await AskForFootPedalConfigurationAsync(new FootPedalConfigurationViewModel { FootPedal = footPedal }, this, cancellationToken);
+        if (settings != null)
+        {
+            SettingsSubsystem.GetConfiguredFootPedal(settings.Id).DeviceButtonMappings = settings.DeviceButtonMappings;
+            await SettingsSubsystem.SaveAsync();
+        }
+    }
+
+    /// <summary>Shows how many jobs wait in the transcriptionist pool.</summary>
+    private async Task RefreshTranscriptionistPoolCountAsync(IProxy proxy, Session session)
+    {
+        if (!DatabaseSubsystem.TryGetCompanyUser(session.Identity, out var companyUser) || companyUser.TranscriptionPoolCountsURL == null)
+            return;
+        var counts = await proxy.GetCompanyUserPoolCountsAsync(companyUser.TranscriptionPoolCountsURL, session.Token, GetSessionCancellationToken());
+        MainWindowViewModel.PoolCount = counts?.Content?.PoolCount.GetValueOrDefault() ?? 0;
+    }
+
+    /// <summary>Saves the typed email (with the stored phones) as the user's contact information.</summary>
+    private async void ModifyAccountAsync(Tuple<string, string, string, bool> inputs)
+    {
+        try
+        {
+            var session = SessionSubsystem.GetCurrentSession();
+            if (session == null || !DatabaseSubsystem.TryGetCompanyUser(session.Identity, out var companyUser) || companyUser.ContactInfoURL == null)
+                return;
+            var contactInfo = new Solridex.ShadowSync.Model.CompanyUserContactInfo { Email = inputs.Item1, Phone1 = companyUser.Phone1, Phone2 = companyUser.Phone2 };
+            await GetProxy().PutCompanyUserContactInfoAsync(contactInfo, companyUser.ContactInfoURL, session.Token, GetSessionCancellationToken());
+            companyUser.Email = inputs.Item1;
+            OperationSubsystem.UpdateStatus("Account updated.");
+        }
+        catch (Exception exception)
+        {
+            traceSource.TraceEvent(TraceEventType.Error, 0, "ModifyAccount Failed: {0}", exception);
+            OperationSubsystem.UpdateStatus("Unable to update the account.");
+        }
+    }
+
+    /// <summary>Sends the email verification link again.</summary>
+    private async void ResendVerificationAsync(Tuple<bool, string> inputs)
+    {
+        try
+        {
+            var session = SessionSubsystem.GetCurrentSession();
+            if (session == null
+                || !DatabaseSubsystem.TryGetCompanyUser(session.Identity, out var companyUser)
+                || !DatabaseSubsystem.TryGetCompanyUserSettingsForCompanyUser(companyUser.Id, out CompanyUserSettings companyUserSettings)
+                || companyUserSettings.EmailVerificationStatusURL == null)
+                return;
+            await GetProxy().SendEmailVerificationAsync(companyUserSettings.EmailVerificationStatusURL, session.Token, GetSessionCancellationToken());
+            ShowEmailSent(companyUserSettings);
+        }
+        catch (Exception exception)
+        {
+            traceSource.TraceEvent(TraceEventType.Error, 0, "ResendVerification Failed: {0}", exception);
+        }
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Lets the user pick lessons of a training program and gives back the loaded lesson jobs that
+    /// were picked; null when no program was chosen.
+    /// </summary>
+    private async Task<List<Job>> SelectTrainingLessonsAsync(CancellationToken cancellationToken)
+    {
+        var trainingProxy = TrainingSubsystem.GetProxy();
+        await TrainingSubsystem.RefreshProgramsAsync();
+        var programs = trainingProxy.GetPrograms();
+        var viewModel = new TrainingWizardViewModel
+        {
+            TrainingPrograms = new System.Collections.ObjectModel.ObservableCollection<TrainingProgramViewModel>(programs.Select(ViewModelFactory.CreateTrainingProgramViewModel)),
+        };
+        var lessons = await AskForTrainingLessonsAsync(viewModel, cancellationToken);
+        if (lessons == null)
+            return null;
+        var lessonFiles = lessons.Select(i => i.FilePath).ToList();
+        var lessonIds = programs.SelectMany(i => i.Lessons ?? Enumerable.Empty<TrainingProxy.Entities.Lesson>())
+            .Where(i => lessonFiles.Contains(i.FilePath))
+            .Select(i => i.Id)
+            .ToList();
+        return JobSubsystem.GetLoadedJobs().Where(i => i.TrainingLesson != null && lessonIds.Contains(i.TrainingLesson)).ToList();
+    }
+
+    #region Dialogs
+
+    private async Task<AutoTextFileViewModel> ShowAutoTextAsync(AutoTextViewModel autoTextViewModel, CancellationToken cancellationToken)
+    {
+        await new AutoTextWindow { Owner = this, DataContext = autoTextViewModel, WindowStartupLocation = WindowStartupLocation.CenterOwner, Language = Language }
+            .ShowDialogAsync(autoTextViewModel, cancellationToken);
+        return autoTextViewModel.Result;
+    }
+
+    private async Task<bool> ShowProblemListAsync(ProblemListViewModel problemListViewModel, CancellationToken cancellationToken)
+    {
+        await new ProblemListWindow { Owner = this, DataContext = problemListViewModel, WindowStartupLocation = WindowStartupLocation.CenterOwner, Language = Language }
+            .ShowDialogAsync(problemListViewModel, cancellationToken);
+        return problemListViewModel.Result;
+    }
+
+    private Task ShowQAFeedbackAsync(QAFeedbackViewModel qaFeedbackViewModel, CancellationToken cancellationToken) =>
+        new QAFeedbackWindow { Owner = this, DataContext = qaFeedbackViewModel, WindowStartupLocation = WindowStartupLocation.CenterOwner, Language = Language }
+            .ShowDialogAsync(qaFeedbackViewModel, cancellationToken);
+
+    private Task ShowTranscriptionLogAsync(TranscriptionLogViewModel transcriptionLogViewModel, CancellationToken cancellationToken) =>
+        new TranscriptionLogWindow { Owner = this, DataContext = transcriptionLogViewModel, WindowStartupLocation = WindowStartupLocation.CenterOwner, Language = Language }
+            .ShowDialogAsync(transcriptionLogViewModel, cancellationToken);
+
+    /// <summary>The dictation template list, shown beside the main window while the job lasts.</summary>
+    private TemplateListPopup TemplatesPopup => templatesPopup ??= new TemplateListPopup(this);
+    private TemplateListPopup templatesPopup;
+
+    private sealed class TemplateListPopup
+    {
+        private readonly MainWindow owner;
+
+        public TemplateListPopup(MainWindow owner) => this.owner = owner;
+
+        /// <summary>Lists the templates until the user closes the list or the job goes away.</summary>
+        public async Task Show(TemplateListViewModel templateListViewModel, CancellationToken cancellationToken)
+        {
+            var window = new TemplateListWindow { Owner = owner, TemplateListViewModel = templateListViewModel, Language = owner.Language };
+            owner.JobSubsystem.AddListener(window);
+            try
+            {
+                await window.ShowDialogAsync(templateListViewModel, cancellationToken);
+            }
+            finally
+            {
+                owner.JobSubsystem.RemoveListener(window);
+            }
+        }
+    }
+
+    #endregion
+
+    #region Fields
+
+    /// <summary>Selects the next template field (wrapping round) and fills it by the user's fill behaviour.</summary>
+    private async Task JumpToNextFieldAsync(CancellationToken cancellationToken)
+    {
+        var field = await editorControl.SelectNextFieldAsync(cancellationToken);
+        if (field == null || field is DictationTemplateField)
+            return;
+        var userSettings = SettingsSubsystem.GetInScribeUserSettingsWithDefaults();
+        var fieldVisitor = new FieldVisitor(userSettings.AutomaticallyFillTemplateFields.GetValueOrDefault(FieldReplacementBehavior.Prompt), this, editorControl);
+        await field.ApplyVisitorAsync(fieldVisitor, cancellationToken);
+    }
+
+    private Task JumpToFirstFieldAsync(CancellationToken cancellationToken)
+    {
+        editorControl.Document.Selection.Clear();
+        editorControl.Document.CaretPosition.MoveToFirstPositionInDocument();
+        return JumpToNextFieldAsync(cancellationToken);
+    }
+
+    #endregion
+
+    #region Members the pieces read
+
+    /// <summary>The user's saved settings (not the copy the options dialog edits).</summary>
+    public UserSettingsViewModel UserSettingsViewModel =>
+        ViewModelFactory.CreateUserSettingsViewModel(SettingsSubsystem.GetInScribeUserSettingsWithDefaults(), ActionSubsystem);
+
+    public SpellCheckSubsystem SpellCheckSubsystem => spellCheckSubsystem ??= new SpellCheckSubsystem(SettingsSubsystem, DictionarySubsystem);
+    private SpellCheckSubsystem spellCheckSubsystem;
+
+    #endregion
+
+    #region Shortcut list
+
+    private static void SetShortcutCategoriesExpanded(ShortcutKeyListViewModel shortcuts, ShortcutSettingsViewModel settings, bool isExpanded)
+    {
+        settings.NavigationSectionExpanded = isExpanded;
+        settings.EditingSectionExpanded = isExpanded;
+        settings.FormattingSectionExpanded = isExpanded;
+        settings.PlaybackSectionExpanded = isExpanded;
+        settings.AdditionalOptionsSectionExpanded = isExpanded;
+        settings.JumpSectionExpanded = isExpanded;
+    }
+
+    /// <summary>Prints the groups and shortcuts the window shows.</summary>
+    private void PrintShortcutKeyList(ShortcutKeyListWindow window, ShortcutKeyListViewModel shortcuts)
+    {
+        if (window != null)
+            ReportingSubsystem.PrintReport(new ShortcutReport(CreateShortcutReportEntities(window), window.Title));
+    }
+
+    private static void ResetShortcutFavorites(ShortcutKeyListViewModel shortcuts, ShortcutSettingsViewModel settings)
+    {
+        settings.SelectedShortcuts = new List<string>();
+        foreach (var shortcut in settings.AllShortcuts?.Values ?? Enumerable.Empty<ShortcutViewModel>())
+            shortcut.IsSelected = false;
+    }
+
+    private static void DecreaseShortcutTextSize(ShortcutKeyListViewModel shortcuts, ShortcutSettingsViewModel settings, double? textSize) =>
+        settings.FontSize = Math.Max(textSize.GetValueOrDefault(ShortcutFactory.DEFAULT_FONT_SIZE) - 1, ShortcutFactory.MIN_FONT_SIZE);
+
+    private static void IncreaseShortcutTextSize(ShortcutKeyListViewModel shortcuts, ShortcutSettingsViewModel settings, double? textSize) =>
+        settings.FontSize = Math.Min(textSize.GetValueOrDefault(ShortcutFactory.DEFAULT_FONT_SIZE) + 1, ShortcutFactory.MAX_FONT_SIZE);
+
+    private static void ResetShortcutTextSize(ShortcutKeyListViewModel shortcuts, ShortcutSettingsViewModel settings) =>
+        settings.FontSize = ShortcutFactory.DEFAULT_FONT_SIZE;
+
+    private static void ClearShortcutFilter(ShortcutKeyListViewModel shortcuts) => shortcuts.Filter = null;
 
     #endregion
 }

@@ -12,6 +12,7 @@ using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Settings.Entities;
 using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.ViewModels;
+using Solridex.InScribe.Extensions;
 using Solridex.InScribe.Windows.MTNotes;
 
 namespace Solridex.InScribe.Windows.Main;

@@ -663,7 +663,7 @@ namespace Solridex.InScribe.Windows.Main
 
                 // Not awaited. The popup opens later on the dispatcher, and the job token cancels
                 // it if the job ends first.
-                Dispatcher.InvokeAsync(() => TemplatesPopup.Show(jobCancellationToken), DispatcherPriority.Normal, jobCancellationToken);
+                Dispatcher.InvokeAsync(() => TemplatesPopup.Show(templateListViewModel, jobCancellationToken), DispatcherPriority.Normal, jobCancellationToken);
             }
             catch (OperationCanceledException)
             {

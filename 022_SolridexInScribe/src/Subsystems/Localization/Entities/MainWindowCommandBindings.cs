@@ -1245,6 +1245,111 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
 		/// HighlightPHITerms
 		/// </summary>
 		public string HighlightPHITerms { get; set; }
+
+		/// <summary>
+		/// GetDictationTemplatesPreparingMessage
+		/// </summary>
+		public string GetDictationTemplatesPreparingMessage { get; set; }
+
+		/// <summary>
+		/// GetDictationTemplatesAcquiringMessage
+		/// </summary>
+		public string GetDictationTemplatesAcquiringMessage { get; set; }
+
+		/// <summary>
+		/// GetDictationTemplatesCompletedMessage
+		/// </summary>
+		public string GetDictationTemplatesCompletedMessage { get; set; }
+
+		/// <summary>
+		/// GetDictationTemplatesNoRequiredHeaderSearch
+		/// </summary>
+		public string GetDictationTemplatesNoRequiredHeaderSearch { get; set; }
+
+		/// <summary>
+		/// GetDictationTemplatesNoTranscriptionMessage
+		/// </summary>
+		public string GetDictationTemplatesNoTranscriptionMessage { get; set; }
+
+		/// <summary>
+		/// DictationTemplatesOverwriteEmptyNoHtmlBodySectionMessage
+		/// </summary>
+		public string DictationTemplatesOverwriteEmptyNoHtmlBodySectionMessage { get; set; }
+
+		/// <summary>
+		/// DictationTemplatesOverwriteEmptyNoRtfBodySectionMessage
+		/// </summary>
+		public string DictationTemplatesOverwriteEmptyNoRtfBodySectionMessage { get; set; }
+
+		/// <summary>
+		/// DictationTemplatesReplaceSectionNotFoundMessage
+		/// </summary>
+		public string DictationTemplatesReplaceSectionNotFoundMessage { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsSearch
+		/// </summary>
+		public string PriorTranscriptionsSearch { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsView
+		/// </summary>
+		public string PriorTranscriptionsView { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsAppend
+		/// </summary>
+		public string PriorTranscriptionsAppend { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsUnappend
+		/// </summary>
+		public string PriorTranscriptionsUnappend { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsCorrect
+		/// </summary>
+		public string PriorTranscriptionsCorrect { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsCorrectError
+		/// </summary>
+		public string PriorTranscriptionsCorrectError { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsLoadDictation
+		/// </summary>
+		public string PriorTranscriptionsLoadDictation { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsUnloadDictation
+		/// </summary>
+		public string PriorTranscriptionsUnloadDictation { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsPlayDictation
+		/// </summary>
+		public string PriorTranscriptionsPlayDictation { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsPauseDictation
+		/// </summary>
+		public string PriorTranscriptionsPauseDictation { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsRewind
+		/// </summary>
+		public string PriorTranscriptionsRewind { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsForward
+		/// </summary>
+		public string PriorTranscriptionsForward { get; set; }
+
+		/// <summary>
+		/// PriorTranscriptionsRestart
+		/// </summary>
+		public string PriorTranscriptionsRestart { get; set; }
 	}
 
 }

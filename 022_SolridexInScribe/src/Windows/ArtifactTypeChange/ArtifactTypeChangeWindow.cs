@@ -1,0 +1,26 @@
+using System.Windows;
+
+namespace Solridex.InScribe.Windows.ArtifactTypeChange;
+
+/// <summary>
+/// Asks whether the artifacts attached for the old type are removed or kept; the choice goes to
+/// Result, which the caller waits on before closing the window.
+/// </summary>
+public class ArtifactTypeChangeWindow : Window
+{
+    public ArtifactTypeChangeWindow()
+    {
+        DialogLayout.Fill(this, "Artifact Type Change",
+            DialogLayout.Text("The artifact type has changed. Remove the artifacts already attached, or keep them?"),
+            DialogLayout.Buttons(
+                DialogLayout.Button("Remove", (s, e) => ArtifactTypeChangeViewModel.Result = ArtifactTypeChangeAction.Remove),
+                DialogLayout.Button("Keep", (s, e) => ArtifactTypeChangeViewModel.Result = ArtifactTypeChangeAction.Keep, isDefault: true)));
+    }
+
+    private ArtifactTypeChangeViewModel _ArtifactTypeChangeViewModel;
+    public ArtifactTypeChangeViewModel ArtifactTypeChangeViewModel
+    {
+        get => _ArtifactTypeChangeViewModel;
+        set { _ArtifactTypeChangeViewModel = value; DataContext = value; }
+    }
+}

@@ -1,0 +1,45 @@
+using System.Windows;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using Solridex.InScribe.ViewModels;
+
+namespace Solridex.InScribe.Windows.Associates;
+
+/// <summary>
+/// Edits the current associate; the search buttons run the view model's search-by-name and
+/// search-by-id commands, which replace CurrentAssociate. OK marks the view model done.
+/// </summary>
+public class AssociateDetailsWindow : Window
+{
+    public AssociateDetailsWindow()
+    {
+        const string associate = nameof(AssociateDetailsViewModel.CurrentAssociate) + ".";
+        var byName = DialogLayout.Button("Search by Name", null);
+        byName.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateDetailsViewModel.SearchByNameCommand)));
+        var byId = DialogLayout.Button("Search by ID", null);
+        byId.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateDetailsViewModel.SearchByIdCommand)));
+        DialogLayout.Fill(this, "Associate Details",
+            DialogLayout.Labeled("Code", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.Code))),
+            DialogLayout.Labeled("First name", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.FirstName))),
+            DialogLayout.Labeled("Middle name", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.MiddleName))),
+            DialogLayout.Labeled("Last name", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.LastName))),
+            DialogLayout.Labeled("Specialty", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.Specialty))),
+            DialogLayout.Labeled("Greeting", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.Greeting))),
+            DialogLayout.Labeled("Phone", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.Phone))),
+            DialogLayout.Labeled("Fax", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.Fax))),
+            DialogLayout.Labeled("Email", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.Email))),
+            DialogLayout.BoundCheck("Primary", associate + nameof(AssociateViewModel.IsPrimary), nameof(AssociateDetailsViewModel.CanChangePrimary)),
+            DialogLayout.Buttons(byName, byId),
+            DialogLayout.BoundText(nameof(AssociateDetailsViewModel.StatusMessage)),
+            DialogLayout.Buttons(
+                DialogLayout.Button("OK", (s, e) => AssociateDetailsViewModel.IsDone = true, isDefault: true),
+                DialogLayout.Button("Cancel", null, isCancel: true)));
+    }
+
+    private AssociateDetailsViewModel _AssociateDetailsViewModel;
+    public AssociateDetailsViewModel AssociateDetailsViewModel
+    {
+        get => _AssociateDetailsViewModel;
+        set { _AssociateDetailsViewModel = value; DataContext = value; }
+    }
+}

@@ -1,0 +1,67 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using Solridex.InScribe.ViewModels;
+
+namespace Solridex.InScribe.Windows.Associates;
+
+/// <summary>
+/// Searches the client's associates (and Benchmark KB when enabled) with the new search criteria.
+/// Select marks the view model done; the caller takes SelectedClientSearchResult, or
+/// SelectedBenchmarkSearchResult when UseBenchmarkSearchResult is set. Cancel clears both.
+/// </summary>
+public class AssociateSearchWindow : Window
+{
+    public AssociateSearchWindow()
+    {
+        const string criteria = nameof(AssociateSearchViewModel.NewSearchCriteria) + ".";
+        var search = DialogLayout.Button("Search", null, isDefault: true);
+        search.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateSearchViewModel.SearchCommand)));
+        var previous = DialogLayout.Button("Previous", null);
+        previous.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateSearchViewModel.PreviousPageCommand)));
+        var next = DialogLayout.Button("Next", null);
+        next.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateSearchViewModel.NextPageCommand)));
+
+        var clientResults = Results(nameof(AssociateSearchViewModel.PagedClientSearchResults), nameof(AssociateSearchViewModel.SelectedClientSearchResult));
+        clientResults.SelectionChanged += (s, e) => { if (clientResults.SelectedItem != null) AssociateSearchViewModel.UseBenchmarkSearchResult = false; };
+        var benchmarkResults = Results(nameof(AssociateSearchViewModel.BenchmarkSearchResults), nameof(AssociateSearchViewModel.SelectedBenchmarkSearchResult));
+        benchmarkResults.SelectionChanged += (s, e) => { if (benchmarkResults.SelectedItem != null) AssociateSearchViewModel.UseBenchmarkSearchResult = true; };
+        var benchmark = DialogLayout.Labeled("Benchmark KB results", benchmarkResults);
+        ((FrameworkElement)benchmark).SetBinding(VisibilityProperty, new Binding(nameof(AssociateSearchViewModel.EnableBenchmarkSearch)) { Converter = new BooleanToVisibilityConverter() });
+
+        DialogLayout.Fill(this, "Associate Search",
+            DialogLayout.Labeled("Name", DialogLayout.BoundBox(criteria + nameof(AssociateSearchCriteriaViewModel.FullName))),
+            DialogLayout.Labeled("Code", DialogLayout.BoundBox(criteria + nameof(AssociateSearchCriteriaViewModel.Code))),
+            DialogLayout.Labeled("Specialty", DialogLayout.BoundBox(criteria + nameof(AssociateSearchCriteriaViewModel.Specialty))),
+            DialogLayout.Labeled("City", DialogLayout.BoundBox(criteria + nameof(AssociateSearchCriteriaViewModel.City))),
+            DialogLayout.Labeled("State", DialogLayout.BoundBox(criteria + nameof(AssociateSearchCriteriaViewModel.State))),
+            DialogLayout.Buttons(search),
+            DialogLayout.Labeled("Client results", clientResults),
+            DialogLayout.Buttons(previous, next),
+            benchmark,
+            DialogLayout.BoundText(nameof(AssociateSearchViewModel.StatusMessage)),
+            DialogLayout.Buttons(
+                DialogLayout.Button("Select", (s, e) => AssociateSearchViewModel.IsDone = true),
+                DialogLayout.Button("Cancel", (s, e) =>
+                {
+                    AssociateSearchViewModel.SelectedClientSearchResult = null;
+                    AssociateSearchViewModel.SelectedBenchmarkSearchResult = null;
+                }, isCancel: true)));
+    }
+
+    private static ListBox Results(string itemsPath, string selectedPath)
+    {
+        var list = new ListBox { DisplayMemberPath = nameof(AssociateViewModel.FullName), Height = 140, Margin = new Thickness(0, 0, 0, 4) };
+        list.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(itemsPath));
+        list.SetBinding(Selector.SelectedItemProperty, new Binding(selectedPath));
+        return list;
+    }
+
+    private AssociateSearchViewModel _AssociateSearchViewModel;
+    public AssociateSearchViewModel AssociateSearchViewModel
+    {
+        get => _AssociateSearchViewModel;
+        set { _AssociateSearchViewModel = value; DataContext = value; }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Windows;
+using Solridex.InScribe.ViewModels;
+
+namespace Solridex.InScribe.Windows;
+
+/// <summary>
+/// Edits one word. OK marks the view model done; the caller reads Word back whatever closed the
+/// window.
+/// </summary>
+public class EditWordWindow : Window
+{
+    public EditWordWindow()
+    {
+        DialogLayout.Fill(this, "Edit Word",
+            DialogLayout.BoundBox(nameof(ViewModels.EditWordViewModel.Word)),
+            DialogLayout.Buttons(
+                DialogLayout.Button("OK", (s, e) => EditWordViewModel.IsDone = true, isDefault: true),
+                DialogLayout.Button("Cancel", null, isCancel: true)));
+    }
+
+    private EditWordViewModel _EditWordViewModel;
+    public EditWordViewModel EditWordViewModel
+    {
+        get => _EditWordViewModel;
+        set { _EditWordViewModel = value; DataContext = value; }
+    }
+}

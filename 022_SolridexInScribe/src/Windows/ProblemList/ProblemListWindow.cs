@@ -1,0 +1,48 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using Solridex.InScribe.ViewModels;
+
+namespace Solridex.InScribe.Windows;
+
+/// <summary>
+/// Shows the patient's problem list (its view model is the DataContext). The buttons run the
+/// commands the caller put on the view model; OK sets Result and marks the view model done.
+/// </summary>
+public class ProblemListWindow : Window
+{
+    public ProblemListWindow()
+    {
+        var problems = new ListBox { DisplayMemberPath = nameof(PatientProblemViewModel.Name), Height = 200, Margin = new Thickness(0, 0, 0, 4) };
+        problems.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ProblemListViewModel.PatientProblems)));
+        problems.SetBinding(Selector.SelectedItemProperty, new Binding(nameof(ProblemListViewModel.CurrentProblem)));
+        DialogLayout.Fill(this, "Problem List",
+            problems,
+            DialogLayout.Buttons(
+                CommandButton("Insert", nameof(ProblemListViewModel.SelectCommand)),
+                CommandButton("Insert All", nameof(ProblemListViewModel.SelectAllCommand)),
+                CommandButton("Edit Patient", nameof(ProblemListViewModel.EditPatientCommand)),
+                CommandButton("Save", nameof(ProblemListViewModel.SaveCommand))),
+            DialogLayout.BoundCheck("Automatically spell check", nameof(ProblemListViewModel.AutoSpellCheck)),
+            DialogLayout.BoundCheck("Automatically invalidate", nameof(ProblemListViewModel.AutoInvalidate)),
+            DialogLayout.BoundText(nameof(ProblemListViewModel.StatusMessage)),
+            DialogLayout.Buttons(
+                DialogLayout.Button("OK", (s, e) =>
+                {
+                    if (DataContext is ProblemListViewModel viewModel)
+                    {
+                        viewModel.Result = true;
+                        viewModel.IsDone = true;
+                    }
+                }, isDefault: true),
+                DialogLayout.Button("Cancel", null, isCancel: true)));
+    }
+
+    private static Button CommandButton(string text, string path)
+    {
+        var button = DialogLayout.Button(text, null);
+        button.SetBinding(ButtonBase.CommandProperty, new Binding(path));
+        return button;
+    }
+}

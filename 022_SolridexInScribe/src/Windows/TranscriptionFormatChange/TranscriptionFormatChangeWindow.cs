@@ -1,0 +1,27 @@
+using System.Windows;
+using Solridex.InScribe.ViewModels;
+
+namespace Solridex.InScribe.Windows;
+
+/// <summary>
+/// Asks whether to go on with a change of the transcription's format: the answer goes to
+/// ShouldContinue, which the caller waits on before closing the window.
+/// </summary>
+public class TranscriptionFormatChangeWindow : Window
+{
+    public TranscriptionFormatChangeWindow()
+    {
+        DialogLayout.Fill(this, "Transcription Format Change",
+            DialogLayout.Text("The transcription format will change and some formatting may be lost. Continue?"),
+            DialogLayout.Buttons(
+                DialogLayout.Button("Continue", (s, e) => TranscriptionFormatChangeViewModel.ShouldContinue = true, isDefault: true),
+                DialogLayout.Button("Cancel", (s, e) => TranscriptionFormatChangeViewModel.ShouldContinue = false, isCancel: true)));
+    }
+
+    private TranscriptionFormatChangeViewModel _TranscriptionFormatChangeViewModel;
+    public TranscriptionFormatChangeViewModel TranscriptionFormatChangeViewModel
+    {
+        get => _TranscriptionFormatChangeViewModel;
+        set { _TranscriptionFormatChangeViewModel = value; DataContext = value; }
+    }
+}
