@@ -1621,6 +1621,8 @@ namespace Solridex.InScribe
                 CurrentBenchmarkPassword = user.BenchmarkPassword,
                 NewBenchmarkPassword = null,
                 BenchmarkUserName = user.BenchmarkUserName,
+                Password = user.Password,
+                RetrieveRecalledJobs = user.RetrieveRecalledJobs,
                 UseOrdersTab = user.UseOrdersTab,
                 DisplayJavaScriptErrors = user.DisplayJavaScriptErrors,
                 CanHighlightMedicalWords = user.CanHighlightMedicalWords,

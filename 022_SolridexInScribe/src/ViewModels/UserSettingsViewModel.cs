@@ -95,6 +95,12 @@ public class UserSettingsViewModel : ObservableViewModel
   public DictationTemplateSettingsViewModel DictationTemplateSettings { get => _DictationTemplateSettings; set => Set(ref _DictationTemplateSettings, value); }
   private bool? _UseMSecTimestamp;
   public bool? UseMSecTimestamp { get => _UseMSecTimestamp; set => Set(ref _UseMSecTimestamp, value); }
+  private bool? _IsBenchmarkValidationDone;
+  public bool? IsBenchmarkValidationDone { get => _IsBenchmarkValidationDone; set => Set(ref _IsBenchmarkValidationDone, value); }
+  private string _Password;
+  public string Password { get => _Password; set => Set(ref _Password, value); }
+  private bool? _RetrieveRecalledJobs;
+  public bool? RetrieveRecalledJobs { get => _RetrieveRecalledJobs; set => Set(ref _RetrieveRecalledJobs, value); }
   private bool _HasBenchmarkSiteLicense;
   public bool HasBenchmarkSiteLicense { get => _HasBenchmarkSiteLicense; set => Set(ref _HasBenchmarkSiteLicense, value); }
 }

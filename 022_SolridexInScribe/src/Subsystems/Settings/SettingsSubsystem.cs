@@ -16,7 +16,7 @@ namespace Solridex.InScribe.Subsystems.Settings
     /// and saves it through SettingsXmlObjectSerializer and tells the listeners after each.
     /// The product addresses and ids are read from the "InScribe" section of appsettings.json.
     /// </summary>
-    public class SettingsSubsystem
+    public partial class SettingsSubsystem
     {
         private const string NS_SETTINGS = SettingsXmlObjectSerializer.NAMESPACE_Settings;
 

@@ -41,7 +41,7 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
         public void ApplySearchConfiguration(ArtifactSearchViewModel viewModel, Job job, SearchingConfiguration searchConfiguration, ClientLabelsViewModel clientLabels, LocalizedStrings localizedStrings)
         {
             // Override the title bar text.
-            string target = MainWindow.GetSearchTargetLabel(searchConfiguration.Target, clientLabels, localizedStrings, false);
+            string target = Main.MainWindow.GetSearchTargetLabel(searchConfiguration.Target, clientLabels, localizedStrings, false);
             // Without a target label the title is plain "Search"; otherwise the label is put
             // before " Search".
             if (target == null)

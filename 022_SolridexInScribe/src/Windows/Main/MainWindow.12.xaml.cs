@@ -88,28 +88,28 @@ namespace Solridex.InScribe.Windows.Main
                 // the ObservableCollection below enumerates the sequence, and they run once there.
                 footPedalViewModels = footPedalViewModels.Select(i =>
                 {
-                    var markHighlightedTextAction = this.ActionSubsystem.GetActionById(i.MarkHighlightedTextActionId);
-                    var state2Action = this.ActionSubsystem.GetActionById(i.State2ActionId);
-                    var state1Action = this.ActionSubsystem.GetActionById(i.State1ActionId);
-                    var soundOffAction = this.ActionSubsystem.GetActionById(i.SoundOffActionId);
-                    var repeatLastThreeWordsAction = this.ActionSubsystem.GetActionById(i.RepeatThreeWordsActionId);
-                    var previousWordAction = this.ActionSubsystem.GetActionById(i.PreviousWordActionId);
-                    var pauseResumeAction = this.ActionSubsystem.GetActionById(i.PauseResumeActionId);
-                    var nextWordAction = this.ActionSubsystem.GetActionById(i.NextWordActionId);
-                    var back1SecAction = this.ActionSubsystem.GetActionById(i.Backup1SecondActionId);
-                    var rewindAction = this.ActionSubsystem.GetActionById(i.RewindActionId);
-                    var playAction = this.ActionSubsystem.GetActionById(i.PlayActionId);
-                    var fastForwardAction = this.ActionSubsystem.GetActionById(i.FastForwardActionId);
-                    var forward1SecAction = this.ActionSubsystem.GetActionById(i.Forward1SecondActionId);
-                    var transcriptionIndicatorAction = this.ActionSubsystem.GetActionById(i.TranscriptionIndicatorActionId);
-                    var holdHighlightVoiceCommandsAction = this.ActionSubsystem.GetActionById(i.HoldHighlightedVoiceCommandsActionId);
-                    var holdVoiceCommandsAction = this.ActionSubsystem.GetActionById(i.HoldVoiceCommandsActionId);
-                    var holdBackspaceAction = this.ActionSubsystem.GetActionById(i.HoldBackspaceActionId);
-                    var holdDeleteAction = this.ActionSubsystem.GetActionById(i.HoldDeleteActionId);
-                    var holdSpaceAction = this.ActionSubsystem.GetActionById(i.HoldSpaceActionId);
-                    var endDictationAction = this.ActionSubsystem.GetActionById(i.EndDictationActionId);
-                    var backspaceAction = this.ActionSubsystem.GetActionById(i.BackspaceActionId);
-                    var deleteAction = this.ActionSubsystem.GetActionById(i.DeleteActionId);
+                    var markHighlightedTextAction = this.ActionSubsystem.GetAction(i.MarkHighlightedTextActionId);
+                    var state2Action = this.ActionSubsystem.GetAction(i.State2ActionId);
+                    var state1Action = this.ActionSubsystem.GetAction(i.State1ActionId);
+                    var soundOffAction = this.ActionSubsystem.GetAction(i.SoundOffActionId);
+                    var repeatLastThreeWordsAction = this.ActionSubsystem.GetAction(i.RepeatThreeWordsActionId);
+                    var previousWordAction = this.ActionSubsystem.GetAction(i.PreviousWordActionId);
+                    var pauseResumeAction = this.ActionSubsystem.GetAction(i.PauseResumeActionId);
+                    var nextWordAction = this.ActionSubsystem.GetAction(i.NextWordActionId);
+                    var back1SecAction = this.ActionSubsystem.GetAction(i.Backup1SecondActionId);
+                    var rewindAction = this.ActionSubsystem.GetAction(i.RewindActionId);
+                    var playAction = this.ActionSubsystem.GetAction(i.PlayActionId);
+                    var fastForwardAction = this.ActionSubsystem.GetAction(i.FastForwardActionId);
+                    var forward1SecAction = this.ActionSubsystem.GetAction(i.Forward1SecondActionId);
+                    var transcriptionIndicatorAction = this.ActionSubsystem.GetAction(i.TranscriptionIndicatorActionId);
+                    var holdHighlightVoiceCommandsAction = this.ActionSubsystem.GetAction(i.HoldHighlightedVoiceCommandsActionId);
+                    var holdVoiceCommandsAction = this.ActionSubsystem.GetAction(i.HoldVoiceCommandsActionId);
+                    var holdBackspaceAction = this.ActionSubsystem.GetAction(i.HoldBackspaceActionId);
+                    var holdDeleteAction = this.ActionSubsystem.GetAction(i.HoldDeleteActionId);
+                    var holdSpaceAction = this.ActionSubsystem.GetAction(i.HoldSpaceActionId);
+                    var endDictationAction = this.ActionSubsystem.GetAction(i.EndDictationActionId);
+                    var backspaceAction = this.ActionSubsystem.GetAction(i.BackspaceActionId);
+                    var deleteAction = this.ActionSubsystem.GetAction(i.DeleteActionId);
                     return new FootPedalViewModel
                     {
                         Name = i.Name,

@@ -172,7 +172,7 @@ namespace Solridex.InScribe.Windows.Main
 
                             stringValue = vm.CurrentField.Value;
                         }
-                        else if (fieldReplacementBehavior == FieldReplacementBehavior.Always || string.IsNullOrEmpty(stringValue))
+                        else if (fieldReplacementBehavior == FieldReplacementBehavior.AutoFill || string.IsNullOrEmpty(stringValue))
                         {
                             var vm = new FieldDetailsViewModel
                             {
@@ -529,14 +529,14 @@ namespace Solridex.InScribe.Windows.Main
                         case TextCase.Upper:
                             StringValue = StringValue.ToUpperInvariant();
                             break;
-                        case TextCase.Capital:
+                        case TextCase.Sentence:
                             // Capital upper-cases only the first character and lower-cases the
                             // rest, so "hEART rate" becomes "Heart rate". An empty string gives an
                             // empty result.
                             var value = new string(StringValue.Select((ch, index) => index == 0 ? char.ToUpperInvariant(ch) : char.ToLowerInvariant(ch)).ToArray());
                             StringValue = value;
                             break;
-                        case TextCase.TitleCase:
+                        case TextCase.Title:
                             // Title case splits on single spaces only, so "left  ATRIAL" (two
                             // spaces) yields an empty word between them and stays "Left  Atrial".
                             // Tabs and line breaks are not word separators, and an empty input

@@ -467,9 +467,9 @@ namespace Solridex.InScribe.Windows.Main
                     CloneOptions options = CloneOptions.Default;
                     // CopyNormalized clears only the Tags flag from the chosen options, so every
                     // other part of the copy stays as the option set defines it.
-                    if (action!.Value == CopyTranscriptionAction.CopyNormalized)
+                    if (action!.Value == CopyTranscriptionAction.CopyWithoutTags)
                     {
-                        options &= ~CloneOptions.Tags;
+                        options &= ~CloneOptions.CopyTags;
                     }
                     Job newJob = await CopyTranscriptionAsync(session, job, options, MainWindowViewModel.DictationPosition, cancellationToken);
 
@@ -577,9 +577,9 @@ namespace Solridex.InScribe.Windows.Main
                 if (action != null)
                 {
                     CloneOptions options = CloneOptions.Dictation;
-                    if (action!.Value == CopyTranscriptionAction.CopyNormalized)
+                    if (action!.Value == CopyTranscriptionAction.CopyWithoutTags)
                     {
-                        options &= ~CloneOptions.Tags;
+                        options &= ~CloneOptions.CopyTags;
                     }
                     Job newJob = await CopyTranscriptionAsync(session, job, options, MainWindowViewModel.DictationPosition, cancellationToken);
 
@@ -650,9 +650,9 @@ namespace Solridex.InScribe.Windows.Main
                     // This copy starts from the Header options, not Default or Dictation, so what
                     // is cloned is set by that flag set.
                     CloneOptions options = CloneOptions.Header;
-                    if (action!.Value == CopyTranscriptionAction.CopyNormalized)
+                    if (action!.Value == CopyTranscriptionAction.CopyWithoutTags)
                     {
-                        options &= ~CloneOptions.Tags;
+                        options &= ~CloneOptions.CopyTags;
                     }
                     Job newJob = await CopyTranscriptionAsync(session, job, options, MainWindowViewModel.DictationPosition, cancellationToken);
 

@@ -401,7 +401,7 @@ namespace Solridex.InScribe.Windows.Main
                 var idFieldData = new List<QueryParameterFieldData>()
                 {
                     new QueryParameterFieldData {
-                        Field = new PatientField { Property = PatientFieldProperty.PatientId }.ToField(),
+                        Field = new PatientField { Property = PatientFieldProperty.Id }.ToField(),
                         Data = new TextData { Data = patientId },
                     },
                 };
@@ -783,7 +783,7 @@ namespace Solridex.InScribe.Windows.Main
             var fieldData = new List<QueryParameterFieldData>
             {
                 new QueryParameterFieldData {
-                    Field = new PatientField { Property = PatientFieldProperty.PatientId }.ToField(),
+                    Field = new PatientField { Property = PatientFieldProperty.Id }.ToField(),
                     Data = new TextData { Data = patientEntity.Code },
                 },
             };

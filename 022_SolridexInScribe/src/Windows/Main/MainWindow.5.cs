@@ -91,9 +91,9 @@ namespace Solridex.InScribe.Windows.Main
 		}
 	    });
 
-	    addPatientVisitFilter(HeaderFieldProperty.PhysicianId, job.Author);
-	    addPatientVisitFilter(HeaderFieldProperty.FacilityId, job.Location);
-	    addPatientVisitFilter(HeaderFieldProperty.DocumentTypeId, job.DocumentType);
+	    addPatientVisitFilter(HeaderFieldProperty.Author, job.Author);
+	    addPatientVisitFilter(HeaderFieldProperty.Location, job.Location);
+	    addPatientVisitFilter(HeaderFieldProperty.DocumentType, job.DocumentType);
 
 	    // Initialize the view model.
 	    var viewModel = new ArtifactSearchViewModel

@@ -420,7 +420,7 @@ public partial class MainWindow
                         Source = "PatientVisit",
                         Attribute = "AppointmentDate"
                     },
-                    Type = FieldDataType.DateTime
+                    Type = FieldDataType.Moment
                 },
 
                 new()
@@ -475,7 +475,7 @@ public partial class MainWindow
                         Source = "Patient",
                         Attribute = "Birthdate"
                     },
-                    Type = FieldDataType.DateTime
+                    Type = FieldDataType.Moment
                 },
 
                 new()

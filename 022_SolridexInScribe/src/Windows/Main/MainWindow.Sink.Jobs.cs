@@ -226,7 +226,7 @@ public partial class MainWindow
 				},
 				new()
 				{
-					Field = new Model.HeaderConfiguration.Fields.PatientVisitField { Property = Model.HeaderConfiguration.Fields.PatientVisitFieldProperty.Author }.ToField(),
+					Field = new Model.HeaderConfiguration.Fields.PatientVisitField { Property = Model.HeaderConfiguration.Fields.PatientVisitFieldProperty.SchedulingResource }.ToField(),
 					Data = new Model.HeaderConfiguration.UriData
 					{
 						Data = authorUri
@@ -266,7 +266,7 @@ public partial class MainWindow
 					Source = "PatientVisit",
 					Attribute = "Description",
 				},
-				Type = Model.HeaderConfiguration.FieldDataType.String
+				Type = Model.HeaderConfiguration.FieldDataType.Text
 			};
 			var patientNameColumn = new Model.HeaderConfiguration.Searching.Column()
 			{
@@ -276,7 +276,7 @@ public partial class MainWindow
 					Source = "Patient",
 					Attribute = "FullName",
 				},
-				Type = Model.HeaderConfiguration.FieldDataType.String
+				Type = Model.HeaderConfiguration.FieldDataType.Text
 			};
 			var patientGenderColumn = new Model.HeaderConfiguration.Searching.Column()
 			{
@@ -286,7 +286,7 @@ public partial class MainWindow
 					Source = "Patient",
 					Attribute = "Gender",
 				},
-				Type = Model.HeaderConfiguration.FieldDataType.String
+				Type = Model.HeaderConfiguration.FieldDataType.Text
 			};
 			var patientBirthdateColumn = new Model.HeaderConfiguration.Searching.Column()
 			{
@@ -306,7 +306,7 @@ public partial class MainWindow
 					Source = "Patient",
 					Attribute = "Id",
 				},
-				Type = Model.HeaderConfiguration.FieldDataType.String
+				Type = Model.HeaderConfiguration.FieldDataType.Text
 			};
 			var locationIdColumn = new Model.HeaderConfiguration.Searching.Column()
 			{
@@ -316,7 +316,7 @@ public partial class MainWindow
 					Source = "PatientVisit",
 					Attribute = "ClientLocationId",
 				},
-				Type = Model.HeaderConfiguration.FieldDataType.String
+				Type = Model.HeaderConfiguration.FieldDataType.Text
 			};
 			var locationNameColumn = new Model.HeaderConfiguration.Searching.Column()
 			{
@@ -326,7 +326,7 @@ public partial class MainWindow
 					Source = "PatientVisit",
 					Attribute = "ClientLocationName",
 				},
-				Type = Model.HeaderConfiguration.FieldDataType.String
+				Type = Model.HeaderConfiguration.FieldDataType.Text
 			};
 			var orderNumberColumn = new Model.HeaderConfiguration.Searching.Column()
 			{
@@ -336,7 +336,7 @@ public partial class MainWindow
 					Source = "PatientVisit",
 					Attribute = "OrderNumber",
 				},
-				Type = Model.HeaderConfiguration.FieldDataType.String
+				Type = Model.HeaderConfiguration.FieldDataType.Text
 			};
 			// The user-field columns have no Label. Only their Source and Attribute are set.
 			var userField1Column = new Model.HeaderConfiguration.Searching.Column()
@@ -346,7 +346,7 @@ public partial class MainWindow
 					Source = "PatientVisit",
 					Attribute = "UserField1",
 				},
-				Type = Model.HeaderConfiguration.FieldDataType.String
+				Type = Model.HeaderConfiguration.FieldDataType.Text
 			};
 			var userField2Column = new Model.HeaderConfiguration.Searching.Column()
 			{
@@ -355,7 +355,7 @@ public partial class MainWindow
 					Source = "PatientVisit",
 					Attribute = "UserField2",
 				},
-				Type = Model.HeaderConfiguration.FieldDataType.String
+				Type = Model.HeaderConfiguration.FieldDataType.Text
 			};
 			var userField3Column = new Model.HeaderConfiguration.Searching.Column()
 			{
@@ -364,7 +364,7 @@ public partial class MainWindow
 					Source = "PatientVisit",
 					Attribute = "UserField3",
 				},
-				Type = Model.HeaderConfiguration.FieldDataType.String
+				Type = Model.HeaderConfiguration.FieldDataType.Text
 			};
 			var userField4Column = new Model.HeaderConfiguration.Searching.Column()
 			{
@@ -373,7 +373,7 @@ public partial class MainWindow
 					Source = "PatientVisit",
 					Attribute = "UserField4",
 				},
-				Type = Model.HeaderConfiguration.FieldDataType.String
+				Type = Model.HeaderConfiguration.FieldDataType.Text
 			};
 			var userField5Column = new Model.HeaderConfiguration.Searching.Column()
 			{
@@ -382,7 +382,7 @@ public partial class MainWindow
 					Source = "PatientVisit",
 					Attribute = "UserField5",
 				},
-				Type = Model.HeaderConfiguration.FieldDataType.String
+				Type = Model.HeaderConfiguration.FieldDataType.Text
 			};
 			var columns = new List<Model.HeaderConfiguration.Searching.Column>()
 			{

@@ -296,7 +296,7 @@ namespace Solridex.InScribe.Windows.Main
         {
             CancellationToken jobCancellationToken = GetJobCancellationToken();
             _ = session.Token;
-            LocalizedStringsForMainWindow.CommandBindingsStrings localizedStrings = LocalizationSubsystem.Current.MainWindow.CommandBindings;
+            MainWindowCommandBindings localizedStrings = LocalizationSubsystem.Current.MainWindow.CommandBindings;
             CancellationTokenSource? loadTemplateCancellationTokenSource = null;
             CancellationTokenSource? headerCancellationTokenSource = null;
             Semaphore? editorSemaphore = null;
@@ -354,7 +354,7 @@ namespace Solridex.InScribe.Windows.Main
                     }
 
                     ContentFormat contentFormat = job.TranscriptionContentType.GetEditorContentType();
-                    if (contentFormat == ContentFormat.Html)
+                    if (contentFormat == ContentFormat.HTML)
                     {
                         // Only the exact lowercase tags "<body>" and "</body>" are matched. A body
                         // tag that carries attributes is not found and is handled as "no
@@ -760,7 +760,7 @@ namespace Solridex.InScribe.Windows.Main
                     {
                         Field = new PatientField
                         {
-                            Property = PatientFieldProperty.Code,
+                            Property = PatientFieldProperty.Id,
                         }.ToField(),
                         Data = new TextData
                         {

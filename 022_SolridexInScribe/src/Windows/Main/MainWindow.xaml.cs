@@ -1,3 +1,4 @@
+using Solridex.Core;
 using Solridex.DataFlow;
 using Solridex.Editor.Common;
 using Solridex.Editor.TelerikEx;

@@ -436,6 +436,37 @@ namespace Solridex.InScribe.Windows.Options
             }
         }
 
+        private string _BenchmarkKBUsername;
+        public string BenchmarkKBUsername
+        {
+            get { return _BenchmarkKBUsername; }
+            set
+            {
+                if (_BenchmarkKBUsername != value)
+                {
+                    _BenchmarkKBUsername = value;
+                    OnPropertyChanged("BenchmarkKBUsername");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The password as typed, in plain text; it is turned into a SecureString when stored.
+        /// </summary>
+        private string _BenchmarkKBRawPassword;
+        public string BenchmarkKBRawPassword
+        {
+            get { return _BenchmarkKBRawPassword; }
+            set
+            {
+                if (_BenchmarkKBRawPassword != value)
+                {
+                    _BenchmarkKBRawPassword = value;
+                    OnPropertyChanged("BenchmarkKBRawPassword");
+                }
+            }
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
         /// The names passed in are literal strings that must match the property names exactly. If a

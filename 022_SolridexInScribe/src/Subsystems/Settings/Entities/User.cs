@@ -50,9 +50,22 @@ public class User
         EditorZoomLevel = 1d;
         ShowRibbonShortcuts = false;
         UseMSecTimestamp = false;
+        RetrieveRecalledJobs = false;
     }
 
     public Uri Id { get; set; }
+
+    public string UserName { get; set; }
+
+    public string Password { get; set; }
+
+    public string LogonServer { get; set; }
+
+    /// <summary>When the password was last changed; null until known.</summary>
+    public DateTime? PasswordLastChangedDate { get; set; }
+
+    /// <summary>Whether recalled jobs are fetched again; set from the options screen.</summary>
+    public bool? RetrieveRecalledJobs { get; set; }
 
     public FunctionKeyAssignments FunctionKeyAssignments { get; set; }
 
