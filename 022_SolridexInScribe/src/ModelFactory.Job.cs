@@ -59,6 +59,48 @@ namespace Solridex.InScribe
             };
         }
 
+        /// <summary>
+        /// A job associate from the screen's view model (the reverse of
+        /// ViewModelFactory.CreateAssociateViewModel); the types are kept by id.
+        /// </summary>
+        public static J.Associate CreateAssociate(AssociateViewModel associate)
+        {
+            return new J.Associate
+            {
+                Id = associate.Id,
+                Code = associate.Code,
+                BusinessName = associate.BusinessName,
+                DeliveryType = associate.DeliveryType != null && AssociateDeliveryTypes.TryGetValue(associate.DeliveryType, out int deliveryType) ? deliveryType : null,
+                AutoFax = associate.AutoFax,
+                Email = associate.Email,
+                Fax = associate.Fax,
+                Greeting = associate.Greeting,
+                Phone = associate.Phone,
+                Specialty = associate.Specialty,
+                AddAssociate = associate.AddAssociate,
+                IsPCPForPatient = associate.IsPCPForPatient,
+                IsInformal = associate.IsInformal,
+                AssociateCreationType = associate.AssociateCreationType,
+                IsPrimary = associate.IsPrimary,
+                FullName = associate.FullName,
+                FirstName = associate.FirstName,
+                LastName = associate.LastName,
+                MiddleName = associate.MiddleName,
+                Prefix = associate.Prefix,
+                Suffix = associate.Suffix,
+                Company = associate.Company,
+                Address1 = associate.Address1,
+                Address2 = associate.Address2,
+                Address3 = associate.Address3,
+                City = associate.City,
+                State = associate.State,
+                ZipCode = associate.ZipCode,
+                ReferralUser = associate.ReferralUser,
+                ReferralLocation = associate.ReferralLocation,
+                AssociateTypes = associate.AssociateTypes?.Select(i => i.Id).ToList()
+            };
+        }
+
         public static J.Authenticator CreateAuthenticator(ClientUser clientUser)
         {
             return new J.Authenticator

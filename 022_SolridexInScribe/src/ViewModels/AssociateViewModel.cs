@@ -7,7 +7,7 @@ namespace Solridex.InScribe.ViewModels;
 /// <summary>
 /// An associate (copy recipient) of a transcription: name, address, delivery and its associate types.
 /// </summary>
-public class AssociateViewModel : ObservableViewModel
+public partial class AssociateViewModel : ObservableViewModel
 {
   private Uri _Id;
   public Uri Id { get => _Id; set => Set(ref _Id, value); }

@@ -15,4 +15,26 @@ public class PatientProblemViewModel : ObservableViewModel
   public string Name { get => _Name; set => Set(ref _Name, value); }
   private int? _SortOrder;
   public int? SortOrder { get => _SortOrder; set => Set(ref _SortOrder, value); }
+  private Uri _Id;
+  /// <summary>The patient's saved section; null until it is created on the server.</summary>
+  public Uri Id { get => _Id; set => Set(ref _Id, value); }
+  private Uri _ProblemURL;
+  public Uri ProblemURL { get => _ProblemURL; set => Set(ref _ProblemURL, value); }
+
+  /// <summary>The section's content (HTML), as loaded from or saved to the server.</summary>
+  private string _document = string.Empty;
+
+  /// <summary>Reads the section's content from the stream (UTF-8).</summary>
+  public async System.Threading.Tasks.Task LoadDocumentAsync(System.IO.Stream stream)
+  {
+    using var reader = new System.IO.StreamReader(stream, System.Text.Encoding.UTF8, detectEncodingFromByteOrderMarks: true, leaveOpen: true);
+    _document = await reader.ReadToEndAsync();
+  }
+
+  /// <summary>Writes the section's content to the stream (UTF-8, no byte order mark).</summary>
+  public async System.Threading.Tasks.Task SaveDocumentAsync(System.IO.Stream stream)
+  {
+    byte[] bytes = new System.Text.UTF8Encoding(false).GetBytes(_document ?? string.Empty);
+    await stream.WriteAsync(bytes, 0, bytes.Length);
+  }
 }

@@ -209,6 +209,41 @@ public class TemplateViewModel : INotifyPropertyChanged
     }
   }
 
+  private string _Content;
+  /// <summary>The template's text in ContentFormat.</summary>
+  public string Content
+  {
+    get
+    {
+      return _Content;
+    }
+    set
+    {
+      if (_Content != value)
+      {
+        _Content = value;
+        OnPropertyChanged(nameof(Content));
+      }
+    }
+  }
+
+  private Solridex.Editor.Common.ContentFormat _ContentFormat;
+  public Solridex.Editor.Common.ContentFormat ContentFormat
+  {
+    get
+    {
+      return _ContentFormat;
+    }
+    set
+    {
+      if (_ContentFormat != value)
+      {
+        _ContentFormat = value;
+        OnPropertyChanged(nameof(ContentFormat));
+      }
+    }
+  }
+
   public event PropertyChangedEventHandler PropertyChanged;
 
   private void OnPropertyChanged(string propertyName)

@@ -15,6 +15,7 @@ namespace Solridex.InScribe.Subsystems.Backup
         private TraceSource traceSource;
         private string BackupDirectory;
         private const string BackupExtension = ".pfb";
+        private const string LastBackupMarker = "LastBackupFile.txt";
         /// <summary>
         /// Only one holder at a time, so a restore never reads an archive while a backup is still
         /// writing it; the synchronous methods do not take it.
@@ -41,6 +42,19 @@ namespace Solridex.InScribe.Subsystems.Backup
             finally
             {
                 this.traceSource.TraceEvent(TraceEventType.Stop, 0);
+            }
+        }
+
+        /// <summary>
+        /// The file the last finished backup was written to, remembered in BackupDirectory; null
+        /// when no backup was made yet.
+        /// </summary>
+        public string LastBackupFile
+        {
+            get
+            {
+                var marker = Path.Combine(this.BackupDirectory, LastBackupMarker);
+                return File.Exists(marker) ? File.ReadAllText(marker) : null;
             }
         }
 
@@ -158,6 +172,11 @@ namespace Solridex.InScribe.Subsystems.Backup
                 using (var zipArchive = new BackupZipArchive(zipArchiveStream))
                 {
                     await zipArchive.SaveToBackupAsync(autoTextDirectory, dictionaryFiles, cancellationToken);
+                }
+
+                if (this.BackupDirectory != null)
+                {
+                    File.WriteAllText(Path.Combine(this.BackupDirectory, LastBackupMarker), backupFilename);
                 }
             }
             catch (Exception)

@@ -70,6 +70,22 @@ public class FootPedalSubsystem : IDeviceManagerSink
             traceSource.TraceEvent(TraceEventType.Stop, 0);
         }
     }
+    /// <summary>
+    /// Looks for pedals again, so one plugged in without a device notification is set up now.
+    /// </summary>
+    public void InstallFootPedalDeviceInfo()
+    {
+        traceSource.TraceEvent(TraceEventType.Start, 0, "InstallFootPedalDeviceInfo");
+        try
+        {
+            deviceManager?.EnumerateDevices();
+        }
+        finally
+        {
+            traceSource.TraceEvent(TraceEventType.Stop, 0);
+        }
+    }
+
     public void AddListener(IFootPedalSubsystemSink sink)
     {
         traceSource.TraceEvent(TraceEventType.Start, 0, "AddListener");

@@ -226,6 +226,9 @@ namespace Solridex.InScribe.Subsystems.Job
 
         public bool HasDocument => document != null;
 
+        /// <summary>The transcription document as text (UTF-8); null when there is none.</summary>
+        public string Transcription => document == null ? null : System.Text.Encoding.UTF8.GetString(document);
+
         public bool HasDictation => dictation != null;
 
         /// <summary>Replaces the transcription document with the rest of the stream.</summary>

@@ -594,6 +594,11 @@ namespace Solridex.InScribe.Subsystems.Settings
                 await externalSerializer2.SerializeAsync(element.Width, xmlWriter);
             }
 
+            if (element.SelectionFind != null)
+            {
+                xmlWriter.WriteElementString("SelectionFind", NAMESPACE_Settings, element.SelectionFind);
+            }
+
             // The end tag written here matches the start tag the caller opened before invoking
             // this serializer.
             xmlWriter.WriteEndElement();
@@ -645,6 +650,9 @@ namespace Solridex.InScribe.Subsystems.Settings
                                     break;
                                 case "Width":
                                     data.Width = await externalSerializer2.DeserializeAsync(xmlReader);
+                                    break;
+                                case "SelectionFind":
+                                    data.SelectionFind = xmlReader.ReadElementContentAsString();
                                     break;
                                 default:
                                     await xmlReader.SkipAsync();

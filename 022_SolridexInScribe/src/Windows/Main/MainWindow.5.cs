@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Solridex.DataFlow;
+using Solridex.WpfPatterns.Commands;
 using Solridex.Editor;
 using Solridex.Editor.Common;
 using Solridex.Editor.TelerikEx;

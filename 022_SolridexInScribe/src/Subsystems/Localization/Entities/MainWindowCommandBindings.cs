@@ -1287,6 +1287,26 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
 		public string DictationTemplatesReplaceSectionNotFoundMessage { get; set; }
 
 		/// <summary>
+		/// GetDictationTemplatesNoTranscriptionCaption
+		/// </summary>
+		public string GetDictationTemplatesNoTranscriptionCaption { get; set; }
+
+		/// <summary>
+		/// DictationTemplatesOverwriteEmptyCaption
+		/// </summary>
+		public string DictationTemplatesOverwriteEmptyCaption { get; set; }
+
+		/// <summary>
+		/// GetDictationTemplatesReplaceSectionNotFoundCaption
+		/// </summary>
+		public string GetDictationTemplatesReplaceSectionNotFoundCaption { get; set; }
+
+		/// <summary>
+		/// GetDictationTemplatesReplaceSectionCancelled
+		/// </summary>
+		public string GetDictationTemplatesReplaceSectionCancelled { get; set; }
+
+		/// <summary>
 		/// PriorTranscriptionsSearch
 		/// </summary>
 		public string PriorTranscriptionsSearch { get; set; }

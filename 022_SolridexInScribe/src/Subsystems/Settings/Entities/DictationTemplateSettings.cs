@@ -11,5 +11,11 @@ namespace Solridex.InScribe.Subsystems.Settings.Entities
         public double? Height { get; set; }
         public double? Width { get; set; }
         public bool? IsMaximized { get; set; }
+
+        /// <summary>
+        /// The marker text a template replaces when it is inserted into an empty transcription;
+        /// null or blank puts it at the format's fixed insertion point.
+        /// </summary>
+        public string SelectionFind { get; set; }
     }
 }
