@@ -452,7 +452,7 @@ namespace Solridex.InScribe.Windows.Main
 		// Wire the apply result command to a producer that only performs the operation when the search result view model results are checked.
 
 		var applyProducer = viewModelProducer
-		    .ToChildNotNullProducer(c => c.Results)
+		    .ToChildNotNullProducer(nameof(ArtifactSearchViewModel.Results), c => c.Results)
 		    .CreateChildItemEqualsProducer(r => r.IsChecked, true);
 
 		viewModel.ApplyResult = applyProducer.ToCommand(( unusedParam ) =>
@@ -465,7 +465,7 @@ namespace Solridex.InScribe.Windows.Main
 		// Wire the apply result command to a producer that only performs the operation if there is a selected search result.
 
 		viewModel.ApplyResult = viewModelProducer
-		    .ToChildNotNullProducer(c => c.SelectedResult)
+		    .ToChildNotNullProducer(nameof(ArtifactSearchViewModel.SelectedResult), c => c.SelectedResult)
 		    .ToCommand(( unusedParam ) =>
 			       {
 				   viewModel.IsDone = true;
