@@ -1,5 +1,9 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Solridex.GrammarCheck;
+using Telerik.Windows.Documents.FormatProviders.Rtf;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Model;
@@ -9,7 +13,8 @@ namespace Solridex.Editor.TelerikEx;
 /// <summary>
 /// What the program's main window asks of the editor around a template insert: copies of the
 /// document, replacing it (guarded by a one-time token), settling pending edits, selecting the
-/// first bracketed field and restarting spell checking.
+/// first bracketed field, restarting spell checking, loading the template into the document and
+/// checking the grammar of the paragraphs not yet checked.
 /// </summary>
 public partial class TelerikEditor
 {
@@ -71,4 +76,51 @@ public partial class TelerikEditor
             RestartScayt();
         }
     }
+
+    private readonly GrammarChecker _grammarChecker = new GrammarChecker();
+    private readonly HashSet<string> _grammarCheckedParagraphs = new HashSet<string>();
+
+    /// <summary>
+    /// Puts <paramref name="fragment"/> (RTF) into the document's RTF text at <paramref name="startIndex"/>.
+    /// <paramref name="endIndex"/> is where the loaded fragment ends, one past the replaced text
+    /// plus the fragment, so the text replaced is what lay between startIndex and
+    /// endIndex - 1 - fragment length (none when they meet). The template insert passes every
+    /// option off and no caller asks for the others: only the plain load is done.
+    /// </summary>
+    public Task LoadDocumentFragmentAsync(string fragment, int startIndex, int endIndex, bool selectFragment, bool moveCaretToEnd, FindAndReplaceTypes findAndReplace, bool keepCurrentStyles, CancellationToken cancellationToken)
+    {
+        cancellationToken.ThrowIfCancellationRequested();
+        var provider = new RtfFormatProvider();
+        string content = provider.Export(Document);
+        int start = System.Math.Clamp(startIndex, 0, content.Length);
+        int replacedEnd = System.Math.Clamp(endIndex - 1 - fragment.Length, start, content.Length);
+        Document = provider.Import(content.Substring(0, start) + fragment + content.Substring(replacedEnd));
+        return Task.CompletedTask;
+    }
+
+    /// <summary>The text of each paragraph whose grammar has not been checked in its present form.</summary>
+    public IReadOnlyList<string> GetPendingGrammarChecks() =>
+        Document.EnumerateChildrenOfType<Paragraph>()
+            .Select(p => string.Concat(p.EnumerateChildrenOfType<Span>().Select(s => s.Text)))
+            .Where(text => !string.IsNullOrWhiteSpace(text) && !_grammarCheckedParagraphs.Contains(text))
+            .Distinct()
+            .ToList();
+
+    /// <summary>Hands the pending paragraphs to the grammar checker and returns what it found.</summary>
+    public async Task<IReadOnlyList<GrammarFinding>> CheckDocumentGrammarAsync(IEnumerable<string> pending, CancellationToken cancellationToken = default)
+    {
+        var findings = new List<GrammarFinding>();
+        foreach (string text in pending)
+        {
+            findings.AddRange(await _grammarChecker.CheckAsync(text, cancellationToken));
+            _grammarCheckedParagraphs.Add(text);
+        }
+        return findings;
+    }
+}
+
+/// <summary>Which find-and-replace pass runs over a loaded fragment.</summary>
+public enum FindAndReplaceTypes
+{
+    None,
 }

@@ -299,7 +299,7 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
                         binding.Converter = new DateTimeStringValueConverter();
                         break;
 
-                    case FieldDataType.DateTimeOffset:
+                    case FieldDataType.Moment:
                         binding.Converter = new DateTimeOffsetStringValueConverter();
                         break;
                 }

@@ -453,7 +453,7 @@ namespace Solridex.InScribe.Windows.Main
 
 		var applyProducer = viewModelProducer
 		    .ToChildNotNullProducer(nameof(ArtifactSearchViewModel.Results), c => c.Results)
-		    .CreateChildItemEqualsProducer(r => r.IsChecked, true);
+		    .ToChildItemEqualsProducer(nameof(ArtifactSearchRowViewModel.IsChecked), (ArtifactSearchRowViewModel r) => r.IsChecked, true);
 
 		viewModel.ApplyResult = applyProducer.ToCommand(( unusedParam ) =>
 								{

@@ -31,6 +31,7 @@ using Solridex.InScribe.Subsystems.Settings.Entities;
 using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.ViewModels;
 using HeaderConfigurationContainer = Solridex.InScribe.Subsystems.Database.Entities.HeaderConfigurationContainer;
+using Solridex.InScribe.Windows.TimeCodeValidation;
 using Solridex.InScribe.Windows.WorkflowOverride;
 
 namespace Solridex.InScribe.Windows.Main;

@@ -43,34 +43,6 @@ public partial class MainWindow
 {
     #region Change information
 
-    /// <summary>The author before and after a change, with the template the new author brings.</summary>
-    private class AuthorChangeInformation : IContentChangeInformation
-    {
-        public Uri OldAuthor { get; set; }
-        public Uri NewAuthor { get; set; }
-        public Uri OldContentFormat { get; set; }
-        public Uri NewContentFormat { get; set; }
-        public ClientUserDocumentTemplate DocumentTemplate { get; set; }
-        public bool ShouldUpdateContentFormat { get; set; }
-        public TemplateApplyOptions TemplateApplyOptions { get; set; }
-    }
-
-    /// <summary>The document type and header configuration before and after a change.</summary>
-    private class DocumentTypeChangeInformation : IContentChangeInformation
-    {
-        public Uri OldDocumentType { get; set; }
-        public Uri NewDocumentType { get; set; }
-        public HeaderConfigurationContainer OldHeaderConfiguration { get; set; }
-        public HeaderConfigurationContainer NewHeaderConfiguration { get; set; }
-        /// <summary>True when the new configuration searches a different artifact target.</summary>
-        public bool SearchForNewArtifacts { get; set; }
-        public Uri OldContentFormat { get; set; }
-        public Uri NewContentFormat { get; set; }
-        public ClientUserDocumentTemplate DocumentTemplate { get; set; }
-        public bool ShouldUpdateContentFormat { get; set; }
-        public TemplateApplyOptions TemplateApplyOptions { get; set; }
-    }
-
     /// <summary>
     /// The user's answer to the last template change prompt; CheckForJobTemplateChangeAsync sets it
     /// and ApplyContentChangeToJobAsync, always called right after, reads it.

@@ -555,7 +555,7 @@ namespace Solridex.InScribe.Windows.Main
                                 await editorControl.CheckDocumentGrammarAsync(editorControl.GetPendingGrammarChecks(), cancellationToken: loadTemplateCancellationToken);
 
                                 bool shouldShowErrorTab = false;
-                                int newErrorsCount = GetUnignoredGrammarErrors(job.Session).Count;
+                                int newErrorsCount = GetUnignoredGrammarErrors(SessionSubsystem.GetCurrentSession()).Count;
 
                                 // The error tab is flagged only when grammar errors remain that
                                 // the user has not ignored after the template is inserted.
