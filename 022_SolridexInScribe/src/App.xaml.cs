@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Security;
 using System.Threading;
 using System.Threading.Tasks;
@@ -13,6 +15,7 @@ using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.Dictionary;
+using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Localization;
@@ -63,6 +66,7 @@ namespace Solridex.InScribe
         public AnalyticsSubsystem AnalyticsSubsystem { get; } = new AnalyticsSubsystem();
         public AudioPlayerSubsystem AudioPlayerSubsystem { get; } = new AudioPlayerSubsystem();
         public ActivitySubsystem ActivitySubsystem { get; } = new ActivitySubsystem();
+        public FootPedalSubsystem FootPedalSubsystem { get; } = new FootPedalSubsystem();
 
         public string ApplicationVersion { get; } = typeof(App).Assembly.GetName().Version?.ToString();
 
@@ -70,11 +74,42 @@ namespace Solridex.InScribe
 
         public Timer Uptime { get; } = new Timer();
 
-        protected override void OnStartup(StartupEventArgs e)
+        protected override async void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            await InitializeSubsystemsAsync();
             MainWindow = new MainWindow(this);
             MainWindow.Show();
+        }
+
+        /// <summary>
+        /// Initializes the shared subsystems, each after the ones it is given, with their files under
+        /// the per-user folder the trace log also uses; installed defaults stand beside the executable.
+        /// </summary>
+        private async Task InitializeSubsystemsAsync()
+        {
+            var dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Solridex", "InScribe 6");
+
+            LocalizationSubsystem.Initialize();
+            ActionSubsystem.Initialize();
+            ActivitySubsystem.Initialize();
+            FootPedalSubsystem.Initialize();
+            await SettingsSubsystem.InitializeAsync(Path.Combine(dataFolder, "Settings.xml"));
+            await ConnectionSettingsSubsystem.InitializeAsync(Path.Combine(dataFolder, "ConnectionSettings.xml"), Path.Combine(AppContext.BaseDirectory, "ConnectionSettings.xml"));
+            if (ConnectionSettingsSubsystem.InstallationTrackingIdentifier == null)
+            {
+                ConnectionSettingsSubsystem.InstallationTrackingIdentifier = Guid.NewGuid().ToString();
+                await ConnectionSettingsSubsystem.SaveAsync();
+            }
+            await AnalyticsSubsystem.InitializeAsync(ConnectionSettingsSubsystem.InstallationTrackingIdentifier);
+            StorageSubsystem.Initialize(Path.Combine(dataFolder, "Storage"));
+            BackupSubsystem.Initialize(Path.Combine(dataFolder, "Backup"));
+            AutoTextSubsystem.Initialize(Path.Combine(dataFolder, "AutoText"));
+            await DictionarySubsystem.InitializeAsync(Path.Combine(AppContext.BaseDirectory, "Dictionary"), Path.Combine(dataFolder, "Dictionary"));
+            TrainingSubsystem.Initialize(Path.Combine(dataFolder, "Training"), SessionSubsystem, ConnectionSettingsSubsystem);
+            TransferSubsystem.Initialize(ConnectionSettingsSubsystem, SessionSubsystem, DatabaseSubsystem, StorageSubsystem);
+            CachingSubsystem.Initialize(ConnectionSettingsSubsystem, SessionSubsystem, DatabaseSubsystem, AnalyticsSubsystem);
+            AudioPlayerSubsystem.Initialize(AnalyticsSubsystem);
         }
 
         /// <summary>

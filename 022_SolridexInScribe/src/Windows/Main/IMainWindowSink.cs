@@ -9,6 +9,7 @@ using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Dictionary;
+using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Localization;
@@ -79,6 +80,8 @@ namespace Solridex.InScribe.Windows.Main
         AudioPlayerSubsystem AudioPlayerSubsystem { get; }
         
         ActivitySubsystem ActivitySubsystem { get; }
+
+        FootPedalSubsystem FootPedalSubsystem { get; }
 
         Task<string> AskUserToChangePasswordAsync(string userName, string companyCode, SecureString currentPassword, bool isExpired, bool isTrainingMode, PasswordComplexitySettingsViewModel passwordComplexitySettings, CancellationToken cancellationToken);
 

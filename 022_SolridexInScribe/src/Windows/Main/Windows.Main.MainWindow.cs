@@ -330,6 +330,7 @@ namespace Solridex.InScribe.Windows.Main
                 AnalyticsSubsystem = sink.AnalyticsSubsystem;
                 AudioPlayerSubsystem = sink.AudioPlayerSubsystem;
                 ActivitySubsystem = sink.ActivitySubsystem;
+                FootPedalSubsystem = sink.FootPedalSubsystem;
                 // AskUserToChangePasswordAsync and SubmitTicketAsync forward to these delegates,
                 // so they can be called only after this method has run.
                 _AskUserToChangePasswordAsyncFunc = sink.AskUserToChangePasswordAsync;
