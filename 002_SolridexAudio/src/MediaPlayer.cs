@@ -451,7 +451,7 @@ namespace Solridex.Audio
                 {
                     case WavePlayer.WaveOut:
                         traceSource.TraceEvent(TraceEventType.Information, 0, "Using WaveOut");
-                        wavePlayer = new WaveOutEvent();
+                        wavePlayer = new WaveOut();
                         break;
 
                     case WavePlayer.WASAPI:

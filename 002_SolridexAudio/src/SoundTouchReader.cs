@@ -136,7 +136,7 @@ namespace Solridex.Audio
             pendingOffset = 0;
             if (tempo == 1)
             {
-                pendingCount = samples.Read(pending, 0, pending.Length);
+                pendingCount = samples.Read(pending.AsSpan());
                 return pendingCount > 0;
             }
 
@@ -208,7 +208,7 @@ namespace Solridex.Audio
                 Array.Resize(ref input, (int)frames * channels);
             while (!sourceEnded && inputFrames < frames)
             {
-                int read = samples.Read(input, inputFrames * channels, (int)(frames - inputFrames) * channels);
+                int read = samples.Read(input.AsSpan(inputFrames * channels, (int)(frames - inputFrames) * channels));
                 if (read <= 0)
                     sourceEnded = true;
                 else

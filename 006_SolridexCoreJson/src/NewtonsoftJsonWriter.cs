@@ -31,10 +31,9 @@ namespace Solridex.Core.Json
         /// <returns>A NewtonsoftJsonWriter.</returns>
         public static NewtonsoftJsonWriter Create(Stream stream)
         {
-            // leaveOpen keeps the caller's stream usable, and nothing here flushes the
-            // 1024-character buffer, so output can remain unwritten until the StreamWriter is
-            // flushed.
-            return new NewtonsoftJsonWriter(new StreamWriter(stream, TextEncodings.UTF8, bufferSize: 1024, leaveOpen: true));
+            // leaveOpen keeps the caller's stream usable. Nothing flushes the writer later, so it
+            // flushes itself after every write and each token reaches the stream at once.
+            return new NewtonsoftJsonWriter(new StreamWriter(stream, TextEncodings.UTF8, bufferSize: 1024, leaveOpen: true) { AutoFlush = true });
         }
 
         void IJsonWriter.WriteEndObject()

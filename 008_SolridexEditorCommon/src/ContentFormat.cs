@@ -9,6 +9,14 @@ namespace Solridex.Editor.Common
         CDA = 2,
         RTF = 3,
         DOCX = 4,
-        XAML = 5
+        XAML = 5,
+        /// <summary>
+        /// Content handed in as a string without a format of its own; the generic provider reads it.
+        /// </summary>
+        Generic = 6,
+        /// <summary>
+        /// CDA Release 2, the release the CDA provider reads and writes: the same format as CDA.
+        /// </summary>
+        CDAR2 = CDA
     }
 }

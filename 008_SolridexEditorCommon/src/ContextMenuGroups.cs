@@ -18,6 +18,12 @@ namespace Solridex.Editor.Common
         FieldCommands          = 0x40,
         HeaderFooterCommands   = 0x80,
         TrackChangesCommands   = 0x100,
-        ListCommands           = 0x200
+        ListCommands           = 0x200,
+        ParagraphsOperations   = 0x400,
+        Custom                 = 0x800,
+        Spelling               = 0x1000,
+        Identifiers            = 0x2000,
+        SpellweaverPronunciation = 0x4000,
+        ExperimentalBuild      = 0x8000
     }
 }

@@ -498,7 +498,7 @@ namespace Solridex.Editor.TelerikEx
 		public async Task LoadContentAsync(string content)
 		{
             // The string is encoded as UTF-8 and loaded as Generic content.
-            await this.LoadDocumentAsync(new MemoryStream(Encoding.UTF8.GetBytes(content)), ContentFormat.RTF);
+            await this.LoadDocumentAsync(new MemoryStream(Encoding.UTF8.GetBytes(content)), ContentFormat.Generic);
         }
 
         public async Task CreateNewDocumentAsync(Stream documentTemplateStream, ContentFormat contentType, Encoding encoding)
@@ -563,6 +563,11 @@ namespace Solridex.Editor.TelerikEx
 			else if (contentType == ContentFormat.XAML)
 			{
 				return new XamlFormatProvider();
+			}
+			else if (contentType == ContentFormat.Generic)
+			{
+				// A string without a format of its own is read as RTF, keeping its voice fragments.
+				return new SolridexGenericFormatProvider(new RtfFormatProvider());
 			}
 			else
 			{
@@ -797,7 +802,7 @@ namespace Solridex.Editor.TelerikEx
 
             if (currentSpanBox == null)
             {
-                currentSpanBox = position.GetNextSpanBox();
+                currentSpanBox = position.GetNextSpan();
             }
 
             if (currentSpanBox == null)

@@ -99,10 +99,22 @@ namespace Solridex.Editor.TelerikEx
         {
             switch (contextMenuGroup)
             {
+                case ContextMenuGroups.ParagraphsOperations:
+                    return (ContextMenuGroupType)1;
                 case ContextMenuGroups.HyperlinkCommands:
                     return (ContextMenuGroupType)7;
                 case ContextMenuGroups.ImageCommands:
                     return (ContextMenuGroupType)6;
+                case ContextMenuGroups.Custom:
+                    return (ContextMenuGroupType)8;
+                case ContextMenuGroups.Spelling:
+                    return (ContextMenuGroupType)3;
+                case ContextMenuGroups.Identifiers:
+                    return (ContextMenuGroupType)5;
+                case ContextMenuGroups.SpellweaverPronunciation:
+                    return (ContextMenuGroupType)10;
+                case ContextMenuGroups.ExperimentalBuild:
+                    return (ContextMenuGroupType)2;
                 case ContextMenuGroups.ClipboardCommands:
                     return (ContextMenuGroupType)4;
                 case ContextMenuGroups.TableCommands:
@@ -292,12 +304,12 @@ namespace Solridex.Editor.TelerikEx
                 CheckResult checkResult = this.SpellChecker.CheckText(text, ignoreAll.Words, (Dictionary<string, string>)null, searchStartPosition);
                 // The start index moves past the word just reported before the status is checked,
                 // so the next CheckText call resumes after it. The loop ends when the checker
-                // reports Correct (no more errors) or MaxErrorsCount, or when the index reaches
+                // reports Success (no more errors) or MaxErrorsCount, or when the index reaches
                 // the end of the text.
                 searchStartPosition = checkResult.Position + checkResult.Word.Length;
                 switch (checkResult.Status)
                 {
-                    case CheckResultStatus.Correct:
+                    case CheckResultStatus.Success:
                     case CheckResultStatus.MaxErrorsCount:
                         yield break;
                 }
@@ -328,7 +340,7 @@ namespace Solridex.Editor.TelerikEx
                         ? SpellingErrorReason.WrongCasing
                         : (checkResult.Status == CheckResultStatus.NumberShouldBeSpelledOut
                         ? SpellingErrorReason.NumberShouldBeSpelledOut
-                        : (checkResult.Status == CheckResultStatus.Double
+                        : (checkResult.Status == CheckResultStatus.Repeated
                         ? SpellingErrorReason.Repeated
                         : (checkResult.Status == CheckResultStatus.WrongHyphenation ? SpellingErrorReason.WrongHyphenation : SpellingErrorReason.Misspelled)))))
                     };
@@ -642,7 +654,7 @@ namespace Solridex.Editor.TelerikEx
 
                 // Walks backward over layout words and skips whitespace, so the caret lands at the
                 // start of the previous real word.
-                var word = this.Document.WalkForWordList(false, new AutoTextLayoutWordComparator(false), false, 3, null).Where(w => w.Type != LayoutWordType.WhiteSpace).FirstOrDefault();
+                var word = this.Document.WalkForWordList(false, new AutoTextLayoutWordComparator(false), false, 3, null).Where(w => w.LayoutWordType != LayoutWordType.WhiteSpace).FirstOrDefault();
                 if (word == null)
                 {
                     // word is beyond the head of the document

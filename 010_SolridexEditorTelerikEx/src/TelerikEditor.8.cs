@@ -62,7 +62,7 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
             // a run of spaces. With fewer, whatever follows the current word is taken as is.
             var words = Document.WalkForWordList(true, new AutoTextLayoutWordComparator(), maximumWords: 3);
             var alternateWord = words.Count > 2
-                ? words.Skip(1).Where(w => w.Type != LayoutWordType.WhiteSpace).FirstOrDefault()
+                ? words.Skip(1).Where(w => w.LayoutWordType != LayoutWordType.WhiteSpace).FirstOrDefault()
                 : words.Skip(1).FirstOrDefault();
             if (alternateWord != null)
             {
@@ -145,7 +145,7 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
     
             var words = Document.WalkForWordList(false, validator, maximumWords: 3)!;
             var prevWord = Document.WalkForWordList(true, validator)!;
-            var word = words.Where(w => w.Type != LayoutWordType.WhiteSpace).FirstOrDefault();
+            var word = words.Where(w => w.LayoutWordType != LayoutWordType.WhiteSpace).FirstOrDefault();
             DocumentPosition documentPosition;
             // With no non-whitespace word to the left, the deletion runs back to the paragraph
             // start.
@@ -169,8 +169,8 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
             words = Document.WalkForWordList(false, validator)!;
             if (words.Count > 0)
             {
-                if (words[0].Type == LayoutWordType.WhiteSpace &&
-                    (prevWord.Count == 0 || prevWord[0].Type == LayoutWordType.WhiteSpace))
+                if (words[0].LayoutWordType == LayoutWordType.WhiteSpace &&
+                    (prevWord.Count == 0 || prevWord[0].LayoutWordType == LayoutWordType.WhiteSpace))
                 {
                     Document.SelectLayoutWord(words[0]);
                     editor.Delete(false);
@@ -179,8 +179,8 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
             }
             if (prevWord.Count > 0)
             {
-                if (prevWord[0].Type == LayoutWordType.WhiteSpace &&
-                    (words.Count == 0 || words[0].Type == LayoutWordType.WhiteSpace))
+                if (prevWord[0].LayoutWordType == LayoutWordType.WhiteSpace &&
+                    (words.Count == 0 || words[0].LayoutWordType == LayoutWordType.WhiteSpace))
                 {
                     Document.SelectLayoutWord(prevWord[0]);
                     editor.Delete(false);
@@ -214,7 +214,7 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
             // Skip(1) finds the next real word.
             var words = Document.WalkForWordList(true, validator, maximumWords: 3)!;
             var nextWord = Document.WalkForWordList(false, validator)!;
-            var word = words.Skip(1).Where(w => w.Type != LayoutWordType.WhiteSpace).FirstOrDefault();
+            var word = words.Skip(1).Where(w => w.LayoutWordType != LayoutWordType.WhiteSpace).FirstOrDefault();
             DocumentPosition documentPosition;
             // With no further non-whitespace word, the deletion runs to the paragraph end.
             if (word == null)
@@ -222,12 +222,12 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
                 documentPosition = new DocumentPosition(Document.CaretPosition);
                 documentPosition.MoveToParagraphEnd();
             }
-            else if (words[0].Type == LayoutWordType.WhiteSpace)
+            else if (words[0].LayoutWordType == LayoutWordType.WhiteSpace)
             {
                 documentPosition = word.EndPosition;
             }
             else if (nextWord.Count > 0 &&
-                     nextWord[0].Type != LayoutWordType.WhiteSpace)
+                     nextWord[0].LayoutWordType != LayoutWordType.WhiteSpace)
             {
                 documentPosition = words[0].EndPosition;
             }

@@ -239,7 +239,7 @@ namespace Solridex.Editor.TelerikEx
             if (voice_fragment == null)
             {
                 //Get SPAN at Carat
-                var carat_span_layout = pos.GetCurrentSpanBox() ?? pos.GetPreviousSpanBox() ?? pos.GetNextSpanBox();
+                var carat_span_layout = pos.GetCurrentSpanBox() ?? pos.GetPreviousSpanBox() ?? pos.GetNextSpan();
 
                 if (carat_span_layout == null)
                 {

@@ -653,7 +653,7 @@ namespace Solridex.Editor.TelerikEx
 
     private void SetClipboardHandlers()
     {
-      if (_currentContentType == ContentFormat.CDA)
+      if (_currentContentType == ContentFormat.CDA || _currentContentType == ContentFormat.CDAR2)
       {
         // The handler list is global, so it is rebuilt on every call. Clearing it first stops the
         // CDA and default handler sets from piling up.

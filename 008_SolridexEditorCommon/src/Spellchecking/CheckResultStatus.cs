@@ -34,22 +34,14 @@ public enum CheckResultStatus
     EndOfFile,
     Error,
     Unknown,
-    // The statuses the editor's spellcheck loops (TelerikEx) switch on.
-    Success,
+    // The statuses the editor's spellcheck loops (TelerikEx) switch on besides the ones above.
     MaxErrorsCount,
-    Done,
     Pause,
-    EngineError,
     Sink,
-    Correct,
     CorrectedDouble,
-    ChangeAll,
     AlwaysIgnore,
     Ignore,
     CapitalizationError,
-    Double,
-    DoNotIndex,
-    ExcludedWord,
     Punctuator,
     SingleLetter,
     SingleWord,
@@ -57,5 +49,25 @@ public enum CheckResultStatus
     WrongCasing,
     NumberShouldBeSpelledOut,
     WrongHyphenation,
-    Repeated,
+    // The loops name some of the statuses above in their own words: SCAYT, the producer and
+    // GetAllSpellingErrors each switch on their own set. These names are the same values, so what
+    // the engine wrapper reports reads alike in every loop.
+    /// <summary>
+    /// The end of the check: the rest of the text holds no finding.
+    /// </summary>
+    Done = EndOfFile,
+    Success = EndOfFile,
+    Correct = EndOfFile,
+    /// <summary>
+    /// A word that repeats the one before it.
+    /// </summary>
+    Repeated = DoubleWord,
+    Double = DoubleWord,
+    /// <summary>
+    /// A word of the change list, reported with its replacement.
+    /// </summary>
+    ChangeAll = AutoCorrect,
+    ExcludedWord = AutoCorrect,
+    DoNotIndex = Misspelled,
+    EngineError = Error,
 }

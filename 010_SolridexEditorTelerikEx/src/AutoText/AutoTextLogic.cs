@@ -100,7 +100,7 @@ public class AutoTextLogic
 
         var comparator = new AutoTextLayoutWordComparator(settings?.AllowSpecialCharactersInTriggers ?? false);
         var word = document.WalkForWordList(false, comparator, maximumWords: 1).FirstOrDefault();
-        if (word == null || word.Type != LayoutWordType.Word)
+        if (word == null || word.LayoutWordType != LayoutWordType.Word)
         {
             return false;
         }

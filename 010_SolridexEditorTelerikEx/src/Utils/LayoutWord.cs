@@ -12,20 +12,20 @@ public class LayoutWord
     public LayoutWord(SpanLayoutBox spanLayoutBox, LayoutWordType type)
     {
         SpanLayoutBoxes.Add(spanLayoutBox);
-        Type = type;
+        LayoutWordType = type;
     }
 
     public LayoutWord(LayoutWord other)
     {
         SpanLayoutBoxes.AddRange(other.SpanLayoutBoxes);
-        Type = other.Type;
+        LayoutWordType = other.LayoutWordType;
         StartIndex = other.StartIndex;
         EndIndex = other.EndIndex;
     }
 
     public List<SpanLayoutBox> SpanLayoutBoxes { get; } = new();
 
-    public LayoutWordType Type { get; set; }
+    public LayoutWordType LayoutWordType { get; set; }
 
     public int StartIndex { get; set; }
 

@@ -110,23 +110,19 @@ namespace Telerik.Windows.Documents
             return pos.MoveToNextInline() ? pos.GetCurrentInline() : null;
         }
 
-        public SpanLayoutBox GetNextSpanBox()
-        {
-            var span = GetNextSpan();
-            return span == null ? null : Document.Layout.BoxesOfInline.TryGetValue(span, out var boxes) ? boxes.OfType<SpanLayoutBox>().FirstOrDefault() : null;
-        }
-
         /// <summary>The text from this position to the other, whichever comes first.</summary>
         public string GetTextBetweenPositions(DocumentPosition other) => this <= other ? DocumentEditorCore.GetText(this, other) : DocumentEditorCore.GetText(other, this);
 
         public string GetTextBetweenPositions(DocumentPosition other, bool includeParagraphEnds) => GetTextBetweenPositions(other);
 
-        public Span GetNextSpan()
+        /// <summary>The box of the next span after this position, or null when none follows.</summary>
+        public SpanLayoutBox GetNextSpan()
         {
             var pos = new DocumentPosition(this);
             while (pos.MoveToNextInline())
             {
-                if (pos.GetCurrentInline() is Span s) return s;
+                if (pos.GetCurrentInline() is Span s)
+                    return Document.Layout.BoxesOfInline.TryGetValue(s, out var boxes) ? boxes.OfType<SpanLayoutBox>().FirstOrDefault() : null;
             }
             return null;
         }

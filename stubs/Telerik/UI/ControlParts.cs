@@ -55,15 +55,19 @@ namespace Telerik.Windows.Controls
 
     public class RadMenuItem : MenuItem
     {
+        public RadMenuItem() => Telerik.Licensing.TrialWatermark.Show(this);
+
         public bool IsSeparator { get; set; }
     }
 
     public class RadTabControl : TabControl
     {
+        public RadTabControl() => Telerik.Licensing.TrialWatermark.Show(this);
     }
 
     public class RadTabItem : TabItem
     {
+        public RadTabItem() => Telerik.Licensing.TrialWatermark.Show(this);
     }
 
     public static class ChildrenOfTypeExtensions

@@ -22,6 +22,7 @@ namespace Telerik.Windows.Controls
             ActiveEditorPresenter = new DocumentPresenter(this);
             Document = new RadDocument();
             Commands = new RichTextBoxCommands(this);
+            Telerik.Licensing.TrialWatermark.Show(this);
         }
 
         public RichTextBoxCommands Commands { get; }

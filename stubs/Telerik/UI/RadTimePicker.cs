@@ -7,6 +7,8 @@ namespace Telerik.Windows.Controls
 {
     public class RadTimePicker : Control
     {
+        public RadTimePicker() => Telerik.Licensing.TrialWatermark.Show(this);
+
         public static readonly DependencyProperty SelectedValueProperty = DependencyProperty.Register(
             nameof(SelectedValue), typeof(DateTime?), typeof(RadTimePicker),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));

@@ -86,7 +86,7 @@ namespace Solridex.Editor.Spellchecking.Spellchecking.Sentry
             var ignored = ignoreList?.ToList();
             var results = new List<CheckResult>();
             for (var result = CheckText(text, ignored, changeList, 0);
-                 result.Status != CheckResultStatus.Correct;
+                 result.Status != CheckResultStatus.EndOfFile;
                  result = CheckText(text, ignored, changeList, result.Position + result.Word.Length))
             {
                 results.Add(result);
@@ -95,9 +95,10 @@ namespace Solridex.Editor.Spellchecking.Spellchecking.Sentry
         }
 
         /// <summary>
-        /// Returns the first finding at or after startIndex: a change-list hit (ChangeAll, with its
-        /// Replacement), a doubled word (Double) or a misspelling (Misspelled); Correct when the
-        /// rest of the text holds none, as the editor's spellcheck loops read it.
+        /// Returns the first finding at or after startIndex: a change-list hit (AutoCorrect, with its
+        /// Replacement), a doubled word (DoubleWord) or a misspelling (Misspelled); EndOfFile when
+        /// the rest of the text holds none. The editor's spellcheck loops read these under their own
+        /// names (ChangeAll, Double, Repeated, Done, Success...), which are the same values.
         /// </summary>
         public CheckResult CheckText(string text, IEnumerable<string> ignoreList, Dictionary<string, string> changeList = null, int startIndex = 0)
         {
@@ -112,7 +113,7 @@ namespace Solridex.Editor.Spellchecking.Spellchecking.Sentry
                     var result = new CheckResult { Word = word, Position = match.Index };
                     if ((changeList != null && changeList.TryGetValue(word, out var replacement)) || _changeAll.TryGetValue(word, out replacement))
                     {
-                        result.Status = CheckResultStatus.ChangeAll;
+                        result.Status = CheckResultStatus.AutoCorrect;
                         result.Replacement = replacement;
                         return result;
                     }
@@ -120,7 +121,7 @@ namespace Solridex.Editor.Spellchecking.Spellchecking.Sentry
                         && string.Equals(previous.Value, word, StringComparison.OrdinalIgnoreCase)
                         && string.IsNullOrWhiteSpace(text.Substring(previous.Index + previous.Length, match.Index - previous.Index - previous.Length)))
                     {
-                        result.Status = CheckResultStatus.Double;
+                        result.Status = CheckResultStatus.DoubleWord;
                         return result;
                     }
                     if (ignored.Contains(word) || _ignoreAll.Contains(word) || IsSkipped(word))
@@ -141,7 +142,7 @@ namespace Solridex.Editor.Spellchecking.Spellchecking.Sentry
                     }
                     return result;
                 }
-                return new CheckResult { Word = string.Empty, Position = text.Length, Status = CheckResultStatus.Correct };
+                return new CheckResult { Word = string.Empty, Position = text.Length, Status = CheckResultStatus.EndOfFile };
             }
         }
 

@@ -569,18 +569,18 @@ namespace Solridex.Editor.TelerikEx.Spellcheck.Scayt
 
                     switch (result.Status)
                     {
-                        // CorrectedDouble is treated like Correct: the paragraph is marked completed and is not
+                        // Pause is treated like Done: the paragraph is marked completed and is not
                         // resumed from ScanStartPos.
-                        case CheckResultStatus.Correct:
-                        case CheckResultStatus.CorrectedDouble:
+                        case CheckResultStatus.Done:
+                        case CheckResultStatus.Pause:
                             more = false;
                             break;
-                        case CheckResultStatus.Misspelled:
-                        case CheckResultStatus.ChangeAll:
-                        case CheckResultStatus.AlwaysIgnore:
-                        case CheckResultStatus.Ignore:
-                        case CheckResultStatus.CapitalizationError:
-                        case CheckResultStatus.Double:
+                        case CheckResultStatus.DoNotIndex:
+                        case CheckResultStatus.ExcludedWord:
+                        case CheckResultStatus.Punctuator:
+                        case CheckResultStatus.SingleLetter:
+                        case CheckResultStatus.SingleWord:
+                        case CheckResultStatus.DoubleWord:
                             var wordLen = result.Word.Length;
                             // The engine's position and length index into the paragraph's cached
                             // text. The map turns them into document positions, and a failed
@@ -592,7 +592,7 @@ namespace Solridex.Editor.TelerikEx.Spellcheck.Scayt
                                 throw new ParagraphRangeMapException("SCAYT mapping");
                             }
 
-                            var isDoubleWord = result.Status == CheckResultStatus.Double;
+                            var isDoubleWord = result.Status == CheckResultStatus.DoubleWord;
                             // A word already found at the same paragraph, offset, text, kind and
                             // document span is not added again. Without this check, rescans would
                             // raise BadWordsChanged for every word on every pass.
@@ -623,7 +623,7 @@ namespace Solridex.Editor.TelerikEx.Spellcheck.Scayt
                             }
 
                             break;
-                        case CheckResultStatus.EngineError:
+                        case CheckResultStatus.Error:
                             throw new SpellcheckException($"Spellcheck engine returned an error: {result.Status}, word: {result.Word}");
                         case CheckResultStatus.Sink:
                         default:

@@ -132,15 +132,17 @@ namespace Solridex.InScribe.Subsystems.Job
         public string Value { get; set; }
     }
 
-    /// <summary>The work pool's rules that came with the job.</summary>
-    public class PoolSettings
+    /// <summary>The work pool's rules that came with the job; bound flows follow CanViewPrior.</summary>
+    public class PoolSettings : INotifyPropertyChanged
     {
+        private bool? _CanViewPrior;
+
         public bool? QAIsOptional { get; set; }
         public int? QAPercent { get; set; }
         public bool? CanCorrect { get; set; }
         public bool? CanChooseQALevel { get; set; }
         public bool? CanDeliverToClient { get; set; }
-        public bool? CanViewPrior { get; set; }
+        public bool? CanViewPrior { get => _CanViewPrior; set { _CanViewPrior = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CanViewPrior))); } }
         public bool? CanPrint { get; set; }
         public bool? MarkPriorAsQT { get; set; }
         public bool? CanInvalidate { get; set; }
@@ -150,6 +152,8 @@ namespace Solridex.InScribe.Subsystems.Job
         public bool? AlwaysShowSinglePatientRelatedArtifact { get; set; }
         public bool? AlwaysLoadFirstPatientVisitArtifact { get; set; }
         public bool? AlwaysShowSinglePatientArtifactFromAuthorListing { get; set; }
+
+        public event PropertyChangedEventHandler PropertyChanged;
     }
 
     /// <summary>One QA rating given to the job's transcription.</summary>

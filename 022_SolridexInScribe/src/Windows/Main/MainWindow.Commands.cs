@@ -96,7 +96,7 @@ public partial class MainWindow
     var jobAllowsToViewPriorFlow =
       jobFlow
         .PropertyNotNull(nameof(Job.Job.PoolSettings), static i => i.PoolSettings)
-        .Select(static i => i.CanViewPrior == true)
+        .PropertyHasValue(nameof(PoolSettings.CanViewPrior), static i => i.CanViewPrior)
         .IsTrue();
 
     var hceFlow = __headerConfigurationContainer;
@@ -1406,7 +1406,7 @@ public partial class MainWindow
       CreateCommand(
         nameof(MainWindowViewModel.OnFocusComments),
         commentsControl,
-        MaximizeCommentsPanelAsync);
+        OnFocusCommentsAsync);
 
     MainWindowViewModel.AddCommentTag =
       CreateCommand(
@@ -1429,7 +1429,7 @@ public partial class MainWindow
       CreateCommand(
         nameof(MainWindowViewModel.OnFocusCommentTags),
         commentTagsControl,
-        MaximizeCommentTagsPanel);
+        OnFocusCommentTagsAsync);
 
     MainWindowViewModel.EditDiscreteData =
       CreateCommand(
@@ -1458,7 +1458,7 @@ public partial class MainWindow
       CreateCommand(
         nameof(MainWindowViewModel.OnFocusDiscreteData),
         discreteDataControl,
-        MaximizeDiscreteDataPanel);
+        OnFocusDiscreteDataAsync);
 
     // Transport commands depend only on the audio player allowing media controls, not on a job
     // being loaded.
@@ -1612,7 +1612,7 @@ public partial class MainWindow
       CreateCommand(
         nameof(MainWindowViewModel.OnFocusAuthenticators),
         additionalAuthenticatorsControl,
-        MaximizeAuthorizersPanelAsync);
+        OnFocusAuthenticatorsAsync);
 
     MainWindowViewModel.LoadJobFromDisk =
       CreateCommand(

@@ -880,6 +880,16 @@ public partial class MainWindow
     return Task.CompletedTask;
   }
 
+  // The other list panels on focus: each takes the space through its Maximize...Panel method
+  // (MainWindow.Pins.cs) when ResizeListPanelsOnFocus is on.
+  private Task OnFocusCommentsAsync(CommentsControl control) => MaximizeCommentsPanelAsync(control);
+
+  private Task OnFocusCommentTagsAsync(CommentTagsControl control) => MaximizeCommentTagsPanel(control);
+
+  private Task OnFocusDiscreteDataAsync(DiscreteDataControl control) => MaximizeDiscreteDataPanel(control);
+
+  private Task OnFocusAuthenticatorsAsync(AdditionalAuthenticatorsControl control) => MaximizeAuthorizersPanelAsync(control);
+
   #endregion
 
   #region Comments, discrete data, QA ratings
