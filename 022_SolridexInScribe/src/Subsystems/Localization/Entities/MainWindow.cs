@@ -25,6 +25,11 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
         /// The localized strings for the main window exit operation.
         /// </summary>
         public MainWindowExitOperation ExitOperation { get; set; }
+
+        /// <summary>
+        /// The localized strings for the main window application menu.
+        /// </summary>
+        public MainWindowApplicationMenu ApplicationMenu { get; set; }
     }
 
     /// <summary>
@@ -41,6 +46,21 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
         /// The localized strings for the transcription ribbon tab.
         /// </summary>
         public MainWindowTranscriptionRibbonTab Transcription { get; set; }
+
+        /// <summary>
+        /// The localized strings for the data ribbon tab.
+        /// </summary>
+        public MainWindowDataRibbonTab Data { get; set; }
+
+        /// <summary>
+        /// The localized strings for the format ribbon tab.
+        /// </summary>
+        public MainWindowFormatRibbonTab Format { get; set; }
+
+        /// <summary>
+        /// The localized strings for the view ribbon tab.
+        /// </summary>
+        public MainWindowViewRibbonTab View { get; set; }
     }
 
     /// <summary>
@@ -194,6 +214,80 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
         /// The label for the PHI highlight button.
         /// </summary>
         public string HighlightPHITermsButton { get; set; }
+
+        /// <summary>
+        /// The label for the select QA rating button.
+        /// </summary>
+        public string SelectQARatingButton { get; set; }
+    }
+
+    /// <summary>
+    /// Holds strings for the data ribbon tab.
+    /// </summary>
+    public class MainWindowDataRibbonTab
+    {
+        /// <summary>
+        /// The label for the data ribbon tab.
+        /// </summary>
+        public string Label { get; set; }
+
+        /// <summary>
+        /// The label for the preview demographics button.
+        /// </summary>
+        public string PreviewDemographicsButton { get; set; }
+    }
+
+    /// <summary>
+    /// Holds strings for the format ribbon tab.
+    /// </summary>
+    public class MainWindowFormatRibbonTab
+    {
+        /// <summary>
+        /// The label for the format ribbon tab.
+        /// </summary>
+        public string Label { get; set; }
+
+        /// <summary>
+        /// The label for the jump to first data command button.
+        /// </summary>
+        public string JumpToFirstDataCommandButton { get; set; }
+    }
+
+    /// <summary>
+    /// Holds strings for the view ribbon tab.
+    /// </summary>
+    public class MainWindowViewRibbonTab
+    {
+        /// <summary>
+        /// The label for the view ribbon tab.
+        /// </summary>
+        public string Label { get; set; }
+    }
+
+    /// <summary>
+    /// Holds strings for the main window application menu.
+    /// </summary>
+    public class MainWindowApplicationMenu
+    {
+        /// <summary>
+        /// The label for the load job from disk menu item.
+        /// </summary>
+        public string LoadJobFromDiskMenuItem { get; set; }
+
+        /// <summary>
+        /// The label for the configure foot pedal menu item.
+        /// </summary>
+        public string ConfigureFootPedalMenuItem { get; set; }
+
+        /// <summary>
+        /// The label for the Benchmark KB website menu item.
+        /// </summary>
+        public string BenchmarkKBWebsiteMenuItem { get; set; }
+
+        /// <summary>
+        /// The label for the about menu item.
+        /// </summary>
+        public string AboutMenuItem { get; set; }
     }
 
     /// <summary>
