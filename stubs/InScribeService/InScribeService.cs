@@ -1,0 +1,513 @@
+// Stands for the InScribe service, the transcription server that the program signs in to and works against,
+// which cannot be reached here. A loopback HTTP server on 127.0.0.1 that holds a company, its users with their
+// passwords, clients with their authors, document types, locations, document templates and patients, and work
+// items with dictation audio and draft transcriptions, read from a data folder (SampleData, see ServiceData.cs).
+// It answers with Atom entries and feeds whose links point back at itself. Sign-in checks the password (401 when
+// wrong, 403 with the password rules when expired) and hands out a session token; OAuth sign-in runs the
+// ShadowSync code flow and refresh through 018's server flows, behind a small sign-in page. Checkout gives the
+// user the first pool item it does not already hold, check-in puts it back, an uploaded transcription package is
+// kept and ends its work item, and a ticket gets the next number. Links the proxy needs but that lead to nothing
+// held here (settings, QA, previews, searches of past transcriptions) answer 404.
+using System.Collections.Specialized;
+using System.Net;
+using System.Net.Http.Formatting;
+using System.Net.Http.Headers;
+using System.Net.Sockets;
+using System.Text;
+using System.Web;
+using System.Xml;
+using Solridex.Atom;
+using Solridex.Atom.Serializer;
+using Solridex.Core;
+using Solridex.Core.Json;
+using Solridex.OAuth2;
+using Solridex.OAuth2.Flows;
+using Solridex.OAuth2.Validation;
+using Solridex.ShadowSync;
+using Solridex.ShadowSync.Model;
+using Solridex.ShadowSync.Model.Serializers;
+using Solridex.ShadowSync.OAuth2;
+using Solridex.ShadowSync.OAuth2.Channels;
+using Solridex.ShadowSync.OAuth2.Flows.CodeFlow;
+using Solridex.ShadowSync.OAuth2.Flows.RefreshToken;
+using Solridex.ShadowSync.OAuth2.Serializers;
+using Solridex.ShadowSync.OAuth2.Validation.CodeFlow;
+using Solridex.ShadowSync.OAuth2.Validation.RefreshToken;
+
+namespace Solridex.Stubs.InScribeService;
+
+public sealed class InScribeService : IDisposable,
+    IAuthorizationRequestValidatorCallback<ShadowSyncAuthorizeRequestClientData>,
+    ICodeGrantTokenRequestValidatorCallback<ShadowSyncTokenRequestClientData, ShadowSyncCodeGrantData>,
+    IRefreshTokenRequestValidatorCallback<RefreshTokenRequestClientData, RefreshTokenRequestRefreshTokenGrantData>
+{
+    private const string Scope = "shadowsync";
+    private static readonly XmlModelObjectSerializer Serializer = new();
+
+    // The links of a company user, under its own URL; the first ones lead to what is held here.
+    private static readonly (string Title, string Path)[] UserLinks =
+    {
+        ("Transcription Pool", "pool"), ("Transcription Pool Counts", "pool/counts"), ("Work Items", "workitems"),
+        ("Incoming Packages", "packages"), ("Checkout Work Item", "checkout"), ("Password", "password"), ("Tickets", "tickets"),
+        ("Settings", "settings"), ("Transcriptions Search", "transcriptions/search"), ("Transcription Log Search", "transcriptions/log"),
+        ("Transcription Previews", "previews"), ("QAFeedback Counts", "qafeedback/counts"), ("Contact Info", "contactinfo"),
+    };
+
+    private readonly HttpListener listener = new();
+    private readonly ServiceData data;
+    private readonly Dictionary<string, Account> sessions = new();
+    private readonly Dictionary<string, ShadowSyncCodeGrantData> codes = new();
+    private readonly Dictionary<string, RefreshTokenRequestRefreshTokenGrantData> refreshTokens = new();
+    private int lastTicketNumber;
+
+    /// <summary>
+    /// Starts listening on 127.0.0.1 at the given port, or at a free one when it is 0.
+    /// </summary>
+    public InScribeService(string dataFolder, int port = 0)
+    {
+        if (port == 0)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+        }
+        Endpoint = new Uri($"http://127.0.0.1:{port}/");
+        data = ServiceData.Load(dataFolder, Endpoint);
+        listener.Prefixes.Add(Endpoint.ToString());
+        listener.Start();
+        _ = Task.Run(ServeAsync);
+    }
+
+    public Uri Endpoint { get; }
+
+    /// <summary>
+    /// The transcription package uploaded for a work item, or null while none came.
+    /// </summary>
+    public TranscriptionPackage GetUploadedPackage(int transcriptionId) => data.Jobs.SingleOrDefault(j => j.Id == transcriptionId)?.Package;
+
+    public void Dispose() => listener.Close();
+
+    #region Transport: each listener request is answered as an HttpRequestMessage
+
+    private async Task ServeAsync()
+    {
+        while (listener.IsListening)
+        {
+            HttpListenerContext context;
+            try { context = await listener.GetContextAsync(); }
+            catch (Exception) { return; }
+            HttpResponseMessage answer;
+            try { answer = await HandleAsync(ToRequestMessage(context.Request)); }
+            catch (Exception) { answer = new HttpResponseMessage(HttpStatusCode.BadRequest); }
+            var response = context.Response;
+            response.StatusCode = (int)answer.StatusCode;
+            foreach (var header in answer.Headers)
+                response.Headers[header.Key] = string.Join(", ", header.Value);
+            if (answer.Content != null)
+            {
+                var body = await answer.Content.ReadAsByteArrayAsync();
+                response.ContentType = answer.Content.Headers.ContentType?.ToString();
+                response.ContentLength64 = body.Length;
+                await response.OutputStream.WriteAsync(body);
+            }
+            response.Close();
+        }
+    }
+
+    private static HttpRequestMessage ToRequestMessage(HttpListenerRequest request)
+    {
+        var message = new HttpRequestMessage(new HttpMethod(request.HttpMethod), request.Url) { Content = new StreamContent(request.InputStream) };
+        foreach (string name in request.Headers)
+            if (!message.Headers.TryAddWithoutValidation(name, request.Headers.GetValues(name)!))
+                message.Content.Headers.TryAddWithoutValidation(name, request.Headers.GetValues(name)!);
+        return message;
+    }
+
+    private async Task<HttpResponseMessage> HandleAsync(HttpRequestMessage request)
+    {
+        var path = request.RequestUri!.AbsolutePath.Trim('/').Split('/');
+        var account = request.Headers.Authorization is { Scheme: "SolridexSession" or "Bearer", Parameter: { } token } ? sessions.GetValueOrDefault(token) : null;
+        var me = account?.Id.ToString();
+        return (request.Method.Method, path) switch
+        {
+            ("POST", ["sessions"]) => await SignInAsync(await request.Content!.ReadAsFormDataAsync()),
+            ("GET" or "POST", ["oauth", "authorize"]) => await AuthorizeAsync(request),
+            ("POST", ["oauth", "token"]) => await IssueTokenAsync(request),
+            ("GET", ["programs", var p]) when FindProgram(p) is { } program =>
+                await AtomAsync(Entry(Url($"programs/{p}"), program.Name, new Solridex.ShadowSync.Model.Program { Name = program.Name }, Related(Url($"programs/{p}/versions/{program.LatestVersion}"), "Latest Version"))),
+            ("GET", ["programs", var p, "versions", var v]) when FindProgram(p) is { } program && Version.TryParse(v, out var version) =>
+                await AtomAsync(Entry(Url($"programs/{p}/versions/{v}"), v, new ProgramVersion { VersionNumber = v, IsUpgradeAvailable = version < program.LatestVersion, IsUpgradeRequired = version < program.MinimumVersion }, Related(Url($"programs/{p}"), "Program"))),
+            _ when account is null => new HttpResponseMessage(HttpStatusCode.Unauthorized),
+
+            ("GET", ["users", var u]) when u == me => await AtomAsync(UserEntry(account)),
+            ("PUT", ["users", var u, "password"]) when u == me => SetPassword(account, await request.Content!.ReadAsStringAsync()) ?? new HttpResponseMessage(HttpStatusCode.NoContent),
+            ("GET", ["users", var u, "pool"]) when u == me => await FeedAsync(request, "Transcription Pool", Pool().Select(WorkItemEntry)),
+            ("GET", ["users", var u, "pool", "counts"]) when u == me =>
+                await AtomAsync(Entry(request.RequestUri, "Transcription Pool Counts", new PoolCounts { LastChecked = DateTimeOffset.Now, PoolCount = Pool().Count() })),
+            ("GET", ["users", var u, "workitems"]) when u == me => await FeedAsync(request, "Work Items", Held(account).Select(WorkItemEntry)),
+            ("DELETE", ["users", var u, "workitems"]) when u == me => CheckIn(Held(account).ToList()),
+            ("POST", ["users", var u, "checkout"]) when u == me => await CheckoutAsync(await ReadModelAsync<Checkout>(request), account),
+            ("POST", ["users", var u, "packages"]) when u == me => await ReceivePackageAsync(request, account),
+            ("POST", ["users", var u, "tickets"]) when u == me => await OpenTicketAsync(await ReadModelAsync<Ticket>(request), account),
+
+            ("GET", ["company"]) => await AtomAsync(Entry(Url("company"), data.Company.Name, data.Company,
+                Related(Url("company/passwordcomplexity"), "Password Complexity Settings"), Related(Url("clients"), "Clients"))),
+            ("GET", ["company", "passwordcomplexity"]) => await AtomAsync(PasswordRulesEntry()),
+            ("GET", ["clients"]) => await FeedAsync(request, "Clients", data.Clients.Select(ClientEntry)),
+            ("GET", ["clients", var c]) when FindClient(c) is { } client => await AtomAsync(ClientEntry(client)),
+            ("GET", ["clients", var c, "users"]) when FindClient(c) is { } client => await FeedAsync(request, "Users", client.Authors.Select(a => Entry(a.Id, a.Name.FullName, a))),
+            ("GET", ["clients", var c, "documenttypes"]) when FindClient(c) is { } client => await FeedAsync(request, "Document Types", client.DocumentTypes.Select(d => Entry(d.Id, d.Name, d))),
+            ("GET", ["clients", var c, "locations"]) when FindClient(c) is { } client => await FeedAsync(request, "Locations", client.Locations.Select(l => Entry(l.Id, l.Name, l))),
+            ("POST", ["clients", var c, "patients", "search"]) when FindClient(c) is { } client =>
+                await FeedAsync(request, "Patients", SearchPatients(client, await ReadModelAsync<Patient>(request)).Select(p => Entry(p.Id, p.Name.FullName, p))),
+            ("POST", ["clients", var c, "templates", "search"]) when FindClient(c) is { } client =>
+                await FeedAsync(request, "Document Templates", SearchTemplates(client, await ReadModelAsync<DocumentTemplateInfo>(request)).Select(t => Entry(t.Url, t.Info.Description, t.Info, new Link(t.Url, "edit-media")))),
+            ("GET", ["clients", var c, "templates", _]) when FindClient(c)?.Templates.SingleOrDefault(t => t.Url == request.RequestUri) is { } template => File(template.File),
+
+            ("GET", ["workitems", var w]) when HeldJob(w, account) is { } job => await AtomAsync(WorkItemEntry(job)),
+            ("DELETE", ["workitems", var w]) when HeldJob(w, account) is { } job => CheckIn(new List<Job> { job }),
+            ("GET", ["workitems", var w, "dictation"]) when HeldJob(w, account) is { } job => File(job.DictationFile),
+            ("GET", ["workitems", var w, "transcription"]) when HeldJob(w, account) is { } job => File(job.TranscriptionFile),
+            _ => new HttpResponseMessage(HttpStatusCode.NotFound),
+        };
+    }
+
+    #endregion
+
+    #region Sign-in and password
+
+    /// <summary>
+    /// A form sign-in: 401 for an unknown user or a wrong password, 403 with the password rules for
+    /// an expired password unless a new one comes with it; else a session entry whose content is the
+    /// token and whose "User" link is the company user.
+    /// </summary>
+    private async Task<HttpResponseMessage> SignInAsync(NameValueCollection form)
+    {
+        var account = FindAccount(form["company"], form["user"], form["password"]);
+        if (account == null)
+            return new HttpResponseMessage(HttpStatusCode.Unauthorized);
+        if (form["new_password"] is { } newPassword)
+        {
+            if (SetPassword(account, newPassword) is { } refused)
+                return refused;
+        }
+        else if (account.PasswordExpires <= DateTimeOffset.Now)
+            return await AtomAsync(PasswordRulesEntry(), HttpStatusCode.Forbidden);
+
+        var token = Guid.NewGuid().ToString("N");
+        sessions[token] = account;
+        var entry = new Entry { Id = Url($"sessions/{token}"), Title = account.UserName, Content = new TextContent(token) };
+        entry.Links.Add(Related(account.Url, "User"));
+        return await AtomAsync(entry, HttpStatusCode.Created);
+    }
+
+    private Account FindAccount(string company, string user, string password) =>
+        string.Equals(company, data.Company.Code, StringComparison.OrdinalIgnoreCase)
+            ? data.Accounts.SingleOrDefault(a => string.Equals(a.UserName, user, StringComparison.OrdinalIgnoreCase) && a.Password == password)
+            : null;
+
+    /// <summary>
+    /// Sets a new password that meets the company's rules (else 400) and gives it a new lifetime.
+    /// </summary>
+    private HttpResponseMessage SetPassword(Account account, string password)
+    {
+        if (password.Length < data.PasswordRules.MinimumLength)
+            return new HttpResponseMessage(HttpStatusCode.BadRequest);
+        account.Password = password;
+        account.PasswordExpires = DateTimeOffset.Now.AddDays(data.PasswordLifetimeDays);
+        return null;
+    }
+
+    #endregion
+
+    #region OAuth: the authorize page and the token endpoint, on 018's server flows
+
+    /// <summary>
+    /// A valid authorize request gets a sign-in page that posts back to the same address; posted
+    /// credentials that match a user are answered with the redirect carrying the code (or the
+    /// validator's error).
+    /// </summary>
+    private async Task<HttpResponseMessage> AuthorizeAsync(HttpRequestMessage request)
+    {
+        var response = new HttpResponseMessage();
+        var channel = new HttpMessageChannel(request, response);
+        var received = await channel.ReceiveAsync();
+        if (await ShadowSyncServerCodeFlow.Create().GetAuthorizationRequestAsync(received) is not ChannelRequestResult<ShadowSyncCodeFlowAuthorizationRequest>.Success { Request: var authorization })
+            return new HttpResponseMessage(HttpStatusCode.BadRequest);
+
+        var redirect = new MutableCodeFlowAuthorizationResponse { State = authorization.State };
+        switch (await AuthorizationRequestValidator.OAuth2Async(authorization, this))
+        {
+            case AuthorizationRequestValidationResult<ShadowSyncAuthorizeRequestClientData, ValidatedOAuth2RequestData>.Success success:
+                var account = FindAccount(Field(received.Form, "company"), Field(received.Form, "user"), Field(received.Form, "password"));
+                if (account == null)
+                    return SignInPage(authorization.LoginHint, request.Method == HttpMethod.Post);
+                redirect.Endpoint = success.Data.Redirect;
+                redirect.Code = Guid.NewGuid().ToString("N");
+                codes[redirect.Code] = new ShadowSyncCodeGrantData
+                {
+                    ExpirationDate = DateTimeOffset.Now.AddMinutes(5),
+                    CodeChallengeMethod = success.Data.CodeChallengeMethod,
+                    CodeChallenge = success.Data.CodeChallenge,
+                    Subject = account.Id.ToString(),
+                    Scopes = success.Data.ValidScopes,
+                    OriginalRedirectUri = success.Data.Redirect,
+                };
+                break;
+            case AuthorizationRequestValidationResult<ShadowSyncAuthorizeRequestClientData, ValidatedOAuth2RequestData>.CallbackWithError error:
+                redirect.Endpoint = error.Redirect;
+                redirect.Error = error.ErrorCode;
+                redirect.ErrorDescription = error.ErrorDescription;
+                break;
+            default:
+                return new HttpResponseMessage(HttpStatusCode.BadRequest);
+        }
+        await channel.SendAsync(await ShadowSyncServerCodeFlow.Create().GetAuthorizationResponseAsync(redirect));
+        return response;
+    }
+
+    private static HttpResponseMessage SignInPage(string loginHint, bool refused) => new(refused ? HttpStatusCode.Unauthorized : HttpStatusCode.OK)
+    {
+        Content = new StringContent($@"<!DOCTYPE html><html><head><title>InScribe sign-in</title></head><body><form method=""post"">
+<p>{(refused ? "The company, user name or password is wrong." : "Sign in to InScribe.")}</p>
+<p><label>Company <input name=""company"" /></label></p>
+<p><label>User name <input name=""user"" value=""{HttpUtility.HtmlAttributeEncode(loginHint)}"" /></label></p>
+<p><label>Password <input name=""password"" type=""password"" /></label></p>
+<p><button type=""submit"">Sign in</button></p></form></body></html>", Encoding.UTF8, "text/html"),
+    };
+
+    /// <summary>
+    /// The authorization code and refresh grants; each issues an access token that is a session of
+    /// the grant's user, and a new refresh token in place of the one used.
+    /// </summary>
+    private async Task<HttpResponseMessage> IssueTokenAsync(HttpRequestMessage request)
+    {
+        var response = new HttpResponseMessage(HttpStatusCode.OK);
+        var channel = new HttpMessageTokenChannel(request, response);
+        var tokenRequest = await channel.ReceiveAsync();
+        var grantType = Field(tokenRequest.Form, "grant_type");
+        var grant = grantType switch
+        {
+            "authorization_code" => await CodeGrantAsync(tokenRequest),
+            "refresh_token" => await RefreshGrantAsync(tokenRequest),
+            _ => ("unsupported_grant_type", grantType, null, null),
+        };
+        var account = data.Accounts.SingleOrDefault(a => a.Id.ToString() == grant.Subject);
+        if (grant.Error != null || account == null)
+        {
+            // The token channel writes successes only; an error is a 400 with the error JSON.
+            var json = await new ShadowSyncAccessTokenSerializer().SerializeDocumentStringAsync(new ShadowSyncAccessToken { Error = grant.Error ?? "invalid_grant", ErrorDescription = grant.Description });
+            return new HttpResponseMessage(HttpStatusCode.BadRequest) { Content = new StringContent(json, Encoding.UTF8, "application/json") };
+        }
+
+        var token = new ShadowSyncAccessToken { AccessToken = Guid.NewGuid().ToString("N"), TokenType = "bearer", ExpiresIn = 3600, RefreshToken = Guid.NewGuid().ToString("N"), Scopes = grant.Scopes, UserEndpoint = account.Url };
+        sessions[token.AccessToken] = account;
+        refreshTokens[token.RefreshToken] = new RefreshTokenRequestRefreshTokenGrantData { RefreshToken = token.RefreshToken, ExpirationDate = DateTimeOffset.Now.AddDays(1), Subject = grant.Subject, Scopes = grant.Scopes };
+        // Both server flows write the token alike.
+        await channel.SendAsync(await ShadowSyncServerCodeFlow.Create().GetTokenResponseAsync(token));
+        return response;
+    }
+
+    /// <summary>
+    /// A code is used once: it goes whether or not the exchange succeeds.
+    /// </summary>
+    private async Task<(string Error, string Description, string Subject, List<string> Scopes)> CodeGrantAsync(ITokenChannelRequest tokenRequest)
+    {
+        if (await ShadowSyncServerCodeFlow.Create().GetTokenRequestAsync(tokenRequest) is not ChannelRequestResult<ShadowSyncCodeFlowTokenRequest>.Success { Request: var request })
+            return ("invalid_request", "Unreadable token request", null, null);
+        var result = await ShadowSyncCodeFlowTokenRequestValidator.ValidateCodeGrantAsync(request, this);
+        codes.Remove(request.Code ?? "");
+        return result switch
+        {
+            TokenRequestValidationResult<ShadowSyncTokenRequestClientData, ShadowSyncCodeGrantData>.Success success => (null, null, success.GrantData.Subject, success.GrantData.Scopes),
+            TokenRequestValidationResult<ShadowSyncTokenRequestClientData, ShadowSyncCodeGrantData>.Error refused => (refused.ErrorCode, refused.InternalMessage, null, null),
+            _ => ("invalid_request", null, null, null),
+        };
+    }
+
+    private async Task<(string Error, string Description, string Subject, List<string> Scopes)> RefreshGrantAsync(ITokenChannelRequest tokenRequest)
+    {
+        if (await ShadowSyncServerRefreshTokenFlow.Create().GetTokenRequestAsync(tokenRequest) is not ChannelRequestResult<ShadowSyncRefreshTokenFlowTokenRequest>.Success { Request: var request })
+            return ("invalid_request", "Unreadable token request", null, null);
+        var result = await RefreshTokenRequestValidator.ValidateRefreshTokenGrantAsync(request, this);
+        refreshTokens.Remove(request.RefreshToken ?? "");
+        return result switch
+        {
+            RefreshTokenRequestValidationResult<RefreshTokenRequestClientData, RefreshTokenRequestRefreshTokenGrantData, RefreshTokenValidatedData>.Success success => (null, null, success.RefreshTokenGrantData.Subject, success.Data.ValidScopes),
+            RefreshTokenRequestValidationResult<RefreshTokenRequestClientData, RefreshTokenRequestRefreshTokenGrantData, RefreshTokenValidatedData>.Error refused => (refused.ErrorCode, refused.InternalMessage, null, null),
+            _ => ("invalid_request", null, null, null),
+        };
+    }
+
+    private bool IsClient(string clientId) => clientId != null && clientId == data.OAuthClientId;
+
+    Task<ShadowSyncAuthorizeRequestClientData> IAuthorizationRequestValidatorCallback<ShadowSyncAuthorizeRequestClientData>.GetClientAsync(string requestClientId) =>
+        Task.FromResult(IsClient(requestClientId) ? new ShadowSyncAuthorizeRequestClientData { ClientId = requestClientId, Redirects = data.OAuthRedirects, Scopes = new() { Scope } } : null);
+
+    Task<ShadowSyncTokenRequestClientData> ICodeGrantTokenRequestValidatorCallback<ShadowSyncTokenRequestClientData, ShadowSyncCodeGrantData>.GetClientAsync(string tokenRequestClientId) =>
+        Task.FromResult(IsClient(tokenRequestClientId) ? new ShadowSyncTokenRequestClientData { ClientId = tokenRequestClientId } : null);
+
+    Task<ShadowSyncCodeGrantData> ICodeGrantTokenRequestValidatorCallback<ShadowSyncTokenRequestClientData, ShadowSyncCodeGrantData>.GetCodeGrantAsync(ShadowSyncTokenRequestClientData clientData, Uri redirectUri, string accessCode) =>
+        Task.FromResult(codes.GetValueOrDefault(accessCode));
+
+    Task<RefreshTokenRequestClientData> IRefreshTokenRequestValidatorCallback<RefreshTokenRequestClientData, RefreshTokenRequestRefreshTokenGrantData>.GetClientAsync(string tokenRequestClientId) =>
+        Task.FromResult(IsClient(tokenRequestClientId) ? new RefreshTokenRequestClientData { ClientId = tokenRequestClientId } : null);
+
+    Task<IRefreshTokenGrantData> IRefreshTokenRequestValidatorCallback<RefreshTokenRequestClientData, RefreshTokenRequestRefreshTokenGrantData>.GetRefreshTokenGrantAsync(RefreshTokenRequestClientData clientData, string refreshToken) =>
+        Task.FromResult<IRefreshTokenGrantData>(refreshTokens.GetValueOrDefault(refreshToken));
+
+    private static string Field(ChannelParameters parameters, string key) => parameters != null && parameters.TryGetValue(key, out var values) ? values.FirstOrDefault() : null;
+
+    #endregion
+
+    #region Work items
+
+    private IEnumerable<Job> Pool() => data.Jobs.Where(j => j.CheckedOutBy == null && j.Package == null).OrderBy(j => j.Item.Priority).ThenBy(j => j.Id);
+
+    private IEnumerable<Job> Held(Account account) => data.Jobs.Where(j => j.CheckedOutBy == account);
+
+    private Job HeldJob(string id, Account account) => Held(account).SingleOrDefault(j => j.Id.ToString() == id);
+
+    /// <summary>
+    /// Gives the user the first pool item that is not among its local work items; 204 when none.
+    /// </summary>
+    private async Task<HttpResponseMessage> CheckoutAsync(Checkout checkout, Account account)
+    {
+        var job = Pool().FirstOrDefault(j => checkout.LocalWorkItems?.Contains(j.Url) != true);
+        if (job == null)
+            return new HttpResponseMessage(HttpStatusCode.NoContent);
+        job.CheckedOutBy = account;
+        return await AtomAsync(WorkItemEntry(job), HttpStatusCode.Created);
+    }
+
+    private static HttpResponseMessage CheckIn(List<Job> jobs)
+    {
+        jobs.ForEach(j => j.CheckedOutBy = null);
+        return new HttpResponseMessage(HttpStatusCode.NoContent);
+    }
+
+    /// <summary>
+    /// Keeps the package for the work item it names (409 unless the user holds it) and ends the
+    /// work item: it leaves the user and does not return to the pool.
+    /// </summary>
+    private async Task<HttpResponseMessage> ReceivePackageAsync(HttpRequestMessage request, Account account)
+    {
+        var package = await TranscriptionPackage.ReadPackageAsync(new MemoryStream(await request.Content!.ReadAsByteArrayAsync()));
+        var job = Held(account).SingleOrDefault(j => j.Id == package.WorkItem?.TranscriptionID);
+        if (job == null)
+            return new HttpResponseMessage(HttpStatusCode.Conflict);
+        job.Package = package;
+        job.Item.IsCompleted = true;
+        job.CheckedOutBy = null;
+        return new HttpResponseMessage(HttpStatusCode.NoContent);
+    }
+
+    private async Task<HttpResponseMessage> OpenTicketAsync(Ticket ticket, Account account)
+    {
+        ticket.Number = ++lastTicketNumber;
+        ticket.User = account.Url;
+        ticket.DateOpened = DateTimeOffset.Now;
+        return await AtomAsync(Entry(new Uri($"{account.Url}/tickets/{ticket.Number}"), $"Ticket {ticket.Number}", ticket), HttpStatusCode.Created);
+    }
+
+    #endregion
+
+    #region Searches
+
+    private static IEnumerable<Patient> SearchPatients(ClientRecord client, Patient query) => client.Patients.Where(p =>
+        Starts(p.Code, query.Code) && Starts(p.Name.Last, query.Name?.Last) && Starts(p.Name.First, query.Name?.First));
+
+    private static bool Starts(string value, string prefix) => string.IsNullOrEmpty(prefix) || value?.StartsWith(prefix, StringComparison.OrdinalIgnoreCase) == true;
+
+    /// <summary>
+    /// Templates of the asked document type that are for the asked author and location, or for any.
+    /// </summary>
+    private static IEnumerable<TemplateRecord> SearchTemplates(ClientRecord client, DocumentTemplateInfo query) => client.Templates.Where(t =>
+        (query.DocumentType == null || t.Info.DocumentType == query.DocumentType) &&
+        (t.Info.User == null || t.Info.User == query.User) &&
+        (t.Info.Location == null || t.Info.Location == query.Location));
+
+    #endregion
+
+    #region Entries and answers
+
+    private Uri Url(string path) => new(Endpoint, path);
+
+    private static Link Related(Uri uri, string title) => new(uri, "related", title);
+
+    private ClientRecord FindClient(string id) => data.Clients.SingleOrDefault(c => c.Client.ClientId.ToString() == id);
+
+    private ProgramRecord FindProgram(string id) => data.Programs.SingleOrDefault(p => p.Id.ToString() == id);
+
+    private static Entry Entry<T>(Uri id, string title, T model, params Link[] links)
+    {
+        var entry = new Entry { Id = id, Title = title ?? id.ToString(), Content = Content.Create(model, (IXmlSerializer<T>)(object)Serializer, typeof(T).Name, XmlModelObjectSerializer.NAMESPACE_ShadowSync) };
+        entry.Links.AddRange(links);
+        return entry;
+    }
+
+    private Entry UserEntry(Account account)
+    {
+        var user = new CompanyUser { UserId = account.Id, UserName = account.UserName, Name = account.Name, PasswordDaysLeft = Math.Max(0, (int)(account.PasswordExpires - DateTimeOffset.Now).TotalDays) };
+        return Entry(account.Url, account.UserName, user, UserLinks.Select(l => Related(new Uri($"{account.Url}/{l.Path}"), l.Title))
+            .Append(Related(Url("clients"), "Clients")).Append(Related(Url("company"), "Company")).ToArray());
+    }
+
+    private Entry PasswordRulesEntry() => Entry(Url("company/passwordcomplexity"), "Password Complexity Settings", data.PasswordRules);
+
+    private static Entry ClientEntry(ClientRecord client)
+    {
+        Link Link(string path, string title) => Related(new Uri($"{client.Url}/{path}"), title);
+        return Entry(client.Url, client.Client.Name, client.Client, new Link(client.Url, "alternate"),
+            Link("users", "Users"), Link("documenttypes", "Document Types"), Link("locations", "Locations"),
+            Link("patients/search", "Patients Search"), Link("templates/search", "Document Template Info Search"));
+    }
+
+    /// <summary>
+    /// The work item's own URL is both its id and its edit-media link, so the program can check it
+    /// in, or check that it is still held, through either.
+    /// </summary>
+    private static Entry WorkItemEntry(Job job) => Entry(job.Url, job.Id.ToString(), job.Item,
+        new Link(job.Url, "edit-media"), Related(new Uri($"{job.Url}/dictation"), "Dictation"),
+        Related(new Uri($"{job.Url}/transcription"), "Transcription"), Related(job.Client.Url, "Client"));
+
+    private static async Task<HttpResponseMessage> AtomAsync(Document document, HttpStatusCode status = HttpStatusCode.OK)
+    {
+        var stream = new MemoryStream();
+        using (var writer = XmlWriter.Create(stream, new XmlWriterSettings { Async = true, Encoding = new UTF8Encoding(false) }))
+            await new AtomXmlSerializer().SerializeAsync(document, writer);
+        var content = new ByteArrayContent(stream.ToArray());
+        content.Headers.ContentType = new MediaTypeHeaderValue("application/atom+xml") { CharSet = "utf-8" };
+        return new HttpResponseMessage(status) { Content = content };
+    }
+
+    private static Task<HttpResponseMessage> FeedAsync(HttpRequestMessage request, string title, IEnumerable<Entry> entries) =>
+        AtomAsync(new Feed { Id = request.RequestUri, Title = title, Entries = entries.ToList() });
+
+    private static async Task<T> ReadModelAsync<T>(HttpRequestMessage request)
+    {
+        using var reader = XmlReader.Create(await request.Content!.ReadAsStreamAsync(), new XmlReaderSettings { Async = true });
+        var entry = (Entry)await new AtomXmlSerializer().DeserializeAsync(reader);
+        return await ((IXmlSerializer<T>)(object)Serializer).DeserializeDocumentAsync(((XmlStringContent)entry.Content).XmlString);
+    }
+
+    /// <summary>
+    /// A held file, typed by its extension.
+    /// </summary>
+    private static HttpResponseMessage File(string path)
+    {
+        var content = new ByteArrayContent(System.IO.File.ReadAllBytes(path));
+        content.Headers.ContentType = new MediaTypeHeaderValue(Path.GetExtension(path).ToLowerInvariant() switch
+        {
+            ".wav" => "audio/x-wav",
+            ".mp3" => "audio/mpeg",
+            ".html" => "text/html",
+            ".xml" => "application/xml",
+            _ => "application/octet-stream",
+        });
+        return new HttpResponseMessage(HttpStatusCode.OK) { Content = content };
+    }
+
+    #endregion
+}

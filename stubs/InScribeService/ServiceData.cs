@@ -1,0 +1,153 @@
+// Part of the InScribe service stand-in (see InScribeService.cs): what the service holds, read from its data
+// folder (InScribeService.xml and the files it names). Every local id becomes a URL on the service's address,
+// which is the id of its Atom entry and the value the models refer to it by.
+using System.Globalization;
+using System.Xml.Linq;
+using Solridex.ShadowSync;
+using Solridex.ShadowSync.Model;
+
+namespace Solridex.Stubs.InScribeService;
+
+internal sealed class Account
+{
+    public int Id;
+    public Uri Url;
+    public string UserName;
+    public string Password;
+    public NameConstruct Name;
+    public DateTimeOffset PasswordExpires;
+}
+
+internal sealed class ClientRecord
+{
+    public Uri Url;
+    public Client Client;
+    public List<ClientUser> Authors;
+    public List<DocumentType> DocumentTypes;
+    public List<Location> Locations;
+    public List<TemplateRecord> Templates;
+    public List<Patient> Patients;
+}
+
+internal sealed class TemplateRecord
+{
+    public Uri Url;
+    public DocumentTemplateInfo Info;
+    public string File;
+}
+
+/// <summary>
+/// A work item: in the pool while no one holds it and no package came for it.
+/// </summary>
+internal sealed class Job
+{
+    public int Id;
+    public Uri Url;
+    public ClientRecord Client;
+    public WorkItem Item;
+    public string DictationFile;
+    public string TranscriptionFile;
+    public Account CheckedOutBy;
+    public TranscriptionPackage Package;
+}
+
+internal sealed class ProgramRecord
+{
+    public int Id;
+    public string Name;
+    public Version LatestVersion;
+    public Version MinimumVersion;
+}
+
+internal sealed class ServiceData
+{
+    public string OAuthClientId;
+    public List<Uri> OAuthRedirects;
+    public Company Company;
+    public PasswordComplexitySettings PasswordRules;
+    public int PasswordLifetimeDays;
+    public List<Account> Accounts;
+    public List<ClientRecord> Clients;
+    public List<Job> Jobs;
+    public List<ProgramRecord> Programs;
+
+    public static ServiceData Load(string folder, Uri endpoint)
+    {
+        var root = XDocument.Load(Path.Combine(folder, "InScribeService.xml")).Root!;
+        var company = root.Element("Company")!;
+        Uri Url(string path) => new(endpoint, path);
+        NameConstruct Name(XElement e) => new() { First = (string)e.Attribute("First"), Last = (string)e.Attribute("Last"), FullName = $"{(string)e.Attribute("First")} {(string)e.Attribute("Last")}" };
+
+        var clients = company.Elements("Client").Select(c =>
+        {
+            var code = (string)c.Attribute("Code");
+            var url = Url($"clients/{(int)c.Attribute("Id")}");
+            Uri Of(string kind, XAttribute id) => id is null ? null : new Uri($"{url}/{kind}/{(int)id}");
+            return new ClientRecord
+            {
+                Url = url,
+                Client = new Client { Id = url, Code = code, Name = (string)c.Attribute("Name"), ClientId = (int)c.Attribute("Id"), IsActive = true },
+                Authors = c.Elements("Author").Select(a => new ClientUser { Id = Of("users", a.Attribute("Id")), Name = Name(a), ClientCode = code, UserName = (string)a.Attribute("UserName"), DictationId = (string)a.Attribute("DictationId") }).ToList(),
+                DocumentTypes = c.Elements("DocumentType").Select(d => new DocumentType { Id = Of("documenttypes", d.Attribute("Id")), Code = (string)d.Attribute("Code"), Name = (string)d.Attribute("Name"), ClientCode = code }).ToList(),
+                Locations = c.Elements("Location").Select(l => new Location { Id = Of("locations", l.Attribute("Id")), Code = (string)l.Attribute("Code"), Name = (string)l.Attribute("Name"), ClientCode = code }).ToList(),
+                Templates = c.Elements("Template").Select(t => new TemplateRecord
+                {
+                    Url = Of("templates", t.Attribute("Id")),
+                    File = Path.Combine(folder, (string)t.Attribute("File")),
+                    Info = new DocumentTemplateInfo { Description = (string)t.Attribute("Description"), Client = url, DocumentType = Of("documenttypes", t.Attribute("DocumentType")), User = Of("users", t.Attribute("Author")), Location = Of("locations", t.Attribute("Location")) },
+                }).ToList(),
+                Patients = c.Elements("Patient").Select(p => new Patient { Id = Of("patients", p.Attribute("Id")), Code = (string)p.Attribute("Code"), Name = Name(p), Birthdate = (DateTimeOffset?)p.Attribute("Birthdate"), Gender = (string)p.Attribute("Gender") }).ToList(),
+            };
+        }).ToList();
+
+        return new ServiceData
+        {
+            OAuthClientId = (string)root.Element("OAuthClient")?.Attribute("Id"),
+            OAuthRedirects = root.Elements("OAuthClient").Select(o => new Uri((string)o.Attribute("Redirect"))).ToList(),
+            Company = new Company { Code = (string)company.Attribute("Code"), Name = (string)company.Attribute("Name"), IsActive = true },
+            PasswordRules = new PasswordComplexitySettings { MinimumLength = (int)company.Attribute("MinimumPasswordLength") },
+            PasswordLifetimeDays = (int)company.Attribute("PasswordLifetimeDays"),
+            Accounts = company.Elements("User").Select(u => new Account
+            {
+                Id = (int)u.Attribute("Id"),
+                Url = Url($"users/{(int)u.Attribute("Id")}"),
+                UserName = (string)u.Attribute("UserName"),
+                Password = (string)u.Attribute("Password"),
+                Name = Name(u),
+                PasswordExpires = DateTimeOffset.Parse((string)u.Attribute("PasswordExpires"), CultureInfo.InvariantCulture),
+            }).ToList(),
+            Clients = clients,
+            Jobs = root.Elements("WorkItem").Select(w =>
+            {
+                var client = clients.Single(c => c.Client.ClientId == (int)w.Attribute("Client"));
+                Uri Of(string kind, string attribute) => new($"{client.Url}/{kind}/{(int)w.Attribute(attribute)}");
+                return new Job
+                {
+                    Id = (int)w.Attribute("Id"),
+                    Url = Url($"workitems/{(int)w.Attribute("Id")}"),
+                    Client = client,
+                    DictationFile = Path.Combine(folder, (string)w.Attribute("Dictation")),
+                    TranscriptionFile = Path.Combine(folder, (string)w.Attribute("Transcription")),
+                    Item = new WorkItem
+                    {
+                        TranscriptionID = (int)w.Attribute("Id"),
+                        Client = client.Url,
+                        Author = Of("users", "Author"),
+                        DocumentType = Of("documenttypes", "DocumentType"),
+                        Location = Of("locations", "Location"),
+                        Patient = client.Patients.Single(p => p.Id == Of("patients", "Patient")),
+                        Priority = (int)w.Attribute("Priority"),
+                        DateDictated = DateTimeOffset.Parse((string)w.Attribute("DateDictated"), CultureInfo.InvariantCulture),
+                    },
+                };
+            }).ToList(),
+            Programs = root.Elements("Program").Select(p => new ProgramRecord
+            {
+                Id = (int)p.Attribute("Id"),
+                Name = (string)p.Attribute("Name"),
+                LatestVersion = Version.Parse((string)p.Attribute("LatestVersion")),
+                MinimumVersion = Version.Parse((string)p.Attribute("MinimumVersion")),
+            }).ToList(),
+        };
+    }
+}
