@@ -12,7 +12,7 @@ namespace Solridex.InScribe.Subsystems.ConnectionSettings
 {
  public class ConnectionSettingsXmlObjectSerializer : IXmlSerializer<global::Solridex.InScribe.Subsystems.ConnectionSettings.Entities.ConnectionSettings>, IXmlSerializer<global::Solridex.InScribe.Subsystems.ConnectionSettings.Entities.LoginCredentials>, IXmlSerializer<global::Solridex.InScribe.Subsystems.ConnectionSettings.Entities.Server>, IXmlSerializer<global::Solridex.InScribe.Subsystems.ConnectionSettings.Entities.LoginWindowSettings>
  {
-  public const string NAMESPACE_ConnectionSettings = "http://inscribe.example/InScribe/6/ConnectionSettings";
+  public const string NAMESPACE_ConnectionSettings = "http://solridex.com/InScribe/6/ConnectionSettings";
 
   public ConnectionSettingsXmlObjectSerializer() {
    this.externalSerializer0 = new DoubleCurrentCultureXmlSerializer();

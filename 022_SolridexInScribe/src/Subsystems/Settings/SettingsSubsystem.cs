@@ -193,6 +193,9 @@ namespace Solridex.InScribe.Subsystems.Settings
 
         public string OAuthClientId => GetSetting(nameof(OAuthClientId));
 
+        /// <summary>The address the web sign-in redirects back to, sent with OAuthClientId.</summary>
+        public Uri OAuthRedirectAddress => GetAddress(nameof(OAuthRedirectAddress));
+
         public Uri GetBenchmarkEndpointAddress() => GetAddress("BenchmarkEndpointAddress");
 
         public string GetBenchmarkKBIntegratorID() => GetSetting("BenchmarkKBIntegratorID");
