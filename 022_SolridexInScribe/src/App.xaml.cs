@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Threading;
@@ -74,33 +75,42 @@ namespace Solridex.InScribe
 
         public Timer Uptime { get; } = new Timer();
 
+        /// <summary>
+        /// The per-user folder the subsystems keep their files in (the trace log uses it too);
+        /// installed defaults stand beside the executable.
+        /// </summary>
+        private static readonly string dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Solridex", "InScribe 6");
+
         protected override async void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
             await InitializeSubsystemsAsync();
             MainWindow = new MainWindow(this);
+            // The settings are loaded once the window listens to them, so it is handed the first
+            // settings through ISettingsSubsystemSink.SettingsLoadedAsync like every later load.
+            await SettingsSubsystem.InitializeAsync(Path.Combine(dataFolder, "Settings.xml"));
             MainWindow.Show();
         }
 
         /// <summary>
         /// Initializes the shared subsystems, each after the ones it is given, with their files under
-        /// the per-user folder the trace log also uses; installed defaults stand beside the executable.
+        /// the per-user data folder. The settings follow in OnStartup.
         /// </summary>
         private async Task InitializeSubsystemsAsync()
         {
-            var dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Solridex", "InScribe 6");
-
             LocalizationSubsystem.Initialize();
             ActionSubsystem.Initialize();
             ActivitySubsystem.Initialize();
             FootPedalSubsystem.Initialize();
-            await SettingsSubsystem.InitializeAsync(Path.Combine(dataFolder, "Settings.xml"));
             await ConnectionSettingsSubsystem.InitializeAsync(Path.Combine(dataFolder, "ConnectionSettings.xml"), Path.Combine(AppContext.BaseDirectory, "ConnectionSettings.xml"));
             if (ConnectionSettingsSubsystem.InstallationTrackingIdentifier == null)
             {
                 ConnectionSettingsSubsystem.InstallationTrackingIdentifier = Guid.NewGuid().ToString();
                 await ConnectionSettingsSubsystem.SaveAsync();
             }
+            // The language chosen in the options (kept with the connection settings) applies from
+            // the next start; until one is chosen, the closest to the user's own.
+            LocalizationSubsystem.SetLanguage(ConnectionSettingsSubsystem.LocalizedLanguage ?? LocalizationSubsystem.FindClosestLanguage(CultureInfo.CurrentUICulture), Resources);
             await AnalyticsSubsystem.InitializeAsync(ConnectionSettingsSubsystem.InstallationTrackingIdentifier);
             StorageSubsystem.Initialize(Path.Combine(dataFolder, "Storage"));
             BackupSubsystem.Initialize(Path.Combine(dataFolder, "Backup"));

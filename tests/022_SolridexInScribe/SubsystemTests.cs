@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -8,6 +9,7 @@ using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.ConnectionSettings.Entities;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Session;
+using Solridex.InScribe.Subsystems.Settings;
 using Xunit;
 
 namespace Solridex.Tests.InScribe
@@ -94,6 +96,49 @@ namespace Solridex.Tests.InScribe
             var reloaded = new ConnectionSettingsSubsystem();
             await reloaded.InitializeAsync(settings, null);
             Assert.Equal("mt/ACME", Assert.Single(reloaded.GetLoginCredentials(aus)).UserNameandCompanyCode);
+        }
+
+        [Fact]
+        public async Task ShippedConnectionSettingsGiveTheServiceServer()
+        {
+            var connectionSettings = new ConnectionSettingsSubsystem();
+            await connectionSettings.InitializeAsync(Path.Combine(folder, "ConnectionSettings.xml"), Path.Combine(AppContext.BaseDirectory, "ConnectionSettings.xml"));
+
+            var server = Assert.Single(connectionSettings.GetServers());
+            Assert.Equal(new Uri("http://127.0.0.1:8780/"), server.Address);
+            Assert.Equal("InScribe", server.Name);
+        }
+
+        [Fact]
+        public void ShippedSettingsAreReadBackAsTheirJobsNeedThem()
+        {
+            var settings = new SettingsSubsystem();
+
+            Assert.False(string.IsNullOrWhiteSpace(settings.OAuthClientId));
+            Assert.False(string.IsNullOrWhiteSpace(settings.GetSupportPhoneNumber()));
+            Assert.False(string.IsNullOrWhiteSpace(settings.GetBenchmarkKBIntegratorID()));
+            Assert.False(string.IsNullOrWhiteSpace(settings.GetBenchmarkKBIntegratorPassword()));
+            // Every address points at this machine, over a scheme the program opens.
+            foreach (var address in new[] { settings.OAuthRedirectAddress, settings.GetBenchmarkEndpointAddress(), settings.GetInScribeWebsiteAddress(), settings.GetQAFeedbackAddress() })
+            {
+                Assert.True(address.IsLoopback, address.ToString());
+                Assert.Equal(Uri.UriSchemeHttp, address.Scheme);
+            }
+            Assert.StartsWith(AppContext.BaseDirectory, settings.RegistrationAssistantExecutablePath);
+        }
+
+        [Fact]
+        public async Task SessionSubsystemTellsWhenTheSessionStartsAndEnds()
+        {
+            var sessions = new SessionSubsystem();
+            var changes = new List<string>();
+            sessions.PropertyChanged += (sender, e) => changes.Add($"{e.PropertyName}={sessions.IsSessionActive}");
+
+            Assert.True(await sessions.SetSessionAsync(new Session(null, new Uri("http://127.0.0.1/users/1"), "ACME", "mt", 1, false, "ws")));
+            Assert.True(await sessions.ClearSessionAsync());
+            Assert.False(await sessions.ClearSessionAsync());
+
+            Assert.Equal(new[] { "IsSessionActive=True", "IsSessionActive=False" }, changes);
         }
     }
 }

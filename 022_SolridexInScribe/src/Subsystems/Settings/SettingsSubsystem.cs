@@ -120,11 +120,19 @@ namespace Solridex.InScribe.Subsystems.Settings
         }
 
         /// <summary>
-        /// The stored user, created with the User defaults when the file had none.
+        /// The stored user, created with the User defaults when the file had none. The nested
+        /// settings the main window reads without a null check (layout, panels, shortcuts,
+        /// function keys, playback) get their defaults as well.
         /// </summary>
         public User GetInScribeUserSettingsWithDefaults()
         {
-            return this.settings.InScribeUser ??= new User();
+            var user = this.settings.InScribeUser ??= new User();
+            user.WindowConfiguration ??= new WindowConfiguration();
+            user.ToolBarConfiguration ??= new ToolBarConfiguration();
+            user.ShortcutSettings ??= new ShortcutSettings();
+            user.FunctionKeyAssignments ??= new FunctionKeyAssignments();
+            user.PlaybackSettings ??= new PlaybackSettings();
+            return user;
         }
 
         public void UpdateInScribeUserSettings(User user)

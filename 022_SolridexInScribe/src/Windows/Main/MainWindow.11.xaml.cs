@@ -509,6 +509,13 @@ public partial class MainWindow
                 var editorZoomLevel = SettingsSubsystem.GetInScribeUserSettingsWithDefaults().EditorZoomLevel.GetValueOrDefault( 1.0 );
                 MainWindowViewModel.ZoomLevel = editorZoomLevel;
                 editorControl.ZoomLevel = editorZoomLevel;
+
+                // The auto-save timer, the global function keys and the email verification
+                // polling run while the session lasts; CloseSessionAsync stops them.
+                var userSettings = SettingsSubsystem.GetInScribeUserSettingsWithDefaults();
+                ResetSaveJobTimer( userSettings );
+                RegisterFunctionHotKeys( userSettings );
+                StartEmailVerificationTimer();
                 
                 OperationSubsystem.UpdateOperationStatus( operation, "Session Started." );
             }
@@ -579,6 +586,8 @@ public partial class MainWindow
                 feedbackCountTimer.Stop();
             if ( recentJobTimer != null)
                 recentJobTimer.Stop();
+            if ( emailVerificationTimer != null)
+                StopEmailVerificationTimer();
             if ( MainWindowViewModel != null )
             {
                 MainWindowViewModel.IsSessionValid = false;
@@ -659,5 +668,6 @@ public partial class MainWindow
                 MainWindowViewModel.IsOrderTabVisible = false;
             }
         }
+        ApplyUserSettingsToViewModel( SettingsSubsystem.GetInScribeUserSettingsWithDefaults() );
     }
 }

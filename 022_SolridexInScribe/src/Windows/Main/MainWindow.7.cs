@@ -157,6 +157,16 @@ namespace Solridex.InScribe.Windows.Main
         }
 
         /// <summary>
+        /// Creates the timer and joins its tick to RefreshTokenTimerTickAsync. The interval is set
+        /// and the timer started only in ResetRefreshTokenTimer.
+        /// </summary>
+        private void InitializeRefreshTokenTimer()
+        {
+            refreshTokenTimer = new();
+            refreshTokenTimer.Tick += async (sender, e) => await RefreshTokenTimerTickAsync();
+        }
+
+        /// <summary>
         /// Restarts the refresh timer with refreshTokenInterval. Stopping first makes the new
         /// interval count from now instead of from the previous start.
         /// </summary>
