@@ -9,17 +9,11 @@ using Solridex.InScribe.ViewModels;
 namespace Solridex.InScribe.Windows.Main;
 
 /// <summary>
-/// The handlers MainWindow.xaml names: the window's labels, the job list's open path, and the
+/// The handlers MainWindow.xaml names: the job list's open path, and the
 /// commands that run on a slider, a panel's focus or the QA ratings panel rather than on a click.
 /// </summary>
 public partial class MainWindow
 {
-    /// <summary>The ribbon's labels bind to the view model's strings, the language the subsystem loaded.</summary>
-    private void MainWindow_Loaded(object sender, RoutedEventArgs e)
-    {
-        MainWindowViewModel.LocalizedStrings = LocalizationSubsystem.Current;
-    }
-
     /// <summary>
     /// A row chosen in the job list opens its job the way a jump to a job number does: the current
     /// job is deactivated, then the chosen one activated. The current job's own row does nothing.
