@@ -1,10 +1,15 @@
 using System;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Web;
 using System.Windows;
+using Microsoft.Win32;
+using Solridex.InScribe.Messages;
+using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.Subsystems.Action;
 using Solridex.InScribe.Subsystems.Activity;
 using Solridex.InScribe.Subsystems.Analytics;
@@ -31,6 +36,7 @@ using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.Authentication;
 using Solridex.InScribe.Windows.Main;
+using Ticket = Solridex.ShadowSync.Model.Ticket;
 using Timer = Solridex.InScribe.Subsystems.Analytics.Timer;
 
 namespace Solridex.InScribe
@@ -79,17 +85,65 @@ namespace Solridex.InScribe
         /// The per-user folder the subsystems keep their files in (the trace log uses it too);
         /// installed defaults stand beside the executable.
         /// </summary>
-        private static readonly string dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Solridex", "InScribe 6");
+        internal static readonly string DataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Solridex", "InScribe 6");
 
         protected override async void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            // Started by the browser with the web sign-in's callback address: the instance that
+            // waits for it is handed the address, and this one ends.
+            if (SettingsSubsystem.OAuthRedirectAddress is Uri redirectAddress && e.Args.Length == 1
+                && Uri.TryCreate(e.Args[0], UriKind.Absolute, out var callbackAddress)
+                && string.Equals(callbackAddress.GetLeftPart(UriPartial.Path), redirectAddress.GetLeftPart(UriPartial.Path), StringComparison.OrdinalIgnoreCase))
+            {
+                await HandOnSignInCallbackAsync(callbackAddress);
+                Shutdown();
+                return;
+            }
+            RegisterSignInCallbackScheme();
             await InitializeSubsystemsAsync();
             MainWindow = new MainWindow(this);
             // The settings are loaded once the window listens to them, so it is handed the first
             // settings through ISettingsSubsystemSink.SettingsLoadedAsync like every later load.
-            await SettingsSubsystem.InitializeAsync(Path.Combine(dataFolder, "Settings.xml"));
+            await SettingsSubsystem.InitializeAsync(Path.Combine(DataFolder, "Settings.xml"));
             MainWindow.Show();
+        }
+
+        /// <summary>
+        /// WebLoginPage waits on the message pipe named by the sign-in's authorization id, which
+        /// comes back as the callback's state.
+        /// </summary>
+        private static async Task HandOnSignInCallbackAsync(Uri callbackAddress)
+        {
+            try
+            {
+                using var sender = new MessageSender();
+                sender.Initialize(HttpUtility.ParseQueryString(callbackAddress.Query)["state"]);
+                using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(30));
+                await sender.SendMessageAsync(callbackAddress.AbsoluteUri, timeout.Token);
+            }
+            catch (Exception ex)
+            {
+                InScribeLoggerFactory.GetLogger(typeof(App).FullName).TraceEvent(TraceEventType.Error, 0, "No sign-in took the callback: {0}", ex);
+            }
+        }
+
+        /// <summary>
+        /// The web sign-in redirects to an address of the program's own scheme; registered for the
+        /// user, it starts this program with that address.
+        /// </summary>
+        private void RegisterSignInCallbackScheme()
+        {
+            var scheme = SettingsSubsystem.OAuthRedirectAddress?.Scheme;
+            if (scheme == null || scheme == Uri.UriSchemeHttp || scheme == Uri.UriSchemeHttps)
+            {
+                return;
+            }
+            using var key = Registry.CurrentUser.CreateSubKey(@"Software\Classes\" + scheme);
+            key.SetValue(string.Empty, "URL:InScribe sign-in");
+            key.SetValue("URL Protocol", string.Empty);
+            using var command = key.CreateSubKey(@"shell\open\command");
+            command.SetValue(string.Empty, $"\"{Environment.ProcessPath}\" \"%1\"");
         }
 
         /// <summary>
@@ -102,7 +156,7 @@ namespace Solridex.InScribe
             ActionSubsystem.Initialize();
             ActivitySubsystem.Initialize();
             FootPedalSubsystem.Initialize();
-            await ConnectionSettingsSubsystem.InitializeAsync(Path.Combine(dataFolder, "ConnectionSettings.xml"), Path.Combine(AppContext.BaseDirectory, "ConnectionSettings.xml"));
+            await ConnectionSettingsSubsystem.InitializeAsync(Path.Combine(DataFolder, "ConnectionSettings.xml"), Path.Combine(AppContext.BaseDirectory, "ConnectionSettings.xml"));
             if (ConnectionSettingsSubsystem.InstallationTrackingIdentifier == null)
             {
                 ConnectionSettingsSubsystem.InstallationTrackingIdentifier = Guid.NewGuid().ToString();
@@ -112,11 +166,11 @@ namespace Solridex.InScribe
             // the next start; until one is chosen, the closest to the user's own.
             LocalizationSubsystem.SetLanguage(ConnectionSettingsSubsystem.LocalizedLanguage ?? LocalizationSubsystem.FindClosestLanguage(CultureInfo.CurrentUICulture), Resources);
             await AnalyticsSubsystem.InitializeAsync(ConnectionSettingsSubsystem.InstallationTrackingIdentifier);
-            StorageSubsystem.Initialize(Path.Combine(dataFolder, "Storage"));
-            BackupSubsystem.Initialize(Path.Combine(dataFolder, "Backup"));
-            AutoTextSubsystem.Initialize(Path.Combine(dataFolder, "AutoText"));
-            await DictionarySubsystem.InitializeAsync(Path.Combine(AppContext.BaseDirectory, "Dictionary"), Path.Combine(dataFolder, "Dictionary"));
-            TrainingSubsystem.Initialize(Path.Combine(dataFolder, "Training"), SessionSubsystem, ConnectionSettingsSubsystem);
+            StorageSubsystem.Initialize(Path.Combine(DataFolder, "Storage"));
+            BackupSubsystem.Initialize(Path.Combine(DataFolder, "Backup"));
+            AutoTextSubsystem.Initialize(Path.Combine(DataFolder, "AutoText"));
+            await DictionarySubsystem.InitializeAsync(Path.Combine(AppContext.BaseDirectory, "Dictionary"), Path.Combine(DataFolder, "Dictionary"));
+            TrainingSubsystem.Initialize(Path.Combine(DataFolder, "Training"), SessionSubsystem, ConnectionSettingsSubsystem);
             TransferSubsystem.Initialize(ConnectionSettingsSubsystem, SessionSubsystem, DatabaseSubsystem, StorageSubsystem);
             CachingSubsystem.Initialize(ConnectionSettingsSubsystem, SessionSubsystem, DatabaseSubsystem, AnalyticsSubsystem);
             AudioPlayerSubsystem.Initialize(AnalyticsSubsystem);
@@ -147,12 +201,14 @@ namespace Solridex.InScribe
         }
 
         /// <summary>
-        /// No support-ticket service can be reached from this program, so no ticket is filed and
-        /// the ticket number is missing (null), which the callers handle.
+        /// Files the ticket at the user's tickets address and gives its number; the training proxy
+        /// files none, so there it is null, which the callers handle.
         /// </summary>
-        public Task<int?> SubmitTicketAsync(string email, string phone, string comments, CompanyUser companyUser, Session currentSession, CancellationToken cancellationToken)
+        public async Task<int?> SubmitTicketAsync(string email, string phone, string comments, CompanyUser companyUser, Session currentSession, CancellationToken cancellationToken)
         {
-            return Task.FromResult<int?>(null);
+            var ticket = new Ticket { User = companyUser.Id, Application = Programs.InScribeUri, EmailAddress = email, PhoneNumber = phone, Message = comments };
+            var container = await ConnectionSettingsSubsystem.GetProxy().CreateCompanyUserTicketAsync(ticket, companyUser.TicketsURL, currentSession.Token, cancellationToken);
+            return container?.Content?.Number;
         }
     }
 }

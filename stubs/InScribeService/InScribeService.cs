@@ -6,8 +6,9 @@
 // wrong, 403 with the password rules when expired) and hands out a session token; OAuth sign-in runs the
 // ShadowSync code flow and refresh through 018's server flows, behind a small sign-in page. Checkout gives the
 // user the first pool item it does not already hold, check-in puts it back, an uploaded transcription package is
-// kept and ends its work item, and a ticket gets the next number. Links the proxy needs but that lead to nothing
-// held here (settings, QA, previews, searches of past transcriptions) answer 404.
+// kept and ends its work item, and a ticket gets the next number. The user's settings hold whether it may view
+// the pool. Links the proxy needs but that lead to nothing held here (QA, previews, searches of past
+// transcriptions) answer 404.
 using System.Collections.Specialized;
 using System.Net;
 using System.Net.Http.Formatting;
@@ -141,6 +142,7 @@ public sealed class InScribeService : IDisposable,
             _ when account is null => new HttpResponseMessage(HttpStatusCode.Unauthorized),
 
             ("GET", ["users", var u]) when u == me => await AtomAsync(UserEntry(account)),
+            ("GET", ["users", var u, "settings"]) when u == me => await AtomAsync(Entry(request.RequestUri, "Settings", account.Settings)),
             ("PUT", ["users", var u, "password"]) when u == me => SetPassword(account, await request.Content!.ReadAsStringAsync()) ?? new HttpResponseMessage(HttpStatusCode.NoContent),
             ("GET", ["users", var u, "pool"]) when u == me => await FeedAsync(request, "Transcription Pool", Pool().Select(WorkItemEntry)),
             ("GET", ["users", var u, "pool", "counts"]) when u == me =>

@@ -16,6 +16,7 @@ internal sealed class Account
     public string Password;
     public NameConstruct Name;
     public DateTimeOffset PasswordExpires;
+    public CompanyUserSettings Settings;
 }
 
 internal sealed class ClientRecord
@@ -115,6 +116,7 @@ internal sealed class ServiceData
                 Password = (string)u.Attribute("Password"),
                 Name = Name(u),
                 PasswordExpires = DateTimeOffset.Parse((string)u.Attribute("PasswordExpires"), CultureInfo.InvariantCulture),
+                Settings = new CompanyUserSettings { CanViewPool = (bool?)u.Attribute("CanViewPool") },
             }).ToList(),
             Clients = clients,
             Jobs = root.Elements("WorkItem").Select(w =>

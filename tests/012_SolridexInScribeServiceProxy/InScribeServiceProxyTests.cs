@@ -157,7 +157,7 @@ public sealed class InScribeServiceProxyTests : IDisposable
     [Fact]
     public async Task OAuthSignIn_ThroughTheCodeFlow_ThenRefresh_GivesBearerSessionsOfTheUser()
     {
-        var token = Assert.IsType<OAuthSessionToken>(await proxy.OAuthLoginAsync("inscribe-desktop", new Uri("http://127.0.0.1:8781/oauth/callback"), "6.1.0", "WS1", "mt1", new WorkstationParameters(), new SignInPage(), default));
+        var token = Assert.IsType<OAuthSessionToken>(await proxy.OAuthLoginAsync("inscribe-desktop", new Uri("com.solridex.inscribe:/oauth/callback"), "6.1.0", "WS1", "mt1", new WorkstationParameters(), new SignInPage(), default));
 
         Assert.Equal(SessionTokenType.Bearer, token.TokenType);
         Assert.Equal("mt1", (await proxy.GetCompanyUserAsync(token.UserURL, token, default)).Content.UserName);

@@ -118,8 +118,10 @@ namespace Solridex.Tests.InScribe
             Assert.False(string.IsNullOrWhiteSpace(settings.GetSupportPhoneNumber()));
             Assert.False(string.IsNullOrWhiteSpace(settings.GetBenchmarkKBIntegratorID()));
             Assert.False(string.IsNullOrWhiteSpace(settings.GetBenchmarkKBIntegratorPassword()));
+            // The web sign-in comes back to the program itself, through its own scheme.
+            Assert.NotEqual(Uri.UriSchemeHttp, settings.OAuthRedirectAddress.Scheme);
             // Every address points at this machine, over a scheme the program opens.
-            foreach (var address in new[] { settings.OAuthRedirectAddress, settings.GetBenchmarkEndpointAddress(), settings.GetInScribeWebsiteAddress(), settings.GetQAFeedbackAddress() })
+            foreach (var address in new[] { settings.GetBenchmarkEndpointAddress(), settings.GetInScribeWebsiteAddress(), settings.GetQAFeedbackAddress() })
             {
                 Assert.True(address.IsLoopback, address.ToString());
                 Assert.Equal(Uri.UriSchemeHttp, address.Scheme);

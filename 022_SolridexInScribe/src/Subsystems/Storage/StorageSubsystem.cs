@@ -148,6 +148,16 @@ public class StorageSubsystem
         }
     }
 
+    /// <summary>
+    /// The job of a training lesson: the job file the lesson names, marked with the lesson.
+    /// </summary>
+    public async Task<Job.Job> GetTrainingJobForUserAsync(TrainingProxy.Entities.Lesson lesson)
+    {
+        Job.Job job = await GetTrainingJobForUserAsync(lesson.FilePath);
+        job.TrainingLesson = lesson.Id;
+        return job;
+    }
+
     private async Task<IEnumerable<Job.Job>> GetJobsForUserAsync(string jobsPath)
     {
         traceSource.TraceEvent(TraceEventType.Start, 0, $"{"GetJobsForUserAsync"}: {jobsPath}");

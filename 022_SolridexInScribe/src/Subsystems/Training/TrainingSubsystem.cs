@@ -148,6 +148,12 @@ namespace Solridex.InScribe.Subsystems.Training
     {
       List<string> directories = new List<string>();
 
+      // The install locations are kept in the Windows registry; elsewhere (the tests) there are none.
+      if (!OperatingSystem.IsWindows())
+      {
+        return directories;
+      }
+
       foreach (string registryRoot in TRAINING_INSTALL_PATH_REGISTRY_ROOTS)
       {
         foreach (string registryKey in TRAINING_INSTALL_PATH_REGISTRY_KEYS)

@@ -1005,8 +1005,8 @@ public partial class MainWindow
     #endregion
 
     /// <summary>
-    /// Lets the user pick lessons of a training program and gives back the loaded lesson jobs that
-    /// were picked; null when no program was chosen.
+    /// Lets the user pick lessons of a training program and gives back their jobs, adding the job
+    /// of each picked lesson that is not loaded yet; null when no program was chosen.
     /// </summary>
     private async Task<List<Job>> SelectTrainingLessonsAsync(CancellationToken cancellationToken)
     {
@@ -1021,10 +1021,14 @@ public partial class MainWindow
         if (lessons == null)
             return null;
         var lessonFiles = lessons.Select(i => i.FilePath).ToList();
-        var lessonIds = programs.SelectMany(i => i.Lessons ?? Enumerable.Empty<TrainingProxy.Entities.Lesson>())
+        var pickedLessons = programs.SelectMany(i => i.Lessons ?? Enumerable.Empty<TrainingProxy.Entities.Lesson>())
             .Where(i => lessonFiles.Contains(i.FilePath))
-            .Select(i => i.Id)
             .ToList();
+        var lessonIds = pickedLessons.Select(i => i.Id).ToList();
+        foreach (var lesson in pickedLessons.Where(i => !JobSubsystem.GetLoadedJobs().Any(j => j.TrainingLesson == i.Id)))
+        {
+            await JobSubsystem.AddJobAsync(await StorageSubsystem.GetTrainingJobForUserAsync(lesson), cancellationToken);
+        }
         return JobSubsystem.GetLoadedJobs().Where(i => i.TrainingLesson != null && lessonIds.Contains(i.TrainingLesson)).ToList();
     }
 

@@ -26,6 +26,8 @@ namespace Solridex.InScribe.Windows.Main
             // The window hears the editor's events and its auto-text requests.
             editorControl.AddListener(this);
             editorControl.AddAutoTextListener(this);
+            // The login window opens once the window has loaded.
+            Loaded += MainWindow_Loaded;
         }
 
         /// <summary>

@@ -22,6 +22,7 @@ using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.CopyTranscription;
 using Solridex.InScribe.Windows.Demographics;
 using Solridex.InScribe.Windows.IncompleteTranscription;
+using Solridex.InScribe.Windows.Login;
 using Solridex.InScribe.Windows.MTNotes;
 using Solridex.InScribe.Windows.PersonalFiles;
 using Solridex.InScribe.Windows.Pool;

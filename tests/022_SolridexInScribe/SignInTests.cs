@@ -1,0 +1,167 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Security;
+using System.Threading;
+using System.Threading.Tasks;
+using Solridex.InScribe;
+using Solridex.InScribe.ServiceProxy;
+using Solridex.InScribe.ServiceProxy.Containers;
+using Solridex.InScribe.ServiceProxy.Data;
+using Solridex.InScribe.ServiceProxy.Exceptions;
+using Solridex.InScribe.Subsystems.Analytics;
+using Solridex.InScribe.Subsystems.Caching;
+using Solridex.InScribe.Subsystems.ConnectionSettings;
+using Solridex.InScribe.Subsystems.Database;
+using Solridex.InScribe.Subsystems.Job;
+using Solridex.InScribe.Subsystems.Session;
+using Solridex.InScribe.Subsystems.Storage;
+using Solridex.InScribe.Subsystems.Training;
+using Solridex.InScribe.TrainingProxy;
+using Solridex.ShadowSync.Model;
+using Solridex.Stubs.InScribeService;
+using Xunit;
+using Job = Solridex.InScribe.Subsystems.Job.Job;
+
+namespace Solridex.Tests.InScribe
+{
+    /// <summary>
+    /// The sign-in sequence of MainWindow (MainWindow.SignIn.cs), step by step through the
+    /// subsystems as App joins them: the proxy is set, the user signs in, then the session is locked,
+    /// its database loaded and the session started, which the training and caching subsystems hear.
+    /// </summary>
+    public sealed class SignInTests : IDisposable
+    {
+        private readonly string folder = Directory.CreateTempSubdirectory("inscribe-signin-").FullName;
+        private readonly InScribeService service = new(Path.Combine(AppContext.BaseDirectory, "SampleData"));
+        private readonly ConnectionSettingsSubsystem connectionSettings = new();
+        private readonly SessionSubsystem sessions = new();
+        private readonly DatabaseSubsystem database = new();
+        private readonly TrainingSubsystem training = new();
+        private readonly CachingSubsystem caching = new();
+        private readonly CancellationToken none = CancellationToken.None;
+
+        public SignInTests()
+        {
+            training.Initialize(Path.Combine(folder, "Training"), sessions, connectionSettings);
+            var analytics = new AnalyticsSubsystem();
+            analytics.InitializeAsync("test").GetAwaiter().GetResult();
+            caching.Initialize(connectionSettings, sessions, database, analytics);
+        }
+
+        public void Dispose()
+        {
+            sessions.GetCurrentSession()?.Dispose();
+            service.Dispose();
+            Directory.Delete(folder, true);
+        }
+
+        private static SecureString Secure(string text) => new NetworkCredential(string.Empty, text).SecurePassword;
+
+        private static string Version => typeof(ModelFactory).Assembly.GetName().Version.ToString();
+
+        /// <summary>SignInAsync's steps once the user is known.</summary>
+        private async Task StartSessionAsync(Session session, CompanyUserContainer companyUser = null)
+        {
+            Assert.True(sessions.TryExclusiveLock(session));
+            await database.InitializeAsync(Path.Combine(folder, "Database"), "Database.enc", session);
+            if (companyUser != null)
+                database.Update(companyUser);
+            Assert.True(await sessions.SetSessionAsync(session));
+        }
+
+        private async Task<InScribeServiceProxy> ServiceProxyAsync()
+        {
+            var proxy = new InScribeServiceProxy(service.Endpoint);
+            connectionSettings.SetProxy(proxy);
+            // The version check before sign-in: the program's own version may sign in.
+            var version = await proxy.GetProgramVersionAsync(Programs.InScribe, Version, none);
+            Assert.Equal((false, false), (version.Content.IsUpgradeRequired, version.Content.IsUpgradeAvailable));
+            return proxy;
+        }
+
+        private async Task<Session> StartLiveSessionAsync(IProxy proxy, ISessionToken token)
+        {
+            var companyUser = await proxy.GetCompanyUserAsync(token.UserURL, token, none);
+            var session = new Session(token, companyUser.Id, "SOLRIDEX", companyUser.Content.UserName, companyUser.Content.UserId.GetValueOrDefault(), false, "InScribe");
+            await StartSessionAsync(session, companyUser);
+            return session;
+        }
+
+        [Fact]
+        public async Task TrainingSignIn_LoadsTheProgramForTheSession_AndAPickedLessonBecomesAJob()
+        {
+            // A training program with one lesson, whose job file stands beside it.
+            var storage = new StorageSubsystem();
+            storage.Initialize(Path.Combine(folder, "Storage"));
+            var lessonJob = new Job { Comments = "Lesson one" };
+            var lessonFile = storage.GetJobFileName(lessonJob);
+            var trainingFolder = Directory.CreateDirectory(Path.Combine(folder, "Training")).FullName;
+            File.WriteAllBytes(Path.Combine(trainingFolder, lessonFile), await storage.SaveJobStreamForSessionAsync(lessonJob));
+            const string R = "http://127.0.0.1/Training/";
+            File.WriteAllText(Path.Combine(trainingFolder, "Program.xml"), $"""
+                <?xml version="1.0" encoding="utf-8"?>
+                <TrainingProgram Id="{R}Program/1" xmlns="http://solridex.com/InScribe/6/Training">
+                  <Name>Test Program</Name>
+                  <Lessons><Lesson><Id>{R}Lesson/1</Id><Name>First</Name><Number>1</Number><FileName>{lessonFile}</FileName></Lesson></Lessons>
+                  <Clients><Client><Id>{R}Client/1</Id><Code>C1</Code><Name>Clinic One</Name></Client></Clients>
+                </TrainingProgram>
+                """);
+
+            // The training proxy comes before the session, whose start needs it.
+            connectionSettings.SetProxy(new TrainingProxy());
+            var identity = TrainingModelUriFactory.GetCompanyUserId();
+            await StartSessionAsync(new Session(new SolridexSessionToken(identity, "t"), identity, "TRAIN", "trainee", 0, true, "InScribe"));
+
+            Assert.True(database.TryGetCompanyUser(identity, out var companyUser));
+            Assert.Equal("trainee", companyUser.UserName);
+            var program = Assert.Single(training.GetProxy().GetPrograms());
+            var lesson = Assert.Single(program.Lessons);
+
+            // SelectTrainingLessonsAsync: the picked lesson's job joins the loaded jobs.
+            var jobs = new JobSubsystem();
+            await jobs.AddJobAsync(await storage.GetTrainingJobForUserAsync(lesson), none);
+
+            var job = Assert.Single(jobs.GetLoadedJobs());
+            Assert.Equal((lesson.Id, "Lesson one"), (job.TrainingLesson, job.Comments));
+        }
+
+        [Fact]
+        public async Task LiveSignIn_StartsTheSessionOfTheCompanyUser_WhosePoolCountsAreRead()
+        {
+            var proxy = await ServiceProxyAsync();
+            var token = await proxy.LoginAsync("SOLRIDEX", "mt1", Secure("Passw0rd!"), "WS1", Version, "127.0.0.1", new WorkstationParameters(), none);
+
+            var session = await StartLiveSessionAsync(proxy, token);
+
+            Assert.True(sessions.IsSessionActive);
+            Assert.True(database.TryGetCompanyUser(session.Identity, out var companyUser));
+            Assert.Equal("mt1", companyUser.UserName);
+            // ActivateSessionTimersAsync reads the pool counts of a user whose settings allow the pool.
+            Assert.True((await caching.GetCompanyUserSettingsAsync(companyUser, none)).CanViewPool);
+            Assert.Equal(2, (await proxy.GetCompanyUserPoolCountsAsync(companyUser.TranscriptionPoolCountsURL, session.Token, none)).Content.PoolCount);
+        }
+
+        [Fact]
+        public async Task PasswordSignIn_RefusesAWrongPassword_AndAnExpiredOneLeadsToTheChange()
+        {
+            var proxy = await ServiceProxyAsync();
+
+            var refused = await Assert.ThrowsAsync<HttpRequestException>(() => proxy.LoginAsync("SOLRIDEX", "mt1", Secure("wrong"), "WS1", Version, "127.0.0.1", null, none));
+            Assert.Equal(HttpStatusCode.Unauthorized, refused.StatusCode);
+            Assert.False(sessions.IsSessionActive);
+
+            // An expired password: the user gives a new one, which signs in with the old.
+            await Assert.ThrowsAsync<PasswordExpiredException>(() => proxy.LoginAsync("SOLRIDEX", "mt-expired", Secure("Passw0rd!"), "WS1", Version, "127.0.0.1", null, none));
+            var token = await proxy.LoginWithNewPasswordAsync("SOLRIDEX", "mt-expired", Secure("Passw0rd!"), Secure("N3wPassw0rd!"), "WS1", Version, "127.0.0.1", null, none);
+            var session = await StartLiveSessionAsync(proxy, token);
+
+            Assert.Equal("mt-expired", session.UserName);
+            // The new password lasts past the days within which a change is offered.
+            var companyUser = await proxy.GetCompanyUserAsync(token.UserURL, token, none);
+            Assert.True(companyUser.Content.PasswordDaysLeft > connectionSettings.GetPasswordExpireDaysPrompt());
+        }
+    }
+}
