@@ -143,6 +143,27 @@ namespace Solridex.InScribe
             return ToWorkItemPatient(patient);
         }
 
+        /// <summary>
+        /// The search of the job's client for its prior transcriptions, by the first criterion
+        /// the view model turns on, in the order transcription ID, patient (its code), author,
+        /// document type; null when none is on.
+        /// </summary>
+        public static M.TranscriptionSearch CreatePriorTranscriptionsSearch(Windows.PriorTranscriptions.PriorTranscriptionsViewModel viewModel, J.Job job)
+        {
+            var search = new M.TranscriptionSearch { Client = job.Client };
+            if (viewModel.ByTranscriptionId > 0)
+                search.TID = viewModel.ByTranscriptionId;
+            else if (viewModel.ByPatient && viewModel.HasPatient)
+                search.Patient = CreatePatientSearch(job.Patient.Code);
+            else if (viewModel.ByAuthor && viewModel.HasAuthor)
+                search.Clinician = job.Author;
+            else if (viewModel.ByDocumentType && viewModel.HasDocumentType)
+                search.WorkType = job.DocumentType;
+            else
+                return null;
+            return search;
+        }
+
         public static J.PatientVisit CreatePatientVisit(ClientPatientVisit patientVisit)
         {
             return Copy<ClientPatientVisit, J.PatientVisit>(patientVisit);

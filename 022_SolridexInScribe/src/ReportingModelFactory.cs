@@ -1,11 +1,12 @@
+using Solridex.InScribe.Subsystems.Localization.Entities;
 using Solridex.InScribe.Subsystems.Reporting.Entities;
 using Solridex.InScribe.ViewModels;
 
 namespace Solridex.InScribe
 {
     /// <summary>
-    /// Turns the transcription log's rows and the client's field labels into the reporting
-    /// subsystem's entities.
+    /// Turns the transcription log's and the pool's rows and the language's field labels into the
+    /// reporting subsystem's entities.
     /// </summary>
     public static class ReportingModelFactory
     {
@@ -29,32 +30,50 @@ namespace Solridex.InScribe
                 DictationMinutes = viewModel.DictationMinutes,
             };
 
-        /// <summary>
-        /// The client's own names for the demographic fields head the report's columns; the
-        /// columns the client does not name keep their plain names.
-        /// </summary>
-        public static ReportingLabelsEntity CreateReportingLabelsEntity(ClientLabelsViewModel labels) =>
-            new ReportingLabelsEntity
+        public static TranscriptionPoolEntity CreateTranscriptionPoolEntity(PoolItemViewModel viewModel) =>
+            new TranscriptionPoolEntity
             {
-                Encounter = labels?.Encounter,
-                AppointmentDate = labels?.AppointmentDate,
-                AppointmentTime = "Appointment Time",
-                BirthDate = labels?.BirthDate,
-                Dictator = labels?.Dictator ?? "Author",
-                Gender = labels?.Gender,
-                OrderNumber = labels?.OrderNumber,
-                PatientId = labels?.PatientId,
-                PatientName = labels?.PatientName,
-                UserField1 = labels?.UserField1,
-                UserField2 = labels?.UserField2,
-                UserField3 = labels?.UserField3,
-                UserField4 = labels?.UserField4,
-                UserField5 = labels?.UserField5,
-                PatientLetter = labels?.PatientLetter,
-                DateDictated = "Date Dictated",
-                Client = "Client",
-                DocumentType = "Document Type",
-                Location = "Location",
+                TranscriptionID = viewModel.TranscriptionId,
+                Client = viewModel.Client?.Code,
+                Author = viewModel.Author?.DisplayName ?? viewModel.Author?.FullName,
+                DocumentType = viewModel.DocumentType?.Title,
+                Location = viewModel.Location?.Name,
+                Priority = viewModel.Priority,
+                DateReceived = viewModel.DateDictationReceived,
+                Length = viewModel.Length,
+                DueDate = viewModel.DueDate,
+                TurnAroundTimeHours = viewModel.TurnAroundTime?.TotalHours,
+                ReceiptCode = viewModel.ReceiptCode,
             };
+
+        /// <summary>
+        /// The report's column headings are the language's default field labels; a field the
+        /// language gives no label (the encounter) prints an empty heading.
+        /// </summary>
+        public static ReportingLabelsEntity CreateReportingLabelsEntity(LocalizedStrings localizedStrings)
+        {
+            var labels = localizedStrings?.GlobalStrings;
+            return new ReportingLabelsEntity
+            {
+                AppointmentDate = labels?.DefaultAppointmentDateLabel,
+                AppointmentTime = labels?.DefaultAppointmentTimeLabel,
+                BirthDate = labels?.DefaultBirthDateLabel,
+                Dictator = labels?.DefaultAuthorLabel,
+                Gender = labels?.DefaultGenderLabel,
+                OrderNumber = labels?.DefaultOrderNumberLabel,
+                PatientId = labels?.DefaultPatientIDLabel,
+                PatientName = labels?.DefaultPatientNameLabel,
+                UserField1 = labels?.DefaultUserField1Label,
+                UserField2 = labels?.DefaultUserField2Label,
+                UserField3 = labels?.DefaultUserField3Label,
+                UserField4 = labels?.DefaultUserField4Label,
+                UserField5 = labels?.DefaultUserField5Label,
+                PatientLetter = labels?.DefaultPatientLetterLabel,
+                DateDictated = labels?.DefaultDictationDateLabel,
+                Client = labels?.DefaultClientLabel,
+                DocumentType = labels?.DefaultDocumentTypeLabel,
+                Location = labels?.DefaultLocationLabel,
+            };
+        }
     }
 }

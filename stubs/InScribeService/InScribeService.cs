@@ -6,8 +6,10 @@
 // wrong, 403 with the password rules when expired) and hands out a session token; OAuth sign-in runs the
 // ShadowSync code flow and refresh through 018's server flows, behind a small sign-in page. Checkout gives the
 // user the first pool item it does not already hold, check-in puts it back, an uploaded transcription package is
-// kept and ends its work item, and a ticket gets the next number. Links the proxy needs but that lead to nothing
-// held here (settings, QA, previews, searches of past transcriptions) answer 404.
+// kept and ends its work item, and a ticket gets the next number. The transcriptions finished earlier are searched
+// (the prior transcriptions of a patient, author or document type) with their text and dictation, and the user's
+// own make up the transcription log. Links the proxy needs but that lead to nothing held here (settings, QA,
+// previews) answer 404.
 using System.Collections.Specialized;
 using System.Net;
 using System.Net.Http.Formatting;
@@ -150,6 +152,10 @@ public sealed class InScribeService : IDisposable,
             ("POST", ["users", var u, "checkout"]) when u == me => await CheckoutAsync(await ReadModelAsync<Checkout>(request), account),
             ("POST", ["users", var u, "packages"]) when u == me => await ReceivePackageAsync(request, account),
             ("POST", ["users", var u, "tickets"]) when u == me => await OpenTicketAsync(await ReadModelAsync<Ticket>(request), account),
+            ("POST", ["users", var u, "transcriptions", "search"]) when u == me =>
+                await FeedAsync(request, "Transcriptions", SearchTranscriptions(await ReadModelAsync<TranscriptionSearch>(request)).Select(TranscriptionEntry)),
+            ("POST", ["users", var u, "transcriptions", "log"]) when u == me =>
+                await FeedAsync(request, "Transcription Log", SearchTranscriptionLog(account, await ReadModelAsync<TranscriptionReportSearch>(request)).Select(t => Entry(t.Url, t.Transcription.Id.ToString(), ReportEntry(t)))),
 
             ("GET", ["company"]) => await AtomAsync(Entry(Url("company"), data.Company.Name, data.Company,
                 Related(Url("company/passwordcomplexity"), "Password Complexity Settings"), Related(Url("clients"), "Clients"))),
@@ -164,6 +170,11 @@ public sealed class InScribeService : IDisposable,
             ("POST", ["clients", var c, "templates", "search"]) when FindClient(c) is { } client =>
                 await FeedAsync(request, "Document Templates", SearchTemplates(client, await ReadModelAsync<DocumentTemplateInfo>(request)).Select(t => Entry(t.Url, t.Info.Description, t.Info, new Link(t.Url, "edit-media")))),
             ("GET", ["clients", var c, "templates", _]) when FindClient(c)?.Templates.SingleOrDefault(t => t.Url == request.RequestUri) is { } template => File(template.File),
+
+            ("GET", ["transcriptions", var t, "content"]) when FindTranscription(t) is { } transcription =>
+                await AtomAsync(new Entry { Id = request.RequestUri, Title = "Current Content As HTML", Links = { new Link(new Uri($"{transcription.Url}/content/file"), "edit-media") } }),
+            ("GET", ["transcriptions", var t, "content", "file"]) when FindTranscription(t) is { } transcription => File(transcription.File),
+            ("GET", ["transcriptions", var t, "dictation"]) when FindTranscription(t) is { } transcription => File(transcription.DictationFile),
 
             ("GET", ["workitems", var w]) when HeldJob(w, account) is { } job => await AtomAsync(WorkItemEntry(job)),
             ("DELETE", ["workitems", var w]) when HeldJob(w, account) is { } job => CheckIn(new List<Job> { job }),
@@ -418,6 +429,31 @@ public sealed class InScribeService : IDisposable,
     private static IEnumerable<Patient> SearchPatients(ClientRecord client, Patient query) => client.Patients.Where(p =>
         Starts(p.Code, query.Code) && Starts(p.Name.Last, query.Name?.Last) && Starts(p.Name.First, query.Name?.First));
 
+    /// <summary>
+    /// The transcriptions of the asked client that meet every criterion given: its ID, receipt code,
+    /// author, document type, location, the patient (its code, and the start of its names) and the
+    /// dictation date range.
+    /// </summary>
+    private IEnumerable<TranscriptionRecord> SearchTranscriptions(TranscriptionSearch query) => data.Transcriptions.Where(t =>
+        (query.Client == null || t.Client.Url == query.Client) && (query.TID == null || t.Transcription.Id == query.TID) &&
+        (query.ReceiptCode == null || t.Transcription.ReceiptCode == query.ReceiptCode) &&
+        (query.Clinician == null || t.Transcription.User.Id == query.Clinician) && (query.WorkType == null || t.Transcription.WorkType.Id == query.WorkType) &&
+        (query.Location == null || t.Transcription.Location.Id == query.Location) &&
+        (query.Patient == null || (string.IsNullOrEmpty(query.Patient.Code) || string.Equals(t.Transcription.Patient.Code, query.Patient.Code, StringComparison.OrdinalIgnoreCase))
+            && Starts(t.Transcription.Patient.Name.Last, query.Patient.Name?.Last) && Starts(t.Transcription.Patient.Name.First, query.Patient.Name?.First)) &&
+        Within(t.Transcription.DateDictated, query.DateDictated));
+
+    /// <summary>
+    /// The user's own transcriptions, of the asked client, transcribed or delivered within the
+    /// asked ranges.
+    /// </summary>
+    private IEnumerable<TranscriptionRecord> SearchTranscriptionLog(Account account, TranscriptionReportSearch query) => data.Transcriptions.Where(t =>
+        t.TranscribedBy == account && (string.IsNullOrEmpty(query.ClientCode) || t.Client.Client.Code == query.ClientCode) &&
+        Within(t.DateTranscribed, query.DateTranscribed) && Within(t.DateDelivered, query.DateDelivered));
+
+    private static bool Within(DateTimeOffset? value, DateRangeConstruct range) =>
+        range == null || (value != null && (range.Start == null || value >= range.Start) && (range.End == null || value <= range.End));
+
     private static bool Starts(string value, string prefix) => string.IsNullOrEmpty(prefix) || value?.StartsWith(prefix, StringComparison.OrdinalIgnoreCase) == true;
 
     /// <summary>
@@ -437,6 +473,8 @@ public sealed class InScribeService : IDisposable,
     private static Link Related(Uri uri, string title) => new(uri, "related", title);
 
     private ClientRecord FindClient(string id) => data.Clients.SingleOrDefault(c => c.Client.ClientId.ToString() == id);
+
+    private TranscriptionRecord FindTranscription(string id) => data.Transcriptions.SingleOrDefault(t => t.Transcription.Id.ToString() == id);
 
     private ProgramRecord FindProgram(string id) => data.Programs.SingleOrDefault(p => p.Id.ToString() == id);
 
@@ -471,6 +509,27 @@ public sealed class InScribeService : IDisposable,
     private static Entry WorkItemEntry(Job job) => Entry(job.Url, job.Id.ToString(), job.Item,
         new Link(job.Url, "edit-media"), Related(new Uri($"{job.Url}/dictation"), "Dictation"),
         Related(new Uri($"{job.Url}/transcription"), "Transcription"), Related(job.Client.Url, "Client"));
+
+    /// <summary>
+    /// A transcription with the links to its text and its dictation.
+    /// </summary>
+    private static Entry TranscriptionEntry(TranscriptionRecord t) => Entry(t.Url, t.Transcription.Id.ToString(), t.Transcription,
+        Related(new Uri($"{t.Url}/content"), "Current Content As HTML"), Related(new Uri($"{t.Url}/dictation"), "Dictation"));
+
+    private static TranscriptionReportEntry ReportEntry(TranscriptionRecord t) => new()
+    {
+        TranscriptionId = t.Transcription.Id,
+        PatientId = t.Transcription.Patient.Code,
+        PatientName = t.Transcription.Patient.Name.FullName,
+        Author = t.Transcription.User.Name.FullName,
+        DocumentType = t.Transcription.WorkType.Name,
+        Location = t.Transcription.Location.Name,
+        Client = t.Client.Client.Code,
+        Lines = t.Lines,
+        IsStat = t.Transcription.IsStat,
+        IsShadowScribe = false,
+        TranscriptionLengthInSeconds = t.LengthInSeconds,
+    };
 
     private static async Task<HttpResponseMessage> AtomAsync(Document document, HttpStatusCode status = HttpStatusCode.OK)
     {

@@ -51,6 +51,24 @@ internal sealed class Job
     public TranscriptionPackage Package;
 }
 
+/// <summary>
+/// A transcription finished earlier: who transcribed it and when, when it was delivered, its lines,
+/// the length of its dictation, and the files of its text and dictation.
+/// </summary>
+internal sealed class TranscriptionRecord
+{
+    public Uri Url;
+    public ClientRecord Client;
+    public Transcription Transcription;
+    public Account TranscribedBy;
+    public DateTimeOffset DateTranscribed;
+    public DateTimeOffset DateDelivered;
+    public int Lines;
+    public int LengthInSeconds;
+    public string File;
+    public string DictationFile;
+}
+
 internal sealed class ProgramRecord
 {
     public int Id;
@@ -69,6 +87,7 @@ internal sealed class ServiceData
     public List<Account> Accounts;
     public List<ClientRecord> Clients;
     public List<Job> Jobs;
+    public List<TranscriptionRecord> Transcriptions;
     public List<ProgramRecord> Programs;
 
     public static ServiceData Load(string folder, Uri endpoint)
@@ -100,6 +119,16 @@ internal sealed class ServiceData
             };
         }).ToList();
 
+        var accounts = company.Elements("User").Select(u => new Account
+        {
+            Id = (int)u.Attribute("Id"),
+            Url = Url($"users/{(int)u.Attribute("Id")}"),
+            UserName = (string)u.Attribute("UserName"),
+            Password = (string)u.Attribute("Password"),
+            Name = Name(u),
+            PasswordExpires = DateTimeOffset.Parse((string)u.Attribute("PasswordExpires"), CultureInfo.InvariantCulture),
+        }).ToList();
+
         return new ServiceData
         {
             OAuthClientId = (string)root.Element("OAuthClient")?.Attribute("Id"),
@@ -107,15 +136,7 @@ internal sealed class ServiceData
             Company = new Company { Code = (string)company.Attribute("Code"), Name = (string)company.Attribute("Name"), IsActive = true },
             PasswordRules = new PasswordComplexitySettings { MinimumLength = (int)company.Attribute("MinimumPasswordLength") },
             PasswordLifetimeDays = (int)company.Attribute("PasswordLifetimeDays"),
-            Accounts = company.Elements("User").Select(u => new Account
-            {
-                Id = (int)u.Attribute("Id"),
-                Url = Url($"users/{(int)u.Attribute("Id")}"),
-                UserName = (string)u.Attribute("UserName"),
-                Password = (string)u.Attribute("Password"),
-                Name = Name(u),
-                PasswordExpires = DateTimeOffset.Parse((string)u.Attribute("PasswordExpires"), CultureInfo.InvariantCulture),
-            }).ToList(),
+            Accounts = accounts,
             Clients = clients,
             Jobs = root.Elements("WorkItem").Select(w =>
             {
@@ -139,6 +160,33 @@ internal sealed class ServiceData
                         Priority = (int)w.Attribute("Priority"),
                         DateDictated = DateTimeOffset.Parse((string)w.Attribute("DateDictated"), CultureInfo.InvariantCulture),
                     },
+                };
+            }).ToList(),
+            Transcriptions = root.Elements("Transcription").Select(t =>
+            {
+                var client = clients.Single(c => c.Client.ClientId == (int)t.Attribute("Client"));
+                Uri Of(string kind, string attribute) => new($"{client.Url}/{kind}/{(int)t.Attribute(attribute)}");
+                return new TranscriptionRecord
+                {
+                    Url = Url($"transcriptions/{(int)t.Attribute("Id")}"),
+                    Client = client,
+                    Transcription = new Transcription
+                    {
+                        Id = (int)t.Attribute("Id"),
+                        DateDictated = DateTimeOffset.Parse((string)t.Attribute("DateDictated"), CultureInfo.InvariantCulture),
+                        User = client.Authors.Single(a => a.Id == Of("users", "Author")),
+                        WorkType = client.DocumentTypes.Single(d => d.Id == Of("documenttypes", "DocumentType")),
+                        Location = client.Locations.Single(l => l.Id == Of("locations", "Location")),
+                        Patient = client.Patients.Single(p => p.Id == Of("patients", "Patient")),
+                        IsStat = (bool)t.Attribute("IsStat"),
+                    },
+                    TranscribedBy = accounts.Single(a => a.Id == (int)t.Attribute("TranscribedBy")),
+                    DateTranscribed = DateTimeOffset.Parse((string)t.Attribute("DateTranscribed"), CultureInfo.InvariantCulture),
+                    DateDelivered = DateTimeOffset.Parse((string)t.Attribute("DateDelivered"), CultureInfo.InvariantCulture),
+                    Lines = (int)t.Attribute("Lines"),
+                    LengthInSeconds = (int)t.Attribute("LengthInSeconds"),
+                    File = Path.Combine(folder, (string)t.Attribute("File")),
+                    DictationFile = Path.Combine(folder, (string)t.Attribute("Dictation")),
                 };
             }).ToList(),
             Programs = root.Elements("Program").Select(p => new ProgramRecord

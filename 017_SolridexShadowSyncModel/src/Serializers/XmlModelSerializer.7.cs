@@ -835,6 +835,12 @@ public partial class XmlModelSerializer
 								break;
 							}
 
+							case "Client":
+							{
+								data.Client = xmlReader.ReadElementContentAsString();
+								break;
+							}
+
 							case "DocumentPrice":
 							{
 								data.DocumentPrice = xmlReader.ReadElementContentAsNullableDecimal();
@@ -892,6 +898,18 @@ public partial class XmlModelSerializer
 							case "ReceiptCode":
 							{
 								data.ReceiptCode = xmlReader.ReadElementContentAsString();
+								break;
+							}
+
+							case "TemplateRate":
+							{
+								data.TemplateRate = xmlReader.ReadElementContentAsNullableDecimal();
+								break;
+							}
+
+							case "TranscriptionLengthInSeconds":
+							{
+								data.TranscriptionLengthInSeconds = xmlReader.ReadElementContentAsNullableInt32();
 								break;
 							}
 
@@ -970,6 +988,15 @@ public partial class XmlModelSerializer
 
 		if (data.IsShadowScribe.HasValue)
 			xmlWriter.WriteElementString("IsShadowScribe", "http://solridex.com/ShadowSync", data.IsShadowScribe.Value.ToString());
+
+		if (null != data.Client)
+			xmlWriter.WriteElementString("Client", "http://solridex.com/ShadowSync", data.Client.RemoveInvalidXmlCharacters());
+
+		if (data.TemplateRate.HasValue)
+			xmlWriter.WriteElementString("TemplateRate", "http://solridex.com/ShadowSync", data.TemplateRate.Value.ToString(CultureInfo.InvariantCulture));
+
+		if (data.TranscriptionLengthInSeconds.HasValue)
+			xmlWriter.WriteElementString("TranscriptionLengthInSeconds", "http://solridex.com/ShadowSync", data.TranscriptionLengthInSeconds.Value.ToString());
 
 		await Task.FromResult(0);
 	}

@@ -8,7 +8,7 @@ namespace Solridex.InScribe.Controls
     public partial class CharacterCountControl : UserControl
     {
         /// <summary>
-        /// The markup holds only an empty Grid, so this class adds no content.
+        /// The markup lays out the counts; this class adds no content of its own.
         /// </summary>
         public CharacterCountControl()
         {

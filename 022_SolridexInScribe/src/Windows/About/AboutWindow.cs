@@ -4,7 +4,8 @@ using Solridex.InScribe.ViewModels;
 namespace Solridex.InScribe.Windows;
 
 /// <summary>
-/// Shows the about text; OK sets Result and marks the view model done.
+/// Shows the about text; Copy and Submit Diagnostics run the view model's commands, OK sets Result
+/// and marks the view model done.
 /// </summary>
 public class AboutWindow : Window
 {
@@ -12,7 +13,10 @@ public class AboutWindow : Window
     {
         DialogLayout.Fill(this, "About InScribe",
             DialogLayout.BoundText(nameof(ViewModels.AboutViewModel.TranscriptionContent)),
-            DialogLayout.Buttons(DialogLayout.Button("OK", (s, e) => { AboutViewModel.Result = true; AboutViewModel.IsDone = true; }, isDefault: true, isCancel: true)));
+            DialogLayout.Buttons(
+                DialogLayout.CommandButton("Copy", nameof(ViewModels.AboutViewModel.CopyToClipboardCommand)),
+                DialogLayout.CommandButton("Submit Diagnostics", nameof(ViewModels.AboutViewModel.SubmitDiagnosticsCommand)),
+                DialogLayout.Button("OK", (s, e) => { AboutViewModel.Result = true; AboutViewModel.IsDone = true; }, isDefault: true, isCancel: true)));
     }
 
     private AboutViewModel _AboutViewModel;

@@ -12,9 +12,8 @@ public class ArtifactTypeChangeWindow : Window
     {
         DialogLayout.Fill(this, "Artifact Type Change",
             DialogLayout.Text("The artifact type has changed. Remove the artifacts already attached, or keep them?"),
-            DialogLayout.Buttons(
-                DialogLayout.Button("Remove", (s, e) => ArtifactTypeChangeViewModel.Result = ArtifactTypeChangeAction.Remove),
-                DialogLayout.Button("Keep", (s, e) => ArtifactTypeChangeViewModel.Result = ArtifactTypeChangeAction.Keep, isDefault: true)));
+            DialogLayout.Link("Remove", "Remove the artifacts attached for the old type and search for the new one.", (s, e) => ArtifactTypeChangeViewModel.Result = ArtifactTypeChangeAction.Remove),
+            DialogLayout.Link("Keep", "Keep the artifacts attached; no new search is made.", (s, e) => ArtifactTypeChangeViewModel.Result = ArtifactTypeChangeAction.Keep, isDefault: true));
     }
 
     private ArtifactTypeChangeViewModel _ArtifactTypeChangeViewModel;

@@ -12,12 +12,11 @@ public class MTCharacterCountWindow : Window
     public MTCharacterCountWindow()
     {
         const string counts = nameof(ViewModels.MTCountsViewModel.TranscriptionCounts) + ".";
+        var characterCounts = new Controls.CharacterCountControl { Margin = new Thickness(0, 4, 0, 4) };
+        characterCounts.SetBinding(DataContextProperty, new System.Windows.Data.Binding(nameof(ViewModels.MTCountsViewModel.TranscriptionCounts)));
         DialogLayout.Fill(this, "Character Count",
             DialogLayout.Labeled("Total characters", DialogLayout.BoundText(counts + nameof(TranscriptionCountsViewModel.TotalCharacters))),
-            DialogLayout.Labeled("Standard characters", DialogLayout.BoundText(counts + nameof(TranscriptionCountsViewModel.StandardCharacters))),
-            DialogLayout.Labeled("QT characters", DialogLayout.BoundText(counts + nameof(TranscriptionCountsViewModel.QTCharacters))),
-            DialogLayout.Labeled("Template QT characters", DialogLayout.BoundText(counts + nameof(TranscriptionCountsViewModel.TemplateQTCharacters))),
-            DialogLayout.Labeled("Auto text characters", DialogLayout.BoundText(counts + nameof(TranscriptionCountsViewModel.AutoTextCharacters))),
+            characterCounts,
             DialogLayout.BoundCheck("Always show on complete", nameof(ViewModels.MTCountsViewModel.AlwaysShow)),
             DialogLayout.Buttons(DialogLayout.Button("OK", (s, e) => MTCountsViewModel.IsDone = true, isDefault: true, isCancel: true)));
     }

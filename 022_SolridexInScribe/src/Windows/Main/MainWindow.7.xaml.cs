@@ -281,7 +281,7 @@ namespace Solridex.InScribe.Windows.Main
                         // to SearchResults do not affect the entries being saved.
                         IEnumerable<TranscriptionLogEntity> entries = transcriptionLogViewModel.SearchResults.ToList().Select(i => ReportingModelFactory.CreateTranscriptionLogEntity(i));
                         
-                        ReportingLabelsEntity labels = ReportingModelFactory.CreateReportingLabelsEntity(MainWindowViewModel.Labels);
+                        ReportingLabelsEntity labels = ReportingModelFactory.CreateReportingLabelsEntity(LocalizationSubsystem.Current);
                         
                         string reportTitle = "Transcription Log";
                         

@@ -20,6 +20,7 @@ using Solridex.InScribe.Subsystems.Jump;
 using Solridex.InScribe.Subsystems.Localization.Entities;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.ViewModels;
+using Solridex.InScribe.Windows.ArtifactTypeChange;
 using Solridex.InScribe.Windows.Associates;
 using Solridex.InScribe.Windows.Demographics;
 using Solridex.InScribe.Windows.Main.FieldVisitors;
@@ -162,6 +163,8 @@ public partial class MainWindow
             ?? oldHeaderConfiguration;
         string oldTarget = oldHeaderConfiguration?.Model?.ArtifactSearching?.Target;
         string newTarget = newHeaderConfiguration?.Model?.ArtifactSearching?.Target;
+        // The new document type may prefer another transcription format.
+        var newContentFormat = await GetClientUserPreferredContentTypeAsync(job.Client, job.Author, job.DocumentType, job.ClientURL, proxy, session, cancellationToken) ?? job.TranscriptionContentType;
         return new DocumentTypeChangeInformation
         {
             OldDocumentType = oldDocumentType,
@@ -170,16 +173,40 @@ public partial class MainWindow
             NewHeaderConfiguration = newHeaderConfiguration,
             SearchForNewArtifacts = !string.IsNullOrEmpty(newTarget) && newTarget != oldTarget,
             OldContentFormat = job.TranscriptionContentType,
-            NewContentFormat = job.TranscriptionContentType,
-            ShouldUpdateContentFormat = false,
+            NewContentFormat = newContentFormat,
+            ShouldUpdateContentFormat = job.TranscriptionContentType != null && newContentFormat != job.TranscriptionContentType,
         };
     }
 
-    /// <summary>A change is confirmed when the template question is answered (or there is no template).</summary>
-    private Task<bool> ConfirmDocumentTypeChangeAsync(DocumentTypeChangeInformation documentTypeChange, Job job, IProxy proxy, Session session, CancellationToken cancellationToken)
+    /// <summary>
+    /// A change is confirmed when the user keeps or removes the artifacts of a kind the new
+    /// configuration does not search (keeping them skips the new search), agrees to a change of the
+    /// transcription format, and answers the template question (or there is no template).
+    /// </summary>
+    private async Task<bool> ConfirmDocumentTypeChangeAsync(DocumentTypeChangeInformation documentTypeChange, Job job, IProxy proxy, Session session, CancellationToken cancellationToken)
     {
+        if (documentTypeChange.SearchForNewArtifacts && (job.PatientVisit != null || job.PatientOrders?.Count > 0))
+        {
+            var action = await AskForArtifactTypeChangeAsync(new ArtifactTypeChangeViewModel(), cancellationToken);
+            if (action == ArtifactTypeChangeAction.None)
+            {
+                return false;
+            }
+            if (action == ArtifactTypeChangeAction.Remove)
+            {
+                RemoveArtifacts(job, documentTypeChange.OldHeaderConfiguration?.Model?.ArtifactSearching?.Target, documentTypeChange.NewHeaderConfiguration?.Model?.RemovedArtifactsTranscriptionTag);
+            }
+            else
+            {
+                documentTypeChange.SearchForNewArtifacts = false;
+            }
+        }
+        if (documentTypeChange.ShouldUpdateContentFormat && !await AskForTranscriptionFormatChangeAsync(new TranscriptionFormatChangeViewModel(), cancellationToken))
+        {
+            return false;
+        }
         pendingTemplateChangeAction = TemplateChangeAction.Keep;
-        return CheckForJobTemplateChangeAsync(documentTypeChange, job, proxy, session, cancellationToken);
+        return await CheckForJobTemplateChangeAsync(documentTypeChange, job, proxy, session, cancellationToken);
     }
 
     /// <summary>The new header configuration goes on the job and rebuilds the demographics, then the template is applied.</summary>
@@ -523,6 +550,19 @@ public partial class MainWindow
             job.IsModified = true;
         }
 
+        /// <summary>The patient's identity and name become the job's patient.</summary>
+        public static void ApplyPatientViewModelToJob(PatientViewModel patient, Job job)
+        {
+            job.Patient ??= new Patient();
+            job.Patient.Code = patient.Code;
+            job.Patient.FirstName = patient.FirstName;
+            job.Patient.MiddleName = patient.MiddleName;
+            job.Patient.LastName = patient.LastName;
+            job.Patient.FullName = patient.FullName;
+            job.Patient.Gender = patient.Gender;
+            job.Patient.Birthdate = patient.Birthdate;
+        }
+
         /// <summary>
         /// Takes the prior transcription's author, location, patient and user fields into the job;
         /// its document type only when it must match, and its artifacts only when they are kept.
@@ -537,14 +577,7 @@ public partial class MainWindow
             }
             if (transcription.Patient is PatientViewModel patient)
             {
-                job.Patient ??= new Patient();
-                job.Patient.Code = patient.Code;
-                job.Patient.FirstName = patient.FirstName;
-                job.Patient.MiddleName = patient.MiddleName;
-                job.Patient.LastName = patient.LastName;
-                job.Patient.FullName = patient.FullName;
-                job.Patient.Gender = patient.Gender;
-                job.Patient.Birthdate = patient.Birthdate;
+                ApplyPatientViewModelToJob(patient, job);
             }
             if (keepArtifacts)
             {

@@ -36,14 +36,26 @@ public partial class MainWindow
 
   private async Task OnExitAsync()
   {
+    if (!await ResolveIncompleteJobsAsync())
+    {
+      return;
+    }
     // Closing goes through the window's own closing logic, which saves and ends the session.
     await Dispatcher.InvokeAsync(Close);
   }
 
+  /// <summary>
+  /// The about text can be copied, and submitting diagnostics opens the support ticket form for
+  /// the signed-in user.
+  /// </summary>
   private async Task OnAboutInScribeAsync(Session session, Operation operation)
   {
+    var cancellationToken = GetSessionCancellationToken();
     var aboutViewModel = new AboutViewModel { TranscriptionContent = ApplicationVersion };
-    await AskForAboutInScribeAsync(aboutViewModel, GetSessionCancellationToken());
+    DatabaseSubsystem.TryGetCompanyUser(session.Identity, out var companyUser);
+    aboutViewModel.CopyToClipboardCommand = CreateCopyToClipboardCommand(aboutViewModel);
+    aboutViewModel.SubmitDiagnosticsCommand = CreateSubmitDiagnosticsCommand(aboutViewModel, session, companyUser, operation, cancellationToken);
+    await AskForAboutInScribeAsync(aboutViewModel, cancellationToken);
   }
 
   private Task OnSupportAsync(Session session, Operation operation) =>
@@ -77,10 +89,19 @@ public partial class MainWindow
     await Task.CompletedTask;
   }
 
+  /// <summary>
+  /// Lists the connected pedals; the one chosen gets its buttons mapped.
+  /// </summary>
   private async Task OnConfigureFootPedalAsync(Session session, Operation operation)
   {
-    var footPedal = await AskForFootPedalAsync(new SelectFootPedalViewModel(), GetSessionCancellationToken());
-    OperationSubsystem.UpdateOperationStatus(operation, footPedal == null ? "Foot pedal configuration cancelled." : "Foot pedal configured.");
+    var cancellationToken = GetSessionCancellationToken();
+    var selectFootPedalViewModel = new SelectFootPedalViewModel
+    {
+      FootPedals = new System.Collections.ObjectModel.ObservableCollection<FootPedalViewModel>(FootPedalSubsystem.FootPedals.Select(ViewModelFactory.CreateFootPedalViewModel)),
+    };
+    var footPedal = await AskForFootPedalAsync(selectFootPedalViewModel, cancellationToken);
+    var configured = footPedal != null && await ConfigureFootPedalAsync(footPedal, cancellationToken);
+    OperationSubsystem.UpdateOperationStatus(operation, configured ? "Foot pedal configured." : "Foot pedal configuration cancelled.");
   }
 
   private async Task OnSelectTrainingLessonsAsync(Session session, bool isTrainingMode, Operation operation)
@@ -443,6 +464,9 @@ public partial class MainWindow
       }
     }
     poolViewModel.RefreshPoolCommand = new ActionCommand(async _ => await refreshAsync());
+    poolViewModel.PrintPoolCommand = new ActionCommand(_ => ReportingSubsystem.PrintReport(new Subsystems.Reporting.FlowDocumentReports.TranscriptionPoolReport(
+      (poolViewModel.PoolItems ?? Enumerable.Empty<PoolItemViewModel>()).Select(ReportingModelFactory.CreateTranscriptionPoolEntity).ToList(),
+      ReportingModelFactory.CreateReportingLabelsEntity(LocalizationSubsystem.Current), "Transcription Pool")));
     poolWindow = new PoolWindow { Owner = this, DataContext = poolViewModel, WindowStartupLocation = WindowStartupLocation.CenterOwner, Language = Language };
     try
     {

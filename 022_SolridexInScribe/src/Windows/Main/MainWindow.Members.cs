@@ -768,8 +768,13 @@ public partial class MainWindow
     }
 
     /// <summary>
-    /// Opens the prior transcriptions window for the current job (or brings it forward), with the
-    /// filters the job's header allows and whether the job already appends a prior one.
+    /// Opens the prior transcriptions window for the job (in place of one already open), its search
+    /// options from the job and the user's PriorTranscriptionsSettings, and wires the view model's
+    /// commands as MainWindow.4.cs does with the names the project holds: the search goes to the
+    /// company user's transcriptions search, View shows the chosen transcription's text, the
+    /// dictation plays on a clone of the audio player, and Append links the chosen transcription
+    /// to the job. Correcting, viewing in a new window and the same-job-tape search are left out
+    /// with the names they need (see README).
     /// </summary>
     private Task OnViewPriorTranscriptionsAsync(
         Session session,
@@ -779,31 +784,192 @@ public partial class MainWindow
         bool poolCanViewPriors,
         Operation operation)
     {
+        var strings = LocalizationSubsystem.Current.MainWindow.CommandBindings;
         try
         {
-            var viewModel = new PriorTranscriptionsViewModel
+            var jobCancellationToken = GetJobCancellationToken();
+            var proxy = GetProxy();
+            if (!DatabaseSubsystem.TryGetCompanyUser(session.Identity, out var companyUser))
             {
-                HasPatient = !string.IsNullOrEmpty(job.Patient?.Code),
-                HasAuthor = job.Author != null,
-                HasDocumentType = job.DocumentType != null,
-                ByPatient = !string.IsNullOrEmpty(job.Patient?.Code),
-                IsJobAppended = job.AppendTranscriptionID != null,
-                Labels = MainWindowViewModel.Labels,
-                DictationVolume = MainWindowViewModel.DictationVolume,
-            };
-            if (priorTranscriptionsWindow == null)
-            {
-                priorTranscriptionsWindow = new PriorTranscriptionsWindow { Owner = this, Language = Language };
-                priorTranscriptionsWindow.Closed += (s, e) => priorTranscriptionsWindow = null;
+                throw new InvalidOperationException("Company user is null");
             }
-            priorTranscriptionsWindow.DataContext = viewModel;
-            priorTranscriptionsWindow.Show();
-            priorTranscriptionsWindow.Activate();
+            var userSettings = SettingsSubsystem.GetInScribeUserSettingsWithDefaults();
+            var priorTranscriptionsSettings = userSettings.PriorTranscriptionsSettings ??= new PriorTranscriptionsSettings();
+            var viewModel = ViewModelFactory.CreatePriorTranscriptionsViewModel(job, priorTranscriptionsSettings, MainWindowViewModel.Labels, MainWindowViewModel.DictationVolume);
+
+            // The cloned player serves only the prior transcription's audio, so playing, pausing or
+            // seeking it leaves the job's player where it was; it hears the session close itself.
+            var priorTranscriptionAudioPlayerSubsystem = AudioPlayerSubsystem.Clone(AnalyticsSubsystem);
+            SessionSubsystem.AddListener(priorTranscriptionAudioPlayerSubsystem);
+
+            var source = new Source<PriorTranscriptionsViewModel>();
+            var isSearching = source.PropertyValueOrDefault("IsSearching", i => i.IsSearching, false);
+            var isFilteredByPatient = source.PropertyValueOrDefault("IsFilteredByPatient", i => i.IsFilteredByPatient);
+            var isJobAppended = source.PropertyValueOrDefault("IsJobAppended", i => i.IsJobAppended);
+            var selectedSearchResultsFlow = source.PropertyNotNull("SelectedSearchResults", i => i.SelectedSearchResults).CollectionChanged();
+            // Append only passes on a single selected result.
+            var selectedPriorTranscriptionFlow = selectedSearchResultsFlow.Filter(i => i.Count == 1).Select(i => i.FirstOrDefault());
+            var dictationVolume = source.Property("DictationVolume", i => i.DictationVolume);
+
+            // A field is searchable only when the job has it and the user ticked it; a search needs
+            // one of them (or a transcription ID) and no search already running.
+            var isSearchEnabledFlow = FlowFactory.Join(
+                FlowFactory.AnyTrue(
+                    FlowFactory.AllTrue(source.Property("HasPatient", i => i.HasPatient), source.Property("ByPatient", i => i.ByPatient)),
+                    FlowFactory.AllTrue(source.Property("HasAuthor", i => i.HasAuthor), source.Property("ByAuthor", i => i.ByAuthor)),
+                    FlowFactory.AllTrue(source.Property("HasDocumentType", i => i.HasDocumentType), source.Property("ByDocumentType", i => i.ByDocumentType)),
+                    source.Property("ByTranscriptionId", i => i.ByTranscriptionId > 0)).IsTrue(),
+                isSearching.IsFalse());
+            var viewEnabledFlow = FlowFactory.Join(selectedSearchResultsFlow, isSearching.IsFalse()).Filter(i => i.Item1.Count > 0);
+            var appendEnabledFlow = FlowFactory.Join(isFilteredByPatient.IsTrue(), isJobAppended.IsFalse(), selectedPriorTranscriptionFlow);
+
+            // Each command shows its operation; a failure is logged and leaves the window open.
+            Action<T> Run<T>(string status, Func<Task> action) => async _ =>
+            {
+                OperationSubsystem.UpdateOperationStatus(operation, status);
+                try
+                {
+                    await action();
+                }
+                catch (Exception ex)
+                {
+                    traceSource.TraceEvent(TraceEventType.Error, 0, "Prior transcriptions: {0} failed: {1}", status, ex);
+                }
+            };
+
+            viewModel.SearchCommand = CommandFactory.Create(isSearchEnabledFlow, Run<Tuple<bool, bool>>(strings.PriorTranscriptionsSearch, async () =>
+            {
+                var search = ModelFactory.CreatePriorTranscriptionsSearch(viewModel, job);
+                if (search == null)
+                {
+                    return;
+                }
+                // Refreshed first: the job can be appended or unappended while the window is open.
+                viewModel.IsJobAppended = job.AppendTranscriptionID.HasValue;
+                viewModel.IsContentReadyToView = false;
+                viewModel.IsSearching = true;
+                try
+                {
+                    var found = await proxy.PostCompanyUserTranscriptionSearchAsync(search, companyUser.TranscriptionsSearchURL, session.Token, jobCancellationToken);
+                    viewModel.SearchResults = new System.Collections.ObjectModel.ObservableCollection<TranscriptionViewModel>(
+                        found.Select(i => ViewModelFactory.CreateTranscriptionViewModel(i, MainWindowViewModel.ShowDocumentTypesByDescription.GetValueOrDefault())));
+                    viewModel.IsFilteredByPatient = search.Patient != null;
+                }
+                catch (Exception)
+                {
+                    // A failed search empties the list so it never shows stale results.
+                    viewModel.SearchResults?.Clear();
+                    throw;
+                }
+                finally
+                {
+                    viewModel.IsContentReadyToView = true;
+                    viewModel.IsSearching = false;
+                }
+            }));
+
+            // The first selected result is viewed: with View With Template its document (the text
+            // in its template), else its content.
+            viewModel.ViewCommand = CommandFactory.Create(viewEnabledFlow, Run<Tuple<System.Collections.ObjectModel.ObservableCollection<TranscriptionViewModel>, bool>>(strings.PriorTranscriptionsView, async () =>
+            {
+                var priorTranscription = viewModel.SelectedSearchResults?.FirstOrDefault();
+                if (priorTranscription == null)
+                {
+                    return;
+                }
+                if (viewModel.ViewWithTemplate && priorTranscription.DocumentVersionFormatURL is { } documentVersionFormatURL)
+                {
+                    var documentVersionFormat = await proxy.GetTranscriptionDocumentVersionFormatAsync(documentVersionFormatURL, session.Token, jobCancellationToken);
+                    viewModel.Content = documentVersionFormat?.TranscriptionDocumentVersionFormatFileURL == null ? null
+                        : (await proxy.GetTranscriptionDocumentVersionFormatFileAsync(documentVersionFormat.TranscriptionDocumentVersionFormatFileURL, session.Token, jobCancellationToken))?.ContentString;
+                }
+                else
+                {
+                    viewModel.Content = priorTranscription.ContentVersionFormatURL == null ? null
+                        : await RefreshContentVersionFormatContentAsync(priorTranscription.ContentVersionFormatURL, proxy, session, jobCancellationToken);
+                }
+                viewModel.StatusMessage = viewModel.Content == null ? "The transcription has no text to view." : null;
+            }));
+
+            viewModel.AppendCommand = CommandFactory.Create(appendEnabledFlow, Run<Tuple<bool, bool, TranscriptionViewModel>>(strings.PriorTranscriptionsAppend, () =>
+            {
+                OnAppendPriorDictationAsync();
+                return Task.CompletedTask;
+            }));
+            viewModel.UnappendCommand = CommandFactory.Create(isJobAppended.IsTrue(), Run<bool>(strings.PriorTranscriptionsUnappend, () =>
+            {
+                OnUnappendPriorDictationAsync();
+                return Task.CompletedTask;
+            }));
+
+            // The chosen transcription's dictation is downloaded and loaded on the cloned player.
+            viewModel.LoadDictationCommand = new ActionCommand(Run<object>(strings.PriorTranscriptionsLoadDictation, async () =>
+            {
+                var priorTranscription = viewModel.SelectedSearchResults?.FirstOrDefault();
+                if (priorTranscription?.DictationURL == null)
+                {
+                    return;
+                }
+                var dictation = await proxy.GetDictationFileAsync(priorTranscription.DictationURL, priorTranscriptionAudioPlayerSubsystem.OnProgressReport, session.Token, jobCancellationToken);
+                viewModel.CurrentDictationRow = priorTranscription;
+                await priorTranscriptionAudioPlayerSubsystem.LoadAsync(new MemoryStream(dictation?.ContentBytes ?? Array.Empty<byte>()), dictation?.MediaType, null);
+            }));
+            viewModel.UnloadDictationCommand = new ActionCommand(Run<object>(strings.PriorTranscriptionsUnloadDictation, priorTranscriptionAudioPlayerSubsystem.UnloadAsync));
+            viewModel.PlayCommand = new ActionCommand(Run<object>(strings.PriorTranscriptionsPlayDictation, () =>
+            {
+                priorTranscriptionAudioPlayerSubsystem.OnPlayerPlayCurrentInternal();
+                return Task.CompletedTask;
+            }));
+            viewModel.PauseCommand = new ActionCommand(Run<object>(strings.PriorTranscriptionsPauseDictation, () =>
+            {
+                priorTranscriptionAudioPlayerSubsystem.OnPlayerPauseInternal();
+                return Task.CompletedTask;
+            }));
+            viewModel.RewindCommand = new ActionCommand(Run<object>(strings.PriorTranscriptionsRewind, priorTranscriptionAudioPlayerSubsystem.OnFastReverseAsyncInternal));
+            viewModel.ForwardCommand = new ActionCommand(Run<object>(strings.PriorTranscriptionsForward, priorTranscriptionAudioPlayerSubsystem.OnFastForwardAsyncInternal));
+            viewModel.RestartCommand = new ActionCommand(Run<object>(strings.PriorTranscriptionsRestart, () =>
+            {
+                priorTranscriptionAudioPlayerSubsystem.StartInternal();
+                return Task.CompletedTask;
+            }));
+
+            viewModel.SetVolume = CreateCommandWithParameter("SetPriorDictationVolume", OnSetPriorDictationVolumeAsync);
+            viewModel.SetVolumeLouder = CommandFactory.Create(dictationVolume.Filter(i => i < 1.0m), OnIncreasePriorDictationVolumeAsync);
+            viewModel.SetVolumeSofter = CommandFactory.Create(dictationVolume.Filter(i => i > 0.1m), OnDecreasePriorDictationVolumeAsync);
+
+            priorTranscriptionsWindow?.Close();
+            var window = new PriorTranscriptionsWindow { Owner = this, DataContext = viewModel, Language = Language };
+            window.SetWindowState(priorTranscriptionsSettings);
+            // Closing keeps the window's place in the settings and lets go of the prior dictation.
+            window.Closed += async (s, e) =>
+            {
+                if (priorTranscriptionsWindow == window)
+                {
+                    priorTranscriptionsWindow = null;
+                }
+                window.UpdateWindowState(priorTranscriptionsSettings);
+                SessionSubsystem.RemoveListener(priorTranscriptionAudioPlayerSubsystem);
+                try
+                {
+                    await priorTranscriptionAudioPlayerSubsystem.UnloadAsync();
+                    await SettingsSubsystem.SaveAsync();
+                }
+                catch (Exception ex)
+                {
+                    traceSource.TraceEvent(TraceEventType.Error, 0, "Closing the prior transcriptions failed: {0}", ex);
+                }
+            };
+            priorTranscriptionsWindow = window;
+
+            // Filling the source makes the flows above emit, which first enables the commands.
+            source.Fill(viewModel);
+            window.Show();
+            OperationSubsystem.UpdateOperationStatus(operation, strings.ViewPriorCompleted);
             return Task.CompletedTask;
         }
         catch (Exception)
         {
-            OperationSubsystem.UpdateOperationStatus(operation, LocalizationSubsystem.Current.MainWindow.CommandBindings.ViewPriorError);
+            OperationSubsystem.UpdateOperationStatus(operation, strings.ViewPriorError);
             throw;
         }
     }
@@ -945,12 +1111,18 @@ public partial class MainWindow
     {
         if (!await AskForUnconfiguredFootPedalActionAsync(new UnconfiguredFootPedalViewModel(), cancellationToken))
             return;
+        await ConfigureFootPedalAsync(footPedal, cancellationToken);
+    }
+
+    /// <summary>Maps the pedal's buttons and keeps the mapping in the settings; false when cancelled.</summary>
+    private async Task<bool> ConfigureFootPedalAsync(FootPedalViewModel footPedal, CancellationToken cancellationToken)
+    {
         var settings = await AskForFootPedalConfigurationAsync(new FootPedalConfigurationViewModel { FootPedal = footPedal }, this, cancellationToken);
-        if (settings != null)
-        {
-            SettingsSubsystem.GetConfiguredFootPedal(settings.Id).DeviceButtonMappings = settings.DeviceButtonMappings;
-            await SettingsSubsystem.SaveAsync();
-        }
+        if (settings == null)
+            return false;
+        SettingsSubsystem.GetConfiguredFootPedal(settings.Id).DeviceButtonMappings = settings.DeviceButtonMappings;
+        await SettingsSubsystem.SaveAsync();
+        return true;
     }
 
     /// <summary>Shows how many jobs wait in the transcriptionist pool.</summary>

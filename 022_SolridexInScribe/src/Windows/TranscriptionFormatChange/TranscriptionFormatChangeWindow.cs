@@ -13,9 +13,8 @@ public class TranscriptionFormatChangeWindow : Window
     {
         DialogLayout.Fill(this, "Transcription Format Change",
             DialogLayout.Text("The transcription format will change and some formatting may be lost. Continue?"),
-            DialogLayout.Buttons(
-                DialogLayout.Button("Continue", (s, e) => TranscriptionFormatChangeViewModel.ShouldContinue = true, isDefault: true),
-                DialogLayout.Button("Cancel", (s, e) => TranscriptionFormatChangeViewModel.ShouldContinue = false, isCancel: true)));
+            DialogLayout.Link("Change Format", "Continue, and change the transcription to the new format.", (s, e) => TranscriptionFormatChangeViewModel.ShouldContinue = true, isDefault: true),
+            DialogLayout.Link("Cancel", "Leave the document type and the transcription as they were.", (s, e) => TranscriptionFormatChangeViewModel.ShouldContinue = false, isCancel: true));
     }
 
     private TranscriptionFormatChangeViewModel _TranscriptionFormatChangeViewModel;
