@@ -106,14 +106,22 @@ public partial class TelerikEditor
             .Distinct()
             .ToList();
 
-    /// <summary>Hands the pending paragraphs to the grammar checker and returns what it found.</summary>
+    /// <summary>Raised for each paragraph checked, with what the grammar checker found in it.</summary>
+    public event System.Action<string, IReadOnlyList<GrammarFinding>> GrammarChecked;
+
+    /// <summary>
+    /// Hands the pending paragraphs to the grammar checker, tells the GrammarChecked listeners
+    /// what it found in each and returns it all.
+    /// </summary>
     public async Task<IReadOnlyList<GrammarFinding>> CheckDocumentGrammarAsync(IEnumerable<string> pending, CancellationToken cancellationToken = default)
     {
         var findings = new List<GrammarFinding>();
         foreach (string text in pending)
         {
-            findings.AddRange(await _grammarChecker.CheckAsync(text, cancellationToken));
+            var found = await _grammarChecker.CheckAsync(text, cancellationToken);
+            findings.AddRange(found);
             _grammarCheckedParagraphs.Add(text);
+            GrammarChecked?.Invoke(text, found);
         }
         return findings;
     }

@@ -6,7 +6,8 @@
 // wrong, 403 with the password rules when expired) and hands out a session token; OAuth sign-in runs the
 // ShadowSync code flow and refresh through 018's server flows, behind a small sign-in page. Checkout gives the
 // user the first pool item it does not already hold, check-in puts it back, an uploaded transcription package is
-// kept and ends its work item, and a ticket gets the next number. Links the proxy needs but that lead to nothing
+// kept and ends its work item, a work item put back invalidated leaves the user and the pool, and a ticket gets
+// the next number. Links the proxy needs but that lead to nothing
 // held here (settings, QA, previews, searches of past transcriptions) answer 404.
 using System.Collections.Specialized;
 using System.Net;
@@ -167,6 +168,7 @@ public sealed class InScribeService : IDisposable,
 
             ("GET", ["workitems", var w]) when HeldJob(w, account) is { } job => await AtomAsync(WorkItemEntry(job)),
             ("DELETE", ["workitems", var w]) when HeldJob(w, account) is { } job => CheckIn(new List<Job> { job }),
+            ("PUT", ["workitems", var w]) when HeldJob(w, account) is { } job => Update(job, await ReadModelAsync<WorkItem>(request)),
             ("GET", ["workitems", var w, "dictation"]) when HeldJob(w, account) is { } job => File(job.DictationFile),
             ("GET", ["workitems", var w, "transcription"]) when HeldJob(w, account) is { } job => File(job.TranscriptionFile),
             _ => new HttpResponseMessage(HttpStatusCode.NotFound),
@@ -363,7 +365,7 @@ public sealed class InScribeService : IDisposable,
 
     #region Work items
 
-    private IEnumerable<Job> Pool() => data.Jobs.Where(j => j.CheckedOutBy == null && j.Package == null).OrderBy(j => j.Item.Priority).ThenBy(j => j.Id);
+    private IEnumerable<Job> Pool() => data.Jobs.Where(j => j.CheckedOutBy == null && j.Package == null && j.Item.IsInvalidated != true).OrderBy(j => j.Item.Priority).ThenBy(j => j.Id);
 
     private IEnumerable<Job> Held(Account account) => data.Jobs.Where(j => j.CheckedOutBy == account);
 
@@ -379,6 +381,18 @@ public sealed class InScribeService : IDisposable,
             return new HttpResponseMessage(HttpStatusCode.NoContent);
         job.CheckedOutBy = account;
         return await AtomAsync(WorkItemEntry(job), HttpStatusCode.Created);
+    }
+
+    /// <summary>
+    /// A work item put back by its holder keeps whether it was invalidated; an invalidated one
+    /// leaves the user and does not return to the pool.
+    /// </summary>
+    private static HttpResponseMessage Update(Job job, WorkItem item)
+    {
+        job.Item.IsInvalidated = item.IsInvalidated;
+        if (item.IsInvalidated == true)
+            job.CheckedOutBy = null;
+        return new HttpResponseMessage(HttpStatusCode.NoContent);
     }
 
     private static HttpResponseMessage CheckIn(List<Job> jobs)

@@ -4,7 +4,6 @@ using Solridex.InScribe.Subsystems.Analytics;
 using Solridex.InScribe.Subsystems.AudioPlayer.Players;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Session;
-using Solridex.InScribe.Subsystems.Settings.Entities;
 
 using System;
 using System.Collections.Generic;
@@ -28,6 +27,8 @@ namespace Solridex.InScribe.Subsystems.AudioPlayer
         private AnalyticsSubsystem analyticsSubsystem;
         private IMediaPlayer mediaPlayer;
         private bool canUseMediaControls;
+        private double volume = 1.0;
+        private double playbackRate = 1.0;
 
         public AudioPlayerTypes CurrentAudioPlayer { get; set; }
 
@@ -46,6 +47,36 @@ namespace Solridex.InScribe.Subsystems.AudioPlayer
                 }
             }
         }
+
+        /// <summary>The loudness (0 to 1) of the player, kept for every dictation loaded after.</summary>
+        public double Volume
+        {
+            get => volume;
+            set
+            {
+                volume = value;
+                if (mediaPlayer != null)
+                    mediaPlayer.Volume = value;
+            }
+        }
+
+        /// <summary>The playback speed (1 is as dictated), kept for every dictation loaded after.</summary>
+        public double PlaybackRate
+        {
+            get => playbackRate;
+            set
+            {
+                playbackRate = value;
+                if (mediaPlayer != null)
+                    mediaPlayer.PlaybackRate = value;
+            }
+        }
+
+        /// <summary>The step of a rewind, the user's RewindIntervalInSeconds (as PlaybackSettings, 5 until told).</summary>
+        public int RewindIntervalInSeconds { get; set; } = 5;
+
+        /// <summary>The step of a fast forward, the user's FastForwardIntervalInSeconds.</summary>
+        public int FastForwardIntervalInSeconds { get; set; } = 5;
 
         public TimeSpan Position
         {
@@ -104,6 +135,8 @@ namespace Solridex.InScribe.Subsystems.AudioPlayer
             }
 
             var player = MediaPlayerFactory.GetMediaPlayer(CurrentAudioPlayer);
+            player.Volume = volume;
+            player.PlaybackRate = playbackRate;
             try
             {
                 player.LoadStream(stream, new LoadSettings { Format = format, Player = CurrentWavePlayer.ToSolridexAudioWavePlayer() }, latentInformation);
@@ -161,10 +194,10 @@ namespace Solridex.InScribe.Subsystems.AudioPlayer
 
         public void OnPlayerPauseInternal() => Pause();
 
-        // Rewind and fast-forward steps: this subsystem is given no settings, so the defaults apply.
+        /// <summary>Steps back by the rewind interval, stopping at the start.</summary>
         public Task OnFastReverseAsyncInternal()
         {
-            var position = Position - TimeSpan.FromSeconds(new PlaybackSettings().RewindIntervalInSeconds.GetValueOrDefault());
+            var position = Position - TimeSpan.FromSeconds(RewindIntervalInSeconds);
             Position = position < TimeSpan.Zero ? TimeSpan.Zero : position;
             return Task.CompletedTask;
         }
@@ -173,7 +206,7 @@ namespace Solridex.InScribe.Subsystems.AudioPlayer
         {
             if (mediaPlayer != null)
             {
-                var position = Position + TimeSpan.FromSeconds(new PlaybackSettings().FastForwardIntervalInSeconds.GetValueOrDefault());
+                var position = Position + TimeSpan.FromSeconds(FastForwardIntervalInSeconds);
                 Position = position > mediaPlayer.Duration ? mediaPlayer.Duration : position;
             }
             return Task.CompletedTask;

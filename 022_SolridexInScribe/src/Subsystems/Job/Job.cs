@@ -123,6 +123,10 @@ namespace Solridex.InScribe.Subsystems.Job
         private Uri _FilterPHITermsURL;
 
         public Guid LocalId { get => _LocalId; set => SetField(ref _LocalId, value); }
+
+        /// <summary>The session the job is worked in; set when it is activated, not stored.</summary>
+        public Session.Session Session { get; set; }
+
         public Guid? ParentLocalId { get => _ParentLocalId; set => SetField(ref _ParentLocalId, value); }
         public DateTime? AppointmentDate { get => _AppointmentDate; set => SetField(ref _AppointmentDate, value); }
         public DateTime? AppointmentTime { get => _AppointmentTime; set => SetField(ref _AppointmentTime, value); }

@@ -114,7 +114,7 @@ namespace Solridex.InScribe.Subsystems.Job
         }
 
         /// <summary>The currently active job, or null (as GetCurrentJob).</summary>
-        public Job JobObject => currentJob;
+        public Job Job => currentJob;
 
         /// <summary>The local id of the currently active job, or null when none is active.</summary>
         public Guid? JobIdentifier => currentJob?.LocalId;

@@ -45,6 +45,9 @@ namespace Solridex.InScribe.Subsystems.Operation
         /// </summary>
         public Operation? CurrentOperation => currentOperation;
 
+        /// <summary>The operation being performed, or null (as CurrentOperation).</summary>
+        public Operation? Operation => currentOperation;
+
         /// <summary>
         /// Adds a sink to the operation subsystem observer list.
         /// </summary>

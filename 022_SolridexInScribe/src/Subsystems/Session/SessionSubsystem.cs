@@ -179,6 +179,9 @@ public class SessionSubsystem : INotifyPropertyChanged {
         return currentSession;
     }
 
+    /// <summary>The current session, or null (as GetCurrentSession).</summary>
+    public Session? Session => currentSession;
+
     public event PropertyChangedEventHandler? PropertyChanged;
     void OnPropertyChanged (string? propertyName)
     {

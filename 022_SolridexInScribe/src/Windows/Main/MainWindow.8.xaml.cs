@@ -61,9 +61,9 @@ public partial class MainWindow
     /// highlighter. Every exit path sets IsReprocessing back to false and
     /// IsHighlightPHIWordsEnabled back to true, so the button never stays disabled.
     /// </summary>
-    private async Task OnHighlightPHITerms([ProducerBinding(typeof(SessionSubsystem), nameof(SessionSubsystem.GetCurrentSession))] Session session,
-                                           [ProducerBinding(typeof(JobSubsystem), nameof(JobSubsystem.GetCurrentJob))] Job job,
-                                           [ProducerBinding(typeof(OperationSubsystem), nameof(OperationSubsystem.CurrentOperation))] Operation operation)
+    private async Task OnHighlightPHITerms([ProducerBinding(typeof(SessionSubsystem), nameof(SessionSubsystem.Session))] Session session,
+                                           [ProducerBinding(typeof(JobSubsystem), nameof(JobSubsystem.Job))] Job job,
+                                           [ProducerBinding(typeof(OperationSubsystem), nameof(OperationSubsystem.Operation))] Operation operation)
     {
         traceSource.TraceEvent(TraceEventType.Information, 0, "Filter PHI terms: invoked");
 

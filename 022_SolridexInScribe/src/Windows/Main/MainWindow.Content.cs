@@ -15,6 +15,7 @@ using Solridex.Editor.TelerikEx;
 using Solridex.InScribe.Extensions;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.Subsystems.Database.Entities;
+using Solridex.InScribe.Subsystems.GrammarError;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Jump;
 using Solridex.InScribe.Subsystems.Localization.Entities;
@@ -26,6 +27,10 @@ using Solridex.InScribe.Windows.Main.FieldVisitors;
 using Solridex.InScribe.Windows.TemplateChange;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Demographics;
+using Solridex.GrammarCheck;
+using Telerik.Windows.Documents;
+using Telerik.Windows.Documents.Model;
+using Telerik.Windows.Documents.TextSearch;
 using Telerik.Windows.Documents.FormatProviders.Txt;
 using Telerik.Windows.Documents.FormatProviders.Rtf;
 using UserSettings = Solridex.InScribe.Subsystems.Settings.Entities.User;
@@ -463,10 +468,12 @@ public partial class MainWindow
         await Task.WhenAll(categoriesTask, ratingsTask);
         foreach (var category in categoriesTask.Result.Where(i => i.IsActive != false).OrderBy(i => i.SortOrder))
         {
-            var categoryNode = new QARatingTreeViewModel { Id = category.Id, Name = category.Name, Items = new ObservableCollection<QARatingTreeViewModel>() };
+            var categoryNode = ViewModelFactory.CreateQACategoryViewModel(category);
             foreach (var rating in ratingsTask.Result.Where(i => i.Category == category.Id && i.IsActive != false).OrderBy(i => i.SortOrder))
             {
-                categoryNode.Items.Add(new QARatingTreeViewModel { Id = rating.Id, Name = rating.Description, Parent = categoryNode });
+                var ratingNode = ViewModelFactory.CreateQARatingViewModel(rating);
+                ratingNode.Parent = categoryNode;
+                categoryNode.Items.Add(ratingNode);
             }
             MainWindowViewModel.QARatings.Add(categoryNode);
         }
@@ -796,21 +803,63 @@ public partial class MainWindow
         return new RtfFormatProvider().Export(new TxtFormatProvider().Import(text));
     }
 
-    /// <summary>Bookmarks of the document before the template load that the reloaded one lost are put back at its end.</summary>
-    private static void FixBookmarks(Telerik.Windows.Documents.Model.RadDocument endDocument, Telerik.Windows.Documents.Model.RadDocument currentDocument, object securityToken = null)
+    /// <summary>
+    /// Bookmarks of the document before the template load that the reloaded one lost are put back
+    /// where they stood: over the same stretch of its text.
+    /// </summary>
+    private static void FixBookmarks(RadDocument endDocument, RadDocument currentDocument, object securityToken = null)
     {
         var kept = new HashSet<string>(endDocument.GetAllBookmarks().Select(i => i.Name));
-        var editor = new Telerik.Windows.Documents.Model.RadDocumentEditor(endDocument);
-        foreach (var bookmark in currentDocument.GetAllBookmarks().Where(i => !kept.Contains(i.Name)))
+        var editor = new RadDocumentEditor(endDocument);
+        foreach (var bookmark in currentDocument.GetAllBookmarks().Where(i => !kept.Contains(i.Name)).ToList())
         {
-            endDocument.CaretPosition.MoveToLastPositionInDocument();
+            var start = PositionAtText(endDocument, TextBefore(currentDocument, bookmark));
+            endDocument.CaretPosition.MoveToPosition(start);
+            endDocument.Selection.SetSelectionStart(start);
+            endDocument.Selection.AddSelectionEnd(PositionAtText(endDocument, TextBefore(currentDocument, bookmark.End)));
             editor.InsertBookmark(bookmark.Name);
         }
     }
 
-    /// <summary>The errors the editor still marks; words the user ignored are no longer reported by it.</summary>
-    private List<SpellingErrorInfo> GetUnignoredGrammarErrors(object session) =>
-        editorControl.GetAllSpellingErrors().ToList();
+    /// <summary>How many characters of the document's text come before the element.</summary>
+    private static int TextBefore(RadDocument document, DocumentElement element)
+    {
+        var start = new DocumentPosition(document);
+        start.MoveToFirstPositionInDocument();
+        var end = new DocumentPosition(document);
+        end.MoveToStartOfDocumentElement(element);
+        var map = new DocumentTextMap(document);
+        map.InitMap(start, end);
+        return map.Text.Length;
+    }
+
+    /// <summary>The position before the given character of the document's text (its end when past it).</summary>
+    private static DocumentPosition PositionAtText(RadDocument document, int index)
+    {
+        var start = new DocumentPosition(document);
+        start.MoveToFirstPositionInDocument();
+        var end = new DocumentPosition(document);
+        end.MoveToLastPositionInDocument();
+        var map = new DocumentTextMap(document);
+        map.InitMap(start, end);
+        return map.MapFromIndexInText(index, 0)?.StartPosition ?? end;
+    }
+
+    /// <summary>The session's grammar findings kept by the grammar check, without those the user ignored.</summary>
+    private List<GrammarError> GetUnignoredGrammarErrors(Session session) =>
+        GrammarErrorSubsystem.GetUnignoredGrammarErrors(session);
+
+    /// <summary>The findings of each paragraph the editor checks are kept for the job's session.</summary>
+    private void editorControl_GrammarChecked(string paragraph, IReadOnlyList<GrammarFinding> findings)
+    {
+        var session = JobSubsystem.GetCurrentJob()?.Session;
+        if (session != null)
+        {
+            GrammarErrorSubsystem.AddGrammarErrors(session, paragraph, findings);
+        }
+    }
+
+    public GrammarErrorSubsystem GrammarErrorSubsystem { get; } = new GrammarErrorSubsystem();
 
     /// <summary>The length of the editor's selection, shown by the template toaster.</summary>
     private int GetEditorSelectionLengthForToaster(object editText) => editorControl.GetSelectedText()?.Length ?? 0;

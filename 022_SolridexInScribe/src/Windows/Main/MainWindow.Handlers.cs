@@ -534,6 +534,14 @@ public partial class MainWindow
     return Task.CompletedTask;
   }
 
+  /// <summary>The speed shown and the player's rate take the new value.</summary>
+  private void SetDictationSpeed(decimal speed) =>
+    AudioPlayerSubsystem.PlaybackRate = (double)(MainWindowViewModel.DictationSpeed = speed);
+
+  /// <summary>The volume shown and the player's take the new value.</summary>
+  private void SetDictationVolume(decimal volume) =>
+    AudioPlayerSubsystem.Volume = (double)(MainWindowViewModel.DictationVolume = volume);
+
   /// <summary>
   /// The parameter is the new rate; it is kept within the 0.5 to 2.0 range the faster and slower
   /// commands respect.
@@ -542,26 +550,26 @@ public partial class MainWindow
   {
     if (parameter != null)
     {
-      MainWindowViewModel.DictationSpeed = Math.Clamp(Convert.ToDecimal(parameter, System.Globalization.CultureInfo.InvariantCulture), 0.5m, 2.0m);
+      SetDictationSpeed(Math.Clamp(Convert.ToDecimal(parameter, System.Globalization.CultureInfo.InvariantCulture), 0.5m, 2.0m));
     }
     return Task.CompletedTask;
   }
 
   private Task OnResetPlaybackRateAsync(Session session)
   {
-    MainWindowViewModel.DictationSpeed = 1.0m;
+    SetDictationSpeed(1.0m);
     return Task.CompletedTask;
   }
 
   private Task OnIncreasePlaybackRateAsync(decimal dictationSpeed)
   {
-    MainWindowViewModel.DictationSpeed = Math.Min(dictationSpeed + PLAYBACK_STEP, 2.0m);
+    SetDictationSpeed(Math.Min(dictationSpeed + PLAYBACK_STEP, 2.0m));
     return Task.CompletedTask;
   }
 
   private Task OnDecreasePlaybackRateAsync(decimal dictationSpeed)
   {
-    MainWindowViewModel.DictationSpeed = Math.Max(dictationSpeed - PLAYBACK_STEP, 0.5m);
+    SetDictationSpeed(Math.Max(dictationSpeed - PLAYBACK_STEP, 0.5m));
     return Task.CompletedTask;
   }
 
@@ -569,20 +577,20 @@ public partial class MainWindow
   {
     if (parameter != null)
     {
-      MainWindowViewModel.DictationVolume = Math.Clamp(Convert.ToDecimal(parameter, System.Globalization.CultureInfo.InvariantCulture), 0.1m, 1.0m);
+      SetDictationVolume(Math.Clamp(Convert.ToDecimal(parameter, System.Globalization.CultureInfo.InvariantCulture), 0.1m, 1.0m));
     }
     return Task.CompletedTask;
   }
 
   private Task OnIncreaseVolumeAsync(decimal dictationVolume)
   {
-    MainWindowViewModel.DictationVolume = Math.Min(dictationVolume + PLAYBACK_STEP, 1.0m);
+    SetDictationVolume(Math.Min(dictationVolume + PLAYBACK_STEP, 1.0m));
     return Task.CompletedTask;
   }
 
   private Task OnDecreaseVolumeAsync(decimal dictationVolume)
   {
-    MainWindowViewModel.DictationVolume = Math.Max(dictationVolume - PLAYBACK_STEP, 0.1m);
+    SetDictationVolume(Math.Max(dictationVolume - PLAYBACK_STEP, 0.1m));
     return Task.CompletedTask;
   }
 
@@ -594,8 +602,15 @@ public partial class MainWindow
   {
     MainWindowViewModel.IsCorrectionPlayback = !MainWindowViewModel.IsCorrectionPlayback;
     AudioPlayerSubsystem.Stop();
+    await LoadDictationAsync(job, MainWindowViewModel.IsCorrectionPlayback);
+    MainWindowViewModel.DictationPosition = TimeSpan.Zero;
+  }
+
+  /// <summary>Loads the job's dictation, or its correction dictation, into the player.</summary>
+  private async Task LoadDictationAsync(Job job, bool correction)
+  {
     using var stream = new MemoryStream();
-    if (MainWindowViewModel.IsCorrectionPlayback)
+    if (correction)
     {
       await job.SaveCorrectionDictationAsync(stream);
     }
@@ -604,8 +619,7 @@ public partial class MainWindow
       await job.SaveDictationAsync(stream);
     }
     stream.Seek(0, SeekOrigin.Begin);
-    await AudioPlayerSubsystem.LoadAsync(stream, MainWindowViewModel.IsCorrectionPlayback ? job.CorrectionDictationMediaType : job.DictationMediaType, job.DictationLatents);
-    MainWindowViewModel.DictationPosition = TimeSpan.Zero;
+    await AudioPlayerSubsystem.LoadAsync(stream, correction ? job.CorrectionDictationMediaType : job.DictationMediaType, job.DictationLatents);
   }
 
   private Task OnMoveVoiceToEditCursorAsync(bool isASR, Operation operation)

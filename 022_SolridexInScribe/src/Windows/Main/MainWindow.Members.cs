@@ -15,6 +15,7 @@ using Solridex.Editor.TelerikEx;
 using Solridex.Editor.TelerikEx.AutoText;
 using Solridex.InScribe.Controls;
 using Solridex.InScribe.ServiceProxy;
+using Solridex.InScribe.Subsystems.Activity;
 using Solridex.InScribe.Subsystems.AudioPlayer;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Job;
@@ -535,14 +536,16 @@ public partial class MainWindow
         JobSubsystem.GetLoadedJobs().Where(i => i.RemoteId != null).Select(i => i.RemoteId).ToList();
 
     /// <summary>
-    /// More jobs are fetched while the loaded and the incomplete jobs stay under the company user's
-    /// limits; without a signed-in user nothing is fetched.
+    /// More jobs are fetched while the user has not stopped downloads and the loaded and the
+    /// incomplete jobs stay under the company user's limits; without a signed-in user nothing is
+    /// fetched. The jobs of the running batch are not loaded yet, so their count is added.
     /// </summary>
     bool ITransferSubsystemSink.ShouldFetchMoreJobs(int countDownloadedJobs)
     {
         var session = SessionSubsystem.GetCurrentSession();
         var settings = session == null ? null : CompanyUserSettingsFunc(session);
         return settings != null
+            && !MainWindowViewModel.DownloadsStopped
             && JobSubsystem.GetLoadedJobs().Length + countDownloadedJobs < settings.MaximumLocalWorkItemCount
             && JobSubsystem.GetIncompleteJobs().Length + countDownloadedJobs < settings.MaximumIncompleteLocalWorkItemCount;
     }
@@ -553,10 +556,14 @@ public partial class MainWindow
         return Task.CompletedTask;
     }
 
-    Task ITransferSubsystemSink.FinishedDownloadsAsync(List<Job> downloadedJobs)
+    /// <summary>The jobs of the batch join the job list when it ends.</summary>
+    async Task ITransferSubsystemSink.FinishedDownloadsAsync(List<Job> downloadedJobs)
     {
+        foreach (var job in downloadedJobs)
+        {
+            await JobSubsystem.AddJobAsync(job, GetSessionCancellationToken());
+        }
         OperationSubsystem.UpdateStatus(downloadedJobs.Count == 0 ? "No new dictations." : $"{downloadedJobs.Count} new dictation(s) downloaded.");
-        return Task.CompletedTask;
     }
 
     Task ITransferSubsystemSink.DownloadingJobAsync(Job job)
@@ -565,10 +572,17 @@ public partial class MainWindow
         return Task.CompletedTask;
     }
 
-    Task ITransferSubsystemSink.DownloadedJobAsync(Job job)
+    /// <summary>
+    /// Each downloaded job is saved for the session at once, where the client lets work be kept
+    /// locally, so a job checked out is not lost if the batch fails before it ends.
+    /// </summary>
+    async Task ITransferSubsystemSink.DownloadedJobAsync(Job job)
     {
         OperationSubsystem.UpdateStatus("Dictation downloaded.");
-        return Task.CompletedTask;
+        if (CanKeepJobLocal(job))
+        {
+            await StorageSubsystem.SaveJobForSessionAsync(job, SessionSubsystem.GetCurrentSession());
+        }
     }
 
     void ITransferSubsystemSink.DownloadProgressUpdate(Job job, int transferredBytes, int totalBytes)
@@ -583,12 +597,28 @@ public partial class MainWindow
 
     #region IJobSubsystemSink
 
-    /// <summary>The job's activation finishes with the editor focused and its list row shown.</summary>
-    Task IJobSubsystemSink.ActivatedJobAsync(JobSubsystem subsystem, Job job, CancellationToken cancellationToken)
+    /// <summary>
+    /// The job's activation finishes with the job tied to the session, its dictation in the
+    /// player, its activity tracked on from the times it holds (while it is not done), its MT
+    /// notes shown as the user's note settings say, the editor focused and its list row shown.
+    /// </summary>
+    async Task IJobSubsystemSink.ActivatedJobAsync(JobSubsystem subsystem, Job job, CancellationToken cancellationToken)
     {
+        job.Session = SessionSubsystem.GetCurrentSession();
         ScrollAvailableJobIntoView(job);
+        await LoadDictationAsync(job, false);
+        ActivitySubsystem.PrepareTracking(
+            new ActivityTimerStats(job.TotalActiveTime ?? TimeSpan.Zero, job.InitialIdleTime ?? TimeSpan.Zero, job.TotalIdleTime ?? TimeSpan.Zero),
+            job.InitialIdleTime == null);
+        if (!job.IsDone)
+        {
+            ActivitySubsystem.StartTracking();
+        }
+        if (job.MTNotesEntry != null)
+        {
+            await ShowMTNotesAsync(job.MTNotesEntry, false, false, cancellationToken);
+        }
         editorControl.Focus();
-        return Task.CompletedTask;
     }
 
     /// <summary>A job is queued for upload only when it is done and not already uploading.</summary>
@@ -698,9 +728,24 @@ public partial class MainWindow
         public Task<bool> VisitAsync(DemographicsField field, CancellationToken cancellationToken) =>
             ProcessFieldAsync(mainWindow.GetDemographicsFieldValue(field.Reference), field, cancellationToken);
 
-        /// <summary>A dictation template field inserts nothing itself; progression moves past it.</summary>
-        public Task<bool> VisitAsync(DictationTemplateField field, CancellationToken cancellationToken) =>
-            Task.FromResult(true);
+        /// <summary>
+        /// A dictation template field is replaced by the job's dictation template of that code,
+        /// which processes its own fields as the user's settings say; progression stops after it,
+        /// whether or not a template was found.
+        /// </summary>
+        public async Task<bool> VisitAsync(DictationTemplateField field, CancellationToken cancellationToken)
+        {
+            var job = mainWindow.JobSubsystem.GetCurrentJob();
+            var session = mainWindow.SessionSubsystem.GetCurrentSession();
+            var proxy = mainWindow.GetProxy();
+            var templates = await mainWindow.SearchClientUserDictationTemplatesAsync(job.Client, job.Author, job.DocumentType, job.Location, job.TranscriptionContentType, proxy, session.Token, cancellationToken);
+            var template = templates?.FirstOrDefault(i => string.Equals(i.Code, field.Name, StringComparison.OrdinalIgnoreCase));
+            if (template != null)
+            {
+                await mainWindow.InsertDictationTemplateAsync(template, job, proxy, session, cancellationToken);
+            }
+            return false;
+        }
 
         public Task<bool> VisitAsync(DictationTimeMarkerField field, CancellationToken cancellationToken) =>
             ProcessFieldAsync(field.UseMSecTimestamp ? field.Marker.ToString(@"hh\:mm\:ss\.fff") : field.Marker.ToString(@"hh\:mm\:ss"), field, cancellationToken);
@@ -846,7 +891,10 @@ public partial class MainWindow
             pause.Execute(null);
     }
 
-    /// <summary>The player and output device follow the user's playback settings.</summary>
+    /// <summary>
+    /// The player, output device and rewind and forward steps follow the user's playback settings
+    /// (the steps as the view model took them from the settings just before).
+    /// </summary>
     private Task UpdateMediaPlayerSettingsAsync(Subsystems.Settings.Entities.Settings settings)
     {
         var playbackSettings = settings.InScribeUser?.PlaybackSettings;
@@ -854,6 +902,8 @@ public partial class MainWindow
             AudioPlayerSubsystem.CurrentAudioPlayer = audioPlayerType;
         if (playbackSettings?.WavePlayerType is { } wavePlayerType)
             AudioPlayerSubsystem.CurrentWavePlayer = wavePlayerType;
+        AudioPlayerSubsystem.RewindIntervalInSeconds = MainWindowViewModel.RewindIntervalInSeconds;
+        AudioPlayerSubsystem.FastForwardIntervalInSeconds = MainWindowViewModel.FastForwardIntervalInSeconds;
         return Task.CompletedTask;
     }
 
@@ -895,17 +945,44 @@ public partial class MainWindow
         await AudioPlayerSubsystem.UnloadAsync();
     }
 
-    /// <summary>An invalidated job is dropped from the job list.</summary>
-    private Task InvalidateJobAsync(Job job, CancellationToken cancellationToken) =>
-        JobSubsystem.RemoveJobAsync(job, cancellationToken);
+    /// <summary>
+    /// An invalidated job is marked so at the service (its work item put back with IsInvalidated;
+    /// a job made here has none) and dropped from the job list.
+    /// </summary>
+    private async Task InvalidateJobAsync(Job job, CancellationToken cancellationToken)
+    {
+        if (job.EditMediaURL != null)
+        {
+            var workItem = ModelFactory.CreateWorkItem(job);
+            workItem.IsInvalidated = true;
+            await GetProxy().PutWorkItemAsync(workItem, job.EditMediaURL, SessionSubsystem.GetCurrentSession().Token, cancellationToken);
+        }
+        await JobSubsystem.RemoveJobAsync(job, cancellationToken);
+    }
 
-    /// <summary>A job cannot be completed without an author and a document type.</summary>
+    /// <summary>
+    /// A job cannot be completed without an author and a document type. The user's prompt
+    /// settings then ask before completing a job whose appointment date is after its dictation
+    /// date, and one whose dictation stopped playing more than the set seconds before its end.
+    /// </summary>
     private Task<bool> ValidateJobForCompletionAsync(Job job, User userSettings, CancellationToken cancellationToken)
     {
-        if (job.Author != null && job.DocumentType != null)
-            return Task.FromResult(true);
-        MessageBox.Show(this, "The transcription needs an author and a document type before it can be completed.", Title, MessageBoxButton.OK, MessageBoxImage.Warning);
-        return Task.FromResult(false);
+        if (job.Author == null || job.DocumentType == null)
+        {
+            MessageBox.Show(this, "The transcription needs an author and a document type before it can be completed.", Title, MessageBoxButton.OK, MessageBoxImage.Warning);
+            return Task.FromResult(false);
+        }
+        var prompts = userSettings.PromptSettings;
+        bool Confirm(string message) =>
+            MessageBox.Show(this, message, Title, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) == MessageBoxResult.Yes;
+        if (prompts.AppointmentDateAfterDictationDate == true && job.AppointmentDate > job.DateDictated
+            && !Confirm("The appointment date is after the dictation date. Complete the transcription anyway?"))
+            return Task.FromResult(false);
+        if (prompts.DictationNotFinishedPlaying == true && job.DictationLength is { } length
+            && job.DictationMaxPlaybackPosition.GetValueOrDefault() < length - TimeSpan.FromSeconds(prompts.DictationNotFinishedPlayingTimeInSeconds.GetValueOrDefault())
+            && !Confirm("The dictation has not been played to its end. Complete the transcription anyway?"))
+            return Task.FromResult(false);
+        return Task.FromResult(true);
     }
 
     /// <summary>The highlighted medical and PHI terms belong to one job; they are cleared on a job change.</summary>
@@ -930,8 +1007,20 @@ public partial class MainWindow
         return Task.CompletedTask;
     }
 
-    private Task<bool> CheckConnectionAsync(CancellationToken cancellationToken) =>
-        Task.FromResult(System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable());
+    /// <summary>The service is reached when it answers for the session's user.</summary>
+    private async Task<bool> CheckConnectionAsync(CancellationToken cancellationToken)
+    {
+        try
+        {
+            var session = SessionSubsystem.GetCurrentSession();
+            return await GetProxy().GetCompanyUserAsync(session.Identity, session.Token, cancellationToken) != null;
+        }
+        catch (Exception ex) when (ex is not OperationCanceledException)
+        {
+            traceSource.TraceEvent(TraceEventType.Warning, 0, "The service could not be reached: {0}", ex);
+            return false;
+        }
+    }
 
     /// <summary>Gives the keyboard focus back to the main window after another program took it.</summary>
     private void ToggleFocusBackToDeepl()
@@ -1062,20 +1151,15 @@ public partial class MainWindow
 
         public TemplateListPopup(MainWindow owner) => this.owner = owner;
 
-        /// <summary>Lists the templates until the user closes the list or the job goes away.</summary>
-        public async Task Show(TemplateListViewModel templateListViewModel, CancellationToken cancellationToken)
-        {
-            var window = new TemplateListWindow { Owner = owner, TemplateListViewModel = templateListViewModel, Language = owner.Language };
-            owner.JobSubsystem.AddListener(window);
-            try
-            {
-                await window.ShowDialogAsync(templateListViewModel, cancellationToken);
-            }
-            finally
-            {
-                owner.JobSubsystem.RemoveListener(window);
-            }
-        }
+        /// <summary>The template list the next Show opens; the template command sets it.</summary>
+        public TemplateListViewModel TemplateListViewModel { get; set; }
+
+        /// <summary>
+        /// Lists the templates in the dictation template window, where the user's window settings
+        /// place it, until the user closes the list or the job goes away.
+        /// </summary>
+        public Task Show(CancellationToken cancellationToken) =>
+            owner.ShowDictationTemplatesAsync(TemplateListViewModel, owner.SettingsSubsystem.GetInScribeUserSettingsWithDefaults().DicationTemplateSettings, cancellationToken);
     }
 
     #endregion
@@ -1086,7 +1170,7 @@ public partial class MainWindow
     private async Task JumpToNextFieldAsync(CancellationToken cancellationToken)
     {
         var field = await editorControl.SelectNextFieldAsync(cancellationToken);
-        if (field == null || field is DictationTemplateField)
+        if (field == null)
             return;
         var userSettings = SettingsSubsystem.GetInScribeUserSettingsWithDefaults();
         var fieldVisitor = new FieldVisitor(userSettings.AutomaticallyFillTemplateFields.GetValueOrDefault(FieldReplacementBehavior.Prompt), this, editorControl);

@@ -28,6 +28,7 @@ using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.FootPedal;
+using Solridex.InScribe.Subsystems.GrammarError;
 using Solridex.InScribe.Subsystems.HotKeys;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Jump;
@@ -555,7 +556,7 @@ namespace Solridex.InScribe.Windows.Main
                                 await editorControl.CheckDocumentGrammarAsync(editorControl.GetPendingGrammarChecks(), cancellationToken: loadTemplateCancellationToken);
 
                                 bool shouldShowErrorTab = false;
-                                int newErrorsCount = GetUnignoredGrammarErrors(SessionSubsystem.GetCurrentSession()).Count;
+                                int newErrorsCount = GetUnignoredGrammarErrors(job.Session).Count;
 
                                 // The error tab is flagged only when grammar errors remain that
                                 // the user has not ignored after the template is inserted.
@@ -661,9 +662,10 @@ namespace Solridex.InScribe.Windows.Main
                 sourceForTemplatesListViewModel.Fill(templateListViewModel);
                 sourceForJob.Fill(job);
 
+                TemplatesPopup.TemplateListViewModel = templateListViewModel;
                 // Not awaited. The popup opens later on the dispatcher, and the job token cancels
                 // it if the job ends first.
-                Dispatcher.InvokeAsync(() => TemplatesPopup.Show(templateListViewModel, jobCancellationToken), DispatcherPriority.Normal, jobCancellationToken);
+                Dispatcher.InvokeAsync(() => TemplatesPopup.Show(jobCancellationToken), DispatcherPriority.Normal, jobCancellationToken);
             }
             catch (OperationCanceledException)
             {
