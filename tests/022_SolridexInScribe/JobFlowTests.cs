@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Solridex.GrammarCheck;
+using Solridex.InScribe.ServiceProxy;
+using Solridex.InScribe.Subsystems.ConnectionSettings;
+using Solridex.InScribe.Subsystems.Database;
+using Solridex.InScribe.Subsystems.GrammarError;
+using Solridex.InScribe.Subsystems.Job;
+using Solridex.InScribe.Subsystems.Session;
+using Solridex.InScribe.Subsystems.Storage;
+using Solridex.InScribe.Subsystems.Transfer;
+using Solridex.ShadowSync.Model;
+using Solridex.Stubs.InScribeService;
+using Xunit;
+
+namespace Solridex.Tests.InScribe
+{
+    /// <summary>
+    /// The job flow through the subsystems as MainWindow calls them: downloads from the service
+    /// stand-in (started on a free 127.0.0.1 port) into the job list and storage, and the grammar
+    /// findings kept for a session.
+    /// </summary>
+    public sealed class JobFlowTests : IDisposable
+    {
+        private readonly string folder = Directory.CreateTempSubdirectory("inscribe-jobflow-").FullName;
+        private readonly InScribeService service = new(Path.Combine(AppContext.BaseDirectory, "SampleData"));
+        private readonly InScribeServiceProxy proxy;
+
+        public JobFlowTests() => proxy = new InScribeServiceProxy(service.Endpoint);
+
+        public void Dispose()
+        {
+            proxy.Dispose();
+            service.Dispose();
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// MainWindow's transfer sink: downloads stop at the user's limit (the running batch counted),
+        /// each downloaded job is saved for the session and the batch joins the job list at its end.
+        /// </summary>
+        private sealed class JobFlow : ITransferSubsystemSink
+        {
+            public JobSubsystem Jobs = new JobSubsystem();
+            public StorageSubsystem Storage;
+            public Session Session;
+            public int Limit;
+
+            public IEnumerable<Uri> GetLocalWorkItems() => Jobs.GetLoadedJobs().Select(i => i.RemoteId).ToList();
+            public bool ShouldFetchMoreJobs(int countDownloadedJobs) => Jobs.GetLoadedJobs().Length + countDownloadedJobs < Limit;
+            public Task StartingDownloadsAsync() => Task.CompletedTask;
+            public async Task FinishedDownloadsAsync(List<Job> downloadedJobs)
+            {
+                foreach (var job in downloadedJobs)
+                    await Jobs.AddJobAsync(job, CancellationToken.None);
+            }
+            public Task DownloadingJobAsync(Job job) => Task.CompletedTask;
+            public Task DownloadedJobAsync(Job job) => Storage.SaveJobForSessionAsync(job, Session);
+            public void DownloadProgressUpdate(Job job, int transferredBytes, int totalBytes) { }
+        }
+
+        [Fact]
+        public async Task JobsDownloadedFromTheServiceReachTheJobListAndStorageWithTheirDictation()
+        {
+            var token = await proxy.LoginAsync("SOLRIDEX", "mt1", new NetworkCredential(string.Empty, "Passw0rd!").SecurePassword, "WS1", "6.1.0", "127.0.0.1", new WorkstationParameters(), default);
+            var session = new Session(token, token.UserURL, "SOLRIDEX", "mt1", 1, false, "WS1");
+            var database = new DatabaseSubsystem();
+            await database.InitializeAsync(folder, "Database.enc", session);
+            database.Update(await proxy.GetCompanyUserAsync(token.UserURL, token, default));
+            var connectionSettings = new ConnectionSettingsSubsystem();
+            connectionSettings.SetProxy(proxy);
+            var sessions = new SessionSubsystem();
+            var storage = new StorageSubsystem();
+            storage.Initialize(folder);
+            var transfer = new TransferSubsystem();
+            // The program initializes it on the window's thread; a plain context stands in for that one.
+            var testContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            transfer.Initialize(connectionSettings, sessions, database, storage);
+            SynchronizationContext.SetSynchronizationContext(testContext);
+            var flow = new JobFlow { Storage = storage, Session = session, Limit = 1 };
+            transfer.AddListener(flow);
+            Assert.True(await sessions.SetSessionAsync(session));
+
+            await transfer.DownloadMoreJobsAsync(false, default);
+
+            var job = Assert.Single(flow.Jobs.GetLoadedJobs());
+            Assert.Equal(new Uri(service.Endpoint, "workitems/5001"), job.RemoteId);
+            var stored = Assert.Single(await storage.GetActiveJobsForUserAsync(session));
+            Assert.Equal(job.LocalId, stored.LocalId);
+            var dictation = new MemoryStream();
+            await stored.SaveDictationAsync(dictation);
+            Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "SampleData", "5001.wav")), dictation.ToArray());
+            var document = new MemoryStream();
+            await stored.SaveDocumentAsync(document);
+            Assert.Equal(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "SampleData", "5001.html")), Encoding.UTF8.GetString(document.ToArray()));
+
+            flow.Limit = 5;
+            await transfer.DownloadMoreJobsAsync(false, default);
+
+            Assert.Equal(2, flow.Jobs.GetLoadedJobs().Length);
+            Assert.Equal(2, (await storage.GetActiveJobsForUserAsync(session)).Count());
+        }
+
+        [Fact]
+        public async Task TheGrammarFindingsOfAParagraphAreKeptForTheSessionAndCountedWithoutTheIgnoredOnes()
+        {
+            var session = new Session(null, new Uri("http://127.0.0.1/users/1"), "ACME", "mt", 1, false, "ws");
+            var other = new Session(null, new Uri("http://127.0.0.1/users/2"), "ACME", "mt2", 2, false, "ws");
+            var grammarErrors = new GrammarErrorSubsystem();
+            const string paragraph = "the patient was was seen today. She is well.";
+
+            grammarErrors.AddGrammarErrors(session, paragraph, await new GrammarChecker().CheckAsync(paragraph, default));
+
+            var found = grammarErrors.GetUnignoredGrammarErrors(session);
+            Assert.Equal(new[] { "the", "was was" }, found.Select(i => paragraph.Substring(i.Offset, i.Length)));
+            grammarErrors.IgnoreGrammarError(session, found[1]);
+            Assert.Equal("the", paragraph.Substring(Assert.Single(grammarErrors.GetUnignoredGrammarErrors(session)).Offset, 3));
+            Assert.Empty(grammarErrors.GetUnignoredGrammarErrors(other));
+        }
+    }
+}
