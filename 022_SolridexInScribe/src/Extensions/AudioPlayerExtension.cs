@@ -18,6 +18,8 @@ namespace Solridex.InScribe.Extensions
 
             audioPlayerSubsystemClone.CurrentAudioPlayer = audioPlayerSubsystem.CurrentAudioPlayer;
             audioPlayerSubsystemClone.CurrentWavePlayer = audioPlayerSubsystem.CurrentWavePlayer;
+            audioPlayerSubsystemClone.RewindIntervalInSeconds = audioPlayerSubsystem.RewindIntervalInSeconds;
+            audioPlayerSubsystemClone.FastForwardIntervalInSeconds = audioPlayerSubsystem.FastForwardIntervalInSeconds;
 
             return audioPlayerSubsystemClone;
         }
