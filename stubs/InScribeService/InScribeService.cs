@@ -7,10 +7,10 @@
 // ShadowSync code flow and refresh through 018's server flows, behind a small sign-in page. Checkout gives the
 // user the first pool item it does not already hold, check-in puts it back, an uploaded transcription package is
 // kept and ends its work item, a work item put back invalidated leaves the user and the pool, and a ticket gets
-// the next number. The user's settings hold whether it may view the pool. The transcriptions finished earlier are
-// searched (the prior transcriptions of a patient, author or document type) with their text and dictation, and the
-// user's own make up the transcription log. Links the proxy needs but that lead to nothing held here (QA, previews)
-// answer 404.
+// the next number. The company's support information names it. The user's settings hold whether it may view the
+// pool. The transcriptions finished earlier are searched (the prior transcriptions of a patient, author or document
+// type) with their text and dictation, and the user's own make up the transcription log. No QA feedback is held, so
+// its count is none. Links the proxy needs but that lead to nothing held here (QA, previews) answer 404.
 using System.Collections.Specialized;
 using System.Net;
 using System.Net.Http.Formatting;
@@ -154,13 +154,17 @@ public sealed class InScribeService : IDisposable,
             ("POST", ["users", var u, "checkout"]) when u == me => await CheckoutAsync(await ReadModelAsync<Checkout>(request), account),
             ("POST", ["users", var u, "packages"]) when u == me => await ReceivePackageAsync(request, account),
             ("POST", ["users", var u, "tickets"]) when u == me => await OpenTicketAsync(await ReadModelAsync<Ticket>(request), account),
+            // No QA feedback is held here, so none came since the time the program last looked.
+            ("POST", ["users", var u, "qafeedback", "counts"]) when u == me =>
+                await AtomAsync(Entry(request.RequestUri, "QAFeedback Counts", new FeedbackCounts { LastChecked = (await ReadModelAsync<FeedbackCounts>(request)).LastChecked, FeedbackCount = 0 })),
             ("POST", ["users", var u, "transcriptions", "search"]) when u == me =>
                 await FeedAsync(request, "Transcriptions", SearchTranscriptions(await ReadModelAsync<TranscriptionSearch>(request)).Select(TranscriptionEntry)),
             ("POST", ["users", var u, "transcriptions", "log"]) when u == me =>
                 await FeedAsync(request, "Transcription Log", SearchTranscriptionLog(account, await ReadModelAsync<TranscriptionReportSearch>(request)).Select(t => Entry(t.Url, t.Transcription.Id.ToString(), ReportEntry(t)))),
 
             ("GET", ["company"]) => await AtomAsync(Entry(Url("company"), data.Company.Name, data.Company,
-                Related(Url("company/passwordcomplexity"), "Password Complexity Settings"), Related(Url("clients"), "Clients"))),
+                Related(Url("company/passwordcomplexity"), "Password Complexity Settings"), Related(Url("clients"), "Clients"), Related(Url("company/support"), "Support Information"))),
+            ("GET", ["company", "support"]) => await AtomAsync(Entry(request.RequestUri, "Support Information", new CompanySupportInformation { SystemName = data.Company.Name })),
             ("GET", ["company", "passwordcomplexity"]) => await AtomAsync(PasswordRulesEntry()),
             ("GET", ["clients"]) => await FeedAsync(request, "Clients", data.Clients.Select(ClientEntry)),
             ("GET", ["clients", var c]) when FindClient(c) is { } client => await AtomAsync(ClientEntry(client)),

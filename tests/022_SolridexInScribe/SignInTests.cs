@@ -142,6 +142,23 @@ namespace Solridex.Tests.InScribe
             // ActivateSessionTimersAsync reads the pool counts of a user whose settings allow the pool.
             Assert.True((await caching.GetCompanyUserSettingsAsync(companyUser, none)).CanViewPool);
             Assert.Equal(2, (await proxy.GetCompanyUserPoolCountsAsync(companyUser.TranscriptionPoolCountsURL, session.Token, none)).Content.PoolCount);
+            // ...and at once the QA feedback given since the user last looked (a failure there ends the sign-in sequence).
+            var feedback = await proxy.PostCompanyUserQAFeedbackCountsAsync(new FeedbackCounts { LastChecked = DateTimeOffset.Now }, companyUser.QAFeedbackCountsURL, session.Token, none);
+            Assert.Equal(0, feedback.Content.FeedbackCount);
+        }
+
+        [Fact]
+        public async Task SubmitDiagnostics_ReadsTheCompanysSupportInformation_ThenFilesTheTicket()
+        {
+            var proxy = await ServiceProxyAsync();
+            var session = await StartLiveSessionAsync(proxy, await proxy.LoginAsync("SOLRIDEX", "mt1", Secure("Passw0rd!"), "WS1", Version, "127.0.0.1", null, none));
+
+            // GetSupportPhoneNumber reads the company's support information before the ticket is filed.
+            Assert.True(database.TryGetCompanyForCompanyUser(session.Identity, out var company));
+            Assert.Equal("Solridex Transcription Services", (await caching.GetCompanySupportInformationAsync(company, none)).SystemName);
+            Assert.True(database.TryGetCompanyUser(session.Identity, out var companyUser));
+            var ticket = await proxy.CreateCompanyUserTicketAsync(new Ticket { User = companyUser.Id, Message = "Diagnostics" }, companyUser.TicketsURL, session.Token, none);
+            Assert.Equal(1, ticket.Content.Number);
         }
 
         [Fact]
