@@ -846,6 +846,13 @@ public partial class MainWindow
             // seeking it leaves the job's player where it was; it hears the session close itself.
             var priorTranscriptionAudioPlayerSubsystem = AudioPlayerSubsystem.Clone(AnalyticsSubsystem);
             SessionSubsystem.AddListener(priorTranscriptionAudioPlayerSubsystem);
+            // The window's volume (its slider, Softer and Louder) is the cloned player's.
+            priorTranscriptionAudioPlayerSubsystem.Volume = (double)viewModel.DictationVolume;
+            viewModel.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(viewModel.DictationVolume))
+                    priorTranscriptionAudioPlayerSubsystem.Volume = (double)viewModel.DictationVolume;
+            };
 
             var source = new Source<PriorTranscriptionsViewModel>();
             var isSearching = source.PropertyValueOrDefault("IsSearching", i => i.IsSearching, false);
