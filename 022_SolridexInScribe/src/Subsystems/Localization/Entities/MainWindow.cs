@@ -235,6 +235,11 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
         /// The label for the preview demographics button.
         /// </summary>
         public string PreviewDemographicsButton { get; set; }
+
+        /// <summary>
+        /// The label for the patient search button.
+        /// </summary>
+        public string PatientSearchButton { get; set; }
     }
 
     /// <summary>
@@ -288,6 +293,16 @@ namespace Solridex.InScribe.Subsystems.Localization.Entities
         /// The label for the about menu item.
         /// </summary>
         public string AboutMenuItem { get; set; }
+
+        /// <summary>
+        /// The label for the personal files menu item.
+        /// </summary>
+        public string PersonalFilesMenuItem { get; set; }
+
+        /// <summary>
+        /// The label for the custom dictionaries menu item.
+        /// </summary>
+        public string CustomDictionariesMenuItem { get; set; }
     }
 
     /// <summary>
