@@ -1,10 +1,12 @@
 // Stands for the InScribe service, the transcription server that the program signs in to and works against,
 // which cannot be reached here. A loopback HTTP server on 127.0.0.1 that holds a company, its users with their
 // passwords, clients with their authors, document types, locations, document templates and patients, and work
-// items with dictation audio and draft transcriptions, read from a data folder (SampleData, see ServiceData.cs).
-// It answers with Atom entries and feeds whose links point back at itself. Sign-in checks the password (401 when
-// wrong, 403 with the password rules when expired) and hands out a session token; OAuth sign-in runs the
-// ShadowSync code flow and refresh through 018's server flows, behind a small sign-in page. Checkout gives the
+// items with dictation audio and draft transcriptions (a new dictation has none), read from a data folder
+// (SampleData, see ServiceData.cs). It answers with Atom entries and feeds whose links point back at itself. The
+// settings of a client, an author and a document type hold their preferred transcription format. A work item
+// names the client's header configuration that fits its document type, author and location. Sign-in checks the
+// password (401 when wrong, 403 with the password rules when expired) and hands out a session token; OAuth sign-in
+// runs the ShadowSync code flow and refresh through 018's server flows, behind a small sign-in page. Checkout gives the
 // user the first pool item it does not already hold, check-in puts it back, an uploaded transcription package is
 // kept and ends its work item, a work item put back invalidated leaves the user and the pool, and a ticket gets
 // the next number. The company's support information names it. The user's settings hold whether it may view the
@@ -168,8 +170,18 @@ public sealed class InScribeService : IDisposable,
             ("GET", ["company", "passwordcomplexity"]) => await AtomAsync(PasswordRulesEntry()),
             ("GET", ["clients"]) => await FeedAsync(request, "Clients", data.Clients.Select(ClientEntry)),
             ("GET", ["clients", var c]) when FindClient(c) is { } client => await AtomAsync(ClientEntry(client)),
-            ("GET", ["clients", var c, "users"]) when FindClient(c) is { } client => await FeedAsync(request, "Users", client.Authors.Select(a => Entry(a.Id, a.Name.FullName, a))),
-            ("GET", ["clients", var c, "documenttypes"]) when FindClient(c) is { } client => await FeedAsync(request, "Document Types", client.DocumentTypes.Select(d => Entry(d.Id, d.Name, d))),
+            ("GET", ["clients", var c, "users"]) when FindClient(c) is { } client =>
+                await FeedAsync(request, "Users", client.Authors.Select(a => Entry(a.Id, a.Name.FullName, a, Related(ServiceData.SettingsUrl(a.Id), "User Settings")))),
+            ("GET", ["clients", var c, "documenttypes"]) when FindClient(c) is { } client =>
+                await FeedAsync(request, "Document Types", client.DocumentTypes.Select(d => Entry(d.Id, d.Name, d, Related(ServiceData.SettingsUrl(d.Id), "Document Type Settings")))),
+            ("GET", ["clients", var c, "settings"]) when FindClient(c) is { } client => await AtomAsync(Entry(request.RequestUri, "Settings", client.Settings)),
+            ("GET", ["clients", var c, "users", _, "settings"]) when FindClient(c)?.AuthorSettings.GetValueOrDefault(request.RequestUri) is { } settings =>
+                await AtomAsync(Entry(request.RequestUri, "User Settings", settings)),
+            ("GET", ["clients", var c, "documenttypes", _, "settings"]) when FindClient(c)?.DocumentTypeSettings.GetValueOrDefault(request.RequestUri) is { } settings =>
+                await AtomAsync(Entry(request.RequestUri, "Document Type Settings", settings)),
+            // A header configuration is held as a file in its model's XML, which is the entry's content as it stands.
+            ("GET", ["clients", var c, "headerconfigurations", _]) when FindClient(c)?.HeaderConfigurations.SingleOrDefault(h => h.Url == request.RequestUri) is { } header =>
+                await AtomAsync(new Entry { Id = header.Url, Title = "Header Configuration", Content = new XmlStringContent(System.IO.File.ReadAllText(header.File)), Links = { new Link(header.Url, "alternate") } }),
             ("GET", ["clients", var c, "locations"]) when FindClient(c) is { } client => await FeedAsync(request, "Locations", client.Locations.Select(l => Entry(l.Id, l.Name, l))),
             ("POST", ["clients", var c, "patients", "search"]) when FindClient(c) is { } client =>
                 await FeedAsync(request, "Patients", SearchPatients(client, await ReadModelAsync<Patient>(request)).Select(p => Entry(p.Id, p.Name.FullName, p))),
@@ -186,7 +198,7 @@ public sealed class InScribeService : IDisposable,
             ("DELETE", ["workitems", var w]) when HeldJob(w, account) is { } job => CheckIn(new List<Job> { job }),
             ("PUT", ["workitems", var w]) when HeldJob(w, account) is { } job => Update(job, await ReadModelAsync<WorkItem>(request)),
             ("GET", ["workitems", var w, "dictation"]) when HeldJob(w, account) is { } job => File(job.DictationFile),
-            ("GET", ["workitems", var w, "transcription"]) when HeldJob(w, account) is { } job => File(job.TranscriptionFile),
+            ("GET", ["workitems", var w, "transcription"]) when HeldJob(w, account) is { TranscriptionFile: not null } job => File(job.TranscriptionFile),
             _ => new HttpResponseMessage(HttpStatusCode.NotFound),
         };
     }
@@ -517,17 +529,24 @@ public sealed class InScribeService : IDisposable,
     {
         Link Link(string path, string title) => Related(new Uri($"{client.Url}/{path}"), title);
         return Entry(client.Url, client.Client.Name, client.Client, new Link(client.Url, "alternate"),
-            Link("users", "Users"), Link("documenttypes", "Document Types"), Link("locations", "Locations"),
+            Link("users", "Users"), Link("documenttypes", "Document Types"), Link("locations", "Locations"), Link("settings", "Settings"),
             Link("patients/search", "Patients Search"), Link("templates/search", "Document Template Info Search"));
     }
 
     /// <summary>
     /// The work item's own URL is both its id and its edit-media link, so the program can check it
-    /// in, or check that it is still held, through either.
+    /// in, or check that it is still held, through either. The header configuration it names is
+    /// linked too.
     /// </summary>
-    private static Entry WorkItemEntry(Job job) => Entry(job.Url, job.Id.ToString(), job.Item,
-        new Link(job.Url, "edit-media"), Related(new Uri($"{job.Url}/dictation"), "Dictation"),
-        Related(new Uri($"{job.Url}/transcription"), "Transcription"), Related(job.Client.Url, "Client"));
+    private static Entry WorkItemEntry(Job job)
+    {
+        var entry = Entry(job.Url, job.Id.ToString(), job.Item,
+            new Link(job.Url, "edit-media"), Related(new Uri($"{job.Url}/dictation"), "Dictation"),
+            Related(new Uri($"{job.Url}/transcription"), "Transcription"), Related(job.Client.Url, "Client"));
+        if (job.Item.HeaderConfiguration != null)
+            entry.Links.Add(Related(job.Item.HeaderConfiguration, "Header Configuration"));
+        return entry;
+    }
 
     /// <summary>
     /// A transcription with the links to its text and its dictation.

@@ -28,6 +28,24 @@ internal sealed class ClientRecord
     public List<Location> Locations;
     public List<TemplateRecord> Templates;
     public List<Patient> Patients;
+    public ClientSettings Settings;
+    // The settings of each author and document type, under the settings URL of each (SettingsUrl).
+    public Dictionary<Uri, ClientUserSettings> AuthorSettings;
+    public Dictionary<Uri, DocumentTypeSettings> DocumentTypeSettings;
+    public List<HeaderConfigurationRecord> HeaderConfigurations;
+}
+
+/// <summary>
+/// A header configuration (a file in the header configuration model's XML) for the document type,
+/// author and location it names, each one for any when it names none.
+/// </summary>
+internal sealed class HeaderConfigurationRecord
+{
+    public Uri Url;
+    public Uri DocumentType;
+    public Uri Author;
+    public Uri Location;
+    public string File;
 }
 
 internal sealed class TemplateRecord
@@ -47,6 +65,7 @@ internal sealed class Job
     public ClientRecord Client;
     public WorkItem Item;
     public string DictationFile;
+    // None for a new dictation, which has no draft yet.
     public string TranscriptionFile;
     public Account CheckedOutBy;
     public TranscriptionPackage Package;
@@ -91,11 +110,14 @@ internal sealed class ServiceData
     public List<TranscriptionRecord> Transcriptions;
     public List<ProgramRecord> Programs;
 
+    public static Uri SettingsUrl(Uri id) => new($"{id}/settings");
+
     public static ServiceData Load(string folder, Uri endpoint)
     {
         var root = XDocument.Load(Path.Combine(folder, "InScribeService.xml")).Root!;
         var company = root.Element("Company")!;
         Uri Url(string path) => new(endpoint, path);
+        Uri Format(XElement e) => (string)e.Attribute("PreferredTranscriptionFormat") is { } format ? new Uri(format) : null;
         NameConstruct Name(XElement e) => new() { First = (string)e.Attribute("First"), Last = (string)e.Attribute("Last"), FullName = $"{(string)e.Attribute("First")} {(string)e.Attribute("Last")}" };
 
         var clients = company.Elements("Client").Select(c =>
@@ -117,6 +139,15 @@ internal sealed class ServiceData
                     Info = new DocumentTemplateInfo { Description = (string)t.Attribute("Description"), Client = url, DocumentType = Of("documenttypes", t.Attribute("DocumentType")), User = Of("users", t.Attribute("Author")), Location = Of("locations", t.Attribute("Location")) },
                 }).ToList(),
                 Patients = c.Elements("Patient").Select(p => new Patient { Id = Of("patients", p.Attribute("Id")), Code = (string)p.Attribute("Code"), Name = Name(p), Birthdate = (DateTimeOffset?)p.Attribute("Birthdate"), Gender = (string)p.Attribute("Gender") }).ToList(),
+                Settings = new ClientSettings { PreferredTranscriptionFormat = Format(c) },
+                AuthorSettings = c.Elements("Author").ToDictionary(a => SettingsUrl(Of("users", a.Attribute("Id"))), a => new ClientUserSettings { PreferredTranscriptionFormat = Format(a) }),
+                DocumentTypeSettings = c.Elements("DocumentType").ToDictionary(d => SettingsUrl(Of("documenttypes", d.Attribute("Id"))), d => new DocumentTypeSettings { PreferredTranscriptionFormat = Format(d) }),
+                HeaderConfigurations = c.Elements("HeaderConfiguration").Select(h => new HeaderConfigurationRecord
+                {
+                    Url = Of("headerconfigurations", h.Attribute("Id")),
+                    File = Path.Combine(folder, (string)h.Attribute("File")),
+                    DocumentType = Of("documenttypes", h.Attribute("DocumentType")), Author = Of("users", h.Attribute("Author")), Location = Of("locations", h.Attribute("Location")),
+                }).ToList(),
             };
         }).ToList();
 
@@ -144,13 +175,14 @@ internal sealed class ServiceData
             {
                 var client = clients.Single(c => c.Client.ClientId == (int)w.Attribute("Client"));
                 Uri Of(string kind, string attribute) => new($"{client.Url}/{kind}/{(int)w.Attribute(attribute)}");
-                return new Job
+                static bool Fits(Uri held, Uri asked) => held == null || held == asked;
+                var job = new Job
                 {
                     Id = (int)w.Attribute("Id"),
                     Url = Url($"workitems/{(int)w.Attribute("Id")}"),
                     Client = client,
                     DictationFile = Path.Combine(folder, (string)w.Attribute("Dictation")),
-                    TranscriptionFile = Path.Combine(folder, (string)w.Attribute("Transcription")),
+                    TranscriptionFile = (string)w.Attribute("Transcription") is { } transcription ? Path.Combine(folder, transcription) : null,
                     Item = new WorkItem
                     {
                         TranscriptionID = (int)w.Attribute("Id"),
@@ -163,6 +195,10 @@ internal sealed class ServiceData
                         DateDictated = DateTimeOffset.Parse((string)w.Attribute("DateDictated"), CultureInfo.InvariantCulture),
                     },
                 };
+                // The work item names the first of its client's header configurations that fits it.
+                job.Item.HeaderConfiguration = client.HeaderConfigurations.FirstOrDefault(h =>
+                    Fits(h.DocumentType, job.Item.DocumentType) && Fits(h.Author, job.Item.Author) && Fits(h.Location, job.Item.Location))?.Url;
+                return job;
             }).ToList(),
             Transcriptions = root.Elements("Transcription").Select(t =>
             {

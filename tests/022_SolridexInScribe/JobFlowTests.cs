@@ -7,7 +7,10 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Solridex.GrammarCheck;
+using Solridex.InScribe.Logic;
 using Solridex.InScribe.ServiceProxy;
+using Solridex.InScribe.Subsystems.Analytics;
+using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.GrammarError;
@@ -23,14 +26,20 @@ namespace Solridex.Tests.InScribe
 {
     /// <summary>
     /// The job flow through the subsystems as MainWindow calls them: downloads from the service
-    /// stand-in (started on a free 127.0.0.1 port) into the job list and storage, and the grammar
-    /// findings kept for a session.
+    /// stand-in (started on a free 127.0.0.1 port) into the job list and storage, the opening of a
+    /// downloaded job, and the grammar findings kept for a session.
     /// </summary>
     public sealed class JobFlowTests : IDisposable
     {
+        private static readonly string SampleData = Path.Combine(AppContext.BaseDirectory, "SampleData");
         private readonly string folder = Directory.CreateTempSubdirectory("inscribe-jobflow-").FullName;
-        private readonly InScribeService service = new(Path.Combine(AppContext.BaseDirectory, "SampleData"));
+        private readonly InScribeService service = new(SampleData);
         private readonly InScribeServiceProxy proxy;
+        private readonly DatabaseSubsystem database = new DatabaseSubsystem();
+        private readonly StorageSubsystem storage = new StorageSubsystem();
+        private readonly CachingSubsystem caching = new CachingSubsystem();
+        private readonly TransferSubsystem transfer = new TransferSubsystem();
+        private Session session;
 
         public JobFlowTests() => proxy = new InScribeServiceProxy(service.Endpoint);
 
@@ -65,28 +74,38 @@ namespace Solridex.Tests.InScribe
             public void DownloadProgressUpdate(Job job, int transferredBytes, int totalBytes) { }
         }
 
-        [Fact]
-        public async Task JobsDownloadedFromTheServiceReachTheJobListAndStorageWithTheirDictation()
+        /// <summary>
+        /// mt1 signs in and its session starts, as App joins the subsystems; the transfer subsystem
+        /// downloads into a job flow that stops at the given limit.
+        /// </summary>
+        private async Task<JobFlow> SignInAsync(int limit)
         {
             var token = await proxy.LoginAsync("SOLRIDEX", "mt1", new NetworkCredential(string.Empty, "Passw0rd!").SecurePassword, "WS1", "6.1.0", "127.0.0.1", new WorkstationParameters(), default);
-            var session = new Session(token, token.UserURL, "SOLRIDEX", "mt1", 1, false, "WS1");
-            var database = new DatabaseSubsystem();
+            session = new Session(token, token.UserURL, "SOLRIDEX", "mt1", 1, false, "WS1");
             await database.InitializeAsync(folder, "Database.enc", session);
             database.Update(await proxy.GetCompanyUserAsync(token.UserURL, token, default));
             var connectionSettings = new ConnectionSettingsSubsystem();
             connectionSettings.SetProxy(proxy);
             var sessions = new SessionSubsystem();
-            var storage = new StorageSubsystem();
+            var analytics = new AnalyticsSubsystem();
+            await analytics.InitializeAsync("test");
+            caching.Initialize(connectionSettings, sessions, database, analytics);
             storage.Initialize(folder);
-            var transfer = new TransferSubsystem();
             // The program initializes it on the window's thread; a plain context stands in for that one.
             var testContext = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             transfer.Initialize(connectionSettings, sessions, database, storage);
             SynchronizationContext.SetSynchronizationContext(testContext);
-            var flow = new JobFlow { Storage = storage, Session = session, Limit = 1 };
+            var flow = new JobFlow { Storage = storage, Session = session, Limit = limit };
             transfer.AddListener(flow);
             Assert.True(await sessions.SetSessionAsync(session));
+            return flow;
+        }
+
+        [Fact]
+        public async Task JobsDownloadedFromTheServiceReachTheJobListAndStorageWithTheirDictation()
+        {
+            var flow = await SignInAsync(1);
 
             await transfer.DownloadMoreJobsAsync(false, default);
 
@@ -96,16 +115,55 @@ namespace Solridex.Tests.InScribe
             Assert.Equal(job.LocalId, stored.LocalId);
             var dictation = new MemoryStream();
             await stored.SaveDictationAsync(dictation);
-            Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "SampleData", "5001.wav")), dictation.ToArray());
+            Assert.Equal(File.ReadAllBytes(Path.Combine(SampleData, "5001.wav")), dictation.ToArray());
             var document = new MemoryStream();
             await stored.SaveDocumentAsync(document);
-            Assert.Equal(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "SampleData", "5001.html")), Encoding.UTF8.GetString(document.ToArray()));
+            Assert.Equal(File.ReadAllText(Path.Combine(SampleData, "5001.html")), Encoding.UTF8.GetString(document.ToArray()));
 
             flow.Limit = 5;
             await transfer.DownloadMoreJobsAsync(false, default);
 
             Assert.Equal(2, flow.Jobs.GetLoadedJobs().Length);
             Assert.Equal(2, (await storage.GetActiveJobsForUserAsync(session)).Count());
+        }
+
+        /// <summary>
+        /// MainWindow's open path (ActivatingJobAsync, then ActivatedJobAsync) for a downloaded new
+        /// dictation, which comes without a draft and so without a content type.
+        /// </summary>
+        [Fact]
+        public async Task ADownloadedDictationOpensWithItsClientsSettingsAndHeaderConfiguration_AndItsDictationLoads()
+        {
+            var flow = await SignInAsync(5);
+            await transfer.DownloadMoreJobsAsync(false, default);
+            var job = flow.Jobs.GetLoadedJobs().Single(i => i.TranscriptionID == 5002);
+            Assert.Null(job.TranscriptionContentType);
+
+            // GetClientUserPreferredContentTypeAsync: the client and its settings, then (once its
+            // authors and document types are loaded) the author's and the document type's.
+            var client = await caching.GetClientAsync(job.Client, job.ClientURL, default);
+            Assert.Equal(ContentTypes.HTMLUri, (await caching.GetClientSettingsAsync(client, default)).PreferredTranscriptionFormat);
+            await Task.WhenAll(caching.GetClientUsersAsync(client, default), caching.GetClientDocumentTypesAsync(client, default));
+            Assert.True(database.TryGetClientUser(job.Author, out var author));
+            Assert.NotNull(await caching.GetClientUserSettingsAsync(author, default));
+            Assert.True(database.TryGetClientDocumentType(job.DocumentType, out var documentType));
+            Assert.NotNull(await caching.GetClientDocumentTypeSettingsAsync(documentType, default));
+
+            // GetClientUserDocumentTemplateAsync: a dictation without a draft starts from its template.
+            var info = new DocumentTemplateInfo { Client = job.Client, User = job.Author, DocumentType = job.DocumentType, Location = job.Location, ContentType = ContentTypes.HTMLUri };
+            var template = DocumentTemplateSelector.FindMatch(database.Update(await proxy.PostClientDocumentTemplateSearchAsync(info, client.DocumentTemplateInfoSearchURL, session.Token, default)), job.DocumentType, job.Author, job.Location);
+            Assert.Equal(File.ReadAllText(Path.Combine(SampleData, "progress-note-template.html")), (await proxy.GetDocumentTemplateContentAsync(template.EditMediaURL, session.Token, default)).ContentString);
+
+            // The header configuration the work item names is the one taken.
+            var header = await caching.GetHeaderConfigurationContainerAsync(job.HeaderConfiguration, job.HeaderConfigurationURL, default);
+            Assert.Equal((job.HeaderConfiguration, job.HeaderConfigurationURL), (header.Id, header.ConfigurationURL));
+            Assert.Equal(new[] { "Id", "LastName", "FirstName", "Birthdate", "Author", "DocumentType", "Location" }, header.Model.Demographics.Controls.Select(i => i.Field.Attribute));
+
+            // ActivatedJobAsync hands the job's dictation to the player.
+            var dictation = new MemoryStream();
+            await job.SaveDictationAsync(dictation);
+            Assert.Equal(File.ReadAllBytes(Path.Combine(SampleData, "5002.wav")), dictation.ToArray());
+            Assert.Equal("audio/x-wav", job.DictationMediaType);
         }
 
         [Fact]
