@@ -87,19 +87,29 @@ namespace Solridex.InScribe
         /// </summary>
         internal static readonly string DataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Solridex", "InScribe 6");
 
+        /// <summary>
+        /// The program's start. Started by the browser with the web sign-in's callback address, it
+        /// hands the address to the instance that waits for it and ends before App makes a
+        /// subsystem: each opens the trace log, which the waiting instance holds open.
+        /// </summary>
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            if (SettingsSubsystem.GetAddress(nameof(SettingsSubsystem.OAuthRedirectAddress)) is Uri redirectAddress && args.Length == 1
+                && Uri.TryCreate(args[0], UriKind.Absolute, out var callbackAddress)
+                && string.Equals(callbackAddress.GetLeftPart(UriPartial.Path), redirectAddress.GetLeftPart(UriPartial.Path), StringComparison.OrdinalIgnoreCase))
+            {
+                HandOnSignInCallbackAsync(callbackAddress).GetAwaiter().GetResult();
+                return;
+            }
+            var app = new App();
+            app.InitializeComponent();
+            app.Run();
+        }
+
         protected override async void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
-            // Started by the browser with the web sign-in's callback address: the instance that
-            // waits for it is handed the address, and this one ends.
-            if (SettingsSubsystem.OAuthRedirectAddress is Uri redirectAddress && e.Args.Length == 1
-                && Uri.TryCreate(e.Args[0], UriKind.Absolute, out var callbackAddress)
-                && string.Equals(callbackAddress.GetLeftPart(UriPartial.Path), redirectAddress.GetLeftPart(UriPartial.Path), StringComparison.OrdinalIgnoreCase))
-            {
-                await HandOnSignInCallbackAsync(callbackAddress);
-                Shutdown();
-                return;
-            }
             RegisterSignInCallbackScheme();
             await InitializeSubsystemsAsync();
             MainWindow = new MainWindow(this);
@@ -124,7 +134,8 @@ namespace Solridex.InScribe
             }
             catch (Exception ex)
             {
-                InScribeLoggerFactory.GetLogger(typeof(App).FullName).TraceEvent(TraceEventType.Error, 0, "No sign-in took the callback: {0}", ex);
+                // Not to the trace log, which the waiting instance holds open.
+                Trace.TraceError("No sign-in took the callback: {0}", ex);
             }
         }
 

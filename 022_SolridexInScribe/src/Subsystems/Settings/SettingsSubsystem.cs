@@ -22,7 +22,7 @@ namespace Solridex.InScribe.Subsystems.Settings
 
         private readonly HashSet<ISettingsSubsystemSink> observers = new HashSet<ISettingsSubsystemSink>();
         private readonly TraceSource traceSource;
-        private IConfiguration configuration;
+        private static IConfiguration configuration;
         private string settingsFilePath;
         private Entities.Settings settings = new Entities.Settings();
 
@@ -121,8 +121,9 @@ namespace Solridex.InScribe.Subsystems.Settings
 
         /// <summary>
         /// The stored user, created with the User defaults when the file had none. The nested
-        /// settings the main window reads without a null check (layout, panels, shortcuts,
-        /// function keys, playback) get their defaults as well.
+        /// settings the program reads without a null check (layout, panels, shortcuts, function
+        /// keys, playback, prompts, spellcheck, auto-text, problem list, search, associates, MT
+        /// notes and the search and template windows' placement) get their defaults as well.
         /// </summary>
         public User GetInScribeUserSettingsWithDefaults()
         {
@@ -132,6 +133,16 @@ namespace Solridex.InScribe.Subsystems.Settings
             user.ShortcutSettings ??= new ShortcutSettings();
             user.FunctionKeyAssignments ??= new FunctionKeyAssignments();
             user.PlaybackSettings ??= new PlaybackSettings();
+            user.PromptSettings ??= new PromptSettings();
+            user.SpellcheckSettings ??= new SpellcheckSettings();
+            user.AutoTextSettings ??= new AutoTextSettings();
+            user.ProblemListSettings ??= new ProblemListSettings();
+            user.SearchSettings ??= new SearchSettings();
+            user.AssociateSettings ??= new AssociateSettings();
+            user.MTNotesSettings ??= new List<MTNoteSettings>();
+            user.AssociateSearchSettings ??= new AssociateSearchSettings();
+            user.ArtifactSearchSettings ??= new ArtifactSearchSettings();
+            user.DicationTemplateSettings ??= new DictationTemplateSettings();
             return user;
         }
 
@@ -216,19 +227,20 @@ namespace Solridex.InScribe.Subsystems.Settings
 
         public Uri GetQAFeedbackAddress() => GetAddress("QAFeedbackAddress");
 
-        private Uri GetAddress(string name)
+        /// <summary>Read without an instance too: App.Main reads the sign-in redirect before any subsystem is made.</summary>
+        internal static Uri GetAddress(string name)
         {
             var value = GetSetting(name);
             return string.IsNullOrWhiteSpace(value) ? null : new Uri(value);
         }
 
-        private string GetSetting(string name)
+        private static string GetSetting(string name)
         {
-            this.configuration ??= new ConfigurationBuilder()
+            configuration ??= new ConfigurationBuilder()
                 .SetBasePath(AppContext.BaseDirectory)
                 .AddJsonFile("appsettings.json", optional: true)
                 .Build();
-            return this.configuration.GetSection("InScribe")[name];
+            return configuration.GetSection("InScribe")[name];
         }
     }
 }

@@ -1289,7 +1289,8 @@ public partial class MainWindow
         if (lessons == null)
             return null;
         var lessonFiles = lessons.Select(i => i.FilePath).ToList();
-        var pickedLessons = programs.SelectMany(i => i.Lessons ?? Enumerable.Empty<TrainingProxy.Entities.Lesson>())
+        // Read again: the wizard's Refresh may have loaded programs installed while it was open.
+        var pickedLessons = trainingProxy.GetPrograms().SelectMany(i => i.Lessons ?? Enumerable.Empty<TrainingProxy.Entities.Lesson>())
             .Where(i => lessonFiles.Contains(i.FilePath))
             .ToList();
         var lessonIds = pickedLessons.Select(i => i.Id).ToList();

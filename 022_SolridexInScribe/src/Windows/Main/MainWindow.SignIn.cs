@@ -184,14 +184,15 @@ namespace Solridex.InScribe.Windows.Main
                     return null;
                 }
                 companyUser = await proxy.GetCompanyUserAsync(token.UserURL, token, cancellationToken);
-                await OfferPasswordChangeAsync(proxy, token, companyUser, viewModel, owner, cancellationToken);
 
-                // A web sign-in names the user and company on the service's page, not in the window.
+                // A web sign-in names the user and company on the service's page, not in the window;
+                // the password change offered below shows them.
                 viewModel.UserName = companyUser.Content.UserName ?? viewModel.UserName;
                 if (webLoginPage != null)
                 {
                     viewModel.CompanyCode = (await proxy.GetCompanyAsync(companyUser.CompanyURL, token, cancellationToken)).Content.Code;
                 }
+                await OfferPasswordChangeAsync(proxy, token, companyUser, viewModel, owner, cancellationToken);
                 session = new Session(token, companyUser.Id, viewModel.CompanyCode, viewModel.UserName, companyUser.Content.UserId.GetValueOrDefault(), false, server.Name);
             }
 

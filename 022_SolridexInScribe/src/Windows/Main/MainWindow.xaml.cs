@@ -398,6 +398,10 @@ namespace Solridex.InScribe.Windows.Main
             traceSource.TraceEvent(TraceEventType.Start, 0, "AskForTrainingLessonsAsync");
             try
             {
+                trainingWizardViewModel.RefreshCommand = new ActionCommand(async _ => await OnRefreshTrainingProgramsAsync(trainingWizardViewModel, TrainingWizardPage.Program));
+                trainingWizardViewModel.InstallCommand = new ActionCommand(_ => OnInstallTrainingPrograms(trainingWizardViewModel, TrainingWizardPage.Program));
+                trainingWizardViewModel.SelectAllLessonsCommand = new ActionCommand(_ => { if (trainingWizardViewModel.SelectedTrainingProgram is { } program) SetOrUnsetAllLessons(program, true); });
+                trainingWizardViewModel.ClearAllLessonsCommand = new ActionCommand(_ => { if (trainingWizardViewModel.SelectedTrainingProgram is { } program) SetOrUnsetAllLessons(program, false); });
                 await new TrainingWizardWindow()
                 {
                     Owner = this,

@@ -6,8 +6,9 @@ using Solridex.InScribe.ViewModels;
 namespace Solridex.InScribe.Windows.Training;
 
 /// <summary>
-/// Picks a training program and ticks its lessons; Start marks the view model done and the caller
-/// takes the ticked lessons of SelectedTrainingProgram.
+/// Picks a training program (Refresh lists those installed since, Install opens where they come
+/// from) and ticks its lessons; Start marks the view model done and the caller takes the ticked
+/// lessons of SelectedTrainingProgram.
 /// </summary>
 public class TrainingWizardWindow : Window
 {
@@ -27,7 +28,9 @@ public class TrainingWizardWindow : Window
 
         DialogLayout.Fill(this, "Training",
             DialogLayout.Labeled("Program", programs),
+            DialogLayout.Row(DialogLayout.CommandButton("Refresh", nameof(TrainingWizardViewModel.RefreshCommand)), DialogLayout.CommandButton("Install", nameof(TrainingWizardViewModel.InstallCommand))),
             DialogLayout.Labeled("Lessons", lessons),
+            DialogLayout.Row(DialogLayout.CommandButton("Select All", nameof(TrainingWizardViewModel.SelectAllLessonsCommand)), DialogLayout.CommandButton("Clear All", nameof(TrainingWizardViewModel.ClearAllLessonsCommand))),
             DialogLayout.BoundText(nameof(TrainingWizardViewModel.StatusMessage)),
             DialogLayout.Buttons(
                 DialogLayout.Button("Start", (s, e) => TrainingWizardViewModel.IsDone = true, isDefault: true),

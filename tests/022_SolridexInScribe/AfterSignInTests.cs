@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Solridex.InScribe;
+using Solridex.InScribe.Subsystems.ConnectionSettings;
+using Solridex.InScribe.Subsystems.Job;
+using Solridex.InScribe.Subsystems.Session;
+using Solridex.InScribe.Subsystems.Storage;
+using Solridex.InScribe.Subsystems.Training;
+using Solridex.InScribe.TrainingProxy;
+using Solridex.InScribe.ServiceProxy.Data;
+using Xunit;
+
+namespace Solridex.Tests.InScribe
+{
+    /// <summary>
+    /// What follows a training sign-in: the sample training program (stubs/TrainingProgram) becoming
+    /// jobs. (The user's settings defaults are not tested here: User holds WPF colours, so nothing
+    /// that loads it runs without WPF.)
+    /// </summary>
+    public sealed class AfterSignInTests : IDisposable
+    {
+        private readonly string folder = Directory.CreateTempSubdirectory("inscribe-aftersignin-").FullName;
+
+        public void Dispose() => Directory.Delete(folder, true);
+
+        [Fact]
+        public async Task SampleTrainingProgram_CopiedAfterSignIn_IsListedOnRefresh_AndItsLessonsBecomeJobs()
+        {
+            var trainingFolder = Directory.CreateDirectory(Path.Combine(folder, "Training")).FullName;
+            var connectionSettings = new ConnectionSettingsSubsystem();
+            var sessions = new SessionSubsystem();
+            var training = new TrainingSubsystem();
+            training.Initialize(trainingFolder, sessions, connectionSettings);
+            connectionSettings.SetProxy(new TrainingProxy());
+            var identity = TrainingModelUriFactory.GetCompanyUserId();
+            using var session = new Session(new SolridexSessionToken(identity, "t"), identity, "TRAIN", "trainee", 0, true, "InScribe");
+            Assert.True(await sessions.SetSessionAsync(session));
+            Assert.Empty(training.GetProxy().GetPrograms());
+
+            // The user copies the sample into the Training folder; the wizard's Refresh lists it.
+            var sample = Directory.CreateDirectory(Path.Combine(trainingFolder, "Sample")).FullName;
+            foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "TrainingProgram")))
+                File.Copy(file, Path.Combine(sample, Path.GetFileName(file)));
+            await training.RefreshProgramsAsync();
+            var programViewModel = ViewModelFactory.CreateTrainingProgramViewModel(Assert.Single(training.GetProxy().GetPrograms()));
+
+            // Select All ticks every lesson; Start makes each ticked lesson a job (SelectTrainingLessonsAsync).
+            foreach (var lesson in programViewModel.TrainingLessons)
+                lesson.IsSelected = true;
+            var picked = programViewModel.TrainingLessons.Where(i => i.IsSelected).Select(i => i.FilePath).ToList();
+            var program = Assert.Single(training.GetProxy().GetPrograms());
+            var storage = new StorageSubsystem();
+            var jobs = new JobSubsystem();
+            foreach (var lesson in program.Lessons.Where(i => picked.Contains(i.FilePath)))
+                await jobs.AddJobAsync(await storage.GetTrainingJobForUserAsync(lesson), CancellationToken.None);
+
+            var loaded = jobs.GetLoadedJobs().ToList();
+            Assert.Equal(program.Lessons.Select(i => i.Id), loaded.Select(i => i.TrainingLesson));
+            Assert.Equal(2, loaded.Count);
+            Assert.All(loaded, job =>
+            {
+                // The job list finds the lesson through the job's program.
+                Assert.True(training.GetProxy().TryGetProgram(job.TrainingProgram, out _));
+                Assert.True(job.HasDictation);
+                Assert.Equal("audio/x-wav", job.DictationMediaType);
+                Assert.StartsWith("<p><b>", job.Transcription);
+            });
+        }
+    }
+}
