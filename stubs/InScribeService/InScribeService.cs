@@ -1,18 +1,21 @@
-// Stands for the InScribe service, the transcription server that the program signs in to and works against,
-// which cannot be reached here. A loopback HTTP server on 127.0.0.1 that holds a company, its users with their
-// passwords, clients with their authors, document types, locations, document templates and patients, and work
-// items with dictation audio and draft transcriptions (a new dictation has none), read from a data folder
-// (SampleData, see ServiceData.cs). It answers with Atom entries and feeds whose links point back at itself. The
-// settings of a client, an author and a document type hold their preferred transcription format. A work item
-// names the client's header configuration that fits its document type, author and location. Sign-in checks the
-// password (401 when wrong, 403 with the password rules when expired) and hands out a session token; OAuth sign-in
-// runs the ShadowSync code flow and refresh through 018's server flows, behind a small sign-in page. Checkout gives the
-// user the first pool item it does not already hold, check-in puts it back, an uploaded transcription package is
-// kept and ends its work item, a work item put back invalidated leaves the user and the pool, and a ticket gets
-// the next number. The company's support information names it. The user's settings hold whether it may view the
-// pool. The transcriptions finished earlier are searched (the prior transcriptions of a patient, author or document
-// type) with their text and dictation, and the user's own make up the transcription log. No QA feedback is held, so
-// its count is none. Links the proxy needs but that lead to nothing held here (QA, previews) answer 404.
+// Stands for the InScribe service, the transcription server that the program signs in to and works against, which
+// cannot be reached here. A loopback HTTP server on 127.0.0.1 that holds a company, its users with their passwords,
+// clients with their authors, document types, locations, document templates and patients, and work items with
+// dictation audio and draft transcriptions (a new dictation has none), read from a data folder (SampleData, see
+// ServiceData.cs). It answers with Atom entries and feeds whose links point back at itself. The settings of a
+// client, an author and a document type hold their preferred transcription format. A client links the company's
+// relationship with it (QA levels, whether work may be kept locally, associates, correction). A work item names the
+// client's header configuration that fits its document type, author and location, and carries the settings of its
+// pool (QA choices, delivery, prior transcriptions, invalidation, correction). Sign-in checks the password (401 when
+// wrong, 403 with the password rules when expired) and hands out a session token; OAuth sign-in runs the ShadowSync
+// code flow and refresh through 018's server flows, behind a small sign-in page. Checkout gives the user the first
+// pool item it does not already hold, check-in puts it back, an uploaded transcription package is kept and ends its
+// work item, a work item put back invalidated leaves the user and the pool, and a ticket gets the next number. The
+// company's support information names it. The user's settings hold its permissions (the pool, patients, new and
+// prior transcriptions, associates, printing), its QA level and its work item limits. The transcriptions finished
+// earlier are searched (the prior transcriptions of a patient, author or document type) with their text and
+// dictation, and the user's own make up the transcription log. No QA feedback is held, so its count is none. Links
+// the proxy needs but that lead to nothing held here (QA, previews) answer 404.
 using System.Collections.Specialized;
 using System.Net;
 using System.Net.Http.Formatting;
@@ -175,6 +178,8 @@ public sealed class InScribeService : IDisposable,
             ("GET", ["clients", var c, "documenttypes"]) when FindClient(c) is { } client =>
                 await FeedAsync(request, "Document Types", client.DocumentTypes.Select(d => Entry(d.Id, d.Name, d, Related(ServiceData.SettingsUrl(d.Id), "Document Type Settings")))),
             ("GET", ["clients", var c, "settings"]) when FindClient(c) is { } client => await AtomAsync(Entry(request.RequestUri, "Settings", client.Settings)),
+            ("GET", ["clients", var c, "relationship"]) when FindClient(c)?.Relationship is { } relationship =>
+                await AtomAsync(Entry(request.RequestUri, "Company Client Relationship", relationship)),
             ("GET", ["clients", var c, "users", _, "settings"]) when FindClient(c)?.AuthorSettings.GetValueOrDefault(request.RequestUri) is { } settings =>
                 await AtomAsync(Entry(request.RequestUri, "User Settings", settings)),
             ("GET", ["clients", var c, "documenttypes", _, "settings"]) when FindClient(c)?.DocumentTypeSettings.GetValueOrDefault(request.RequestUri) is { } settings =>
@@ -528,9 +533,12 @@ public sealed class InScribeService : IDisposable,
     private static Entry ClientEntry(ClientRecord client)
     {
         Link Link(string path, string title) => Related(new Uri($"{client.Url}/{path}"), title);
-        return Entry(client.Url, client.Client.Name, client.Client, new Link(client.Url, "alternate"),
+        var entry = Entry(client.Url, client.Client.Name, client.Client, new Link(client.Url, "alternate"),
             Link("users", "Users"), Link("documenttypes", "Document Types"), Link("locations", "Locations"), Link("settings", "Settings"),
             Link("patients/search", "Patients Search"), Link("templates/search", "Document Template Info Search"));
+        if (client.Relationship != null)
+            entry.Links.Add(Link("relationship", "Company Client Relationship"));
+        return entry;
     }
 
     /// <summary>

@@ -33,6 +33,8 @@ internal sealed class ClientRecord
     public Dictionary<Uri, ClientUserSettings> AuthorSettings;
     public Dictionary<Uri, DocumentTypeSettings> DocumentTypeSettings;
     public List<HeaderConfigurationRecord> HeaderConfigurations;
+    // The company's relationship with the client, or none.
+    public CompanyClientRelationship Relationship;
 }
 
 /// <summary>
@@ -112,6 +114,23 @@ internal sealed class ServiceData
 
     public static Uri SettingsUrl(Uri id) => new($"{id}/settings");
 
+    /// <summary>
+    /// A model whose properties take the element's attributes of their names; none without the element.
+    /// </summary>
+    private static T Model<T>(XElement element) where T : class, new()
+    {
+        if (element == null)
+            return null;
+        var model = new T();
+        foreach (var attribute in element.Attributes())
+        {
+            var property = typeof(T).GetProperty(attribute.Name.LocalName)!;
+            var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+            property.SetValue(model, type == typeof(Uri) ? new Uri(attribute.Value) : Convert.ChangeType(attribute.Value, type, CultureInfo.InvariantCulture));
+        }
+        return model;
+    }
+
     public static ServiceData Load(string folder, Uri endpoint)
     {
         var root = XDocument.Load(Path.Combine(folder, "InScribeService.xml")).Root!;
@@ -148,6 +167,7 @@ internal sealed class ServiceData
                     File = Path.Combine(folder, (string)h.Attribute("File")),
                     DocumentType = Of("documenttypes", h.Attribute("DocumentType")), Author = Of("users", h.Attribute("Author")), Location = Of("locations", h.Attribute("Location")),
                 }).ToList(),
+                Relationship = Model<CompanyClientRelationship>(c.Element("CompanyClientRelationship")),
             };
         }).ToList();
 
@@ -159,7 +179,7 @@ internal sealed class ServiceData
             Password = (string)u.Attribute("Password"),
             Name = Name(u),
             PasswordExpires = DateTimeOffset.Parse((string)u.Attribute("PasswordExpires"), CultureInfo.InvariantCulture),
-            Settings = new CompanyUserSettings { CanViewPool = (bool?)u.Attribute("CanViewPool") },
+            Settings = Model<CompanyUserSettings>(u.Element("Settings")) ?? new CompanyUserSettings(),
         }).ToList();
 
         return new ServiceData
@@ -193,6 +213,7 @@ internal sealed class ServiceData
                         Patient = client.Patients.Single(p => p.Id == Of("patients", "Patient")),
                         Priority = (int)w.Attribute("Priority"),
                         DateDictated = DateTimeOffset.Parse((string)w.Attribute("DateDictated"), CultureInfo.InvariantCulture),
+                        PoolSettings = Model<PoolSettings>(w.Element("PoolSettings")),
                     },
                 };
                 // The work item names the first of its client's header configurations that fits it.

@@ -119,11 +119,26 @@ namespace Solridex.InScribe.Subsystems.Caching
         #endregion QA programs
 
         #region Clients
-        /// <summary>The client is fetched from its address, or from its id when no address is given.</summary>
-        public Task<Client> GetClientAsync(Uri clientId, Uri clientURL, CancellationToken cancellationToken) =>
-            GetAsync(RatioAction.CacheHitsGetItem, TimingVariable.CachingSubsystemGetItem,
+        /// <summary>
+        /// The client is fetched from its address, or from its id when no address is given; the
+        /// company's relationship with it, where the client links one, comes with it.
+        /// </summary>
+        public async Task<Client> GetClientAsync(Uri clientId, Uri clientURL, CancellationToken cancellationToken)
+        {
+            var client = await GetAsync(RatioAction.CacheHitsGetItem, TimingVariable.CachingSubsystemGetItem,
                 () => databaseSubsystem.TryGetClient(clientId, out var item) ? item : null,
                 async () => Update(await proxy.GetClientAsync(clientURL ?? clientId, session.Token, cancellationToken), databaseSubsystem.Update),
+                cancellationToken);
+            if (client?.CompanyClientRelationshipURL != null)
+                await GetCompanyClientRelationshipAsync(client, cancellationToken);
+            return client;
+        }
+
+        private Task<CompanyClientRelationship> GetCompanyClientRelationshipAsync(Client client, CancellationToken cancellationToken) =>
+            GetAsync(RatioAction.CacheHitsGetChildItem1, TimingVariable.CachingSubsystemGetChildItem1,
+                () => databaseSubsystem.TryGetCompanyClientRelationshipForClient(client.Id, out var item) ? item : null,
+                async () => Set(Update(await proxy.GetCompanyClientRelationshipAsync(client.CompanyClientRelationshipURL, session.Token, cancellationToken), databaseSubsystem.Update),
+                    i => databaseSubsystem.SetCompanyClientRelationshipForClient(client, i)),
                 cancellationToken);
 
         public Task<ClientSettings> GetClientSettingsAsync(Client client, CancellationToken cancellationToken) =>

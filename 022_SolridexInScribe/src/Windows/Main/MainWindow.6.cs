@@ -226,6 +226,7 @@ public partial class MainWindow
             if (job.QARatingSettings != null && job.QARatingSettings.Program != null)
                 refreshRatingsTreeTask = RefreshRatingsTreeAsync(job.QARatingSettings.Program, cancellationToken);
             this.MainWindowViewModel.IsEditingEnabled = !job.IsDone;
+            this.editorControl.IsReadOnly = job.IsLocked || job.IsDone;
             CompanyClientRelationship ccr;
             if (this.DatabaseSubsystem.TryGetCompanyClientRelationshipForClient(job.Client, out ccr))
             {
@@ -485,6 +486,7 @@ public partial class MainWindow
             ActivitySubsystem.StopTracking();
             await SaveJobToDiskAsync(job);
             this.MainWindowViewModel.IsEditingEnabled = false;
+            this.editorControl.IsReadOnly = true;
             DatabaseSubsystem databaseSubsystem = this.DatabaseSubsystem;
             Session session = this.SessionSubsystem.GetCurrentSession();
             CompanyUserSettings companyUserSettings;
@@ -514,6 +516,7 @@ public partial class MainWindow
             ActivitySubsystem.StartTracking();
             await SaveJobToDiskAsync(job);
             this.MainWindowViewModel.IsEditingEnabled = true;
+            this.editorControl.IsReadOnly = job.IsLocked;
             this.MainWindowViewModel.TranscriptionCounts = null;
         }
         catch (Exception ex)

@@ -630,6 +630,18 @@ public partial class MainWindow
     MainWindowViewModel.DictationPosition = TimeSpan.Zero;
   }
 
+  /// <summary>
+  /// The position slider moved by the user (to a value other than the one playback shows there)
+  /// moves the player to it; its value is in minutes, as the slider shows the position.
+  /// </summary>
+  private void PositionSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+  {
+    if (e.NewValue != MainWindowViewModel.DictationPosition.TotalMinutes)
+    {
+      AudioPlayerSubsystem.Position = TimeSpan.FromMinutes(e.NewValue);
+    }
+  }
+
   /// <summary>Loads the job's dictation, or its correction dictation, into the player.</summary>
   private async Task LoadDictationAsync(Job job, bool correction)
   {

@@ -238,7 +238,8 @@ public partial class MainWindow
 
     /// <summary>
     /// Uploads every finished job. A call made while an upload runs waits for that upload instead
-    /// of starting a second one.
+    /// of starting a second one. An uploaded job leaves as one the service no longer lists: closed
+    /// if it is open, removed from the job list, and archived where it may be kept locally.
     /// </summary>
     private async Task<UploadResult> DoUploadsAsync(Session session, CancellationToken cancellationToken)
     {
@@ -256,6 +257,16 @@ public partial class MainWindow
                 if (!await TransferSubsystem.UploadJobAsync(job, cancellationToken))
                 {
                     result.Status = UploadResultStatus.Failed;
+                    continue;
+                }
+                if (ReferenceEquals(JobSubsystem.GetCurrentJob(), job))
+                {
+                    await JobSubsystem.DeactivateJobAsync(cancellationToken);
+                }
+                await JobSubsystem.RemoveJobAsync(job, cancellationToken);
+                if (CanKeepJobLocal(job))
+                {
+                    await StorageSubsystem.ArchiveActiveJobAsync(job, session);
                 }
             }
             completionSource.SetResult(result);
@@ -573,12 +584,15 @@ public partial class MainWindow
     }
 
     /// <summary>
-    /// Each downloaded job is saved for the session at once, where the client lets work be kept
-    /// locally, so a job checked out is not lost if the batch fails before it ends.
+    /// Each downloaded job's client (with the company's relationship with it) is put in the
+    /// database, where opening the job looks for it, and the job is saved for the session at once
+    /// where that relationship lets work be kept locally, so a job checked out is not lost if the
+    /// batch fails before it ends.
     /// </summary>
     async Task ITransferSubsystemSink.DownloadedJobAsync(Job job)
     {
         OperationSubsystem.UpdateStatus("Dictation downloaded.");
+        await CachingSubsystem.GetClientAsync(job.Client, job.ClientURL, GetSessionCancellationToken());
         if (CanKeepJobLocal(job))
         {
             await StorageSubsystem.SaveJobForSessionAsync(job, SessionSubsystem.GetCurrentSession());
@@ -599,13 +613,15 @@ public partial class MainWindow
 
     /// <summary>
     /// The job's activation finishes with the job tied to the session, its dictation in the
-    /// player, its activity tracked on from the times it holds (while it is not done), its MT
-    /// notes shown as the user's note settings say, the editor focused and its list row shown.
+    /// player (at the user's or its author's volume and speed), its activity tracked on from the
+    /// times it holds (while it is not done), its MT notes shown as the user's note settings say,
+    /// the editor focused and its list row shown.
     /// </summary>
     async Task IJobSubsystemSink.ActivatedJobAsync(JobSubsystem subsystem, Job job, CancellationToken cancellationToken)
     {
         job.Session = SessionSubsystem.GetCurrentSession();
         ScrollAvailableJobIntoView(job);
+        ApplyPlaybackSettings(job);
         await LoadDictationAsync(job, false);
         ActivitySubsystem.PrepareTracking(
             new ActivityTimerStats(job.TotalActiveTime ?? TimeSpan.Zero, job.InitialIdleTime ?? TimeSpan.Zero, job.TotalIdleTime ?? TimeSpan.Zero),
@@ -1078,6 +1094,22 @@ public partial class MainWindow
         AudioPlayerSubsystem.RewindIntervalInSeconds = MainWindowViewModel.RewindIntervalInSeconds;
         AudioPlayerSubsystem.FastForwardIntervalInSeconds = MainWindowViewModel.FastForwardIntervalInSeconds;
         return Task.CompletedTask;
+    }
+
+    /// <summary>
+    /// A job's dictation plays at the user's volume and speed, or at those remembered for its
+    /// author where the user keeps them by author. Applied as the job opens, before its dictation
+    /// loads, and not on a settings save, which leaves the volume and speed set meanwhile.
+    /// </summary>
+    private void ApplyPlaybackSettings(Job job)
+    {
+        var userSettings = SettingsSubsystem.GetInScribeUserSettingsWithDefaults();
+        var playbackSettings = userSettings.PlaybackSettings;
+        var authorSettings = playbackSettings?.RememberVolumeAndRateByAuthor == true
+            ? userSettings.PlaybackSettingsForAuthors?.FirstOrDefault(i => i.Author == job.Author)
+            : null;
+        SetDictationVolume(authorSettings?.Volume ?? playbackSettings?.Volume ?? 1.0m);
+        SetDictationSpeed(authorSettings?.Rate ?? playbackSettings?.Rate ?? 1.0m);
     }
 
     /// <summary>Remembers the current volume and rate for the current job's author.</summary>
