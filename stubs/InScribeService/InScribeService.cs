@@ -12,7 +12,7 @@
 // pool item it does not already hold, check-in puts it back, an uploaded transcription package is kept and ends its
 // work item, a work item put back invalidated leaves the user and the pool, and a ticket gets the next number. The
 // company's support information names it. The user's settings hold its permissions (the pool, patients, new and
-// prior transcriptions, associates, printing), its QA level and its work item limits. The transcriptions finished
+// prior transcriptions, associates), its QA level and its work item limits. The transcriptions finished
 // earlier are searched (the prior transcriptions of a patient, author or document type) with their text and
 // dictation, and the user's own make up the transcription log. No QA feedback is held, so its count is none. Links
 // the proxy needs but that lead to nothing held here (QA, previews) answer 404.
