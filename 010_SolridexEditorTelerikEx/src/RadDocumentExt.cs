@@ -284,6 +284,24 @@ public static class RadDocumentExt
     #endregion
 
     /// <summary>
+    /// Cuts the part of the document after its caret out of it, into a document of its own (the
+    /// split of a transcription).
+    /// </summary>
+    public static RadDocument CutFromCaret(this RadDocument @this)
+    {
+        var endPos = new DocumentPosition(@this);
+        endPos.MoveToLastPositionInDocument();
+        @this.Selection.SetSelectionStart(new DocumentPosition(@this.CaretPosition));
+        @this.Selection.AddSelectionEnd(endPos);
+        var rest = @this.Selection.CreateDocumentFromSelection();
+        if (!@this.Selection.IsEmpty)
+        {
+            new RadDocumentEditor(@this).Delete(false);
+        }
+        return rest;
+    }
+
+    /// <summary>
     /// Whether the position lies between the range's start and end markers; with inclusive set,
     /// the positions at the markers themselves count as inside.
     /// </summary>

@@ -38,9 +38,14 @@ namespace Solridex.Editor.TelerikEx
 {
     public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor
     {
+        /// <summary>
+        /// Writes the part of the document after the caret to the stream in the given format,
+        /// leaving the stream at the end of what was written, and takes that part out of the
+        /// document.
+        /// </summary>
         public async Task SplitDocumentAsync(Stream stream, ContentFormat format)
         {
-            var document = GetFormatProvider(format, null).Import(stream);
+            GetFormatProvider(format, null).Export(Document.CutFromCaret(), stream);
             await Task.Delay(0);
         }
 

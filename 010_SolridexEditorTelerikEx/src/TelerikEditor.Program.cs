@@ -7,6 +7,7 @@ using Telerik.Windows.Documents.FormatProviders.Rtf;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Model;
+using Telerik.Windows.Documents.TextSearch;
 
 namespace Solridex.Editor.TelerikEx;
 
@@ -36,8 +37,9 @@ public partial class TelerikEditor
     public RadDocument CopyDocument() => Document.CreateDeepCopy();
 
     /// <summary>
-    /// Shows <paramref name="document"/> in place of the current one; the token must be the last
-    /// one read from OneTimeSecurityToken, which is then used up.
+    /// Shows <paramref name="document"/> in place of the current one, with the caret before the
+    /// same character of its text as it stood; the token must be the last one read from
+    /// OneTimeSecurityToken, which is then used up.
     /// </summary>
     public void LoadDocument(RadDocument document, object securityToken)
     {
@@ -46,7 +48,21 @@ public partial class TelerikEditor
             throw new System.UnauthorizedAccessException("The document can only be replaced with the editor's current one-time token.");
         }
         _issuedSecurityToken = null;
+        int caret = TextMap(Document, Document.CaretPosition).Text.Length;
         Document = document;
+        var end = new DocumentPosition(document);
+        end.MoveToLastPositionInDocument();
+        document.CaretPosition.MoveToPosition(TextMap(document, end).MapFromIndexInText(caret, 0)?.StartPosition ?? end);
+    }
+
+    /// <summary>The text of the document from its start to <paramref name="end"/>.</summary>
+    private static DocumentTextMap TextMap(RadDocument document, DocumentPosition end)
+    {
+        var start = new DocumentPosition(document);
+        start.MoveToFirstPositionInDocument();
+        var map = new DocumentTextMap(document);
+        map.InitMap(start, end);
+        return map;
     }
 
     /// <summary>Closes any open undo group and lays the document out, so a copy taken next holds every edit.</summary>
@@ -81,20 +97,17 @@ public partial class TelerikEditor
     private readonly HashSet<string> _grammarCheckedParagraphs = new HashSet<string>();
 
     /// <summary>
-    /// Puts <paramref name="fragment"/> (RTF) into the document's RTF text at <paramref name="startIndex"/>.
-    /// <paramref name="endIndex"/> is where the loaded fragment ends, one past the replaced text
-    /// plus the fragment, so the text replaced is what lay between startIndex and
-    /// endIndex - 1 - fragment length (none when they meet). The template insert passes every
-    /// option off and no caller asks for the others: only the plain load is done.
+    /// Puts <paramref name="fragment"/> (RTF) into the document at the caret, in place of what is
+    /// selected. <paramref name="startIndex"/> and <paramref name="endIndex"/> are where the caller
+    /// found the body in the transcription it exported in the job's format (HTML or RTF), the end
+    /// pushed past it by one and the fragment's length; they tell the caller that there is a body
+    /// to insert into, and the fragment goes where the user stands in it. The template insert
+    /// passes every option off and no caller asks for the others: only the plain load is done.
     /// </summary>
     public Task LoadDocumentFragmentAsync(string fragment, int startIndex, int endIndex, bool selectFragment, bool moveCaretToEnd, FindAndReplaceTypes findAndReplace, bool keepCurrentStyles, CancellationToken cancellationToken)
     {
         cancellationToken.ThrowIfCancellationRequested();
-        var provider = new RtfFormatProvider();
-        string content = provider.Export(Document);
-        int start = System.Math.Clamp(startIndex, 0, content.Length);
-        int replacedEnd = System.Math.Clamp(endIndex - 1 - fragment.Length, start, content.Length);
-        Document = provider.Import(content.Substring(0, start) + fragment + content.Substring(replacedEnd));
+        InsertDocument(new RtfFormatProvider().Import(fragment), InsertDocumentFormattingOption.MatchDestinationFormatting);
         return Task.CompletedTask;
     }
 

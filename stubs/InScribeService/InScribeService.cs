@@ -193,6 +193,11 @@ public sealed class InScribeService : IDisposable,
             ("POST", ["clients", var c, "templates", "search"]) when FindClient(c) is { } client =>
                 await FeedAsync(request, "Document Templates", SearchTemplates(client, await ReadModelAsync<DocumentTemplateInfo>(request)).Select(t => Entry(t.Url, t.Info.Description, t.Info, new Link(t.Url, "edit-media")))),
             ("GET", ["clients", var c, "templates", _]) when FindClient(c)?.Templates.SingleOrDefault(t => t.Url == request.RequestUri) is { } template => File(template.File),
+            // The client's comment (transcription) tags, and its dictation templates of the asked document type (or for any).
+            ("GET", ["clients", var c, "tags"]) when FindClient(c) is { } client => await FeedAsync(request, "Transcription Tags", client.Tags.Select(t => Entry(t.Id, t.Name, t))),
+            ("POST", ["clients", var c, "dictationtemplates", "search"]) when FindClient(c) is { } client && await ReadModelAsync<DictationTemplateInfo>(request) is var query =>
+                await FeedAsync(request, "Dictation Templates", client.DictationTemplates.Where(t => t.Info.DocumentType == null || t.Info.DocumentType == query.DocumentType).Select(t => Entry(t.Url, t.Info.Code, t.Info, new Link(t.Url, "edit-media")))),
+            ("GET", ["clients", var c, "dictationtemplates", _]) when FindClient(c)?.DictationTemplates.SingleOrDefault(t => t.Url == request.RequestUri) is { Url: not null } template => File(template.File),
 
             ("GET", ["transcriptions", var t, "content"]) when FindTranscription(t) is { } transcription =>
                 await AtomAsync(new Entry { Id = request.RequestUri, Title = "Current Content As HTML", Links = { new Link(new Uri($"{transcription.Url}/content/file"), "edit-media") } }),
@@ -535,7 +540,8 @@ public sealed class InScribeService : IDisposable,
         Link Link(string path, string title) => Related(new Uri($"{client.Url}/{path}"), title);
         var entry = Entry(client.Url, client.Client.Name, client.Client, new Link(client.Url, "alternate"),
             Link("users", "Users"), Link("documenttypes", "Document Types"), Link("locations", "Locations"), Link("settings", "Settings"),
-            Link("patients/search", "Patients Search"), Link("templates/search", "Document Template Info Search"));
+            Link("patients/search", "Patients Search"), Link("templates/search", "Document Template Info Search"),
+            Link("tags", "Transcription Tags"), Link("dictationtemplates/search", "Dictation Template Info Search"));
         if (client.Relationship != null)
             entry.Links.Add(Link("relationship", "Company Client Relationship"));
         return entry;

@@ -27,6 +27,8 @@ internal sealed class ClientRecord
     public List<DocumentType> DocumentTypes;
     public List<Location> Locations;
     public List<TemplateRecord> Templates;
+    public List<(Uri Url, DictationTemplateInfo Info, string File)> DictationTemplates;
+    public List<TranscriptionTag> Tags;
     public List<Patient> Patients;
     public ClientSettings Settings;
     // The settings of each author and document type, under the settings URL of each (SettingsUrl).
@@ -157,6 +159,9 @@ internal sealed class ServiceData
                     File = Path.Combine(folder, (string)t.Attribute("File")),
                     Info = new DocumentTemplateInfo { Description = (string)t.Attribute("Description"), Client = url, DocumentType = Of("documenttypes", t.Attribute("DocumentType")), User = Of("users", t.Attribute("Author")), Location = Of("locations", t.Attribute("Location")) },
                 }).ToList(),
+                DictationTemplates = c.Elements("DictationTemplate").Select(t => (Of("dictationtemplates", t.Attribute("Id")),
+                    new DictationTemplateInfo { Code = (string)t.Attribute("Code"), Client = url, DocumentType = Of("documenttypes", t.Attribute("DocumentType")) }, Path.Combine(folder, (string)t.Attribute("File")))).ToList(),
+                Tags = c.Elements("TranscriptionTag").Select(t => new TranscriptionTag { Id = Of("tags", t.Attribute("Id")), Name = (string)t.Attribute("Name"), Color = (string)t.Attribute("Color") }).ToList(),
                 Patients = c.Elements("Patient").Select(p => new Patient { Id = Of("patients", p.Attribute("Id")), Code = (string)p.Attribute("Code"), Name = Name(p), Birthdate = (DateTimeOffset?)p.Attribute("Birthdate"), Gender = (string)p.Attribute("Gender") }).ToList(),
                 Settings = new ClientSettings { PreferredTranscriptionFormat = Format(c) },
                 AuthorSettings = c.Elements("Author").ToDictionary(a => SettingsUrl(Of("users", a.Attribute("Id"))), a => new ClientUserSettings { PreferredTranscriptionFormat = Format(a) }),

@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -6,12 +7,19 @@ namespace Solridex.InScribe.Controls.AutoComplete
 {
     /// <summary>
     /// An editable combo box that completes the typed text from its items and runs
-    /// SelectionChangedCommand (with the selected item) whenever the selection changes.
+    /// SelectionChangedCommand when a new value is committed (the list closed, Enter, or the focus
+    /// leaving the box), after the selected value is written to its binding, with the value it held
+    /// before as the parameter, as ComboBoxBehaviors.CommitSelectionCommand does for the other
+    /// demographic combo boxes. The value held as the focus enters is the one to compare with: an
+    /// editable combo box hands its focus to its text box, so the behavior's focus baseline is not
+    /// taken here.
     /// </summary>
     public class AutoCompleteComboBoxControl : ComboBox
     {
         public static readonly DependencyProperty SelectionChangedCommandProperty =
             DependencyProperty.Register(nameof(SelectionChangedCommand), typeof(ICommand), typeof(AutoCompleteComboBoxControl));
+
+        private object committedValue;
 
         public AutoCompleteComboBoxControl()
         {
@@ -25,14 +33,44 @@ namespace Solridex.InScribe.Controls.AutoComplete
             set => SetValue(SelectionChangedCommandProperty, value);
         }
 
-        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        protected override void OnIsKeyboardFocusWithinChanged(DependencyPropertyChangedEventArgs e)
         {
-            base.OnSelectionChanged(e);
-            var command = SelectionChangedCommand;
-            if (command != null && command.CanExecute(SelectedItem))
+            base.OnIsKeyboardFocusWithinChanged(e);
+            if ((bool)e.NewValue)
             {
-                command.Execute(SelectedItem);
+                committedValue = SelectedValue;
             }
+            else
+            {
+                Commit();
+            }
+        }
+
+        protected override void OnDropDownClosed(EventArgs e)
+        {
+            base.OnDropDownClosed(e);
+            Commit();
+        }
+
+        protected override void OnPreviewKeyDown(KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter && !IsDropDownOpen)
+            {
+                Commit();
+            }
+            base.OnPreviewKeyDown(e);
+        }
+
+        private void Commit()
+        {
+            if (Equals(SelectedValue, committedValue))
+            {
+                return;
+            }
+            var previousValue = committedValue;
+            committedValue = SelectedValue;
+            GetBindingExpression(SelectedValueProperty)?.UpdateSource();
+            SelectionChangedCommand?.Execute(previousValue);
         }
     }
 }

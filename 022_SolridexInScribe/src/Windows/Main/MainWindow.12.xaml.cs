@@ -352,6 +352,24 @@ namespace Solridex.InScribe.Windows.Main
             }
         }
 
+        /// <summary>
+        /// Builds the orders grid and panel anew from the artifact search columns of the header
+        /// configuration of the job being activated; they list the job's orders.
+        /// </summary>
+        private void BuildOrders(Solridex.InScribe.Subsystems.Database.Entities.HeaderConfigurationContainer headerConfigurationContainer)
+        {
+            this.DestructOrdersGrid();
+            this.DestructOrdersPanel();
+            var searching = headerConfigurationContainer.Model?.ArtifactSearching;
+            if (searching?.Columns == null)
+            {
+                return;
+            }
+            var headerConfigurationSettings = this.SettingsSubsystem.GetInScribeUserSettingsWithDefaults().GetHeaderConfigurationSettings(headerConfigurationContainer.Id);
+            this.BuildOrdersGrid(searching, headerConfigurationSettings.OrderDataGridSettings, this.MainWindowViewModel.Labels, this.MainWindowViewModel.LocalizedStrings);
+            this.BuildOrdersPanel(searching, this.MainWindowViewModel.Labels, this.MainWindowViewModel.LocalizedStrings);
+        }
+
         /// <summary>Builds the orders grid.</summary>
         /// <param name="searchConfiguration">The search configuration used to build the orders grid.</param>
         /// <param name="dataGridSettings">The data grid settings used to restore the state of the orders grid.</param>

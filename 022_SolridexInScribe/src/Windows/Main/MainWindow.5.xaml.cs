@@ -893,6 +893,7 @@ public partial class MainWindow
                 if (!job.Tags.Contains(commentTagId))
                 {
                     job.Tags.Add(commentTagId);
+                    LoadCommentTags(job);
                     MainWindowViewModel.SelectedAvailableCommentTag = null;
                     // After an add, focus goes back to the tag text box so the next tag can be
                     // typed right away.
@@ -927,6 +928,7 @@ public partial class MainWindow
             }
 
             job.Tags.Remove(commentTag.Id);
+            LoadCommentTags(job);
 
             return Task.FromResult(0);
         }
@@ -939,5 +941,29 @@ public partial class MainWindow
             OperationSubsystem.UpdateStatus("Unable to Delete Comment Tag.");
             throw;
         }
+    }
+
+    /// <summary>
+    /// The comment tags the job's client offers (from its Transcription Tags link), then the job's
+    /// own tags; runs as the job is activated.
+    /// </summary>
+    private async Task RefreshCommentTagsAsync(Job job, CancellationToken cancellationToken)
+    {
+        var session = SessionSubsystem.GetCurrentSession();
+        IEnumerable<Solridex.InScribe.ServiceProxy.Containers.TranscriptionTagContainer> tags = null;
+        if (session != null && job.Client != null && DatabaseSubsystem.TryGetClient(job.Client, out var client) && client.TranscriptionTagsURL != null)
+        {
+            tags = await GetProxy().GetClientTranscriptionTagsAsync(client.TranscriptionTagsURL, session.Token, cancellationToken);
+        }
+        Replace(MainWindowViewModel.AvailableCommentTags, (tags ?? Enumerable.Empty<Solridex.InScribe.ServiceProxy.Containers.TranscriptionTagContainer>())
+            .Select(i => new Solridex.InScribe.ViewModels.CommentTagViewModel { Id = i.Id, Name = i.Content?.Name, Color = i.Content?.Color }));
+        LoadCommentTags(job);
+    }
+
+    /// <summary>The job's tags as the client's tags name them (an unknown one by its id).</summary>
+    private void LoadCommentTags(Job job)
+    {
+        MainWindowViewModel.CurrentCommentTags = new ObservableCollection<Solridex.InScribe.ViewModels.CommentTagViewModel>((job.Tags ?? Enumerable.Empty<Uri>())
+            .Select(id => MainWindowViewModel.AvailableCommentTags.FirstOrDefault(i => i.Id == id) ?? new Solridex.InScribe.ViewModels.CommentTagViewModel { Id = id, Name = id.ToString() }));
     }
 }

@@ -218,6 +218,7 @@ public partial class MainWindow
             job.HeaderConfigurationURL = headerConfigurationContainer.ConfigurationURL;
             
             BuildHeaderConfigurationControls(headerConfigurationContainer, this.MainWindowViewModel.Labels, this.MainWindowViewModel.LocalizedStrings);
+            BuildOrders(headerConfigurationContainer);
             
             // Both refreshes run while the editing and copy flags are set, and are awaited before
             // the job list refresh.
@@ -241,6 +242,7 @@ public partial class MainWindow
 
             if (refreshDemographicsListsTask != null)
                 await refreshDemographicsListsTask;
+            await RefreshCommentTagsAsync(job, cancellationToken);
             if (refreshRatingsTreeTask != null)
                 await refreshRatingsTreeTask;
             

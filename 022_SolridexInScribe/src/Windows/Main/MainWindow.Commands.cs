@@ -1052,10 +1052,9 @@ public partial class MainWindow
         mwvmSource,
         OnMaximizeEditorAsync);
 
-    // This command reuses the SetDefaultZoomLevel name while binding a parameterized zoom handler.
     MainWindowViewModel.SetEditorZoomLevel =
       CreateCommandWithParameter(
-        nameof(MainWindowViewModel.SetDefaultZoomLevel),
+        nameof(MainWindowViewModel.SetEditorZoomLevel),
         sessionFlow,
         OnSetEditorZoomLevelAsync);
 
@@ -1075,7 +1074,7 @@ public partial class MainWindow
 
     MainWindowViewModel.ClearPatientLetter =
       CreateCommand(
-        "Clear Patient Letter",
+        nameof(MainWindowViewModel.ClearPatientLetter),
         jobFlow,
         isJobNotDoneFlow,
         OnClearPatientLetterAsync,
@@ -1482,7 +1481,7 @@ public partial class MainWindow
 
     MainWindowViewModel.Stop =
       CreateCommand(
-        nameof(MainWindowViewModel.StopDictation),
+        nameof(MainWindowViewModel.Stop),
         isMediaPlayerAvailableFlow,
         OnStopDictationAsync);
 

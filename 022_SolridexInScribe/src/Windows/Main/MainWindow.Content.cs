@@ -784,10 +784,16 @@ public partial class MainWindow
         }
     }
 
-    /// <summary>The editor's document as RTF; false when the document is empty.</summary>
-    private static bool TryGetTranscription(Telerik.Windows.Documents.Model.RadDocument document, out string transcription)
+    /// <summary>
+    /// The editor's document in the current job's format (HTML for an HTML job, RTF otherwise), as
+    /// the template insert looks for its body; false when there is no document.
+    /// </summary>
+    private bool TryGetTranscription(Telerik.Windows.Documents.Model.RadDocument document, out string transcription)
     {
-        transcription = document == null || document.IsEmpty ? null : new RtfFormatProvider().Export(document);
+        bool isHtml = JobSubsystem.GetCurrentJob()?.TranscriptionContentType.GetEditorContentType() == ContentFormat.HTML;
+        transcription = document == null ? null
+            : isHtml ? Encoding.UTF8.GetString(new Solridex.Editor.TelerikEx.FormatProviders.Html.SolridexHtmlFormatProvider(new UTF8Encoding(false)).Export(document))
+            : new RtfFormatProvider().Export(document);
         return !string.IsNullOrEmpty(transcription);
     }
 
@@ -817,23 +823,30 @@ public partial class MainWindow
         }
     }
 
-    /// <summary>A template not stored as RTF is fetched and turned into RTF from its text.</summary>
+    /// <summary>
+    /// The template's text is fetched and, where it is not RTF, turned into RTF from its text. The
+    /// view model keeps the RTF as its content and format, so the end index the insert computes
+    /// from its content is the one the editor counts with the fragment, and a second insert takes
+    /// it as it stands.
+    /// </summary>
     private async Task<string> GetRtfContentAsync(TemplateViewModel templateViewModel)
     {
         var session = SessionSubsystem.GetCurrentSession();
         var content = await GetProxy().GetDictationTemplateContentAsync(templateViewModel.EditMediaURL, session.Token, GetJobCancellationToken());
         string text = content?.ContentString ?? string.Empty;
-        if (text.TrimStart().StartsWith("{\\rtf", StringComparison.Ordinal))
+        if (!text.TrimStart().StartsWith("{\\rtf", StringComparison.Ordinal))
         {
-            return text;
+            if (text.Contains('<'))
+            {
+                var html = new HtmlAgilityPack.HtmlDocument();
+                html.LoadHtml(text);
+                text = System.Net.WebUtility.HtmlDecode(html.DocumentNode.InnerText);
+            }
+            text = new RtfFormatProvider().Export(new TxtFormatProvider().Import(text));
         }
-        if (text.Contains('<'))
-        {
-            var html = new HtmlAgilityPack.HtmlDocument();
-            html.LoadHtml(text);
-            text = System.Net.WebUtility.HtmlDecode(html.DocumentNode.InnerText);
-        }
-        return new RtfFormatProvider().Export(new TxtFormatProvider().Import(text));
+        templateViewModel.Content = text;
+        templateViewModel.ContentFormat = ContentFormat.RTF;
+        return text;
     }
 
     /// <summary>

@@ -76,6 +76,16 @@ namespace Solridex.InScribe.Windows.Main
                     shortcutKeyBindings.Add(new KeyBinding(command, shortcut.KeyGesture));
                 }
             }
+            // F1 to F12 run the command of the action assigned to each, while the window has the focus.
+            var functionKeys = MainWindowViewModel.FunctionKeys;
+            var functionKeyActions = new[] { functionKeys.F1, functionKeys.F2, functionKeys.F3, functionKeys.F4, functionKeys.F5, functionKeys.F6, functionKeys.F7, functionKeys.F8, functionKeys.F9, functionKeys.F10, functionKeys.F11, functionKeys.F12 };
+            for (int i = 0; i < functionKeyActions.Length; i++)
+            {
+                if (functionKeyActions[i]?.Command is ICommand command)
+                {
+                    shortcutKeyBindings.Add(new KeyBinding(command, new KeyGesture(Key.F1 + i)));
+                }
+            }
             shortcutKeyBindings.ForEach(i => InputBindings.Add(i));
         }
 

@@ -32,6 +32,13 @@ namespace Solridex.InScribe.Windows.Main
         private bool? _ShowDocumentTypesByDescription;
         public bool? ShowDocumentTypesByDescription { get => _ShowDocumentTypesByDescription; set => Set(ref _ShowDocumentTypesByDescription, value); }
 
+        /// <summary>The client's comment tags, offered by the comment tags box.</summary>
+        public ObservableCollection<CommentTagViewModel> AvailableCommentTags { get; } = new ObservableCollection<CommentTagViewModel>();
+
+        private ObservableCollection<CommentTagViewModel> _CurrentCommentTags = new ObservableCollection<CommentTagViewModel>();
+        /// <summary>The current job's comment tags.</summary>
+        public ObservableCollection<CommentTagViewModel> CurrentCommentTags { get => _CurrentCommentTags; set => Set(ref _CurrentCommentTags, value); }
+
         public ObservableCollection<QARatingTreeViewModel> QARatings { get; } = new ObservableCollection<QARatingTreeViewModel>();
 
         private QARatingTreeViewModel _SelectedQARating;
