@@ -14,8 +14,10 @@
 // company's support information names it. The user's settings hold its permissions (the pool, patients, new and
 // prior transcriptions, associates), its QA level and its work item limits. The transcriptions finished
 // earlier are searched (the prior transcriptions of a patient, author or document type) with their text and
-// dictation, and the user's own make up the transcription log. No QA feedback is held, so its count is none. Links
-// the proxy needs but that lead to nothing held here (QA, previews) answer 404.
+// dictation, and the user's own make up the transcription log. The user's name, contact information and email
+// verification, its QA feedback (counted, and shown on a page for the signed-in user), the clients' associates,
+// address labels and patients' problem lists are served as InScribeService.Account.cs says. Links the proxy needs
+// but that lead to nothing held here (QA programs, previews) answer 404.
 using System.Collections.Specialized;
 using System.Net;
 using System.Net.Http.Formatting;
@@ -44,7 +46,7 @@ using Solridex.ShadowSync.OAuth2.Validation.RefreshToken;
 
 namespace Solridex.Stubs.InScribeService;
 
-public sealed class InScribeService : IDisposable,
+public sealed partial class InScribeService : IDisposable,
     IAuthorizationRequestValidatorCallback<ShadowSyncAuthorizeRequestClientData>,
     ICodeGrantTokenRequestValidatorCallback<ShadowSyncTokenRequestClientData, ShadowSyncCodeGrantData>,
     IRefreshTokenRequestValidatorCallback<RefreshTokenRequestClientData, RefreshTokenRequestRefreshTokenGrantData>
@@ -149,7 +151,13 @@ public sealed class InScribeService : IDisposable,
             _ when account is null => new HttpResponseMessage(HttpStatusCode.Unauthorized),
 
             ("GET", ["users", var u]) when u == me => await AtomAsync(UserEntry(account)),
-            ("GET", ["users", var u, "settings"]) when u == me => await AtomAsync(Entry(request.RequestUri, "Settings", account.Settings)),
+            ("GET", ["users", var u, "settings"]) when u == me => await AtomAsync(Entry(request.RequestUri, "Settings", account.Settings, Related(Url("feedback"), "InScribe6 Feedback Url"))),
+            ("PUT", ["users", var u]) when u == me => SetName(account, await ReadModelAsync<CompanyUser>(request)),
+            ("GET", ["users", var u, "contactinfo"]) when u == me => await AtomAsync(ContactInfoEntry(account)),
+            ("PUT", ["users", var u, "contactinfo"]) when u == me => SetContactInfo(account, await ReadModelAsync<CompanyUserContactInfo>(request)),
+            ("GET", ["users", var u, "emailverification"]) when u == me => new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(account.EmailVerificationStatus.ToString()) },
+            ("POST", ["users", var u, "emailverification"]) when u == me => SendEmailVerification(account),
+            ("GET", ["feedback"]) => FeedbackPage(account),
             ("PUT", ["users", var u, "password"]) when u == me => SetPassword(account, await request.Content!.ReadAsStringAsync()) ?? new HttpResponseMessage(HttpStatusCode.NoContent),
             ("GET", ["users", var u, "pool"]) when u == me => await FeedAsync(request, "Transcription Pool", Pool().Select(WorkItemEntry)),
             ("GET", ["users", var u, "pool", "counts"]) when u == me =>
@@ -159,9 +167,8 @@ public sealed class InScribeService : IDisposable,
             ("POST", ["users", var u, "checkout"]) when u == me => await CheckoutAsync(await ReadModelAsync<Checkout>(request), account),
             ("POST", ["users", var u, "packages"]) when u == me => await ReceivePackageAsync(request, account),
             ("POST", ["users", var u, "tickets"]) when u == me => await OpenTicketAsync(await ReadModelAsync<Ticket>(request), account),
-            // No QA feedback is held here, so none came since the time the program last looked.
-            ("POST", ["users", var u, "qafeedback", "counts"]) when u == me =>
-                await AtomAsync(Entry(request.RequestUri, "QAFeedback Counts", new FeedbackCounts { LastChecked = (await ReadModelAsync<FeedbackCounts>(request)).LastChecked, FeedbackCount = 0 })),
+            // The feedback the user got since the time the program last looked (all of it when it never looked).
+            ("POST", ["users", var u, "qafeedback", "counts"]) when u == me => await CountFeedbackAsync(request, account),
             ("POST", ["users", var u, "transcriptions", "search"]) when u == me =>
                 await FeedAsync(request, "Transcriptions", SearchTranscriptions(await ReadModelAsync<TranscriptionSearch>(request)).Select(TranscriptionEntry)),
             ("POST", ["users", var u, "transcriptions", "log"]) when u == me =>
@@ -180,6 +187,19 @@ public sealed class InScribeService : IDisposable,
             ("GET", ["clients", var c, "settings"]) when FindClient(c) is { } client => await AtomAsync(Entry(request.RequestUri, "Settings", client.Settings)),
             ("GET", ["clients", var c, "relationship"]) when FindClient(c)?.Relationship is { } relationship =>
                 await AtomAsync(Entry(request.RequestUri, "Company Client Relationship", relationship)),
+            ("POST", ["clients", var c, "associates", "search"]) when FindClient(c) is { } client =>
+                await FeedAsync(request, "Associates", SearchAssociates(client, await ReadModelAsync<Associate>(request)).Select(a => Entry(a.Id, a.Name.FullName, a, new Link(a.Id, "alternate")))),
+            ("GET", ["clients", var c, "addressconfiguration"]) when FindClient(c)?.AddressConfiguration is { } labels =>
+                await AtomAsync(Entry(request.RequestUri, "Address Configuration", labels)),
+            ("GET", ["clients", var c, "problemlistcategories"]) when FindClient(c) is { } client =>
+                await FeedAsync(request, "Problem List Categories", client.ProblemListCategories.Select(p => Entry(p.Id, p.Name, p, new Link(p.Id, "alternate")))),
+            ("GET", ["clients", var c, "patients", var p, "problemlist"]) when FindPatient(c, p) is { } patient =>
+                await FeedAsync(request, "Problem List", patient.Client.Problems.Where(x => x.Patient == patient.Id).Select(ProblemEntry)),
+            ("POST", ["clients", var c, "patients", var p, "problemlist"]) when FindPatient(c, p) is { } patient =>
+                await AddProblemAsync(patient.Client, patient.Id, await ReadModelAsync<ProblemListCategory>(request)),
+            ("GET", ["clients", var c, "patients", _, "problemlist", _, "content"]) when FindProblem(c, request.RequestUri) is { } problem => Html(problem.Html),
+            ("PUT", ["clients", var c, "patients", _, "problemlist", _, "content"]) when FindProblem(c, request.RequestUri) is { } problem =>
+                await SetProblemAsync(problem, request),
             ("GET", ["clients", var c, "users", _, "settings"]) when FindClient(c)?.AuthorSettings.GetValueOrDefault(request.RequestUri) is { } settings =>
                 await AtomAsync(Entry(request.RequestUri, "User Settings", settings)),
             ("GET", ["clients", var c, "documenttypes", _, "settings"]) when FindClient(c)?.DocumentTypeSettings.GetValueOrDefault(request.RequestUri) is { } settings =>
@@ -189,7 +209,7 @@ public sealed class InScribeService : IDisposable,
                 await AtomAsync(new Entry { Id = header.Url, Title = "Header Configuration", Content = new XmlStringContent(System.IO.File.ReadAllText(header.File)), Links = { new Link(header.Url, "alternate") } }),
             ("GET", ["clients", var c, "locations"]) when FindClient(c) is { } client => await FeedAsync(request, "Locations", client.Locations.Select(l => Entry(l.Id, l.Name, l))),
             ("POST", ["clients", var c, "patients", "search"]) when FindClient(c) is { } client =>
-                await FeedAsync(request, "Patients", SearchPatients(client, await ReadModelAsync<Patient>(request)).Select(p => Entry(p.Id, p.Name.FullName, p))),
+                await FeedAsync(request, "Patients", SearchPatients(client, await ReadModelAsync<Patient>(request)).Select(p => Entry(p.Id, p.Name.FullName, p, Related(new Uri($"{p.Id}/problemlist"), "Problem List Categories")))),
             ("POST", ["clients", var c, "templates", "search"]) when FindClient(c) is { } client =>
                 await FeedAsync(request, "Document Templates", SearchTemplates(client, await ReadModelAsync<DocumentTemplateInfo>(request)).Select(t => Entry(t.Url, t.Info.Description, t.Info, new Link(t.Url, "edit-media")))),
             ("GET", ["clients", var c, "templates", _]) when FindClient(c)?.Templates.SingleOrDefault(t => t.Url == request.RequestUri) is { } template => File(template.File),
@@ -536,6 +556,7 @@ public sealed class InScribeService : IDisposable,
         var entry = Entry(client.Url, client.Client.Name, client.Client, new Link(client.Url, "alternate"),
             Link("users", "Users"), Link("documenttypes", "Document Types"), Link("locations", "Locations"), Link("settings", "Settings"),
             Link("patients/search", "Patients Search"), Link("templates/search", "Document Template Info Search"));
+        entry.Links.AddRange(AccountLinks(client));
         if (client.Relationship != null)
             entry.Links.Add(Link("relationship", "Company Client Relationship"));
         return entry;

@@ -17,6 +17,11 @@ internal sealed class Account
     public NameConstruct Name;
     public DateTimeOffset PasswordExpires;
     public CompanyUserSettings Settings;
+    // The contact information and the state of its email's verification (0 unverified, 2 pending, 3 verified).
+    public string Email;
+    public string Phone1;
+    public string Phone2;
+    public int EmailVerificationStatus;
 }
 
 internal sealed class ClientRecord
@@ -35,6 +40,35 @@ internal sealed class ClientRecord
     public List<HeaderConfigurationRecord> HeaderConfigurations;
     // The company's relationship with the client, or none.
     public CompanyClientRelationship Relationship;
+    public List<Associate> Associates;
+    public AddressConfiguration AddressConfiguration;
+    public List<ProblemListCategory> ProblemListCategories;
+    // The problem list sections saved for its patients.
+    public List<ProblemRecord> Problems;
+}
+
+/// <summary>
+/// A patient's problem list section: the client's category it is kept under, and its text (HTML).
+/// </summary>
+internal sealed class ProblemRecord
+{
+    public Uri Url;
+    public Uri Patient;
+    public Uri Category;
+    public string Html;
+}
+
+/// <summary>
+/// QA feedback a reviewer gave a user on a transcription.
+/// </summary>
+internal sealed class FeedbackRecord
+{
+    public Account User;
+    public int TranscriptionId;
+    public DateTimeOffset Date;
+    public string Reviewer;
+    public string Category;
+    public string Notes;
 }
 
 /// <summary>
@@ -111,6 +145,7 @@ internal sealed class ServiceData
     public List<Job> Jobs;
     public List<TranscriptionRecord> Transcriptions;
     public List<ProgramRecord> Programs;
+    public List<FeedbackRecord> Feedback;
 
     public static Uri SettingsUrl(Uri id) => new($"{id}/settings");
 
@@ -168,6 +203,19 @@ internal sealed class ServiceData
                     DocumentType = Of("documenttypes", h.Attribute("DocumentType")), Author = Of("users", h.Attribute("Author")), Location = Of("locations", h.Attribute("Location")),
                 }).ToList(),
                 Relationship = Model<CompanyClientRelationship>(c.Element("CompanyClientRelationship")),
+                Associates = c.Elements("Associate").Select(a => new Associate
+                {
+                    Id = Of("associates", a.Attribute("Id")), Code = (string)a.Attribute("Code"), Name = Name(a), Specialty = (string)a.Attribute("Specialty"),
+                    Address = new AddressConstruct { City = (string)a.Attribute("City"), State = (string)a.Attribute("State"), ZipCode = (string)a.Attribute("ZipCode") },
+                    Phone = (string)a.Attribute("Phone"), Fax = (string)a.Attribute("Fax"),
+                }).ToList(),
+                AddressConfiguration = Model<AddressConfiguration>(c.Element("AddressConfiguration")),
+                ProblemListCategories = c.Elements("ProblemListCategory").Select(p => new ProblemListCategory { Id = Of("problemlistcategories", p.Attribute("Id")), Name = (string)p.Attribute("Name"), Order = (int?)p.Attribute("Order") }).ToList(),
+                Problems = c.Elements("Problem").Select(p => new ProblemRecord
+                {
+                    Url = new Uri($"{Of("patients", p.Attribute("Patient"))}/problemlist/{(int)p.Attribute("Id")}"), Patient = Of("patients", p.Attribute("Patient")),
+                    Category = Of("problemlistcategories", p.Attribute("Category")), Html = p.Value,
+                }).ToList(),
             };
         }).ToList();
 
@@ -180,6 +228,10 @@ internal sealed class ServiceData
             Name = Name(u),
             PasswordExpires = DateTimeOffset.Parse((string)u.Attribute("PasswordExpires"), CultureInfo.InvariantCulture),
             Settings = Model<CompanyUserSettings>(u.Element("Settings")) ?? new CompanyUserSettings(),
+            Email = (string)u.Attribute("Email"),
+            Phone1 = (string)u.Attribute("Phone1"),
+            Phone2 = (string)u.Attribute("Phone2"),
+            EmailVerificationStatus = (int?)u.Attribute("EmailVerificationStatus") ?? 0,
         }).ToList();
 
         return new ServiceData
@@ -254,6 +306,15 @@ internal sealed class ServiceData
                 Name = (string)p.Attribute("Name"),
                 LatestVersion = Version.Parse((string)p.Attribute("LatestVersion")),
                 MinimumVersion = Version.Parse((string)p.Attribute("MinimumVersion")),
+            }).ToList(),
+            Feedback = root.Elements("QAFeedback").Select(f => new FeedbackRecord
+            {
+                User = accounts.Single(a => a.Id == (int)f.Attribute("User")),
+                TranscriptionId = (int)f.Attribute("Transcription"),
+                Date = DateTimeOffset.Parse((string)f.Attribute("Date"), CultureInfo.InvariantCulture),
+                Reviewer = (string)f.Attribute("Reviewer"),
+                Category = (string)f.Attribute("Category"),
+                Notes = (string)f.Attribute("Notes"),
             }).ToList(),
         };
     }

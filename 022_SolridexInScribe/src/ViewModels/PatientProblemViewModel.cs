@@ -21,14 +21,15 @@ public class PatientProblemViewModel : ObservableViewModel
   private Uri _ProblemURL;
   public Uri ProblemURL { get => _ProblemURL; set => Set(ref _ProblemURL, value); }
 
-  /// <summary>The section's content (HTML), as loaded from or saved to the server.</summary>
   private string _document = string.Empty;
+  /// <summary>The section's content (HTML), as loaded from or saved to the server and edited in the problem list.</summary>
+  public string Document { get => _document; set => Set(ref _document, value); }
 
   /// <summary>Reads the section's content from the stream (UTF-8).</summary>
   public async System.Threading.Tasks.Task LoadDocumentAsync(System.IO.Stream stream)
   {
     using var reader = new System.IO.StreamReader(stream, System.Text.Encoding.UTF8, detectEncodingFromByteOrderMarks: true, leaveOpen: true);
-    _document = await reader.ReadToEndAsync();
+    Document = await reader.ReadToEndAsync();
   }
 
   /// <summary>Writes the section's content to the stream (UTF-8, no byte order mark).</summary>

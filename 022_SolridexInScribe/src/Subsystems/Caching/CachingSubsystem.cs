@@ -85,6 +85,19 @@ namespace Solridex.InScribe.Subsystems.Caching
                 async () => Set(Update(await proxy.GetCompanyUserClientPoolDefaults(client.CompanyUserClientPoolDefaultsURL, session.Token, cancellationToken), databaseSubsystem.Update),
                     i => databaseSubsystem.SetClientPoolSettingsForCompanyUserAndClient(companyUser, client, i)),
                 cancellationToken);
+
+        /// <summary>
+        /// The user's email and phones are its contact information's (the user's own contact fields
+        /// are obsolete), which links the state of the email's verification.
+        /// </summary>
+        private async Task LoadCompanyUserContactInfoAsync(CompanyUser companyUser, CompanyUserSettings companyUserSettings, CancellationToken cancellationToken)
+        {
+            if (companyUser.ContactInfoURL == null || await proxy.GetCompanyUserContactInfoAsync(companyUser.ContactInfoURL, session.Token, cancellationToken) is not { } contactInfo)
+                return;
+            (companyUser.Email, companyUser.Phone1, companyUser.Phone2) = (contactInfo.Content?.Email, contactInfo.Content?.Phone1, contactInfo.Content?.Phone2);
+            if (companyUserSettings != null)
+                companyUserSettings.EmailVerificationStatusURL = contactInfo.EmailVerificationURL;
+        }
         #endregion Company and company user
 
         #region QA programs
@@ -121,7 +134,7 @@ namespace Solridex.InScribe.Subsystems.Caching
         #region Clients
         /// <summary>
         /// The client is fetched from its address, or from its id when no address is given; the
-        /// company's relationship with it, where the client links one, comes with it.
+        /// company's relationship with it and its address labels, where the client links them, come with it.
         /// </summary>
         public async Task<Client> GetClientAsync(Uri clientId, Uri clientURL, CancellationToken cancellationToken)
         {
@@ -131,8 +144,17 @@ namespace Solridex.InScribe.Subsystems.Caching
                 cancellationToken);
             if (client?.CompanyClientRelationshipURL != null)
                 await GetCompanyClientRelationshipAsync(client, cancellationToken);
+            if (client?.AddressConfigurationURL != null)
+                await GetClientAddressConfigurationAsync(client, cancellationToken);
             return client;
         }
+
+        private Task<ClientAddressConfiguration> GetClientAddressConfigurationAsync(Client client, CancellationToken cancellationToken) =>
+            GetAsync(RatioAction.CacheHitsGetChildItem1, TimingVariable.CachingSubsystemGetChildItem1,
+                () => databaseSubsystem.TryGetClientAddressConfigurationForClient(client.Id, out var item) ? item : null,
+                async () => Set(Update(await proxy.GetClientAddressConfigurationAsync(client.AddressConfigurationURL, session.Token, cancellationToken), databaseSubsystem.Update),
+                    i => databaseSubsystem.SetClientAddressConfigurationForClient(client, i)),
+                cancellationToken);
 
         private Task<CompanyClientRelationship> GetCompanyClientRelationshipAsync(Client client, CancellationToken cancellationToken) =>
             GetAsync(RatioAction.CacheHitsGetChildItem1, TimingVariable.CachingSubsystemGetChildItem1,
@@ -266,7 +288,8 @@ namespace Solridex.InScribe.Subsystems.Caching
 
             var companyUser = await GetCompanyUserAsync(CancellationToken.None);
             await GetCompanyAsync(companyUser, CancellationToken.None);
-            await GetCompanyUserSettingsAsync(companyUser, CancellationToken.None);
+            var companyUserSettings = await GetCompanyUserSettingsAsync(companyUser, CancellationToken.None);
+            await LoadCompanyUserContactInfoAsync(companyUser, companyUserSettings, CancellationToken.None);
 
             analyticsSubsystem.TrackTiming(timer, Category.CachingSubsystem, TimingVariable.CachingSubsystemStartingSession);
         }

@@ -7,7 +7,8 @@ namespace Solridex.InScribe.Windows.Associates;
 
 /// <summary>
 /// Edits the current associate; the search buttons run the view model's search-by-name and
-/// search-by-id commands, which replace CurrentAssociate. OK marks the view model done.
+/// search-by-id commands, which replace CurrentAssociate, and TWIMC its command that makes it a
+/// "To Whom It May Concern" associate. OK marks the view model done.
 /// </summary>
 public class AssociateDetailsWindow : Window
 {
@@ -18,6 +19,8 @@ public class AssociateDetailsWindow : Window
         byName.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateDetailsViewModel.SearchByNameCommand)));
         var byId = DialogLayout.Button("Search by ID", null);
         byId.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateDetailsViewModel.SearchByIdCommand)));
+        var twimc = DialogLayout.Button("To Whom It May Concern", null);
+        twimc.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateDetailsViewModel.GenerateTWIMCCommand)));
         DialogLayout.Fill(this, "Associate Details",
             DialogLayout.Labeled("Code", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.Code))),
             DialogLayout.Labeled("First name", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.FirstName))),
@@ -29,7 +32,7 @@ public class AssociateDetailsWindow : Window
             DialogLayout.Labeled("Fax", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.Fax))),
             DialogLayout.Labeled("Email", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.Email))),
             DialogLayout.BoundCheck("Primary", associate + nameof(AssociateViewModel.IsPrimary), nameof(AssociateDetailsViewModel.CanChangePrimary)),
-            DialogLayout.Buttons(byName, byId),
+            DialogLayout.Buttons(byName, byId, twimc),
             DialogLayout.BoundText(nameof(AssociateDetailsViewModel.StatusMessage)),
             DialogLayout.Buttons(
                 DialogLayout.Button("OK", (s, e) => AssociateDetailsViewModel.IsDone = true, isDefault: true),

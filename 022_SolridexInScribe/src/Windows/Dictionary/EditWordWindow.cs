@@ -5,7 +5,7 @@ namespace Solridex.InScribe.Windows;
 
 /// <summary>
 /// Edits one word. OK marks the view model done; the caller reads Word back whatever closed the
-/// window.
+/// window, so any other close (Cancel, the close box) leaves no word.
 /// </summary>
 public class EditWordWindow : Window
 {
@@ -16,6 +16,7 @@ public class EditWordWindow : Window
             DialogLayout.Buttons(
                 DialogLayout.Button("OK", (s, e) => EditWordViewModel.IsDone = true, isDefault: true),
                 DialogLayout.Button("Cancel", null, isCancel: true)));
+        Closed += (s, e) => { if (DialogResult != true) EditWordViewModel.Word = null; };
     }
 
     private EditWordViewModel _EditWordViewModel;

@@ -692,7 +692,7 @@ public partial class MainWindow
         var window = new AssociateDetailsWindow
         {
             Owner = this,
-            DataContext = associateDetailsViewModel,
+            AssociateDetailsViewModel = associateDetailsViewModel,
             WindowStartupLocation = WindowStartupLocation.CenterOwner,
         };
         bool? result = await window.ShowDialogAsync(associateDetailsViewModel, cancellationToken);
@@ -701,7 +701,8 @@ public partial class MainWindow
 
     /// <summary>
     /// Searches the client's associates with the view model's criteria (from the first page when
-    /// resetPaging is set) and shows the page of results.
+    /// resetPaging is set), and Benchmark KB's too where its search is on, and shows the page of
+    /// results; Benchmark KB's apply when the client has none.
     /// </summary>
     private async Task SearchAssociatesAsync(AssociateSearchViewModel viewModel, Session session, Client clientEntity, UserSettings userSettings, bool resetPaging, CancellationToken cancellationToken)
     {
@@ -722,7 +723,20 @@ public partial class MainWindow
         cancellationToken.ThrowIfCancellationRequested();
         var results = ViewModelFactory.CreateAssociateViewModels(DatabaseSubsystem.Update(containers), AssociateCreationType.Normal, DatabaseSubsystem).ToList();
         viewModel.ClientSearchResults = new ObservableCollection<AssociateViewModel>(results);
-        ShowAssociateSearchPage(viewModel, criteria);
+        try
+        {
+            if (viewModel.EnableBenchmarkSearch)
+            {
+                viewModel.BenchmarkSearchCriteria = criteria;
+                viewModel.BenchmarkSearchResults = new ObservableCollection<AssociateViewModel>(await SearchBenchmarkAssociatesAsync(criteria, userSettings, cancellationToken) ?? new List<AssociateViewModel>());
+                viewModel.SelectedBenchmarkSearchResult = viewModel.BenchmarkSearchResults.FirstOrDefault();
+                viewModel.UseBenchmarkSearchResult = results.Count == 0 && viewModel.BenchmarkSearchResults.Count > 0;
+            }
+        }
+        finally
+        {
+            ShowAssociateSearchPage(viewModel, criteria);
+        }
     }
 
     /// <summary>Moves one page back or forward through the last search's results.</summary>

@@ -1105,6 +1105,7 @@ public partial class MainWindow
       var criteria = CreateAssociateSearchCriteriaViewModel(null, null, null, associateName, null, null, null, null,
         userSettings.AssociateSettings?.PunctuateGreeting ?? false, 0, 100);
       var searchViewModel = CreateAssociateSearchViewModel(criteria, session, clientEntity, userSettings, cancellationToken);
+      await SearchAssociatesAsync(searchViewModel, session, clientEntity, userSettings, true, cancellationToken);
       // One match is taken as is; several open the search window; none shows nothing.
       var associate = await AskForAssociateAsync(searchViewModel, false, false, this, cancellationToken);
       if (associate == null)

@@ -1242,13 +1242,17 @@ public partial class MainWindow
         await ConfigureFootPedalAsync(footPedal, cancellationToken);
     }
 
-    /// <summary>Maps the pedal's buttons and keeps the mapping in the settings; false when cancelled.</summary>
+    /// <summary>Maps the pedal's buttons and keeps the mapping and the toggle-for-play choice in the settings; false when cancelled.</summary>
     private async Task<bool> ConfigureFootPedalAsync(FootPedalViewModel footPedal, CancellationToken cancellationToken)
     {
-        var settings = await AskForFootPedalConfigurationAsync(new FootPedalConfigurationViewModel { FootPedal = footPedal }, this, cancellationToken);
+        var user = SettingsSubsystem.GetInScribeUserSettingsWithDefaults();
+        var viewModel = new FootPedalConfigurationViewModel { FootPedal = footPedal, UseToggleForPlay = user.UseToggleForFootPedalPlay.GetValueOrDefault() };
+        var settings = await AskForFootPedalConfigurationAsync(viewModel, this, cancellationToken);
         if (settings == null)
             return false;
         SettingsSubsystem.GetConfiguredFootPedal(settings.Id).DeviceButtonMappings = settings.DeviceButtonMappings;
+        // The play pedal toggles or plays while held as the box says; the saved settings reach the main window's view model.
+        user.UseToggleForFootPedalPlay = viewModel.UseToggleForPlay;
         await SettingsSubsystem.SaveAsync();
         return true;
     }
@@ -1262,23 +1266,41 @@ public partial class MainWindow
         MainWindowViewModel.PoolCount = counts?.Content?.PoolCount.GetValueOrDefault() ?? 0;
     }
 
-    /// <summary>Saves the typed email (with the stored phones) as the user's contact information.</summary>
+    /// <summary>
+    /// Saves what the account dialog edits (the flow brings the typed email, first and last name; the
+    /// middle name and phones are read from the open dialog): the names as the user's name and the
+    /// email and phones as its contact information. The stored user takes them too, and the dialog
+    /// closes once both are saved.
+    /// </summary>
     private async void ModifyAccountAsync(Tuple<string, string, string, bool> inputs)
     {
+        var viewModel = OwnedWindows.OfType<ModifyAccountWindow>().FirstOrDefault()?.ModifyAccountViewModel;
         try
         {
             var session = SessionSubsystem.GetCurrentSession();
-            if (session == null || !DatabaseSubsystem.TryGetCompanyUser(session.Identity, out var companyUser) || companyUser.ContactInfoURL == null)
+            if (viewModel == null || session == null || !DatabaseSubsystem.TryGetCompanyUser(session.Identity, out var companyUser) || companyUser.ContactInfoURL == null)
                 return;
-            var contactInfo = new Solridex.ShadowSync.Model.CompanyUserContactInfo { Email = inputs.Item1, Phone1 = companyUser.Phone1, Phone2 = companyUser.Phone2 };
+            viewModel.IsModifyingAccount = true;
+            var middleName = string.IsNullOrWhiteSpace(viewModel.MiddleName) ? null : viewModel.MiddleName.Trim();
+            var name = new Solridex.ShadowSync.Model.NameConstruct { First = inputs.Item2, Middle = middleName, Last = inputs.Item3, FullName = string.Join(" ", new[] { inputs.Item2, middleName, inputs.Item3 }.Where(i => i != null)) };
+            var user = new Solridex.ShadowSync.Model.CompanyUser { UserName = companyUser.UserName, UserId = companyUser.UserId, Name = name };
+            await GetProxy().PutCompanyUserAsync(user, companyUser.Id, session.Token, GetSessionCancellationToken());
+            var contactInfo = new Solridex.ShadowSync.Model.CompanyUserContactInfo { Email = inputs.Item1, Phone1 = viewModel.Phone1?.Trim(), Phone2 = viewModel.Phone2?.Trim() };
             await GetProxy().PutCompanyUserContactInfoAsync(contactInfo, companyUser.ContactInfoURL, session.Token, GetSessionCancellationToken());
-            companyUser.Email = inputs.Item1;
+            (companyUser.FirstName, companyUser.MiddleName, companyUser.LastName) = (name.First, name.Middle, name.Last);
+            (companyUser.Email, companyUser.Phone1, companyUser.Phone2) = (contactInfo.Email, contactInfo.Phone1, contactInfo.Phone2);
             OperationSubsystem.UpdateStatus("Account updated.");
+            viewModel.IsDone = true;
         }
         catch (Exception exception)
         {
             traceSource.TraceEvent(TraceEventType.Error, 0, "ModifyAccount Failed: {0}", exception);
             OperationSubsystem.UpdateStatus("Unable to update the account.");
+        }
+        finally
+        {
+            if (viewModel != null)
+                viewModel.IsModifyingAccount = false;
         }
     }
 

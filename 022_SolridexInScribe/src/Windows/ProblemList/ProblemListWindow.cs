@@ -7,7 +7,8 @@ using Solridex.InScribe.ViewModels;
 namespace Solridex.InScribe.Windows;
 
 /// <summary>
-/// Shows the patient's problem list (its view model is the DataContext). The buttons run the
+/// Shows the patient's problem list (its view model is the DataContext) and edits the selected
+/// section's content (its HTML) in the box below the list, which Save uploads. The buttons run the
 /// commands the caller put on the view model; OK sets Result and marks the view model done.
 /// </summary>
 public class ProblemListWindow : Window
@@ -17,8 +18,14 @@ public class ProblemListWindow : Window
         var problems = new ListBox { DisplayMemberPath = nameof(PatientProblemViewModel.Name), Height = 200, Margin = new Thickness(0, 0, 0, 4) };
         problems.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ProblemListViewModel.PatientProblems)));
         problems.SetBinding(Selector.SelectedItemProperty, new Binding(nameof(ProblemListViewModel.CurrentProblem)));
+        var content = DialogLayout.BoundBox(nameof(ProblemListViewModel.CurrentProblem) + "." + nameof(PatientProblemViewModel.Document));
+        content.AcceptsReturn = true;
+        content.TextWrapping = TextWrapping.Wrap;
+        content.Height = 160;
+        content.VerticalScrollBarVisibility = ScrollBarVisibility.Auto;
         DialogLayout.Fill(this, "Problem List",
             problems,
+            content,
             DialogLayout.Buttons(
                 CommandButton("Insert", nameof(ProblemListViewModel.SelectCommand)),
                 CommandButton("Insert All", nameof(ProblemListViewModel.SelectAllCommand)),

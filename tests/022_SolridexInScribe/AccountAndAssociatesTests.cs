@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Solridex.InScribe;
+using Solridex.InScribe.ServiceProxy;
+using Solridex.InScribe.Subsystems.Analytics;
+using Solridex.InScribe.Subsystems.Caching;
+using Solridex.InScribe.Subsystems.ConnectionSettings;
+using Solridex.InScribe.Subsystems.Database;
+using Solridex.InScribe.Subsystems.Session;
+using Solridex.InScribe.ViewModels;
+using Solridex.ShadowSync.Model;
+using Solridex.Stubs.InScribeService;
+using Xunit;
+
+namespace Solridex.Tests.InScribe
+{
+    /// <summary>
+    /// The account, associate and problem list windows' service steps, in MainWindow's order, through
+    /// the subsystems and the live proxy against the service stand-in (on a free 127.0.0.1 port).
+    /// </summary>
+    public sealed class AccountAndAssociatesTests : IDisposable
+    {
+        private readonly string folder = Directory.CreateTempSubdirectory("inscribe-account-").FullName;
+        private readonly InScribeService service = new(Path.Combine(AppContext.BaseDirectory, "SampleData"));
+        private readonly InScribeServiceProxy proxy;
+        private readonly SessionSubsystem sessions = new();
+        private readonly DatabaseSubsystem database = new();
+        private readonly CachingSubsystem caching = new();
+        private readonly CancellationToken none = CancellationToken.None;
+
+        public AccountAndAssociatesTests()
+        {
+            proxy = new InScribeServiceProxy(service.Endpoint);
+            var connectionSettings = new ConnectionSettingsSubsystem();
+            connectionSettings.SetProxy(proxy);
+            var analytics = new AnalyticsSubsystem();
+            analytics.InitializeAsync("test").GetAwaiter().GetResult();
+            caching.Initialize(connectionSettings, sessions, database, analytics);
+        }
+
+        public void Dispose()
+        {
+            sessions.GetCurrentSession()?.Dispose();
+            proxy.Dispose();
+            service.Dispose();
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>The sign-in's steps: the user is put in the database and its session started, which the caching subsystem hears.</summary>
+        private async Task<(Session Session, Solridex.InScribe.Subsystems.Database.Entities.CompanyUser User)> SignInAsync()
+        {
+            var token = await proxy.LoginAsync("SOLRIDEX", "mt1", new NetworkCredential(string.Empty, "Passw0rd!").SecurePassword, "WS1",
+                typeof(ModelFactory).Assembly.GetName().Version.ToString(), "127.0.0.1", null, none);
+            var companyUser = await proxy.GetCompanyUserAsync(token.UserURL, token, none);
+            var session = new Session(token, companyUser.Id, "SOLRIDEX", companyUser.Content.UserName, companyUser.Content.UserId.GetValueOrDefault(), false, "InScribe");
+            Assert.True(sessions.TryExclusiveLock(session));
+            await database.InitializeAsync(Path.Combine(folder, "Database"), "Database.enc", session);
+            database.Update(companyUser);
+            Assert.True(await sessions.SetSessionAsync(session));
+            Assert.True(database.TryGetCompanyUser(session.Identity, out var user));
+            return (session, user);
+        }
+
+        [Fact]
+        public async Task ModifyAccount_SendsTheEditedNamesAndContactInfo_AndAChangedEmailAwaitsItsVerification()
+        {
+            var (session, user) = await SignInAsync();
+            // The session's start reads the contact information the dialog opens with, and the link its verification state is read from.
+            Assert.Equal(("maria.turner@example.com", "555-0142"), (user.Email, user.Phone1));
+            Assert.True(database.TryGetCompanyUserSettingsForCompanyUser(user.Id, out var settings));
+            Assert.NotNull(settings.EmailVerificationStatusURL);
+
+            // ModifyAccountAsync: the typed names as the user's name, the typed email and phones as its contact information.
+            var name = new NameConstruct { First = "Maria", Middle = "J", Last = "Turner-Ross", FullName = "Maria J Turner-Ross" };
+            await proxy.PutCompanyUserAsync(new CompanyUser { UserName = user.UserName, UserId = user.UserId, Name = name }, user.Id, session.Token, none);
+            await proxy.PutCompanyUserContactInfoAsync(new CompanyUserContactInfo { Email = "maria.ross@example.com", Phone1 = "555-0199", Phone2 = "555-0100" }, user.ContactInfoURL, session.Token, none);
+
+            Assert.Equal("Turner-Ross", (await proxy.GetCompanyUserAsync(user.Id, session.Token, none)).Content.Name.Last);
+            var contactInfo = (await proxy.GetCompanyUserContactInfoAsync(user.ContactInfoURL, session.Token, none)).Content;
+            Assert.Equal(("maria.ross@example.com", "555-0199", "555-0100"), (contactInfo.Email, contactInfo.Phone1, contactInfo.Phone2));
+            // The new address is unverified until the resend posts its verification, then pending.
+            Assert.Equal(EmailVerificationStatus.Unverified, await proxy.GetCompanyUserEmailVerificationStatusAsync(settings.EmailVerificationStatusURL, session.Token, none));
+            await proxy.SendEmailVerificationAsync(settings.EmailVerificationStatusURL, session.Token, none);
+            Assert.Equal(EmailVerificationStatus.Pending, await proxy.GetCompanyUserEmailVerificationStatusAsync(settings.EmailVerificationStatusURL, session.Token, none));
+        }
+
+        [Fact]
+        public async Task SearchAssociateByFullName_FindsTheClientsAssociatesOfThatName()
+        {
+            var (session, _) = await SignInAsync();
+            // The job's client, as a downloaded job puts it in the database, comes with the labels the associate details window needs.
+            var client = await caching.GetClientAsync(new Uri(service.Endpoint, "clients/1"), null, none);
+            Assert.True(database.TryGetClientAddressConfigurationForClient(client.Id, out var labels));
+            Assert.Equal("ZIP code", labels.ZipLabel);
+
+            // SearchAssociatesAsync with the criteria OnSearchAssociateByFullNameAsync makes of the typed name.
+            var search = new Associate { Name = new NameConstruct { FullName = "baker" }, Address = new AddressConstruct() };
+            var containers = await proxy.PostClientAssociatesSearchAsync(search, client.AssociatesSearchURL, session.Token, none);
+            var found = ViewModelFactory.CreateAssociateViewModels(database.Update(containers), AssociateCreationType.Normal, database).ToList();
+
+            // One match is taken as is.
+            var associate = Assert.Single(found);
+            Assert.Equal(("DR100", "Carol", "Baker"), (associate.Code, associate.FirstName, associate.LastName));
+        }
+
+        [Fact]
+        public async Task ProblemList_SavesTheEditedSectionText_WhichThePatientsListThenHolds()
+        {
+            var (session, _) = await SignInAsync();
+            var client = await caching.GetClientAsync(new Uri(service.Endpoint, "clients/1"), null, none);
+            var patient = (await proxy.PostClientPatientsSearchAsync(ModelFactory.CreatePatientSearch("MRN10001"), client.PatientsSearchURL, session.Token, none)).Single();
+
+            // RefreshPatientProblemListCategoriesAsync: one section per client category, with the patient's saved text where there is any.
+            var categories = (await proxy.GetClientProblemListCategoriesAsync(client.ProblemListCateogiresURL, session.Token, none)).Select(database.Update).ToList();
+            var saved = (await proxy.GetClientPatientProblemListCategoriesAsync(patient.ProblemListURL, session.Token, none)).ToList();
+            var medications = ViewModelFactory.CreatePatientProblemViewModel(categories.Single(i => i.Name == "Medications"));
+            Assert.DoesNotContain(saved, i => i.Content.Id == medications.CategoryId);
+            var active = saved.Single(i => i.Content.Id == categories.Single(c => c.Name == "Active Problems").Id);
+            Assert.Contains("Hypertension", (await proxy.GetPatientProblemListCategoryContentAsync(active.EditMediaURL, session.Token, none)).ContentString);
+
+            // The text typed in the window, then Save: a section the patient has not got is made, then its text uploaded.
+            medications.Document = "<p>Lisinopril 10 mg daily.</p>";
+            var created = await proxy.CreateClientPatientProblemListCategoryAsync(new ProblemListCategory { Id = medications.CategoryId }, patient.ProblemListURL, session.Token, none);
+            using (var stream = new MemoryStream())
+            {
+                await medications.SaveDocumentAsync(stream);
+                stream.Seek(0, SeekOrigin.Begin);
+                await proxy.UploadPatientProblemListCategoryContentAsync(stream, new MediaTypeHeaderValue("text/html") { CharSet = Encoding.UTF8.WebName }, created.EditMediaURL, session.Token, none);
+            }
+
+            var reread = (await proxy.GetClientPatientProblemListCategoriesAsync(patient.ProblemListURL, session.Token, none)).Single(i => i.Content.Id == medications.CategoryId);
+            Assert.Equal("<p>Lisinopril 10 mg daily.</p>", (await proxy.GetPatientProblemListCategoryContentAsync(reread.EditMediaURL, session.Token, none)).ContentString);
+        }
+    }
+}
