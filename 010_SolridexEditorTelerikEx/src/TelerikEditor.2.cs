@@ -1,4 +1,3 @@
-using Telerik.Windows.Documents.Base;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -14,6 +13,7 @@ using Solridex.Editor.TelerikEx.FormatProviders.Generic;
 using Solridex.Editor.TelerikEx.FormatProviders.Html;
 using Telerik.Licensing;
 using Telerik.Windows.Controls;
+using Telerik.Windows.Documents.Base;
 using Telerik.Windows.Documents.FormatProviders;
 
 namespace Solridex.Editor.TelerikEx;

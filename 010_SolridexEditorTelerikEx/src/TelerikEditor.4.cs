@@ -1,4 +1,3 @@
-using Telerik.Windows.Documents.RichTextBoxCommands;
 using Solridex.Editor.Common;
 using Solridex.Editor.TelerikEx.AutoText;
 using Solridex.Editor.TelerikEx.Cda;
@@ -12,6 +11,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Lists;
 using Telerik.Windows.Documents.Model;
+using Telerik.Windows.Documents.RichTextBoxCommands;
 using Telerik.Windows.Documents.Selection;
 using Telerik.Windows.Documents.UI;
 using Telerik.Windows.Documents.UI.Layers;

@@ -1,5 +1,4 @@
 using Telerik.Windows.Documents.Model.Styles;
-using Telerik.Windows.Documents.RichTextBoxCommands;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +12,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
+using Telerik.Windows.Documents.RichTextBoxCommands;
 using Telerik.Windows.Documents.Selection;
 using Solridex.Editor.Common;
 using Solridex.Editor.TelerikEx.Cda;

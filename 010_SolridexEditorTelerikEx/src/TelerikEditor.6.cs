@@ -1,4 +1,3 @@
-using Telerik.Windows.Automation.Peers;
 using Solridex.Editor.Common;
 using Solridex.Editor.Common.CDA;
 using Solridex.Editor.TelerikEx.Automation;
@@ -15,6 +14,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Automation.Peers;
+using Telerik.Windows.Automation.Peers;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.FormatProviders;

@@ -1,5 +1,3 @@
-using Telerik.Windows.Controls.RichTextBoxUI.Menus;
-using Telerik.Windows.Documents.RichTextBoxCommands;
 using System;
 using Microsoft.Extensions.DependencyInjection;
 using System.Collections.Generic;
@@ -24,10 +22,12 @@ using Solridex.Editor.TelerikEx.Highlighter;
 using Solridex.Editor.TelerikEx.Spellcheck;
 using Solridex.Editor.TelerikEx.Utils;
 using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.RichTextBoxUI.Menus;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.FormatProviders;
 using Telerik.Windows.Documents.FormatProviders.OpenXml.Docx;
 using Telerik.Windows.Documents.Model;
+using Telerik.Windows.Documents.RichTextBoxCommands;
 using Telerik.Windows.Documents.TextSearch;
 using XmlWriter = System.Xml.XmlWriter;
 using WritingMode = Telerik.Windows.Documents.Model.WritingMode;

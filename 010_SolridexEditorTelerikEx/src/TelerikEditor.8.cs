@@ -1,4 +1,3 @@
-using Telerik.Windows.Documents.RichTextBoxCommands;
 using System;
 using Microsoft.Extensions.DependencyInjection;
 using System.Collections;
@@ -26,6 +25,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
+using Telerik.Windows.Documents.RichTextBoxCommands;
 using Telerik.Windows.Documents.Selection;
 using IEditor = Solridex.Editor.Common.IEditor;
 using Image = System.Windows.Controls.Image;

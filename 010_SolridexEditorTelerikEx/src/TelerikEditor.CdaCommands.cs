@@ -1,4 +1,3 @@
-using Telerik.Windows.Documents.RichTextBoxCommands;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -14,6 +13,7 @@ using Solridex.Editor.TelerikEx.Utils;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
+using Telerik.Windows.Documents.RichTextBoxCommands;
 using Telerik.Windows.Documents.Selection;
 
 namespace Solridex.Editor.TelerikEx;

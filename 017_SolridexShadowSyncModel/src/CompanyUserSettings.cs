@@ -8,6 +8,7 @@ namespace Solridex.ShadowSync.Model
     public class CompanyUserSettings
     {
         public bool? CanEditPatient { get; set; }
+        public bool? CanUploadContent { get; set; }
         public bool? CanCreateNewTranscriptions { get; set; }
         public bool? CanAddAssociates { get; set; }
         public bool? CanViewPool { get; set; }

@@ -928,7 +928,59 @@ namespace Solridex.InScribe
             PatientViewModel patient = null;
             if (null != transcription.Patient)
             {
-                patient = CreatePatientViewModel(transcription.Patient);
+                Solridex.ShadowSync.Model.Patient jobPatient = transcription.Patient;
+
+                patient = new PatientViewModel
+                {
+                    Id = jobPatient.Id,
+                    Code = jobPatient.Code,
+                    Birthdate = jobPatient.Birthdate == null ? (DateTime?)null : jobPatient.Birthdate.Value.Date,
+                    Gender = jobPatient.Gender,
+                    AppointmentDate = jobPatient.AppointmentDate == null ? (DateTime?)null : jobPatient.AppointmentDate.Value.DateTime,
+                    HomePhone = jobPatient.HomePhone,
+                    WorkPhone = jobPatient.WorkPhone,
+                    AddToDB = false
+                };
+
+                if (null != jobPatient.Name)
+                {
+                    patient.FirstName = jobPatient.Name.First;
+                    patient.LastName = jobPatient.Name.Last;
+                    patient.MiddleName = jobPatient.Name.Middle;
+                    patient.FullName = jobPatient.Name.FullName;
+                }
+
+                if (null != jobPatient.Address)
+                {
+                    patient.Address1 = jobPatient.Address.Address1;
+                    patient.Address2 = jobPatient.Address.Address2;
+                    patient.Address3 = jobPatient.Address.Address3;
+                    patient.City = jobPatient.Address.City;
+                    patient.State = jobPatient.Address.State;
+                    patient.ZipCode = jobPatient.Address.ZipCode;
+                }
+
+                if (null != jobPatient.Data)
+                {
+                    patient.OrderNumber = jobPatient.Data.OrderNumber;
+                    patient.UserField1 = jobPatient.Data.UserField1;
+                    patient.UserField2 = jobPatient.Data.UserField2;
+                    patient.UserField3 = jobPatient.Data.UserField3;
+                    patient.UserField4 = jobPatient.Data.UserField4;
+                    patient.UserField5 = jobPatient.Data.UserField5;
+                }
+
+                // A patient location without an Id is treated as no location.
+                if (null != jobPatient.Location && jobPatient.Location.Id != null)
+                {
+                    patient.Location = new LocationViewModel
+                    {
+                        Id = jobPatient.Location.Id,
+                        Code = jobPatient.Location.Code,
+                        Name = jobPatient.Location.Name,
+                        LocationId = jobPatient.Location.LocationId
+                    };
+                }
             }
 
             var transcriptionViewModel = new TranscriptionViewModel
@@ -957,66 +1009,6 @@ namespace Solridex.InScribe
             };
 
             return transcriptionViewModel;
-        }
-
-        /// <summary>
-        /// A patient of the service (of a transcription or a patient search) as the screens show it.
-        /// </summary>
-        public static PatientViewModel CreatePatientViewModel(Solridex.ShadowSync.Model.Patient jobPatient)
-        {
-            var patient = new PatientViewModel
-            {
-                Id = jobPatient.Id,
-                Code = jobPatient.Code,
-                Birthdate = jobPatient.Birthdate == null ? (DateTime?)null : jobPatient.Birthdate.Value.Date,
-                Gender = jobPatient.Gender,
-                AppointmentDate = jobPatient.AppointmentDate == null ? (DateTime?)null : jobPatient.AppointmentDate.Value.DateTime,
-                HomePhone = jobPatient.HomePhone,
-                WorkPhone = jobPatient.WorkPhone,
-                AddToDB = false
-            };
-
-            if (null != jobPatient.Name)
-            {
-                patient.FirstName = jobPatient.Name.First;
-                patient.LastName = jobPatient.Name.Last;
-                patient.MiddleName = jobPatient.Name.Middle;
-                patient.FullName = jobPatient.Name.FullName;
-            }
-
-            if (null != jobPatient.Address)
-            {
-                patient.Address1 = jobPatient.Address.Address1;
-                patient.Address2 = jobPatient.Address.Address2;
-                patient.Address3 = jobPatient.Address.Address3;
-                patient.City = jobPatient.Address.City;
-                patient.State = jobPatient.Address.State;
-                patient.ZipCode = jobPatient.Address.ZipCode;
-            }
-
-            if (null != jobPatient.Data)
-            {
-                patient.OrderNumber = jobPatient.Data.OrderNumber;
-                patient.UserField1 = jobPatient.Data.UserField1;
-                patient.UserField2 = jobPatient.Data.UserField2;
-                patient.UserField3 = jobPatient.Data.UserField3;
-                patient.UserField4 = jobPatient.Data.UserField4;
-                patient.UserField5 = jobPatient.Data.UserField5;
-            }
-
-            // A patient location without an Id is treated as no location.
-            if (null != jobPatient.Location && jobPatient.Location.Id != null)
-            {
-                patient.Location = new LocationViewModel
-                {
-                    Id = jobPatient.Location.Id,
-                    Code = jobPatient.Location.Code,
-                    Name = jobPatient.Location.Name,
-                    LocationId = jobPatient.Location.LocationId
-                };
-            }
-
-            return patient;
         }
 
         /// <summary>

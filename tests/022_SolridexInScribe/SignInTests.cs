@@ -141,6 +141,8 @@ namespace Solridex.Tests.InScribe
             Assert.Equal("mt1", companyUser.UserName);
             // ActivateSessionTimersAsync reads the pool counts of a user whose settings allow the pool.
             Assert.True((await caching.GetCompanyUserSettingsAsync(companyUser, none)).CanViewPool);
+            // Edit Patient needs the upload permission the session's user settings hold.
+            Assert.True(session.UserSettings.CanUploadContent);
             Assert.Equal(2, (await proxy.GetCompanyUserPoolCountsAsync(companyUser.TranscriptionPoolCountsURL, session.Token, none)).Content.PoolCount);
             // ...and at once the QA feedback given since the user last looked (a failure there ends the sign-in sequence).
             var feedback = await proxy.PostCompanyUserQAFeedbackCountsAsync(new FeedbackCounts { LastChecked = DateTimeOffset.Now }, companyUser.QAFeedbackCountsURL, session.Token, none);

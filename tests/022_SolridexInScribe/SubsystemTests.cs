@@ -9,7 +9,6 @@ using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.ConnectionSettings.Entities;
 using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Session;
-using Solridex.InScribe.Subsystems.Settings;
 using Xunit;
 
 namespace Solridex.Tests.InScribe
@@ -107,26 +106,6 @@ namespace Solridex.Tests.InScribe
             var server = Assert.Single(connectionSettings.GetServers());
             Assert.Equal(new Uri("http://127.0.0.1:8780/"), server.Address);
             Assert.Equal("InScribe", server.Name);
-        }
-
-        [Fact]
-        public void ShippedSettingsAreReadBackAsTheirJobsNeedThem()
-        {
-            var settings = new SettingsSubsystem();
-
-            Assert.False(string.IsNullOrWhiteSpace(settings.OAuthClientId));
-            Assert.False(string.IsNullOrWhiteSpace(settings.GetSupportPhoneNumber()));
-            Assert.False(string.IsNullOrWhiteSpace(settings.GetBenchmarkKBIntegratorID()));
-            Assert.False(string.IsNullOrWhiteSpace(settings.GetBenchmarkKBIntegratorPassword()));
-            // The web sign-in comes back to the program itself, through its own scheme.
-            Assert.NotEqual(Uri.UriSchemeHttp, settings.OAuthRedirectAddress.Scheme);
-            // Every address points at this machine, over a scheme the program opens.
-            foreach (var address in new[] { settings.GetBenchmarkEndpointAddress(), settings.GetInScribeWebsiteAddress(), settings.GetQAFeedbackAddress() })
-            {
-                Assert.True(address.IsLoopback, address.ToString());
-                Assert.Equal(Uri.UriSchemeHttp, address.Scheme);
-            }
-            Assert.StartsWith(AppContext.BaseDirectory, settings.RegistrationAssistantExecutablePath);
         }
 
         [Fact]

@@ -391,8 +391,7 @@ namespace Solridex.Editor.Common.Fields
         }
 
         /// <summary>
-        /// Parameters must be exactly "minutes:seconds" (the form GetFieldString writes) with integer
-        /// parts, though the locals are named hours and minutes; anything else yields an
+        /// Parameters must be exactly "hours:minutes" with integer parts; anything else yields an
         /// UnknownField with no functions.
         /// </summary>
         private static Field CreateTimeField(string fieldParameters, string displayName)
@@ -410,7 +409,7 @@ namespace Solridex.Editor.Common.Fields
 
             if (Int32.TryParse(timeField[0], out int hours) && Int32.TryParse(timeField[1], out int minutes))
             {
-                // Values are not range checked, so "0:90" becomes 1 min 30 s and negative numbers
+                // Values are not range checked, so "0:90" becomes 1 h 30 min and negative numbers
                 // give a negative span.
                 TimeSpan timeMarker = new TimeSpan(0, hours, minutes);
                 return new DictationTimeMarkerField

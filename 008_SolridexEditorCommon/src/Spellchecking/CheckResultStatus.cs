@@ -70,4 +70,5 @@ public enum CheckResultStatus
     ExcludedWord = AutoCorrect,
     DoNotIndex = Misspelled,
     EngineError = Error,
+
 }

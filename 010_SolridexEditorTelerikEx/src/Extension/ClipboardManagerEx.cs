@@ -1,4 +1,3 @@
-using Telerik.Windows.Documents.Base;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -6,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows;
+using Telerik.Windows.Documents.Base;
 using Telerik.Windows.Documents.FormatProviders;
 using Telerik.Windows.Documents.Model;
 

@@ -299,6 +299,9 @@ public partial class XmlModelSerializer
 							case "CanEditPatient":
 								data.CanEditPatient = xmlReader.ReadElementContentAsNullableBoolean();
 								continue;
+							case "CanUploadContent":
+								data.CanUploadContent = xmlReader.ReadElementContentAsNullableBoolean();
+								continue;
 							case "CanPrint":
 								data.CanPrint = xmlReader.ReadElementContentAsNullableBoolean();
 								continue;
@@ -343,6 +346,8 @@ public partial class XmlModelSerializer
 	{
 		if (data.CanEditPatient.HasValue)
 			xmlWriter.WriteElementString("CanEditPatient", "http://solridex.com/ShadowSync", data.CanEditPatient.Value.ToString());
+		if (data.CanUploadContent.HasValue)
+			xmlWriter.WriteElementString("CanUploadContent", "http://solridex.com/ShadowSync", data.CanUploadContent.Value.ToString());
 		if (data.CanCreateNewTranscriptions.HasValue)
 			xmlWriter.WriteElementString("CanCreateNewTranscriptions", "http://solridex.com/ShadowSync", data.CanCreateNewTranscriptions.Value.ToString());
 		if (data.CanAddAssociates.HasValue)

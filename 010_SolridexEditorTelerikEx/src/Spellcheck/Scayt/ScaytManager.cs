@@ -1,4 +1,3 @@
-using Telerik.Windows.Controls.RichTextBoxUI.Menus;
 using System;
 using Microsoft.Extensions.DependencyInjection;
 using System.Collections.Generic;
@@ -12,6 +11,7 @@ using Solridex.Editor.TelerikEx.Cda;
 using Solridex.Editor.TelerikEx.Utils;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.RichTextBoxUI.Menus;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;

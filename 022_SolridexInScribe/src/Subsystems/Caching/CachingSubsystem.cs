@@ -266,7 +266,7 @@ namespace Solridex.InScribe.Subsystems.Caching
 
             var companyUser = await GetCompanyUserAsync(CancellationToken.None);
             await GetCompanyAsync(companyUser, CancellationToken.None);
-            await GetCompanyUserSettingsAsync(companyUser, CancellationToken.None);
+            session.UserSettings = await GetCompanyUserSettingsAsync(companyUser, CancellationToken.None);
 
             analyticsSubsystem.TrackTiming(timer, Category.CachingSubsystem, TimingVariable.CachingSubsystemStartingSession);
         }

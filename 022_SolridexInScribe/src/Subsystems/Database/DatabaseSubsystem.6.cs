@@ -304,6 +304,7 @@ namespace Solridex.InScribe.Subsystems.Database
 			entity.MaximumLocalWorkItemCount = content.MaximumLocalWorkItemCount ?? 5;
 			entity.MaximumIncompleteLocalWorkItemCount = content.MaximumIncompleteLocalWorkItemCount ?? 2;
 			entity.CanEditPatient = content.CanEditPatient ?? false;
+			entity.CanUploadContent = content.CanUploadContent ?? false;
 			entity.CanCreateNewTranscriptions = content.CanCreateNewTranscriptions ?? false;
 			entity.CanAddAssociates = content.CanAddAssociates ?? false;
 			entity.CanViewPool = content.CanViewPool ?? false;

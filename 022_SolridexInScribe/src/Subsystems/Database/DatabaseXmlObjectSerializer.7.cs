@@ -81,6 +81,10 @@ namespace Solridex.InScribe.Subsystems.Database
             xmlWriter.WriteStartElement("CanEditPatient", NAMESPACE_Database);
             await externalSerializer0.SerializeAsync(CanEditPatient, xmlWriter);
 
+            var CanUploadContent = element.CanUploadContent;
+            xmlWriter.WriteStartElement("CanUploadContent", NAMESPACE_Database);
+            await externalSerializer0.SerializeAsync(CanUploadContent, xmlWriter);
+
             var CanCreateNewTranscriptions = element.CanCreateNewTranscriptions;
             xmlWriter.WriteStartElement("CanCreateNewTranscriptions", NAMESPACE_Database);
             await externalSerializer0.SerializeAsync(CanCreateNewTranscriptions, xmlWriter);
@@ -230,6 +234,10 @@ namespace Solridex.InScribe.Subsystems.Database
 
                             case "CanEditPatient":
                                 instance.CanEditPatient = await externalSerializer0.DeserializeAsync(xmlReader);
+                                break;
+
+                            case "CanUploadContent":
+                                instance.CanUploadContent = await externalSerializer0.DeserializeAsync(xmlReader);
                                 break;
 
                             case "CanCreateNewTranscriptions":

@@ -116,6 +116,11 @@ public class Session : IDisposable, INotifyPropertyChanged {
     }
 
     /// <summary>
+    /// The user's company user settings (permissions), loaded from the service as the session starts.
+    /// </summary>
+    public Database.Entities.CompanyUserSettings UserSettings { get; set; }
+
+    /// <summary>
     /// Set by SessionSubsystem.TryExclusiveLock. While this stream stays open, a second open of the
     /// same lock file fails, until Dispose closes it.
     /// </summary>

@@ -219,7 +219,7 @@ namespace Solridex.InScribe.Subsystems.Settings
 
         public string GetBenchmarkKBIntegratorID() => GetSetting("BenchmarkKBIntegratorID");
 
-        public string GetBenchmarkKBIntegratorPassword() => GetSetting("BenchmarkKBIntegratorPassword");
+        public System.Security.SecureString GetBenchmarkKBIntegratorPassword() => new System.Net.NetworkCredential(string.Empty, GetSetting("BenchmarkKBIntegratorPassword")).SecurePassword;
 
         public string GetSupportPhoneNumber() => GetSetting("SupportPhoneNumber");
 

@@ -1,10 +1,10 @@
 using Solridex.InScribe.Subsystems.Action;
 using Solridex.InScribe.Subsystems.AudioPlayer;
-using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.Activity;
 using Solridex.InScribe.Subsystems.Analytics;
 using Solridex.InScribe.Subsystems.AutoText;
 using Solridex.InScribe.Subsystems.Backup;
+using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database.Entities;
 using Solridex.InScribe.Subsystems.Database;

@@ -217,7 +217,7 @@ namespace Solridex.InScribe.Windows.Main
                         // The discrete data is synced to the job right after the setter adds or
                         // updates entries, so the job reflects this field before any text is
                         // inserted.
-                        mainWindow.SyncDiscreteDataFields(currentJob);
+                        mainWindow.SyncDiscreteData(currentJob);
 
                         // A NoProgress function still inserts the value but returns false, so the
                         // caller stops moving to the next field.

@@ -88,7 +88,7 @@ namespace Solridex.InScribe.Windows.Main
 				var benchmarkPassword = userSettings.BenchmarkSiteKey ?? userSettings.BenchmarkPassword;
 
 				string benchmarkSessionKey;
-				benchmarkSessionKey = await benchmarkLibrary.LoginAsync(benchmarkUserName, benchmarkPassword, SettingsSubsystem.GetBenchmarkKBIntegratorID(), new System.Net.NetworkCredential(string.Empty, SettingsSubsystem.GetBenchmarkKBIntegratorPassword()).SecurePassword, cancellationToken);
+				benchmarkSessionKey = await benchmarkLibrary.LoginAsync(benchmarkUserName, benchmarkPassword, SettingsSubsystem.GetBenchmarkKBIntegratorID(), SettingsSubsystem.GetBenchmarkKBIntegratorPassword(), cancellationToken);
 
 				var physicians = await benchmarkLibrary.AssociateSearchAsync(benchmarkSessionKey, startRecord, numberOfRecords, lastName, firstName, specialty, city, state, zipCode, cancellationToken);
 				if (physicians != null)
@@ -133,7 +133,7 @@ namespace Solridex.InScribe.Windows.Main
 
 				var benchmarkLibrary = new BenchmarkKbLibrary(benchmarkEndpointAddress);
 
-				var benchmarkSessionKey = await benchmarkLibrary.LoginAsync(benchmarkUserName, benchmarkPassword, SettingsSubsystem.GetBenchmarkKBIntegratorID(), new System.Net.NetworkCredential(string.Empty, SettingsSubsystem.GetBenchmarkKBIntegratorPassword()).SecurePassword, cancellationToken);
+				var benchmarkSessionKey = await benchmarkLibrary.LoginAsync(benchmarkUserName, benchmarkPassword, SettingsSubsystem.GetBenchmarkKBIntegratorID(), SettingsSubsystem.GetBenchmarkKBIntegratorPassword(), cancellationToken);
 				if (benchmarkSessionKey == null)
 				{
 					throw new InvalidOperationException("Invalid Benchmark Session Key");

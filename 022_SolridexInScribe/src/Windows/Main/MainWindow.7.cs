@@ -8,6 +8,7 @@ using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.ServiceProxy.Data;
 using Solridex.InScribe.ViewModels;
 using Solridex.InScribe.Windows.Associates;
+using Solridex.InScribe.Windows.Shortcuts;
 using Solridex.InScribe.Subsystems.AudioPlayer;
 using Solridex.InScribe.Subsystems.Action;
 using Solridex.InScribe.Subsystems.Analytics;
@@ -58,7 +59,6 @@ using System.Windows.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Ribbon;
-using Solridex.InScribe.Windows.Shortcuts;
 
 namespace Solridex.InScribe.Windows.Main
 {

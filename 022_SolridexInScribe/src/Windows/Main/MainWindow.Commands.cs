@@ -153,9 +153,9 @@ public partial class MainWindow
 
     var transctiptionIDJobFlow = jobFlow.PropertyHasValue(nameof(Job.Job.TranscriptionID), static i => i.TranscriptionID);
 
-    // The session user's company settings grant editing patients; none stored counts as false.
+    // Unlike the other settings lookups this assumes UserSettings is non-null on every session.
     IFlow<bool> canUploadFlow = sessionFlow
-      .Select(s => CompanyUserSettingsFunc(s)?.CanEditPatient ?? false)
+      .Select(s => s.UserSettings.CanUploadContent)
       .IsTrue();
 
     var orderNumberFlow = jobFlow
@@ -763,7 +763,7 @@ public partial class MainWindow
         OnJumpToNextFieldAsync,
         new Operation.Operation { Description = "Next field..." });
 
-    // Editing a patient also needs the session user to be allowed to edit patients.
+    // Editing a patient also needs the session user to have upload permission.
     MainWindowViewModel.EditPatient =
       CreateCommand(
         nameof(MainWindowViewModel.EditPatient),

@@ -964,7 +964,7 @@ public partial class MainWindow
         return;
       }
       field.Value = t.Result;
-      SyncDiscreteDataFields(job);
+      SyncDiscreteData(job);
       OperationSubsystem.UpdateOperationStatus(operation, strings.DiscreteDataUpdated);
     }, TaskScheduler.FromCurrentSynchronizationContext());
   }
@@ -975,7 +975,7 @@ public partial class MainWindow
     if (MessageBox.Show(strings.DiscreteDataDeleteMessage, strings.DiscreteDataDeleteCaption, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
     {
       MainWindowViewModel.CurrentJobDiscreteDataFields.Remove(field);
-      SyncDiscreteDataFields(job);
+      SyncDiscreteData(job);
     }
     return Task.CompletedTask;
   }
@@ -983,7 +983,7 @@ public partial class MainWindow
   /// <summary>
   /// Copies the discrete data rows shown in the panel back to the job.
   /// </summary>
-  private void SyncDiscreteDataFields(Job job)
+  private void SyncDiscreteData(Job job)
   {
     job.DiscreteDataFields = MainWindowViewModel.CurrentJobDiscreteDataFields
       .Select(i => new Field { Name = i.Name, Value = i.Value })

@@ -157,7 +157,8 @@ public partial class MainWindow
                     Name = new Solridex.ShadowSync.Model.NameConstruct { First = viewModel.FirstName, Last = viewModel.LastName, FullName = viewModel.FullName },
                 };
                 var found = await GetProxy().PostClientPatientsSearchAsync(query, client.PatientsSearchURL, session.Token, cancellationToken);
-                viewModel.SearchResults = new ObservableCollection<PatientViewModel>(found.Select(i => ViewModelFactory.CreatePatientViewModel(i.Content)));
+                // A found patient is shown as the patient of a transcription is.
+                viewModel.SearchResults = new ObservableCollection<PatientViewModel>(found.Select(i => ViewModelFactory.CreateTranscriptionViewModel(new ServiceProxy.Containers.TranscriptionContainer { Content = new Solridex.ShadowSync.Model.Transcription { Patient = i.Content } }, false).Patient));
                 viewModel.SelectedSearchResult = viewModel.SearchResults.FirstOrDefault();
                 viewModel.StatusMessage = viewModel.SearchResults.Count == 0 ? "No Patients Found." : null;
                 viewModel.IsSearchComplete = true;

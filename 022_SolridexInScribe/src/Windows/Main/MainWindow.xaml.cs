@@ -24,9 +24,9 @@ using Solridex.InScribe.Windows.TemplateChange;
 using Solridex.InScribe.Windows.Training;
 using System.Diagnostics;
 using System.Windows;
+using Solridex.InScribe.Windows.WorkflowOverride;
 using Solridex.InScribe.Windows.Associates;
 using Solridex.InScribe.Windows.ArtifactTypeChange;
-using Solridex.InScribe.Windows.WorkflowOverride;
 using Solridex.Encryption;
 
 namespace Solridex.InScribe.Windows.Main

@@ -21,6 +21,8 @@ namespace Solridex.InScribe.Subsystems.Database.Entities
 		
 		public bool CanEditPatient{ get; set; }
 		
+		public bool CanUploadContent{ get; set; }
+		
 		public bool CanCreateNewTranscriptions{ get; set; }
 		
 		public bool CanAddAssociates{ get; set; }
