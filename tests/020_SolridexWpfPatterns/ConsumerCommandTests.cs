@@ -104,22 +104,10 @@ public class ConsumerCommandTests
         var list = new ObservableCollection<string> { "a" };
         var position = list.ToProducer().PositionOf("b".ToProducer());
 
-        Assert.Equal(ListPosition.Placement.NotFound, position.Product.Place);
+        Assert.Equal((-1, 1), (position.Product.Index, position.Product.Count));
         list.Add("b");
-        Assert.Equal(ListPosition.Placement.Last, position.Product.Place);
+        Assert.Equal((1, 2), (position.Product.Index, position.Product.Count));
         list.Add("c");
         Assert.Equal((1, 3), (position.Product.Index, position.Product.Count));
-        Assert.Equal(ListPosition.Placement.Middle, position.Product.Place);
-    }
-
-    [Theory]
-    [InlineData(-1, 2, ListPosition.Placement.NotFound)]
-    [InlineData(0, 1, ListPosition.Placement.Only)]
-    [InlineData(0, 3, ListPosition.Placement.First)]
-    [InlineData(2, 3, ListPosition.Placement.Last)]
-    [InlineData(1, 3, ListPosition.Placement.Middle)]
-    public void Placement_is_read_from_index_and_count(int index, int count, ListPosition.Placement expected)
-    {
-        Assert.Equal(expected, new ListPosition(index, count).Place);
     }
 }

@@ -167,7 +167,7 @@ namespace Solridex.Tests.InScribe
         }
 
         [Fact]
-        public async Task TheGrammarFindingsOfAParagraphAreKeptForTheSessionAndCountedWithoutTheIgnoredOnes()
+        public async Task TheGrammarFindingsOfAParagraphAreKeptForTheSession()
         {
             var session = new Session(null, new Uri("http://127.0.0.1/users/1"), "ACME", "mt", 1, false, "ws");
             var other = new Session(null, new Uri("http://127.0.0.1/users/2"), "ACME", "mt2", 2, false, "ws");
@@ -178,8 +178,6 @@ namespace Solridex.Tests.InScribe
 
             var found = grammarErrors.GetUnignoredGrammarErrors(session);
             Assert.Equal(new[] { "the", "was was" }, found.Select(i => paragraph.Substring(i.Offset, i.Length)));
-            grammarErrors.IgnoreGrammarError(session, found[1]);
-            Assert.Equal("the", paragraph.Substring(Assert.Single(grammarErrors.GetUnignoredGrammarErrors(session)).Offset, 3));
             Assert.Empty(grammarErrors.GetUnignoredGrammarErrors(other));
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -106,20 +105,6 @@ namespace Solridex.Tests.InScribe
             var server = Assert.Single(connectionSettings.GetServers());
             Assert.Equal(new Uri("http://127.0.0.1:8780/"), server.Address);
             Assert.Equal("InScribe", server.Name);
-        }
-
-        [Fact]
-        public async Task SessionSubsystemTellsWhenTheSessionStartsAndEnds()
-        {
-            var sessions = new SessionSubsystem();
-            var changes = new List<string>();
-            sessions.PropertyChanged += (sender, e) => changes.Add($"{e.PropertyName}={sessions.IsSessionActive}");
-
-            Assert.True(await sessions.SetSessionAsync(new Session(null, new Uri("http://127.0.0.1/users/1"), "ACME", "mt", 1, false, "ws")));
-            Assert.True(await sessions.ClearSessionAsync());
-            Assert.False(await sessions.ClearSessionAsync());
-
-            Assert.Equal(new[] { "IsSessionActive=True", "IsSessionActive=False" }, changes);
         }
     }
 }

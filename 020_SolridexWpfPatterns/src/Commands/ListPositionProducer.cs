@@ -6,7 +6,7 @@ namespace Solridex.WpfPatterns.Commands {
 	/// <summary>
 	/// Index and Count are stored as given; no range check is made here.
 	/// </summary>
-	public partial struct ListPosition {
+	public struct ListPosition {
 		public readonly int Index;
 		public readonly int Count;
 		public ListPosition(int index, int count) {

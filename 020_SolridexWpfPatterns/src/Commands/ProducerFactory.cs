@@ -5,34 +5,24 @@ using System.ComponentModel;
 
 namespace Solridex.WpfPatterns.Commands;
 
-public partial struct ListPosition
+#if SOLRIDEX_020_LISTPOSITION_ENUM
+// Left out of the build: nothing reads these places, and the name is the struct ListPosition
+// (ListPositionProducer.cs) that PositionOf produces.
+/// <summary>
+/// Where an item sits within a list; NotFound covers an item that is absent from the list.
+/// </summary>
+public enum ListPosition
 {
+    NotFound,
+    First,
+    Last,
+    Middle,
     /// <summary>
-    /// Where an item sits within a list; NotFound covers an item that is absent from the list.
+    /// Used when the list holds just this one item.
     /// </summary>
-    public enum Placement
-    {
-        NotFound,
-        First,
-        Last,
-        Middle,
-        /// <summary>
-        /// Used when the list holds just this one item.
-        /// </summary>
-        Only
-    }
-
-    /// <summary>
-    /// Read from Index and Count: a negative Index (as IndexOf gives for a missing item) is
-    /// NotFound, a one-item list is Only.
-    /// </summary>
-    public Placement Place =>
-        Index < 0 ? Placement.NotFound
-        : Count == 1 ? Placement.Only
-        : Index == 0 ? Placement.First
-        : Index == Count - 1 ? Placement.Last
-        : Placement.Middle;
+    Only
 }
+#endif
 
 /// <summary>
 /// Use Solridex.DataFlows library

@@ -61,8 +61,6 @@ namespace Telerik.Windows.Documents.FormatProviders
 
         public static IEnumerable<IDocumentFormatProvider> FormatProviders => Providers;
 
-        public static void RegisterFormatProvider(IDocumentFormatProvider provider) => Providers.Insert(0, provider);
-
         public static IDocumentFormatProvider GetProviderByExtension(string extension)
         {
             var ext = "." + extension.TrimStart('.');

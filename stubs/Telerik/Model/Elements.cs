@@ -166,7 +166,6 @@ namespace Telerik.Windows.Documents.Model
 
     public class HyperlinkRangeStart : AnnotationRangeStart
     {
-        public string NavigateUri { get; set; }
     }
 
     public class HyperlinkRangeEnd : AnnotationRangeEnd
@@ -248,14 +247,6 @@ namespace Telerik.Windows.Documents.Model
         }
 
         protected abstract AnnotationRangeStart CreateRangeStartInstance();
-
-        /// <summary>A new start marker of the type this end pairs with.</summary>
-        public AnnotationRangeStart CreatePairedStart()
-        {
-            var start = CreateRangeStartInstance();
-            PairWithStart(start);
-            return start;
-        }
     }
 
     public class BookmarkRangeStart : AnnotationRangeStart

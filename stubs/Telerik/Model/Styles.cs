@@ -254,7 +254,6 @@ namespace Telerik.Windows.Documents.Model.Styles
         public StyleType Type { get; set; }
         public StyleDefinition BasedOn { get; set; }
         public string BasedOnName { get => BasedOn?.Name; set { } }
-        public bool IsCustom { get; set; } = true;
         public bool IsPrimary { get; set; }
         public StyleDefinition LinkedStyle { get; set; }
         public SpanProperties SpanProperties { get; }
@@ -346,13 +345,6 @@ namespace Telerik.Windows.Documents.Model
     public static class RadDocumentDefaultStyles
     {
         public const string NormalStyleName = "Normal";
-        public const string NormalWebStyleName = "NormalWeb";
-        public const string DefaultParagraphFontStyleName = "DefaultParagraphFont";
-        public const string HyperlinkStyleName = "Hyperlink";
-        public const string TableNormalStyleName = "TableNormal";
-        public const string TableGridStyleName = "TableGrid";
         public const string DefaultDocumentStyleName = "DefaultDocumentStyle";
-
-        public static string GetHeadingStyleNameByIndex(int index) => "Heading" + index;
     }
 }

@@ -178,19 +178,10 @@ namespace Telerik.Windows.Documents.Model
 
         public TableGrid Grid => new(this);
 
-        public int ColumnsCount => Grid.Columns.Count;
-
         public void AddRow(TableRow row) => Rows.Add(row);
 
         public TableWidthUnit GetGridColumnWidth(int gridColumnIndex) =>
             gridColumnIndex >= 0 && gridColumnIndex < ColumnList.Count ? ColumnList[gridColumnIndex].PreferredWidth : null;
-
-        public void SetGridColumnWidth(int gridColumnIndex, TableWidthUnit width)
-        {
-            var _ = Grid.Columns;
-            while (ColumnList.Count <= gridColumnIndex) ColumnList.Add(new TableGridColumn());
-            ColumnList[gridColumnIndex].PreferredWidth = width;
-        }
 
         public TableWidthUnit PreferredWidth { get => GetEffective<TableWidthUnit>(nameof(PreferredWidth), null); set => Properties.SetLocal(nameof(PreferredWidth), value); }
         public RadHorizontalAlignment HorizontalAlignment { get => GetEffective(nameof(HorizontalAlignment), RadHorizontalAlignment.Left); set => Properties.SetLocal(nameof(HorizontalAlignment), value); }

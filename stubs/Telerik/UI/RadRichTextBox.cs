@@ -165,16 +165,6 @@ namespace Telerik.Windows.Controls
             base.OnPreviewKeyDown(e);
         }
 
-        /// <summary>Runs a command the way the control does: the executing hook may cancel it.</summary>
-        public void ExecuteCommand(ICommand command, object parameter)
-        {
-            var executing = new CommandExecutingEventArgs(command, parameter);
-            OnCommandExecuting(executing);
-            if (executing.Cancel) return;
-            command.Execute(executing.CommandParameter);
-            OnCommandExecuted(new CommandExecutedEventArgs(command, executing.CommandParameter));
-        }
-
         /// <summary>Runs one of the control's own commands between the executing and executed hooks.</summary>
         internal void RunCommand(ICommand command, object parameter, Action<object> execute)
         {

@@ -10,35 +10,17 @@ namespace Telerik.Windows.Documents.UI.Layers
 {
     public abstract class DecorationUILayerBase
     {
-        private readonly List<UIElement> _elements = new();
-
         public abstract string Name { get; }
 
         public Canvas Container { get; } = new Canvas();
-
-        public IEnumerable<UIElement> DecorationElements => _elements;
 
         public virtual void UpdateUIViewPortOverride(UILayerUpdateContext context)
         {
         }
 
-        /// <summary>Clears what the layer drew last and asks it to draw for the context.</summary>
-        public void UpdateUIViewPort(UILayerUpdateContext context)
-        {
-            ClearDecorations();
-            UpdateUIViewPortOverride(context);
-        }
-
         protected void AddDecorationElement(UIElement element)
         {
-            _elements.Add(element);
             Container.Children.Add(element);
-        }
-
-        protected void ClearDecorations()
-        {
-            _elements.Clear();
-            Container.Children.Clear();
         }
     }
 

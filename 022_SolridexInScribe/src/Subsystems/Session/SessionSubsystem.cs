@@ -100,7 +100,6 @@ public class SessionSubsystem : INotifyPropertyChanged {
                     traceSource.TraceEvent (TraceEventType.Warning, 0, "Unable to clear session, there is non active.");
                     return false;
                 }
-                OnPropertyChanged (nameof (IsSessionActive));
 
                 // A non-null session implies SetSessionAsync created this source. Cancelling
                 // before CloseSessionAsync lets work tied to the session stop before sinks tear it
@@ -153,7 +152,6 @@ public class SessionSubsystem : INotifyPropertyChanged {
                 activeSessionCancellationTokenSource = new ();
 
                 currentSession = session;
-                OnPropertyChanged (nameof (IsSessionActive));
 
                 // Sinks see this session as current when they are told it has started.
                 await Task.WhenAll (currentObservers.Select (i => i.StartedSessionAsync (this, session)));

@@ -878,7 +878,7 @@ public partial class MainWindow
         return map.MapFromIndexInText(index, 0)?.StartPosition ?? end;
     }
 
-    /// <summary>The session's grammar findings kept by the grammar check, without those the user ignored.</summary>
+    /// <summary>The session's grammar findings kept by the grammar check.</summary>
     private List<GrammarError> GetUnignoredGrammarErrors(Session session) =>
         GrammarErrorSubsystem.GetUnignoredGrammarErrors(session);
 
