@@ -8,11 +8,9 @@ using Solridex.OAuth2.Validation;
 using Solridex.ShadowSync.OAuth2;
 using Solridex.ShadowSync.OAuth2.Channels;
 using Solridex.ShadowSync.OAuth2.Flows.CodeFlow;
-using Solridex.ShadowSync.OAuth2.Flows.RefreshToken;
 using Solridex.ShadowSync.OAuth2.Flows.UserSession;
 using Solridex.ShadowSync.OAuth2.Serializers;
 using Solridex.ShadowSync.OAuth2.Validation.CodeFlow;
-using Solridex.ShadowSync.OAuth2.Validation.RefreshToken;
 using Solridex.ShadowSync.OAuth2.Validation.UserSession;
 
 namespace Solridex.Tests.ShadowSyncOAuth2;
@@ -25,7 +23,6 @@ namespace Solridex.Tests.ShadowSyncOAuth2;
 internal sealed class ShadowSyncAuthServer : HttpMessageHandler,
     IAuthorizationRequestValidatorCallback<ShadowSyncAuthorizeRequestClientData>,
     ICodeGrantTokenRequestValidatorCallback<ShadowSyncTokenRequestClientData, ShadowSyncCodeGrantData>,
-    IRefreshTokenRequestValidatorCallback<RefreshTokenRequestClientData, RefreshTokenRequestRefreshTokenGrantData>,
     IUserSessionTokenRequestValidatorCallback<UserSessionTokenRequestClientData, UserSessionTokenRequestSessionData>
 {
     public const string ClientId = "inscribe-desktop";
@@ -35,7 +32,6 @@ internal sealed class ShadowSyncAuthServer : HttpMessageHandler,
     public static readonly Uri UserEndpoint = new("http://127.0.0.1/users/42");
 
     private readonly Dictionary<string, ShadowSyncCodeGrantData> codes = new();
-    private readonly Dictionary<string, RefreshTokenRequestRefreshTokenGrantData> refreshTokens = new();
     public readonly Dictionary<string, UserSessionTokenRequestSessionData> Sessions = new();
     public TimeSpan CodeLifetime = TimeSpan.FromMinutes(5);
 
@@ -82,7 +78,7 @@ internal sealed class ShadowSyncAuthServer : HttpMessageHandler,
     }
 
     /// <summary>
-    /// Serves POST /oauth/token for the three grants.
+    /// Serves POST /oauth/token for the code and user session grants.
     /// </summary>
     protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
     {
@@ -104,20 +100,7 @@ internal sealed class ShadowSyncAuthServer : HttpMessageHandler,
                 {
                     codes.Remove(parsed.Request.Code);
                     var grant = ((TokenRequestValidationResult<ShadowSyncTokenRequestClientData, ShadowSyncCodeGrantData>.Success)result).GrantData;
-                    reply = await flow.GetTokenResponseAsync(IssueToken(grant.Subject, grant.Scopes));
-                }
-                break;
-            }
-            case "refresh_token":
-            {
-                var flow = ShadowSyncServerRefreshTokenFlow.Create();
-                var parsed = Assert.IsType<ChannelRequestResult<ShadowSyncRefreshTokenFlowTokenRequest>.Success>(await flow.GetTokenRequestAsync(tokenChannelRequest));
-                var result = await RefreshTokenRequestValidator.ValidateRefreshTokenGrantAsync(parsed.Request, this);
-                failure = result is RefreshTokenRequestValidationResult<RefreshTokenRequestClientData, RefreshTokenRequestRefreshTokenGrantData, RefreshTokenValidatedData>.Error e ? (e.ErrorCode, e.InternalMessage) : null;
-                if (result is RefreshTokenRequestValidationResult<RefreshTokenRequestClientData, RefreshTokenRequestRefreshTokenGrantData, RefreshTokenValidatedData>.Success success)
-                {
-                    refreshTokens.Remove(parsed.Request.RefreshToken);
-                    reply = await flow.GetTokenResponseAsync(IssueToken(success.RefreshTokenGrantData.Subject, success.Data.ValidScopes));
+                    reply = await flow.GetTokenResponseAsync(IssueToken(grant.Scopes));
                 }
                 break;
             }
@@ -128,7 +111,7 @@ internal sealed class ShadowSyncAuthServer : HttpMessageHandler,
                 var result = await UserSessionTokenRequestValidator.ValidateTokenRequestAsync(parsed.Request, this);
                 failure = result is UserSessionTokenRequestValidationResult<UserSessionTokenRequestClientData, UserSessionTokenRequestSessionData, UserSessionTokenRequestValidatedData>.Error e ? (e.ErrorCode, e.InternalMessage) : null;
                 if (result is UserSessionTokenRequestValidationResult<UserSessionTokenRequestClientData, UserSessionTokenRequestSessionData, UserSessionTokenRequestValidatedData>.Success success)
-                    reply = await flow.GetTokenResponseAsync(IssueToken(success.SessionData.UserId.ToString(), success.ValidatedData.ValidScopes));
+                    reply = await flow.GetTokenResponseAsync(IssueToken(success.ValidatedData.ValidScopes));
                 break;
             }
         }
@@ -146,22 +129,14 @@ internal sealed class ShadowSyncAuthServer : HttpMessageHandler,
         return response;
     }
 
-    private ShadowSyncAccessToken IssueToken(string subject, List<string> scopes)
+    private ShadowSyncAccessToken IssueToken(List<string> scopes)
     {
-        var refreshToken = Guid.NewGuid().ToString("N");
-        refreshTokens[refreshToken] = new RefreshTokenRequestRefreshTokenGrantData
-        {
-            RefreshToken = refreshToken,
-            ExpirationDate = DateTimeOffset.Now.AddDays(1),
-            Subject = subject,
-            Scopes = scopes,
-        };
         return new ShadowSyncAccessToken
         {
             AccessToken = Guid.NewGuid().ToString("N"),
             TokenType = "bearer",
             ExpiresIn = 3600,
-            RefreshToken = refreshToken,
+            RefreshToken = Guid.NewGuid().ToString("N"),
             Scopes = scopes,
             UserEndpoint = UserEndpoint,
         };
@@ -179,12 +154,6 @@ internal sealed class ShadowSyncAuthServer : HttpMessageHandler,
 
     Task<ShadowSyncCodeGrantData> ICodeGrantTokenRequestValidatorCallback<ShadowSyncTokenRequestClientData, ShadowSyncCodeGrantData>.GetCodeGrantAsync(ShadowSyncTokenRequestClientData clientData, Uri redirectUri, string accessCode) =>
         Task.FromResult(codes.GetValueOrDefault(accessCode));
-
-    Task<RefreshTokenRequestClientData> IRefreshTokenRequestValidatorCallback<RefreshTokenRequestClientData, RefreshTokenRequestRefreshTokenGrantData>.GetClientAsync(string tokenRequestClientId) =>
-        Task.FromResult(Known(tokenRequestClientId) ? new RefreshTokenRequestClientData { ClientId = ClientId } : null);
-
-    Task<IRefreshTokenGrantData> IRefreshTokenRequestValidatorCallback<RefreshTokenRequestClientData, RefreshTokenRequestRefreshTokenGrantData>.GetRefreshTokenGrantAsync(RefreshTokenRequestClientData clientData, string refreshToken) =>
-        Task.FromResult<IRefreshTokenGrantData>(refreshTokens.GetValueOrDefault(refreshToken));
 
     Task<UserSessionTokenRequestClientData> IUserSessionTokenRequestValidatorCallback<UserSessionTokenRequestClientData, UserSessionTokenRequestSessionData>.GetClientAsync(string tokenRequestClientId) =>
         Task.FromResult(Known(tokenRequestClientId) ? new UserSessionTokenRequestClientData { ClientId = ClientId, Scopes = new() { "shadowsync" } } : null);

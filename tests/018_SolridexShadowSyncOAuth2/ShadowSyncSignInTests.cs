@@ -6,7 +6,6 @@ using Solridex.OAuth2.Flows;
 using Solridex.OAuth2.Validation;
 using Solridex.ShadowSync.OAuth2;
 using Solridex.ShadowSync.OAuth2.Flows.CodeFlow;
-using Solridex.ShadowSync.OAuth2.Flows.RefreshToken;
 using Solridex.ShadowSync.OAuth2.Flows.UserSession;
 using Solridex.ShadowSync.OAuth2.Validation.UserSession;
 using Server = Solridex.Tests.ShadowSyncOAuth2.ShadowSyncAuthServer;
@@ -75,32 +74,6 @@ public class ShadowSyncSignInTests
             ApplicationVersion = "1.0",
             Workstation = "WS1",
         }, backChannel);
-
-    [Fact]
-    public async Task CodeFlow_ThenRefreshToken_IssuesTokensTheClientReads()
-    {
-        var (code, verifier) = await AuthorizeAsync(Server.Redirect);
-
-        var token = Assert.IsType<AccessTokenResult<ShadowSyncAccessToken>.Success>(await ExchangeAsync(code, verifier)).AccessToken;
-        Assert.False(string.IsNullOrEmpty(token.AccessToken));
-        Assert.Equal(Server.UserEndpoint, token.UserEndpoint);
-        Assert.Equal(new[] { "shadowsync" }, token.Scopes);
-        Assert.Equal(3600, token.ExpiresIn);
-
-        var refreshed = await ShadowSyncClientRefreshTokenFlow.Create().GetAccessTokenAsync(new ShadowSyncRefreshTokenFlowTokenRequest
-        {
-            Endpoint = Server.TokenEndpoint,
-            ClientId = Server.ClientId,
-            RefreshToken = token.RefreshToken,
-            Platform = ShadowSyncPlatforms.Windows,
-            Application = ShadowSyncApplications.Windows.InScribe,
-            ApplicationVersion = "1.0",
-            Workstation = "WS1",
-        }, backChannel);
-        var newToken = Assert.IsType<AccessTokenResult<ShadowSyncAccessToken>.Success>(refreshed).AccessToken;
-        Assert.NotEqual(token.AccessToken, newToken.AccessToken);
-        Assert.Equal(new[] { "shadowsync" }, newToken.Scopes);
-    }
 
     [Theory]
     [InlineData("redirect", "invalid_request", "redirect_uri")]

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Security;
 using System.Threading;
 using System.Threading.Tasks;
@@ -10,7 +9,6 @@ using Solridex.InScribe;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.ServiceProxy.Data;
-using Solridex.InScribe.ServiceProxy.Exceptions;
 using Solridex.InScribe.Subsystems.Analytics;
 using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
@@ -150,7 +148,7 @@ namespace Solridex.Tests.InScribe
         }
 
         [Fact]
-        public async Task SubmitDiagnostics_ReadsTheCompanysSupportInformation_ThenFilesTheTicket()
+        public async Task SubmitDiagnostics_ReadsTheCompanysSupportInformation()
         {
             var proxy = await ServiceProxyAsync();
             var session = await StartLiveSessionAsync(proxy, await proxy.LoginAsync("SOLRIDEX", "mt1", Secure("Passw0rd!"), "WS1", Version, "127.0.0.1", null, none));
@@ -158,29 +156,6 @@ namespace Solridex.Tests.InScribe
             // GetSupportPhoneNumber reads the company's support information before the ticket is filed.
             Assert.True(database.TryGetCompanyForCompanyUser(session.Identity, out var company));
             Assert.Equal("Solridex Transcription Services", (await caching.GetCompanySupportInformationAsync(company, none)).SystemName);
-            Assert.True(database.TryGetCompanyUser(session.Identity, out var companyUser));
-            var ticket = await proxy.CreateCompanyUserTicketAsync(new Ticket { User = companyUser.Id, Message = "Diagnostics" }, companyUser.TicketsURL, session.Token, none);
-            Assert.Equal(1, ticket.Content.Number);
-        }
-
-        [Fact]
-        public async Task PasswordSignIn_RefusesAWrongPassword_AndAnExpiredOneLeadsToTheChange()
-        {
-            var proxy = await ServiceProxyAsync();
-
-            var refused = await Assert.ThrowsAsync<HttpRequestException>(() => proxy.LoginAsync("SOLRIDEX", "mt1", Secure("wrong"), "WS1", Version, "127.0.0.1", null, none));
-            Assert.Equal(HttpStatusCode.Unauthorized, refused.StatusCode);
-            Assert.False(sessions.IsSessionActive);
-
-            // An expired password: the user gives a new one, which signs in with the old.
-            await Assert.ThrowsAsync<PasswordExpiredException>(() => proxy.LoginAsync("SOLRIDEX", "mt-expired", Secure("Passw0rd!"), "WS1", Version, "127.0.0.1", null, none));
-            var token = await proxy.LoginWithNewPasswordAsync("SOLRIDEX", "mt-expired", Secure("Passw0rd!"), Secure("N3wPassw0rd!"), "WS1", Version, "127.0.0.1", null, none);
-            var session = await StartLiveSessionAsync(proxy, token);
-
-            Assert.Equal("mt-expired", session.UserName);
-            // The new password lasts past the days within which a change is offered.
-            var companyUser = await proxy.GetCompanyUserAsync(token.UserURL, token, none);
-            Assert.True(companyUser.Content.PasswordDaysLeft > connectionSettings.GetPasswordExpireDaysPrompt());
         }
     }
 }

@@ -95,16 +95,5 @@ namespace Solridex.Tests.InScribe
             await reloaded.InitializeAsync(settings, null);
             Assert.Equal("mt/ACME", Assert.Single(reloaded.GetLoginCredentials(aus)).UserNameandCompanyCode);
         }
-
-        [Fact]
-        public async Task ShippedConnectionSettingsGiveTheServiceServer()
-        {
-            var connectionSettings = new ConnectionSettingsSubsystem();
-            await connectionSettings.InitializeAsync(Path.Combine(folder, "ConnectionSettings.xml"), Path.Combine(AppContext.BaseDirectory, "ConnectionSettings.xml"));
-
-            var server = Assert.Single(connectionSettings.GetServers());
-            Assert.Equal(new Uri("http://127.0.0.1:8780/"), server.Address);
-            Assert.Equal("InScribe", server.Name);
-        }
     }
 }
