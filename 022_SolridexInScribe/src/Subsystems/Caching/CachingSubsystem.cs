@@ -288,8 +288,8 @@ namespace Solridex.InScribe.Subsystems.Caching
 
             var companyUser = await GetCompanyUserAsync(CancellationToken.None);
             await GetCompanyAsync(companyUser, CancellationToken.None);
-            var companyUserSettings = await GetCompanyUserSettingsAsync(companyUser, CancellationToken.None);
-            await LoadCompanyUserContactInfoAsync(companyUser, companyUserSettings, CancellationToken.None);
+            session.UserSettings = await GetCompanyUserSettingsAsync(companyUser, CancellationToken.None);
+            await LoadCompanyUserContactInfoAsync(companyUser, session.UserSettings, CancellationToken.None);
 
             analyticsSubsystem.TrackTiming(timer, Category.CachingSubsystem, TimingVariable.CachingSubsystemStartingSession);
         }
