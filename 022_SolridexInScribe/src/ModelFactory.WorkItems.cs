@@ -21,12 +21,13 @@ namespace Solridex.InScribe
 
         /// <summary>
         /// A new local job (new LocalId, created now) holding the work item's classification,
-        /// demographics and links; its document and audio are downloaded afterwards.
+        /// demographics and links; its document and audio are downloaded afterwards. The
+        /// demographics it came with are kept apart as its original dictation.
         /// </summary>
         public static J.Job CreateJobFromWorkItem(WorkItemContainer container)
         {
             M.WorkItem item = container.Content ?? new M.WorkItem();
-            return new J.Job
+            var job = new J.Job
             {
                 DateCreated = DateTime.Now,
                 RemoteId = container.Id,
@@ -100,6 +101,48 @@ namespace Solridex.InScribe
                 PatientVisit = Copy<M.PatientVisit, J.PatientVisit>(item.PatientVisit),
                 PatientOrders = item.PatientOrders == null ? null : new ObservableCollection<J.PatientOrder>(item.PatientOrders.Select(Copy<M.PatientOrder, J.PatientOrder>)),
                 Dictation = item.Dictation == null ? null : ToJobDictation(item.Dictation),
+            };
+            job.OriginalDictation = ToOriginalDictation(job);
+            return job;
+        }
+
+        /// <summary>
+        /// The demographics of a job as it was made from its work item.
+        /// </summary>
+        private static J.OriginalDictationInfo ToOriginalDictation(J.Job job)
+        {
+            return new J.OriginalDictationInfo
+            {
+                Gender = job.Patient.Gender,
+                Code = job.Patient.Code,
+                FullName = job.Patient.FullName,
+                Birthdate = job.Patient.Birthdate,
+                AppointmentDate = job.AppointmentDate,
+                AppointmentTime = job.AppointmentDate,
+                DateDictated = job.DateDictated,
+                AdmitDate = job.AdmitDate,
+                DischargeDate = job.DischargeDate,
+                OrderNumber = job.OrderNumber,
+                UserField1 = job.UserField1,
+                UserField2 = job.UserField2,
+                UserField3 = job.UserField3,
+                UserField4 = job.UserField4,
+                UserField5 = job.UserField5,
+                AccountNumber = job.AccountNumber,
+                Description = job.Description,
+                Bed = job.Bed,
+                Floor = job.Floor,
+                Author = job.Author,
+                DocumentType = job.DocumentType,
+                Location = job.Location,
+                PatientLetter = job.PatientLetter,
+                ReferringPhysician = job.PatientVisit?.ReferringPhysician,
+                AttendingPhysician = job.PatientVisit?.AttendingPhysician,
+                ConsultingPhysician = job.PatientVisit?.ConsultingPhysician,
+                AdmittingPhysician = job.PatientVisit?.AdmittingPhysician,
+                PrimaryCarePhysician = job.PatientVisit?.PrimaryCarePhysician,
+                PatientClass = job.PatientVisit?.PatientClass,
+                PatientType = job.PatientVisit?.PatientType,
             };
         }
 

@@ -44,7 +44,7 @@ using Solridex.ShadowSync.OAuth2.Validation.RefreshToken;
 
 namespace Solridex.Stubs.InScribeService;
 
-public sealed class InScribeService : IDisposable,
+public sealed partial class InScribeService : IDisposable,
     IAuthorizationRequestValidatorCallback<ShadowSyncAuthorizeRequestClientData>,
     ICodeGrantTokenRequestValidatorCallback<ShadowSyncTokenRequestClientData, ShadowSyncCodeGrantData>,
     IRefreshTokenRequestValidatorCallback<RefreshTokenRequestClientData, RefreshTokenRequestRefreshTokenGrantData>
@@ -174,7 +174,8 @@ public sealed class InScribeService : IDisposable,
             ("GET", ["clients"]) => await FeedAsync(request, "Clients", data.Clients.Select(ClientEntry)),
             ("GET", ["clients", var c]) when FindClient(c) is { } client => await AtomAsync(ClientEntry(client)),
             ("GET", ["clients", var c, "users"]) when FindClient(c) is { } client =>
-                await FeedAsync(request, "Users", client.Authors.Select(a => Entry(a.Id, a.Name.FullName, a, Related(ServiceData.SettingsUrl(a.Id), "User Settings")))),
+                await FeedAsync(request, "Users", client.Authors.Select(a => Entry(a.Id, a.Name.FullName, a, Related(ServiceData.SettingsUrl(a.Id), "User Settings"),
+                    Related(new Uri($"{a.Id}/authenticators"), "Authenticators"), Related(new Uri($"{a.Id}/associates"), "Associates")))),
             ("GET", ["clients", var c, "documenttypes"]) when FindClient(c) is { } client =>
                 await FeedAsync(request, "Document Types", client.DocumentTypes.Select(d => Entry(d.Id, d.Name, d, Related(ServiceData.SettingsUrl(d.Id), "Document Type Settings")))),
             ("GET", ["clients", var c, "settings"]) when FindClient(c) is { } client => await AtomAsync(Entry(request.RequestUri, "Settings", client.Settings)),
@@ -186,7 +187,17 @@ public sealed class InScribeService : IDisposable,
                 await AtomAsync(Entry(request.RequestUri, "Document Type Settings", settings)),
             // A header configuration is held as a file in its model's XML, which is the entry's content as it stands.
             ("GET", ["clients", var c, "headerconfigurations", _]) when FindClient(c)?.HeaderConfigurations.SingleOrDefault(h => h.Url == request.RequestUri) is { } header =>
-                await AtomAsync(new Entry { Id = header.Url, Title = "Header Configuration", Content = new XmlStringContent(System.IO.File.ReadAllText(header.File)), Links = { new Link(header.Url, "alternate") } }),
+                await AtomAsync(HeaderConfigurationEntry(header)),
+            ("POST", ["clients", var c, "headerconfigurations", "search"]) when FindClient(c) is { } client =>
+                await FeedAsync(request, "Header Configurations", SearchHeaderConfigurations(client, await ReadXmlContentAsync(request)).Select(HeaderConfigurationEntry)),
+            ("GET", ["clients", var c, "pooldefaults"]) when FindClient(c)?.PoolDefaults is { } defaults =>
+                await AtomAsync(Entry(request.RequestUri, "Transcriptionist Client Pool Defaults", defaults)),
+            // No document type groups, locations or QA programs, and no author's authenticators or associates, are held.
+            ("GET", ["clients", _, "documenttypegroups" or "documenttypelocations" or "documenttypeprograms"] or ["clients", _, "users", _, "authenticators" or "associates"])
+                when FindClient(path[1]) is not null => await FeedAsync(request, path[^1], Enumerable.Empty<Entry>()),
+            ("POST", ["clients", var c, "artifacts", "search"]) when FindClient(c) is { } client => await FeedAsync(request, "Artifacts", SearchArtifacts(client, await ReadXmlContentAsync(request))),
+            ("GET", ["clients", var c, "patients", _]) when FindClient(c)?.Patients.SingleOrDefault(p => p.Id == request.RequestUri) is { } patient =>
+                await AtomAsync(Entry(patient.Id, patient.Name.FullName, patient)),
             ("GET", ["clients", var c, "locations"]) when FindClient(c) is { } client => await FeedAsync(request, "Locations", client.Locations.Select(l => Entry(l.Id, l.Name, l))),
             ("POST", ["clients", var c, "patients", "search"]) when FindClient(c) is { } client =>
                 await FeedAsync(request, "Patients", SearchPatients(client, await ReadModelAsync<Patient>(request)).Select(p => Entry(p.Id, p.Name.FullName, p))),
@@ -538,6 +549,9 @@ public sealed class InScribeService : IDisposable,
             Link("patients/search", "Patients Search"), Link("templates/search", "Document Template Info Search"));
         if (client.Relationship != null)
             entry.Links.Add(Link("relationship", "Company Client Relationship"));
+        entry.Links.AddRange(new[] { Link("headerconfigurations/search", "Header Configuration Search"), Link("artifacts/search", "Artifact Search"),
+            Link("pooldefaults", "Transcriptionist Client Pool Defaults"), Link("documenttypegroups", "Document Type Groups"),
+            Link("documenttypelocations", "Document Type Locations"), Link("documenttypeprograms", "Document Type QA Programs") });
         return entry;
     }
 

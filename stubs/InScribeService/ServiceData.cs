@@ -35,6 +35,8 @@ internal sealed class ClientRecord
     public List<HeaderConfigurationRecord> HeaderConfigurations;
     // The company's relationship with the client, or none.
     public CompanyClientRelationship Relationship;
+    // The pool settings the client's new transcriptions take, or none.
+    public PoolSettings PoolDefaults;
 }
 
 /// <summary>
@@ -147,6 +149,7 @@ internal sealed class ServiceData
             return new ClientRecord
             {
                 Url = url,
+                PoolDefaults = Model<PoolSettings>(c.Element("PoolDefaults")),
                 Client = new Client { Id = url, Code = code, Name = (string)c.Attribute("Name"), ClientId = (int)c.Attribute("Id"), IsActive = true },
                 Authors = c.Elements("Author").Select(a => new ClientUser { Id = Of("users", a.Attribute("Id")), Name = Name(a), ClientCode = code, UserName = (string)a.Attribute("UserName"), DictationId = (string)a.Attribute("DictationId") }).ToList(),
                 DocumentTypes = c.Elements("DocumentType").Select(d => new DocumentType { Id = Of("documenttypes", d.Attribute("Id")), Code = (string)d.Attribute("Code"), Name = (string)d.Attribute("Name"), ClientCode = code }).ToList(),

@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 namespace Solridex.InScribe.ViewModels;
 
 /// <summary>
-/// A patient of a transcription: name, address, phones and user fields.
+/// A patient of a transcription: name, company, address, phones and user fields.
 /// </summary>
 public class PatientViewModel : ObservableViewModel
 {
@@ -33,6 +33,8 @@ public class PatientViewModel : ObservableViewModel
   public string MiddleName { get => _MiddleName; set => Set(ref _MiddleName, value); }
   private string _FullName;
   public string FullName { get => _FullName; set => Set(ref _FullName, value); }
+  private string _Company;
+  public string Company { get => _Company; set => Set(ref _Company, value); }
   private string _Address1;
   public string Address1 { get => _Address1; set => Set(ref _Address1, value); }
   private string _Address2;

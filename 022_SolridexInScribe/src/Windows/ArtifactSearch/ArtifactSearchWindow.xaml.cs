@@ -127,6 +127,9 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
 								textCriterionViewModel.IsValid = !string.IsNullOrEmpty(textCriterionViewModel.Value);
 							};
 
+						// Enter runs the search, as in a date criterion.
+						textBox.PreviewKeyUp += (sender, keyEventArgs) => this.SearchOnEnter(keyEventArgs);
+
 						criterionViewModel = textCriterionViewModel;
 						criterionUiControl = textBox;
 						break;
@@ -200,6 +203,18 @@ namespace Solridex.InScribe.Windows.ArtifactSearch
 
 			ClipboardManager.RegisterClipboardEvents(this.gridCriteriaControls);
 		}
+
+        /// <summary>
+        /// Runs the view model's search on Enter when the search can run.
+        /// </summary>
+        private void SearchOnEnter(KeyEventArgs keyEventArgs)
+        {
+            ICommand searchCommand = new Binding("SearchCommand") { Source = this.DataContext }.GetValue<ICommand>();
+            if (keyEventArgs.Key == Key.Enter && searchCommand != null && searchCommand.CanExecute(null))
+            {
+                searchCommand.Execute(null);
+            }
+        }
 
         private void PopulateReadOnlyCriteriaControls(ArtifactSearchViewModel viewModel, Job job, SearchingConfiguration searchConfiguration, ClientLabelsViewModel clientLabels, LocalizedStrings localizedStrings)
         {

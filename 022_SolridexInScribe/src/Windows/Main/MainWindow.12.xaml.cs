@@ -112,6 +112,7 @@ namespace Solridex.InScribe.Windows.Main
                     var deleteAction = this.ActionSubsystem.GetAction(i.DeleteActionId);
                     return new FootPedalViewModel
                     {
+                        Id = i.Id,
                         Name = i.Name,
                         MarkHighlightedTextAction = Actions.First(a => a.Id == (markHighlightedTextAction != null ? markHighlightedTextAction.Id : null)),
                         State2Action = Actions.First(a => a.Id == (state2Action != null ? state2Action.Id : null)),
@@ -215,6 +216,21 @@ namespace Solridex.InScribe.Windows.Main
                         WorkingDirectory = directoryPath,
                         UseShellExecute = true
                     });
+                });
+                // The account tool is an outside program: when it is missing or will not start, the
+                // options stay open and say so.
+                var startAccountToolCommand = viewModel.ModifyAccountCommand;
+                viewModel.ModifyAccountCommand = new ActionCommand(parameter =>
+                {
+                    try
+                    {
+                        startAccountToolCommand.Execute(parameter);
+                    }
+                    catch (Exception ex)
+                    {
+                        this.traceSource.TraceEvent(TraceEventType.Error, 0, "Unable to start the account tool: {0}", ex);
+                        viewModel.StatusMessage = this.LocalizationSubsystem.Current.MainWindow.CommandBindings.ModifyAccountFailed;
+                    }
                 });
 
                 // This resets the actions of every configured pedal device, not only the ones

@@ -68,6 +68,12 @@ namespace Solridex.InScribe.Windows.Main
 					throw new InvalidOperationException("New Transcription Failed, company user is null");
 				}
 
+				// The user's clients are asked of the service the first time they are needed.
+				if (!DatabaseSubsystem.TryGetClientsForCompanyUser(session.Identity, out _))
+				{
+					DatabaseSubsystem.SetClientsForCompanyUser(companyUserEntity, DatabaseSubsystem.Update(await GetProxy().GetClientsAsync(companyUserEntity.ClientsURL, session.Token, sessionCancellationToken)));
+				}
+
 				if (!DatabaseSubsystem.TryGetClientsForCompanyUser(session.Identity, out var companyUserClientsEntities))
 				{
 					companyUserClientsEntities = Enumerable.Empty<Subsystems.Database.Entities.Client>();

@@ -522,13 +522,50 @@ public partial class MainWindow
         }
     }
 
-    /// <summary>The patient details dialog's state, with the job's demographics loadable into it.</summary>
+    /// <summary>
+    /// The patient details dialog's state: it shows the job's patient, and "Load from
+    /// Demographics" takes the patient again as the demographics now hold it.
+    /// </summary>
     private PatientDetailsViewModel CreatePatientDetailsViewModel(Job job)
     {
-        var viewModel = new PatientDetailsViewModel();
-        viewModel.LoadFromDemographicsCommand = new ActionCommand(_ => viewModel.StatusMessage = job.Patient == null ? "No demographics to load." : "Demographics Loaded.");
+        var viewModel = new PatientDetailsViewModel { Patient = ToPatientViewModel(job.Patient) };
+        viewModel.LoadFromDemographicsCommand = new ActionCommand(_ =>
+        {
+            viewModel.Patient = ToPatientViewModel(job.Patient);
+            viewModel.StatusMessage = job.Patient == null ? "No demographics to load." : "Demographics Loaded.";
+        });
         return viewModel;
     }
+
+    /// <summary>The job's patient as the patient details dialog edits it; empty when there is none.</summary>
+    private static PatientViewModel ToPatientViewModel(Patient patient) => patient == null ? new PatientViewModel() : new PatientViewModel
+    {
+        Id = patient.Id,
+        Code = patient.Code,
+        FirstName = patient.FirstName,
+        MiddleName = patient.MiddleName,
+        LastName = patient.LastName,
+        FullName = patient.FullName,
+        Gender = patient.Gender,
+        Birthdate = patient.Birthdate,
+        AppointmentDate = patient.AppointmentDate,
+        Company = patient.Company,
+        Address1 = patient.Address1,
+        Address2 = patient.Address2,
+        Address3 = patient.Address3,
+        City = patient.City,
+        State = patient.State,
+        ZipCode = patient.ZipCode,
+        HomePhone = patient.HomePhone,
+        WorkPhone = patient.WorkPhone,
+        OrderNumber = patient.OrderNumber,
+        UserField1 = patient.UserField1,
+        UserField2 = patient.UserField2,
+        UserField3 = patient.UserField3,
+        UserField4 = patient.UserField4,
+        UserField5 = patient.UserField5,
+        AddToDB = patient.AddToDB == true,
+    };
 
     /// <summary>True when the user saved the patient details; false when cancelled.</summary>
     private async Task<bool> GetPatientDetailsAsync(PatientDetailsViewModel viewModel, Window owner, CancellationToken cancellationToken)
@@ -546,14 +583,34 @@ public partial class MainWindow
     /// <summary>Writes dialog results back into the job model.</summary>
     internal static class ModelPersistence
     {
-        /// <summary>A saved patient edit marks the job modified; the patient is kept for the database when asked.</summary>
+        /// <summary>
+        /// A saved patient edit becomes the job's patient and marks the job modified; the patient
+        /// is kept for the database when asked.
+        /// </summary>
         public static void ApplyEditPatientViewModelToJob(PatientDetailsViewModel viewModel, Job job)
         {
             if (!viewModel.IsApplied)
             {
                 return;
             }
-            job.Patient ??= new Patient();
+            var patient = viewModel.Patient;
+            ApplyPatientViewModelToJob(patient, job);
+            job.Patient.Company = patient.Company;
+            job.Patient.Address1 = patient.Address1;
+            job.Patient.Address2 = patient.Address2;
+            job.Patient.Address3 = patient.Address3;
+            job.Patient.City = patient.City;
+            job.Patient.State = patient.State;
+            job.Patient.ZipCode = patient.ZipCode;
+            job.Patient.HomePhone = patient.HomePhone;
+            job.Patient.WorkPhone = patient.WorkPhone;
+            job.Patient.OrderNumber = patient.OrderNumber;
+            job.Patient.UserField1 = patient.UserField1;
+            job.Patient.UserField2 = patient.UserField2;
+            job.Patient.UserField3 = patient.UserField3;
+            job.Patient.UserField4 = patient.UserField4;
+            job.Patient.UserField5 = patient.UserField5;
+            job.Patient.AddToDB = patient.AddToDB;
             job.IsModified = true;
         }
 

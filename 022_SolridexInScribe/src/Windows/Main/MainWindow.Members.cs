@@ -1404,9 +1404,10 @@ public partial class MainWindow
 
     #region Members the pieces read
 
-    /// <summary>The user's saved settings (not the copy the options dialog edits).</summary>
+    /// <summary>The user's settings as the open options dialog edits them, else as saved.</summary>
     public UserSettingsViewModel UserSettingsViewModel =>
-        ViewModelFactory.CreateUserSettingsViewModel(SettingsSubsystem.GetInScribeUserSettingsWithDefaults(), ActionSubsystem);
+        OwnedWindows.OfType<Options.OptionsWindow>().FirstOrDefault()?.OptionsViewModel?.User
+        ?? ViewModelFactory.CreateUserSettingsViewModel(SettingsSubsystem.GetInScribeUserSettingsWithDefaults(), ActionSubsystem);
 
     public SpellCheckSubsystem SpellCheckSubsystem => spellCheckSubsystem ??= new SpellCheckSubsystem(SettingsSubsystem, DictionarySubsystem);
     private SpellCheckSubsystem spellCheckSubsystem;

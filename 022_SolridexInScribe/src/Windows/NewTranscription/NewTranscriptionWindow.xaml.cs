@@ -377,6 +377,22 @@ namespace Solridex.InScribe.Windows.NewTranscription
         }
         #endregion
 
+        #region Selection changes
+        /// <summary>
+        /// Another client refills the author, location and document type lists, another author the
+        /// document types; each refresh runs only when its command can execute.
+        /// </summary>
+        private void listClients_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            RefreshClientLists.Execute(null, this);
+        }
+
+        private void listAuthors_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            RefreshUserLists.Execute(null, this);
+        }
+        #endregion
+
         #region Create command handling
         /// <summary>
         /// Enabled only when the canCreateNewCommandMediator chain allows it, including its check
