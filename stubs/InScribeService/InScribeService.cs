@@ -4,20 +4,23 @@
 // dictation audio and draft transcriptions (a new dictation has none), read from a data folder (SampleData, see
 // ServiceData.cs). It answers with Atom entries and feeds whose links point back at itself. The settings of a
 // client, an author and a document type hold their preferred transcription format. A client links the company's
-// relationship with it (QA levels, whether work may be kept locally, associates, correction). A work item names the
-// client's header configuration that fits its document type, author and location, and carries the settings of its
-// pool (QA choices, delivery, prior transcriptions, invalidation, correction). Sign-in checks the password (401 when
-// wrong, 403 with the password rules when expired) and hands out a session token; OAuth sign-in runs the ShadowSync
+// relationship with it (QA levels, whether work may be kept locally, associates, correction), the pool settings its
+// new transcriptions take, its comment tags and its dictation templates. A work item names the client's header
+// configuration that fits its document type, author and location, and carries the settings of its pool (QA
+// choices, delivery, prior transcriptions, invalidation, correction). Sign-in checks the password (401 when wrong,
+// 403 with the password rules when expired) and hands out a session token; OAuth sign-in runs the ShadowSync
 // code flow and refresh through 018's server flows, behind a small sign-in page. Checkout gives the user the first
 // pool item it does not already hold, check-in puts it back, an uploaded transcription package is kept and ends its
 // work item, a work item put back invalidated leaves the user and the pool, and a ticket gets the next number. The
-// company's support information names it. The user's settings hold its permissions (the pool, patients, new and
-// prior transcriptions, associates), its QA level and its work item limits. The transcriptions finished
+// company's support information names it. The user's settings hold its permissions (the pool, patients, uploads, new
+// and prior transcriptions, associates), its QA level and its work item limits. The transcriptions finished
 // earlier are searched (the prior transcriptions of a patient, author or document type) with their text and
 // dictation, and the user's own make up the transcription log. The user's name, contact information and email
 // verification, its QA feedback (counted, and shown on a page for the signed-in user), the clients' associates,
-// address labels and patients' problem lists are served as InScribeService.Account.cs says. Links the proxy needs
-// but that lead to nothing held here (QA programs, previews) answer 404.
+// address labels and patients' problem lists are served as InScribeService.Account.cs says, the header configuration
+// and artifact (patient) searches as InScribeService.Search.cs says. No document type groups, locations or QA programs
+// and no author's authenticators or associates are held: their feeds are empty. The user's link to transcription
+// previews leads to nothing held here and answers 404.
 using System.Collections.Specialized;
 using System.Net;
 using System.Net.Http.Formatting;
