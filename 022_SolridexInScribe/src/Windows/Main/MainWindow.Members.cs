@@ -1145,6 +1145,7 @@ public partial class MainWindow
         __ccControlContainer.Empty();
         __additionalAuthenticatorsControlContainer.Empty();
         __commentTagsControlContainer.Empty();
+        MainWindowViewModel.CurrentCommentTags = new();
         __commentsControlContainer.Empty();
         __discreteDataControlContainer.Empty();
         await AudioPlayerSubsystem.UnloadAsync();
