@@ -4,13 +4,17 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Solridex.InScribe;
+using Solridex.InScribe.Subsystems.Analytics;
+using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
+using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Storage;
 using Solridex.InScribe.Subsystems.Training;
 using Solridex.InScribe.TrainingProxy;
 using Solridex.InScribe.ServiceProxy.Data;
+using Solridex.Model.HeaderConfiguration;
 using Xunit;
 
 namespace Solridex.Tests.InScribe
@@ -34,9 +38,15 @@ namespace Solridex.Tests.InScribe
             var sessions = new SessionSubsystem();
             var training = new TrainingSubsystem();
             training.Initialize(trainingFolder, sessions, connectionSettings);
+            var database = new DatabaseSubsystem();
+            var caching = new CachingSubsystem();
+            var analytics = new AnalyticsSubsystem();
+            await analytics.InitializeAsync("test");
+            caching.Initialize(connectionSettings, sessions, database, analytics);
             connectionSettings.SetProxy(new TrainingProxy());
             var identity = TrainingModelUriFactory.GetCompanyUserId();
             using var session = new Session(new SolridexSessionToken(identity, "t"), identity, "TRAIN", "trainee", 0, true, "InScribe");
+            await database.InitializeAsync(Path.Combine(folder, "Database"), "Database.enc", session);
             Assert.True(await sessions.SetSessionAsync(session));
             Assert.Empty(training.GetProxy().GetPrograms());
 
@@ -47,7 +57,8 @@ namespace Solridex.Tests.InScribe
             await training.RefreshProgramsAsync();
             var programViewModel = ViewModelFactory.CreateTrainingProgramViewModel(Assert.Single(training.GetProxy().GetPrograms()));
 
-            // Select All ticks every lesson; Start makes each ticked lesson a job (SelectTrainingLessonsAsync).
+            // Select All ticks every lesson; Start makes each ticked lesson a job, its client put in
+            // the database first (SelectTrainingLessonsAsync).
             foreach (var lesson in programViewModel.TrainingLessons)
                 lesson.IsSelected = true;
             var picked = programViewModel.TrainingLessons.Where(i => i.IsSelected).Select(i => i.FilePath).ToList();
@@ -55,7 +66,15 @@ namespace Solridex.Tests.InScribe
             var storage = new StorageSubsystem();
             var jobs = new JobSubsystem();
             foreach (var lesson in program.Lessons.Where(i => picked.Contains(i.FilePath)))
-                await jobs.AddJobAsync(await storage.GetTrainingJobForUserAsync(lesson), CancellationToken.None);
+            {
+                var job = await storage.GetTrainingJobForUserAsync(lesson);
+                await caching.GetClientAsync(job.Client, job.ClientURL, default);
+                await jobs.AddJobAsync(job, CancellationToken.None);
+                // Opening it finds the client in the database and through it the lesson's header
+                // configuration (FindHeaderConfigurationAsync), so it does not stop at "Header Configuration not found.".
+                Assert.True(database.TryGetClient(job.Client, out var client));
+                Assert.NotEmpty(await connectionSettings.GetProxy().PostClientHeaderConfigurationSearchAsync(new SelectionCriteria { Client = job.Client, User = job.Author, DocumentType = job.DocumentType, Location = job.Location }, client.HeaderConfigurationSearchURL, session.Token, default));
+            }
 
             var loaded = jobs.GetLoadedJobs().ToList();
             Assert.Equal(program.Lessons.Select(i => i.Id), loaded.Select(i => i.TrainingLesson));

@@ -1329,7 +1329,8 @@ public partial class MainWindow
 
     /// <summary>
     /// Lets the user pick lessons of a training program and gives back their jobs, adding the job
-    /// of each picked lesson that is not loaded yet; null when no program was chosen.
+    /// of each picked lesson that is not loaded yet (its client put in the database first, as a
+    /// downloaded job's is, where opening the job looks for it); null when no program was chosen.
     /// </summary>
     private async Task<List<Job>> SelectTrainingLessonsAsync(CancellationToken cancellationToken)
     {
@@ -1351,7 +1352,9 @@ public partial class MainWindow
         var lessonIds = pickedLessons.Select(i => i.Id).ToList();
         foreach (var lesson in pickedLessons.Where(i => !JobSubsystem.GetLoadedJobs().Any(j => j.TrainingLesson == i.Id)))
         {
-            await JobSubsystem.AddJobAsync(await StorageSubsystem.GetTrainingJobForUserAsync(lesson), cancellationToken);
+            var job = await StorageSubsystem.GetTrainingJobForUserAsync(lesson);
+            await CachingSubsystem.GetClientAsync(job.Client, job.ClientURL, cancellationToken);
+            await JobSubsystem.AddJobAsync(job, cancellationToken);
         }
         return JobSubsystem.GetLoadedJobs().Where(i => i.TrainingLesson != null && lessonIds.Contains(i.TrainingLesson)).ToList();
     }
