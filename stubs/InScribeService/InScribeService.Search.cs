@@ -27,9 +27,7 @@ public sealed partial class InScribeService
     private static IEnumerable<HeaderConfigurationRecord> SearchHeaderConfigurations(ClientRecord client, XElement criteria)
     {
         Uri Criterion(string name) => Child(criteria, name) is { Value: { Length: > 0 } value } ? new Uri(value) : null;
-        static bool Fits(Uri held, Uri asked) => held == null || held == asked;
-        return client.HeaderConfigurations.Where(h =>
-            Fits(h.DocumentType, Criterion("DocumentType")) && Fits(h.Author, Criterion("User")) && Fits(h.Location, Criterion("Location")));
+        return client.HeaderConfigurations.Where(h => h.Fits(Criterion("DocumentType"), Criterion("User"), Criterion("Location")));
     }
 
     /// <summary>

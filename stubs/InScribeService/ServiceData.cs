@@ -86,6 +86,11 @@ internal sealed class HeaderConfigurationRecord
     public Uri Author;
     public Uri Location;
     public string File;
+
+    /// <summary>Whether it is for the document type, author and location asked (naming none, it is for any).</summary>
+    public bool Fits(Uri documentType, Uri author, Uri location) => Fits(DocumentType, documentType) && Fits(Author, author) && Fits(Location, location);
+
+    private static bool Fits(Uri held, Uri asked) => held == null || held == asked;
 }
 
 internal sealed class TemplateRecord
@@ -255,7 +260,6 @@ internal sealed class ServiceData
             {
                 var client = clients.Single(c => c.Client.ClientId == (int)w.Attribute("Client"));
                 Uri Of(string kind, string attribute) => new($"{client.Url}/{kind}/{(int)w.Attribute(attribute)}");
-                static bool Fits(Uri held, Uri asked) => held == null || held == asked;
                 var job = new Job
                 {
                     Id = (int)w.Attribute("Id"),
@@ -277,8 +281,7 @@ internal sealed class ServiceData
                     },
                 };
                 // The work item names the first of its client's header configurations that fits it.
-                job.Item.HeaderConfiguration = client.HeaderConfigurations.FirstOrDefault(h =>
-                    Fits(h.DocumentType, job.Item.DocumentType) && Fits(h.Author, job.Item.Author) && Fits(h.Location, job.Item.Location))?.Url;
+                job.Item.HeaderConfiguration = client.HeaderConfigurations.FirstOrDefault(h => h.Fits(job.Item.DocumentType, job.Item.Author, job.Item.Location))?.Url;
                 return job;
             }).ToList(),
             Transcriptions = root.Elements("Transcription").Select(t =>
