@@ -93,12 +93,7 @@ public sealed partial class InScribeService
     /// <summary>
     /// The XML of a posted entry's content, its elements read by their local names.
     /// </summary>
-    private static async Task<XElement> ReadXmlContentAsync(HttpRequestMessage request)
-    {
-        using var reader = System.Xml.XmlReader.Create(await request.Content!.ReadAsStreamAsync(), new System.Xml.XmlReaderSettings { Async = true });
-        var entry = (Entry)await new Solridex.Atom.Serializer.AtomXmlSerializer().DeserializeAsync(reader);
-        return XElement.Parse(((XmlStringContent)entry.Content).XmlString);
-    }
+    private static async Task<XElement> ReadXmlContentAsync(HttpRequestMessage request) => XElement.Parse(await ReadContentXmlAsync(request));
 
     private static bool IsPatientField(XElement field) => Child(field, "Source")?.Value == "Patient" && Child(field, "Attribute") != null;
 

@@ -634,11 +634,14 @@ public sealed partial class InScribeService : IDisposable,
     private static Task<HttpResponseMessage> FeedAsync(HttpRequestMessage request, string title, IEnumerable<Entry> entries) =>
         AtomAsync(new Feed { Id = request.RequestUri, Title = title, Entries = entries.ToList() });
 
-    private static async Task<T> ReadModelAsync<T>(HttpRequestMessage request)
+    private static async Task<T> ReadModelAsync<T>(HttpRequestMessage request) =>
+        await ((IXmlSerializer<T>)(object)Serializer).DeserializeDocumentAsync(await ReadContentXmlAsync(request));
+
+    private static async Task<string> ReadContentXmlAsync(HttpRequestMessage request)
     {
         using var reader = XmlReader.Create(await request.Content!.ReadAsStreamAsync(), new XmlReaderSettings { Async = true });
         var entry = (Entry)await new AtomXmlSerializer().DeserializeAsync(reader);
-        return await ((IXmlSerializer<T>)(object)Serializer).DeserializeDocumentAsync(((XmlStringContent)entry.Content).XmlString);
+        return ((XmlStringContent)entry.Content).XmlString;
     }
 
     /// <summary>
