@@ -122,7 +122,7 @@ namespace Telerik.Windows.Documents
             while (pos.MoveToNextInline())
             {
                 if (pos.GetCurrentInline() is Span s)
-                    return Document.Layout.BoxesOfInline.TryGetValue(s, out var boxes) ? boxes.OfType<SpanLayoutBox>().FirstOrDefault() : null;
+                    return s.FirstLayoutBox as SpanLayoutBox;
             }
             return null;
         }
