@@ -1,10 +1,8 @@
 using System.IO;
 using System.Text;
 using Solridex.Editor.TelerikEx;
-using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.FormatProviders.Txt;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.TextSearch;
 using Xunit;
 
 namespace Solridex.Tests.TelerikEx;
@@ -18,13 +16,7 @@ public class SplitDocumentTests
     public void The_text_after_the_caret_goes_to_the_new_document_and_leaves_the_source()
     {
         var document = new TxtFormatProvider().Import("Chest pain on exertion. Plan: stress test.");
-        var start = new DocumentPosition(document);
-        start.MoveToFirstPositionInDocument();
-        var end = new DocumentPosition(document);
-        end.MoveToLastPositionInDocument();
-        var map = new DocumentTextMap(document);
-        map.InitMap(start, end);
-        document.CaretPosition.MoveToPosition(map.MapFromIndexInText(24, 0).StartPosition);
+        document.CaretPosition.MoveToPosition(new ContentTextMap(document).PositionFromIndex(24));
 
         using var stream = new MemoryStream();
         new TxtFormatProvider().Export(document.CutFromCaret(), stream);
