@@ -1,5 +1,4 @@
 using System.Net;
-using System.Security;
 using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.ServiceProxy.Channels;
 using Solridex.InScribe.ServiceProxy.Containers;
@@ -7,7 +6,6 @@ using Solridex.InScribe.ServiceProxy.Data;
 using Solridex.InScribe.ServiceProxy.Exceptions;
 using Solridex.ShadowSync;
 using Solridex.ShadowSync.Model;
-using Solridex.Stubs.InScribeService;
 using Xunit;
 
 namespace Solridex.Tests.ServiceProxy;
@@ -16,55 +14,32 @@ namespace Solridex.Tests.ServiceProxy;
 /// The live proxy against the InScribe service stand-in, started on a free 127.0.0.1 port with its
 /// sample data (company SOLRIDEX, user mt1, two pool items of client NSC).
 /// </summary>
-public sealed class InScribeServiceProxyTests : IDisposable
+public sealed class InScribeServiceProxyTests : StandInTests
 {
-    private static readonly string DataFolder = Path.Combine(AppContext.BaseDirectory, "SampleData");
-    private readonly InScribeService service = new(DataFolder);
-    private readonly InScribeServiceProxy proxy;
-
-    public InScribeServiceProxyTests() => proxy = new InScribeServiceProxy(service.Endpoint);
-
-    public void Dispose()
-    {
-        proxy.Dispose();
-        service.Dispose();
-    }
-
-    private static SecureString Secure(string text) => new NetworkCredential(string.Empty, text).SecurePassword;
-
-    private Task<ISessionToken> SignInAsync(string user = "mt1", string password = "Passw0rd!") =>
-        proxy.LoginAsync("SOLRIDEX", user, Secure(password), "WS1", "6.1.0", "127.0.0.1", new WorkstationParameters { DomainName = "CLINIC" }, default);
-
-    private async Task<(ISessionToken Token, CompanyUserContainer User)> SignInUserAsync()
-    {
-        var token = await SignInAsync();
-        return (token, await proxy.GetCompanyUserAsync(token.UserURL, token, default));
-    }
-
     private Task<WorkItemContainer> CheckoutAsync(ISessionToken token, CompanyUserContainer user) =>
         proxy.CheckoutWorkItemAsync(new Checkout(), user.CheckoutWorkItemURL, token, default);
 
     [Fact]
     public async Task SignIn_GivesASessionOfTheUser_AndAWrongPasswordIsRefused()
     {
-        var token = await SignInAsync();
+        var token = await LoginAsync();
 
         Assert.Equal(SessionTokenType.Solridex, token.TokenType);
         Assert.Equal(new Uri(service.Endpoint, "users/1"), token.UserURL);
-        var refused = await Assert.ThrowsAsync<HttpRequestException>(() => SignInAsync(password: "Passw0rd"));
+        var refused = await Assert.ThrowsAsync<HttpRequestException>(() => LoginAsync(password: "Passw0rd"));
         Assert.Equal(HttpStatusCode.Unauthorized, refused.StatusCode);
     }
 
     [Fact]
     public async Task ExpiredPassword_IsRefusedWithTheCompanyRules_UntilANewOneComesWithTheSignIn()
     {
-        var expired = await Assert.ThrowsAsync<PasswordExpiredException>(() => SignInAsync("mt-expired"));
+        var expired = await Assert.ThrowsAsync<PasswordExpiredException>(() => LoginAsync("mt-expired"));
         Assert.Equal(8, expired.PasswordComplexitySettings.MinimumLength);
 
         var token = await proxy.LoginWithNewPasswordAsync("SOLRIDEX", "mt-expired", Secure("Passw0rd!"), Secure("N3wPassw0rd!"), "WS1", "6.1.0", "127.0.0.1", null, default);
 
         Assert.True((await proxy.GetCompanyUserAsync(token.UserURL, token, default)).Content.PasswordDaysLeft > 0);
-        Assert.Equal(token.UserURL, (await SignInAsync("mt-expired", "N3wPassw0rd!")).UserURL);
+        Assert.Equal(token.UserURL, (await LoginAsync("mt-expired", "N3wPassw0rd!")).UserURL);
     }
 
     [Fact]
@@ -113,7 +88,7 @@ public sealed class InScribeServiceProxyTests : IDisposable
 
         var dictation = await proxy.GetDictationFileAsync(item.DictationURL, true, (done, total) => progress.Add((done, total)), token, default);
 
-        var expected = File.ReadAllBytes(Path.Combine(DataFolder, "5001.wav"));
+        var expected = File.ReadAllBytes(Path.Combine(SampleData, "5001.wav"));
         Assert.Equal(expected, dictation.ContentBytes);
         Assert.Equal("audio/x-wav", dictation.MediaType);
         Assert.Equal((expected.Length, expected.Length), progress.Last());

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http.Headers;
 using System.Text;
 using System.Threading;
@@ -15,7 +14,7 @@ using Solridex.InScribe.Subsystems.Database;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.ViewModels;
 using Solridex.ShadowSync.Model;
-using Solridex.Stubs.InScribeService;
+using Solridex.Tests.ServiceProxy;
 using Xunit;
 
 namespace Solridex.Tests.InScribe
@@ -24,11 +23,9 @@ namespace Solridex.Tests.InScribe
     /// The account, associate and problem list windows' service steps, in MainWindow's order, through
     /// the subsystems and the live proxy against the service stand-in (on a free 127.0.0.1 port).
     /// </summary>
-    public sealed class AccountAndAssociatesTests : IDisposable
+    public sealed class AccountAndAssociatesTests : StandInTests
     {
         private readonly string folder = Directory.CreateTempSubdirectory("inscribe-account-").FullName;
-        private readonly InScribeService service = new(Path.Combine(AppContext.BaseDirectory, "SampleData"));
-        private readonly InScribeServiceProxy proxy;
         private readonly SessionSubsystem sessions = new();
         private readonly DatabaseSubsystem database = new();
         private readonly CachingSubsystem caching = new();
@@ -36,7 +33,6 @@ namespace Solridex.Tests.InScribe
 
         public AccountAndAssociatesTests()
         {
-            proxy = new InScribeServiceProxy(service.Endpoint);
             var connectionSettings = new ConnectionSettingsSubsystem();
             connectionSettings.SetProxy(proxy);
             var analytics = new AnalyticsSubsystem();
@@ -44,20 +40,17 @@ namespace Solridex.Tests.InScribe
             caching.Initialize(connectionSettings, sessions, database, analytics);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             sessions.GetCurrentSession()?.Dispose();
-            proxy.Dispose();
-            service.Dispose();
+            base.Dispose();
             Directory.Delete(folder, true);
         }
 
         /// <summary>The sign-in's steps: the user is put in the database and its session started, which the caching subsystem hears.</summary>
         private async Task<(Session Session, Solridex.InScribe.Subsystems.Database.Entities.CompanyUser User)> SignInAsync()
         {
-            var token = await proxy.LoginAsync("SOLRIDEX", "mt1", new NetworkCredential(string.Empty, "Passw0rd!").SecurePassword, "WS1",
-                typeof(ModelFactory).Assembly.GetName().Version.ToString(), "127.0.0.1", null, none);
-            var companyUser = await proxy.GetCompanyUserAsync(token.UserURL, token, none);
+            var (token, companyUser) = await SignInUserAsync();
             var session = new Session(token, companyUser.Id, "SOLRIDEX", companyUser.Content.UserName, companyUser.Content.UserId.GetValueOrDefault(), false, "InScribe");
             Assert.True(sessions.TryExclusiveLock(session));
             await database.InitializeAsync(Path.Combine(folder, "Database"), "Database.enc", session);

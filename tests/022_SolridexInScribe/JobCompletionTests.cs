@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
-using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.Subsystems.Analytics;
 using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
@@ -14,8 +12,7 @@ using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Storage;
 using Solridex.InScribe.Subsystems.Transfer;
-using Solridex.ShadowSync.Model;
-using Solridex.Stubs.InScribeService;
+using Solridex.Tests.ServiceProxy;
 using Xunit;
 using Job = Solridex.InScribe.Subsystems.Job.Job;
 
@@ -25,11 +22,9 @@ namespace Solridex.Tests.InScribe
     /// A downloaded job completed and uploaded through the subsystems as MainWindow joins them,
     /// against the service stand-in (started on a free 127.0.0.1 port).
     /// </summary>
-    public sealed class JobCompletionTests : IDisposable
+    public sealed class JobCompletionTests : StandInTests
     {
         private readonly string folder = Directory.CreateTempSubdirectory("inscribe-completion-").FullName;
-        private readonly InScribeService service = new(Path.Combine(AppContext.BaseDirectory, "SampleData"));
-        private readonly InScribeServiceProxy proxy;
         private readonly SessionSubsystem sessions = new();
         private readonly DatabaseSubsystem database = new();
         private readonly StorageSubsystem storage = new();
@@ -42,7 +37,6 @@ namespace Solridex.Tests.InScribe
         /// <summary>The subsystems joined as App and MainWindow join them, on the live proxy.</summary>
         public JobCompletionTests()
         {
-            proxy = new InScribeServiceProxy(service.Endpoint);
             var connectionSettings = new ConnectionSettingsSubsystem();
             connectionSettings.SetProxy(proxy);
             var analytics = new AnalyticsSubsystem();
@@ -59,10 +53,9 @@ namespace Solridex.Tests.InScribe
             jobs.AddListener(sinks);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            proxy.Dispose();
-            service.Dispose();
+            base.Dispose();
             Directory.Delete(folder, true);
         }
 
@@ -117,7 +110,7 @@ namespace Solridex.Tests.InScribe
         public async Task ADownloadedJobWithADraftCompletesWithItsClientsRelationship_AndItsUploadEndsTheWorkItem()
         {
             // mt1 signs in; the session's start loads the company user and its settings.
-            var token = await proxy.LoginAsync("SOLRIDEX", "mt1", new NetworkCredential(string.Empty, "Passw0rd!").SecurePassword, "WS1", "6.2.0", "127.0.0.1", new WorkstationParameters(), default);
+            var token = await LoginAsync();
             session = new Session(token, token.UserURL, "SOLRIDEX", "mt1", 1, false, "WS1");
             await database.InitializeAsync(folder, "Database.enc", session);
             Assert.True(await sessions.SetSessionAsync(session));

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -19,7 +18,7 @@ using Solridex.InScribe.Subsystems.Session;
 using Solridex.InScribe.Subsystems.Storage;
 using Solridex.InScribe.Subsystems.Transfer;
 using Solridex.ShadowSync.Model;
-using Solridex.Stubs.InScribeService;
+using Solridex.Tests.ServiceProxy;
 using Xunit;
 
 namespace Solridex.Tests.InScribe
@@ -29,24 +28,18 @@ namespace Solridex.Tests.InScribe
     /// stand-in (started on a free 127.0.0.1 port) into the job list and storage, the opening of a
     /// downloaded job, and the grammar findings kept for a session.
     /// </summary>
-    public sealed class JobFlowTests : IDisposable
+    public sealed class JobFlowTests : StandInTests
     {
-        private static readonly string SampleData = Path.Combine(AppContext.BaseDirectory, "SampleData");
         private readonly string folder = Directory.CreateTempSubdirectory("inscribe-jobflow-").FullName;
-        private readonly InScribeService service = new(SampleData);
-        private readonly InScribeServiceProxy proxy;
         private readonly DatabaseSubsystem database = new DatabaseSubsystem();
         private readonly StorageSubsystem storage = new StorageSubsystem();
         private readonly CachingSubsystem caching = new CachingSubsystem();
         private readonly TransferSubsystem transfer = new TransferSubsystem();
         private Session session;
 
-        public JobFlowTests() => proxy = new InScribeServiceProxy(service.Endpoint);
-
-        public void Dispose()
+        public override void Dispose()
         {
-            proxy.Dispose();
-            service.Dispose();
+            base.Dispose();
             Directory.Delete(folder, true);
         }
 
@@ -80,7 +73,7 @@ namespace Solridex.Tests.InScribe
         /// </summary>
         private async Task<JobFlow> SignInAsync(int limit)
         {
-            var token = await proxy.LoginAsync("SOLRIDEX", "mt1", new NetworkCredential(string.Empty, "Passw0rd!").SecurePassword, "WS1", "6.1.0", "127.0.0.1", new WorkstationParameters(), default);
+            var token = await LoginAsync();
             session = new Session(token, token.UserURL, "SOLRIDEX", "mt1", 1, false, "WS1");
             await database.InitializeAsync(folder, "Database.enc", session);
             database.Update(await proxy.GetCompanyUserAsync(token.UserURL, token, default));

@@ -1,15 +1,11 @@
 using System.Globalization;
-using System.Net;
 using System.Text;
 using Solridex.InScribe;
-using Solridex.InScribe.ServiceProxy;
-using Solridex.InScribe.ServiceProxy.Containers;
-using Solridex.InScribe.ServiceProxy.Data;
 using Solridex.InScribe.Subsystems.Localization.Entities;
 using Solridex.InScribe.Subsystems.Settings.Entities;
 using Solridex.ShadowSync;
 using Solridex.ShadowSync.Model;
-using Solridex.Stubs.InScribeService;
+using Solridex.Tests.ServiceProxy;
 using Xunit;
 using CsvTranscriptionLogReport = Solridex.InScribe.Subsystems.Reporting.CSVReports.TranscriptionLogReport;
 
@@ -20,32 +16,15 @@ namespace Solridex.Tests.InScribe;
 /// (started on a free 127.0.0.1 port with its sample data: user mt1 transcribed 4001 and 4002,
 /// another user 4003; 4001 and 4002 are of patient MRN10001, 4001 and 4003 of author 1).
 /// </summary>
-public sealed class PriorTranscriptionsAndLogTests : IDisposable
+public sealed class PriorTranscriptionsAndLogTests : StandInTests
 {
-    private readonly InScribeService service = new(Path.Combine(AppContext.BaseDirectory, "SampleData"));
-    private readonly InScribeServiceProxy proxy;
-
-    public PriorTranscriptionsAndLogTests() => proxy = new InScribeServiceProxy(service.Endpoint);
-
-    public void Dispose()
-    {
-        proxy.Dispose();
-        service.Dispose();
-    }
-
-    private async Task<(ISessionToken Token, CompanyUserContainer User)> SignInAsync()
-    {
-        var token = await proxy.LoginAsync("SOLRIDEX", "mt1", new NetworkCredential(string.Empty, "Passw0rd!").SecurePassword, "WS1", "6.1.0", "127.0.0.1", new WorkstationParameters(), default);
-        return (token, await proxy.GetCompanyUserAsync(token.UserURL, token, default));
-    }
-
     // The log's Save: the user's transcriptions delivered within the days asked become the CSV's
     // rows, headed by the language's field labels.
     [Fact]
     public async Task TranscriptionLog_SavedAsCsv_HoldsTheUsersTranscriptionsDeliveredInTheRange()
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        var (token, user) = await SignInAsync();
+        var (token, user) = await SignInUserAsync();
         var central = TimeSpan.FromHours(-5);
         var search = new TranscriptionReportSearch { DateDelivered = new DateRangeConstruct { Start = new DateTimeOffset(2024, 4, 9, 0, 0, 0, central), End = new DateTimeOffset(2024, 4, 14, 23, 59, 59, central) } };
 
@@ -74,7 +53,7 @@ public sealed class PriorTranscriptionsAndLogTests : IDisposable
     [InlineData(false, false, false, null)]
     public async Task PriorTranscriptionsSearch_FollowsTheUsersSettings(bool byPatient, bool byAuthor, bool byDocumentType, int[] expected)
     {
-        var (token, user) = await SignInAsync();
+        var (token, user) = await SignInUserAsync();
         var job = ModelFactory.CreateJobFromWorkItem(await proxy.CheckoutWorkItemAsync(new Checkout(), user.CheckoutWorkItemURL, token, default));
         var settings = new PriorTranscriptionsSettings { ByPatient = byPatient, ByAuthor = byAuthor, ByDocumentType = byDocumentType };
 

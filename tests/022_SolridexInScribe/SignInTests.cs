@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Security;
 using System.Threading;
 using System.Threading.Tasks;
 using Solridex.InScribe;
@@ -19,7 +17,7 @@ using Solridex.InScribe.Subsystems.Storage;
 using Solridex.InScribe.Subsystems.Training;
 using Solridex.InScribe.TrainingProxy;
 using Solridex.ShadowSync.Model;
-using Solridex.Stubs.InScribeService;
+using Solridex.Tests.ServiceProxy;
 using Xunit;
 using Job = Solridex.InScribe.Subsystems.Job.Job;
 
@@ -30,10 +28,9 @@ namespace Solridex.Tests.InScribe
     /// subsystems as App joins them: the proxy is set, the user signs in, then the session is locked,
     /// its database loaded and the session started, which the training and caching subsystems hear.
     /// </summary>
-    public sealed class SignInTests : IDisposable
+    public sealed class SignInTests : StandInTests
     {
         private readonly string folder = Directory.CreateTempSubdirectory("inscribe-signin-").FullName;
-        private readonly InScribeService service = new(Path.Combine(AppContext.BaseDirectory, "SampleData"));
         private readonly ConnectionSettingsSubsystem connectionSettings = new();
         private readonly SessionSubsystem sessions = new();
         private readonly DatabaseSubsystem database = new();
@@ -49,14 +46,12 @@ namespace Solridex.Tests.InScribe
             caching.Initialize(connectionSettings, sessions, database, analytics);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             sessions.GetCurrentSession()?.Dispose();
-            service.Dispose();
+            base.Dispose();
             Directory.Delete(folder, true);
         }
-
-        private static SecureString Secure(string text) => new NetworkCredential(string.Empty, text).SecurePassword;
 
         private static string Version => typeof(ModelFactory).Assembly.GetName().Version.ToString();
 
@@ -72,7 +67,6 @@ namespace Solridex.Tests.InScribe
 
         private async Task<InScribeServiceProxy> ServiceProxyAsync()
         {
-            var proxy = new InScribeServiceProxy(service.Endpoint);
             connectionSettings.SetProxy(proxy);
             // The version check before sign-in: the program's own version may sign in.
             var version = await proxy.GetProgramVersionAsync(Programs.InScribe, Version, none);

@@ -1,15 +1,11 @@
-using System.Net;
 using Solridex.InScribe;
-using Solridex.InScribe.ServiceProxy;
-using Solridex.InScribe.ServiceProxy.Containers;
-using Solridex.InScribe.ServiceProxy.Data;
 using Solridex.InScribe.Windows.ArtifactSearch;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Fields;
 using Solridex.Model.HeaderConfiguration.Searching;
 using Solridex.ShadowSync;
 using Solridex.ShadowSync.Model;
-using Solridex.Stubs.InScribeService;
+using Solridex.Tests.ServiceProxy;
 using Xunit;
 
 namespace Solridex.Tests.InScribe;
@@ -19,31 +15,13 @@ namespace Solridex.Tests.InScribe;
 /// its sample data: client NSC with patients MRN10001 Alice Moore and MRN10002 Robert King, work item
 /// 5001 of Alice Moore first in the pool) and what the program keeps of it.
 /// </summary>
-public sealed class WindowsSearchTests : IDisposable
+public sealed class WindowsSearchTests : StandInTests
 {
-    private readonly InScribeService service = new(Path.Combine(AppContext.BaseDirectory, "SampleData"));
-    private readonly InScribeServiceProxy proxy;
-    private ISessionToken token;
-
-    public WindowsSearchTests() => proxy = new InScribeServiceProxy(service.Endpoint);
-
-    public void Dispose()
-    {
-        proxy.Dispose();
-        service.Dispose();
-    }
-
-    private async Task<CompanyUserContainer> SignInAsync()
-    {
-        token = await proxy.LoginAsync("SOLRIDEX", "mt1", new NetworkCredential(string.Empty, "Passw0rd!").SecurePassword, "WS1", "6.1.0", "127.0.0.1", new WorkstationParameters(), default);
-        return await proxy.GetCompanyUserAsync(token.UserURL, token, default);
-    }
-
     // The original demographics preview shows what the job came with, whatever is typed later.
     [Fact]
     public async Task AJobMadeFromAWorkItem_KeepsItsDemographicsAsTheOriginalDictation()
     {
-        var user = await SignInAsync();
+        var (token, user) = await SignInUserAsync();
         var job = ModelFactory.CreateJobFromWorkItem(await proxy.CheckoutWorkItemAsync(new Checkout(), user.CheckoutWorkItemURL, token, default));
 
         job.Patient.FullName = "Alice Moore-Smith";
@@ -58,7 +36,7 @@ public sealed class WindowsSearchTests : IDisposable
     [Fact]
     public async Task TheHeaderConfigurationSearch_FindsTheClientsConfigurationWithItsSearches()
     {
-        var user = await SignInAsync();
+        var (token, user) = await SignInUserAsync();
         var client = Assert.Single(await proxy.GetClientsAsync(user.ClientsURL, token, default));
         var criteria = new SelectionCriteria { Client = client.Id, User = new Uri(client.Id + "/users/2"), DocumentType = new Uri(client.Id + "/documenttypes/2"), Location = new Uri(client.Id + "/locations/1") };
 
@@ -74,7 +52,7 @@ public sealed class WindowsSearchTests : IDisposable
     [Fact]
     public async Task APatientSearchById_FindsThePatientsRowAndItsLinkLeadsToThePatient()
     {
-        var user = await SignInAsync();
+        var (token, user) = await SignInUserAsync();
         var client = Assert.Single(await proxy.GetClientsAsync(user.ClientsURL, token, default));
         var configuration = Assert.Single(await proxy.PostClientHeaderConfigurationSearchAsync(new SelectionCriteria { Client = client.Id }, client.HeaderConfigurationSearchURL, token, default)).Content.PatientSearching;
         var query = new Query
