@@ -1,5 +1,4 @@
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Data;
 using Solridex.InScribe.ViewModels;
 
@@ -22,8 +21,7 @@ public class ModifyAccountWindow : Window
             }
             ModifyAccountViewModel.ModifyAccountCommand?.Execute(null);
         }, isDefault: true);
-        var resend = DialogLayout.Button("Resend Verification", null);
-        resend.SetBinding(Button.CommandProperty, new Binding(nameof(ViewModels.ModifyAccountViewModel.ResendVerification)));
+        var resend = DialogLayout.CommandButton("Resend Verification", nameof(ViewModels.ModifyAccountViewModel.ResendVerification));
         resend.SetBinding(IsEnabledProperty, new Binding(nameof(ViewModels.ModifyAccountViewModel.CanResendEmail)));
 
         DialogLayout.Fill(this, "Modify Account",

@@ -1,6 +1,4 @@
 using System.Windows;
-using System.Windows.Controls.Primitives;
-using System.Windows.Data;
 using Solridex.InScribe.ViewModels;
 
 namespace Solridex.InScribe.Windows.Associates;
@@ -15,12 +13,9 @@ public class AssociateDetailsWindow : Window
     public AssociateDetailsWindow()
     {
         const string associate = nameof(AssociateDetailsViewModel.CurrentAssociate) + ".";
-        var byName = DialogLayout.Button("Search by Name", null);
-        byName.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateDetailsViewModel.SearchByNameCommand)));
-        var byId = DialogLayout.Button("Search by ID", null);
-        byId.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateDetailsViewModel.SearchByIdCommand)));
-        var twimc = DialogLayout.Button("To Whom It May Concern", null);
-        twimc.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateDetailsViewModel.GenerateTWIMCCommand)));
+        var byName = DialogLayout.CommandButton("Search by Name", nameof(AssociateDetailsViewModel.SearchByNameCommand));
+        var byId = DialogLayout.CommandButton("Search by ID", nameof(AssociateDetailsViewModel.SearchByIdCommand));
+        var twimc = DialogLayout.CommandButton("To Whom It May Concern", nameof(AssociateDetailsViewModel.GenerateTWIMCCommand));
         DialogLayout.Fill(this, "Associate Details",
             DialogLayout.Labeled("Code", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.Code))),
             DialogLayout.Labeled("First name", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.FirstName))),

@@ -16,12 +16,9 @@ public class AssociateSearchWindow : Window
     public AssociateSearchWindow()
     {
         const string criteria = nameof(AssociateSearchViewModel.NewSearchCriteria) + ".";
-        var search = DialogLayout.Button("Search", null, isDefault: true);
-        search.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateSearchViewModel.SearchCommand)));
-        var previous = DialogLayout.Button("Previous", null);
-        previous.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateSearchViewModel.PreviousPageCommand)));
-        var next = DialogLayout.Button("Next", null);
-        next.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(AssociateSearchViewModel.NextPageCommand)));
+        var search = DialogLayout.CommandButton("Search", nameof(AssociateSearchViewModel.SearchCommand), isDefault: true);
+        var previous = DialogLayout.CommandButton("Previous", nameof(AssociateSearchViewModel.PreviousPageCommand));
+        var next = DialogLayout.CommandButton("Next", nameof(AssociateSearchViewModel.NextPageCommand));
 
         var clientResults = Results(nameof(AssociateSearchViewModel.PagedClientSearchResults), nameof(AssociateSearchViewModel.SelectedClientSearchResult));
         clientResults.SelectionChanged += (s, e) => { if (clientResults.SelectedItem != null) AssociateSearchViewModel.UseBenchmarkSearchResult = false; };

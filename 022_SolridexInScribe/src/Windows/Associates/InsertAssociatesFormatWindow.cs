@@ -27,8 +27,7 @@ public class InsertAssociatesFormatWindow : Window
             button.SetBinding(ContentProperty, new Binding(description));
             panel.Children.Add(button);
         }
-        var cancel = DialogLayout.Button("Cancel", null, isCancel: true);
-        cancel.SetBinding(Button.CommandProperty, new Binding(nameof(InsertAssociatesFormatViewModel.Cancel)));
+        var cancel = DialogLayout.CommandButton("Cancel", nameof(InsertAssociatesFormatViewModel.Cancel), isCancel: true);
         DialogLayout.Fill(this, "Insert Associates", DialogLayout.Text("Choose the format to insert the associates in:"), panel, DialogLayout.Buttons(cancel));
     }
 

@@ -30,10 +30,8 @@ public class LoginWindow : Window
 
         var frame = new Frame { Content = WebLoginPage, NavigationUIVisibility = NavigationUIVisibility.Hidden, Width = 560, Height = 420 };
         frame.SetBinding(VisibilityProperty, new Binding(nameof(LoginViewModel.IsWebSignIn)) { Converter = new BooleanToVisibilityConverter() });
-        var login = DialogLayout.Button(strings.LoginButton, null, isDefault: true);
-        login.SetBinding(Button.CommandProperty, new Binding(nameof(LoginViewModel.LoginCommand)));
-        var signIn = DialogLayout.Button("Web sign-in", null);
-        signIn.SetBinding(Button.CommandProperty, new Binding(nameof(LoginViewModel.WebSignInCommand)));
+        var login = DialogLayout.CommandButton(strings.LoginButton, nameof(LoginViewModel.LoginCommand), isDefault: true);
+        var signIn = DialogLayout.CommandButton("Web sign-in", nameof(LoginViewModel.WebSignInCommand));
 
         DialogLayout.Fill(this, strings.Title,
             DialogLayout.Text(strings.SignInLabel),

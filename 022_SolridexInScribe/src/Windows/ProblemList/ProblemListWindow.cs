@@ -27,10 +27,10 @@ public class ProblemListWindow : Window
             problems,
             content,
             DialogLayout.Buttons(
-                CommandButton("Insert", nameof(ProblemListViewModel.SelectCommand)),
-                CommandButton("Insert All", nameof(ProblemListViewModel.SelectAllCommand)),
-                CommandButton("Edit Patient", nameof(ProblemListViewModel.EditPatientCommand)),
-                CommandButton("Save", nameof(ProblemListViewModel.SaveCommand))),
+                DialogLayout.CommandButton("Insert", nameof(ProblemListViewModel.SelectCommand)),
+                DialogLayout.CommandButton("Insert All", nameof(ProblemListViewModel.SelectAllCommand)),
+                DialogLayout.CommandButton("Edit Patient", nameof(ProblemListViewModel.EditPatientCommand)),
+                DialogLayout.CommandButton("Save", nameof(ProblemListViewModel.SaveCommand))),
             DialogLayout.BoundCheck("Automatically spell check", nameof(ProblemListViewModel.AutoSpellCheck)),
             DialogLayout.BoundCheck("Automatically invalidate", nameof(ProblemListViewModel.AutoInvalidate)),
             DialogLayout.BoundText(nameof(ProblemListViewModel.StatusMessage)),
@@ -44,12 +44,5 @@ public class ProblemListWindow : Window
                     }
                 }, isDefault: true),
                 DialogLayout.Button("Cancel", null, isCancel: true)));
-    }
-
-    private static Button CommandButton(string text, string path)
-    {
-        var button = DialogLayout.Button(text, null);
-        button.SetBinding(ButtonBase.CommandProperty, new Binding(path));
-        return button;
     }
 }

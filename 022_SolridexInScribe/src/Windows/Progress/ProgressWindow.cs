@@ -14,8 +14,7 @@ public class ProgressWindow : Window
     {
         SetBinding(TitleProperty, new Binding(nameof(ProgressViewModel.Caption)));
         var progress = new ProgressBar { IsIndeterminate = true, Height = 16, Margin = new Thickness(0, 4, 0, 4) };
-        var cancel = DialogLayout.Button("Cancel", null, isCancel: true);
-        cancel.SetBinding(Button.CommandProperty, new Binding(nameof(ProgressViewModel.CancelCommand)));
+        var cancel = DialogLayout.CommandButton("Cancel", nameof(ProgressViewModel.CancelCommand), isCancel: true);
         cancel.SetBinding(IsEnabledProperty, new Binding(nameof(ProgressViewModel.CanCancel)));
         DialogLayout.Fill(this, null, DialogLayout.BoundText(nameof(ProgressViewModel.Message)), progress, DialogLayout.Buttons(cancel));
     }

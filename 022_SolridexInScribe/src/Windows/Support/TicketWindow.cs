@@ -1,6 +1,4 @@
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
 using Solridex.InScribe.ViewModels;
 
 namespace Solridex.InScribe.Windows;
@@ -17,8 +15,7 @@ public class TicketWindow : Window
         comments.AcceptsReturn = true;
         comments.TextWrapping = TextWrapping.Wrap;
         comments.Height = 120;
-        var submit = DialogLayout.Button("Submit", null, isDefault: true);
-        submit.SetBinding(Button.CommandProperty, new Binding(nameof(ViewModels.TicketViewModel.SubmitTicketCommand)));
+        var submit = DialogLayout.CommandButton("Submit", nameof(ViewModels.TicketViewModel.SubmitTicketCommand), isDefault: true);
         DialogLayout.Fill(this, "Submit Ticket",
             DialogLayout.Labeled("Email", DialogLayout.BoundBox(nameof(ViewModels.TicketViewModel.Email))),
             DialogLayout.Labeled("Phone", DialogLayout.BoundBox(nameof(ViewModels.TicketViewModel.Phone))),

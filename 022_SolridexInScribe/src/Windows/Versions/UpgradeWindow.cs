@@ -1,6 +1,4 @@
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
 
 namespace Solridex.InScribe.Windows.Versions;
 
@@ -14,8 +12,7 @@ public class UpgradeWindow : Window
     public UpgradeWindow(UpgradeViewModel upgradeViewModel, bool isUpgradeRequired)
     {
         DataContext = upgradeViewModel;
-        var upgrade = DialogLayout.Button("Upgrade", null, isDefault: true);
-        upgrade.SetBinding(Button.CommandProperty, new Binding(nameof(UpgradeViewModel.UpgradeCommand)));
+        var upgrade = DialogLayout.CommandButton("Upgrade", nameof(UpgradeViewModel.UpgradeCommand), isDefault: true);
         var proceed = DialogLayout.Button("Continue", (s, e) => Done(upgradeViewModel, VersionCheckResult.Continue));
         var hide = DialogLayout.BoundCheck("Hide available upgrades", nameof(UpgradeViewModel.HideAvailableUpgrades));
         proceed.Visibility = hide.Visibility = isUpgradeRequired ? Visibility.Collapsed : Visibility.Visible;
