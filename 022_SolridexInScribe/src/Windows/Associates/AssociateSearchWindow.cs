@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using Solridex.InScribe.ViewModels;
 
@@ -20,9 +19,9 @@ public class AssociateSearchWindow : Window
         var previous = DialogLayout.CommandButton("Previous", nameof(AssociateSearchViewModel.PreviousPageCommand));
         var next = DialogLayout.CommandButton("Next", nameof(AssociateSearchViewModel.NextPageCommand));
 
-        var clientResults = Results(nameof(AssociateSearchViewModel.PagedClientSearchResults), nameof(AssociateSearchViewModel.SelectedClientSearchResult));
+        var clientResults = DialogLayout.BoundList(nameof(AssociateSearchViewModel.PagedClientSearchResults), nameof(AssociateSearchViewModel.SelectedClientSearchResult), 140, nameof(AssociateViewModel.FullName));
         clientResults.SelectionChanged += (s, e) => { if (clientResults.SelectedItem != null) AssociateSearchViewModel.UseBenchmarkSearchResult = false; };
-        var benchmarkResults = Results(nameof(AssociateSearchViewModel.BenchmarkSearchResults), nameof(AssociateSearchViewModel.SelectedBenchmarkSearchResult));
+        var benchmarkResults = DialogLayout.BoundList(nameof(AssociateSearchViewModel.BenchmarkSearchResults), nameof(AssociateSearchViewModel.SelectedBenchmarkSearchResult), 140, nameof(AssociateViewModel.FullName));
         benchmarkResults.SelectionChanged += (s, e) => { if (benchmarkResults.SelectedItem != null) AssociateSearchViewModel.UseBenchmarkSearchResult = true; };
         var benchmark = DialogLayout.Labeled("Benchmark KB results", benchmarkResults);
         ((FrameworkElement)benchmark).SetBinding(VisibilityProperty, new Binding(nameof(AssociateSearchViewModel.EnableBenchmarkSearch)) { Converter = new BooleanToVisibilityConverter() });
@@ -45,14 +44,6 @@ public class AssociateSearchWindow : Window
                     AssociateSearchViewModel.SelectedClientSearchResult = null;
                     AssociateSearchViewModel.SelectedBenchmarkSearchResult = null;
                 }, isCancel: true)));
-    }
-
-    private static ListBox Results(string itemsPath, string selectedPath)
-    {
-        var list = new ListBox { DisplayMemberPath = nameof(AssociateViewModel.FullName), Height = 140, Margin = new Thickness(0, 0, 0, 4) };
-        list.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(itemsPath));
-        list.SetBinding(Selector.SelectedItemProperty, new Binding(selectedPath));
-        return list;
     }
 
     private AssociateSearchViewModel _AssociateSearchViewModel;

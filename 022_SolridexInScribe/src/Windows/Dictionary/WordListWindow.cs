@@ -1,7 +1,4 @@
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Data;
 using Solridex.InScribe.ViewModels;
 
 namespace Solridex.InScribe.Windows;
@@ -17,21 +14,13 @@ public class WordListWindow : Window
     {
         DialogLayout.Fill(this, "Word List",
             DialogLayout.Text("Save the changes made to the dictionary word list?"),
-            WordList(),
+            DialogLayout.BoundList(nameof(ViewModels.WordListViewModel.Words), nameof(ViewModels.WordListViewModel.SelectedWord), 240),
             DialogLayout.Buttons(
                 DialogLayout.CommandButton("Add", nameof(ViewModels.WordListViewModel.AddWordCommand)),
                 DialogLayout.CommandButton("Edit", nameof(ViewModels.WordListViewModel.EditWordCommand)),
                 DialogLayout.CommandButton("Delete", nameof(ViewModels.WordListViewModel.DeleteWordCommand)),
                 DialogLayout.Button("OK", (s, e) => { WordListViewModel.Result = true; WordListViewModel.IsDone = true; }, isDefault: true),
                 DialogLayout.Button("Cancel", null, isCancel: true)));
-    }
-
-    private static ListBox WordList()
-    {
-        var words = new ListBox { Height = 240, Margin = new Thickness(0, 0, 0, 4) };
-        words.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ViewModels.WordListViewModel.Words)));
-        words.SetBinding(Selector.SelectedItemProperty, new Binding(nameof(ViewModels.WordListViewModel.SelectedWord)));
-        return words;
     }
 
     private WordListViewModel _WordListViewModel;

@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Data;
 using Solridex.FootPedals;
 using Solridex.InScribe.Subsystems.FootPedal;
 using Solridex.InScribe.ViewModels;
@@ -18,9 +15,7 @@ public class SelectFootPedalWindow : Window, IFootPedalSubsystemSink
 {
     public SelectFootPedalWindow()
     {
-        var pedals = new ListBox { DisplayMemberPath = nameof(FootPedalViewModel.Name), Height = 120, Margin = new Thickness(0, 0, 0, 4) };
-        pedals.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(SelectFootPedalViewModel.FootPedals)));
-        pedals.SetBinding(Selector.SelectedItemProperty, new Binding(nameof(SelectFootPedalViewModel.SelectedFootPedal)));
+        var pedals = DialogLayout.BoundList(nameof(SelectFootPedalViewModel.FootPedals), nameof(SelectFootPedalViewModel.SelectedFootPedal), 120, nameof(FootPedalViewModel.Name));
         DialogLayout.Fill(this, "Select Foot Pedal",
             DialogLayout.Text("Choose a foot pedal, or press one of its buttons."),
             pedals,

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Data;
 using Solridex.InScribe.ViewModels;
 
 namespace Solridex.InScribe.Windows;
@@ -15,9 +13,7 @@ public class ProblemListWindow : Window
 {
     public ProblemListWindow()
     {
-        var problems = new ListBox { DisplayMemberPath = nameof(PatientProblemViewModel.Name), Height = 200, Margin = new Thickness(0, 0, 0, 4) };
-        problems.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ProblemListViewModel.PatientProblems)));
-        problems.SetBinding(Selector.SelectedItemProperty, new Binding(nameof(ProblemListViewModel.CurrentProblem)));
+        var problems = DialogLayout.BoundList(nameof(ProblemListViewModel.PatientProblems), nameof(ProblemListViewModel.CurrentProblem), 200, nameof(PatientProblemViewModel.Name));
         var content = DialogLayout.BoundBox(nameof(ProblemListViewModel.CurrentProblem) + "." + nameof(PatientProblemViewModel.Document));
         content.AcceptsReturn = true;
         content.TextWrapping = TextWrapping.Wrap;
