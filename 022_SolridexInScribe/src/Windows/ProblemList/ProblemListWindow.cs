@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Data;
 using Solridex.InScribe.ViewModels;
 
 namespace Solridex.InScribe.Windows;
@@ -15,9 +13,7 @@ public class ProblemListWindow : Window
 {
     public ProblemListWindow()
     {
-        var problems = new ListBox { DisplayMemberPath = nameof(PatientProblemViewModel.Name), Height = 200, Margin = new Thickness(0, 0, 0, 4) };
-        problems.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(ProblemListViewModel.PatientProblems)));
-        problems.SetBinding(Selector.SelectedItemProperty, new Binding(nameof(ProblemListViewModel.CurrentProblem)));
+        var problems = DialogLayout.BoundList(nameof(ProblemListViewModel.PatientProblems), nameof(ProblemListViewModel.CurrentProblem), 200, nameof(PatientProblemViewModel.Name));
         var content = DialogLayout.BoundBox(nameof(ProblemListViewModel.CurrentProblem) + "." + nameof(PatientProblemViewModel.Document));
         content.AcceptsReturn = true;
         content.TextWrapping = TextWrapping.Wrap;
@@ -27,10 +23,10 @@ public class ProblemListWindow : Window
             problems,
             content,
             DialogLayout.Buttons(
-                CommandButton("Insert", nameof(ProblemListViewModel.SelectCommand)),
-                CommandButton("Insert All", nameof(ProblemListViewModel.SelectAllCommand)),
-                CommandButton("Edit Patient", nameof(ProblemListViewModel.EditPatientCommand)),
-                CommandButton("Save", nameof(ProblemListViewModel.SaveCommand))),
+                DialogLayout.CommandButton("Insert", nameof(ProblemListViewModel.SelectCommand)),
+                DialogLayout.CommandButton("Insert All", nameof(ProblemListViewModel.SelectAllCommand)),
+                DialogLayout.CommandButton("Edit Patient", nameof(ProblemListViewModel.EditPatientCommand)),
+                DialogLayout.CommandButton("Save", nameof(ProblemListViewModel.SaveCommand))),
             DialogLayout.BoundCheck("Automatically spell check", nameof(ProblemListViewModel.AutoSpellCheck)),
             DialogLayout.BoundCheck("Automatically invalidate", nameof(ProblemListViewModel.AutoInvalidate)),
             DialogLayout.BoundText(nameof(ProblemListViewModel.StatusMessage)),
@@ -44,12 +40,5 @@ public class ProblemListWindow : Window
                     }
                 }, isDefault: true),
                 DialogLayout.Button("Cancel", null, isCancel: true)));
-    }
-
-    private static Button CommandButton(string text, string path)
-    {
-        var button = DialogLayout.Button(text, null);
-        button.SetBinding(ButtonBase.CommandProperty, new Binding(path));
-        return button;
     }
 }
