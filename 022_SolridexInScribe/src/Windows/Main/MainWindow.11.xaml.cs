@@ -510,11 +510,10 @@ public partial class MainWindow
                 MainWindowViewModel.ZoomLevel = editorZoomLevel;
                 editorControl.ZoomLevel = editorZoomLevel;
 
-                // The auto-save timer, the global function keys and the email verification
-                // polling run while the session lasts; CloseSessionAsync stops them.
-                var userSettings = SettingsSubsystem.GetInScribeUserSettingsWithDefaults();
-                ResetSaveJobTimer( userSettings );
-                RegisterFunctionHotKeys( userSettings );
+                // The global function keys and the email verification polling run while the
+                // session lasts (the auto-save timer starts with the others in
+                // ActivateSessionTimersAsync); CloseSessionAsync stops them.
+                RegisterFunctionHotKeys( SettingsSubsystem.GetInScribeUserSettingsWithDefaults() );
                 StartEmailVerificationTimer();
                 
                 OperationSubsystem.UpdateOperationStatus( operation, "Session Started." );
