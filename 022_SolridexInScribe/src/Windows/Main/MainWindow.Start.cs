@@ -77,8 +77,7 @@ namespace Solridex.InScribe.Windows.Main
                 }
             }
             // F1 to F12 run the command of the action assigned to each, while the window has the focus.
-            var functionKeys = MainWindowViewModel.FunctionKeys;
-            var functionKeyActions = new[] { functionKeys.F1, functionKeys.F2, functionKeys.F3, functionKeys.F4, functionKeys.F5, functionKeys.F6, functionKeys.F7, functionKeys.F8, functionKeys.F9, functionKeys.F10, functionKeys.F11, functionKeys.F12 };
+            var functionKeyActions = GetFunctionKeyActions();
             for (int i = 0; i < functionKeyActions.Length; i++)
             {
                 if (functionKeyActions[i]?.Command is ICommand command)
@@ -100,14 +99,19 @@ namespace Solridex.InScribe.Windows.Main
             {
                 return;
             }
-            var functionKeys = MainWindowViewModel.FunctionKeys;
-            var actions = new[] { functionKeys.F1, functionKeys.F2, functionKeys.F3, functionKeys.F4, functionKeys.F5, functionKeys.F6, functionKeys.F7, functionKeys.F8, functionKeys.F9, functionKeys.F10, functionKeys.F11, functionKeys.F12 };
             // F1 to F12 follow each other in the Key enumeration.
-            HotKeySubsystem.RegisterHotKeys(actions
+            HotKeySubsystem.RegisterHotKeys(GetFunctionKeyActions()
                 .Select((action, i) => (action, key: Key.F1 + i))
                 .Where(i => i.action.IsValidHotKey)
                 .Select(i => new KeyGesture(i.key))
                 .ToList());
+        }
+
+        /// <summary>The actions assigned to F1 to F12, in key order.</summary>
+        private ActionViewModel[] GetFunctionKeyActions()
+        {
+            var functionKeys = MainWindowViewModel.FunctionKeys;
+            return new[] { functionKeys.F1, functionKeys.F2, functionKeys.F3, functionKeys.F4, functionKeys.F5, functionKeys.F6, functionKeys.F7, functionKeys.F8, functionKeys.F9, functionKeys.F10, functionKeys.F11, functionKeys.F12 };
         }
 
         #endregion
