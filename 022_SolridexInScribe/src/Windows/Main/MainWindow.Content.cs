@@ -74,6 +74,12 @@ public partial class MainWindow
     private void ApplyAuthorToJob(Uri author, Job job)
     {
         job.Author = author;
+        RefreshAvailableJob(job);
+    }
+
+    /// <summary>The job's list entry, where it has one, is rebuilt from the model.</summary>
+    private void RefreshAvailableJob(Job job)
+    {
         var viewModelJob = MainWindowViewModel.AvailableJobs.FirstOrDefault(i => i.LocalId == job.LocalId);
         if (viewModelJob != null)
         {
@@ -147,12 +153,7 @@ public partial class MainWindow
     private void ApplyDocumentTypeToJob(Uri documentType, Job job)
     {
         job.DocumentType = documentType;
-        var viewModelJob = MainWindowViewModel.AvailableJobs.FirstOrDefault(i => i.LocalId == job.LocalId);
-        if (viewModelJob != null)
-        {
-            ViewModelFactory.RefreshAvailableJobViewModel(viewModelJob, JobSubsystem, DatabaseSubsystem,
-                TransferSubsystem, TrainingSubsystem, MainWindowViewModel.ShowDocumentTypesByDescription);
-        }
+        RefreshAvailableJob(job);
     }
 
     /// <summary>
