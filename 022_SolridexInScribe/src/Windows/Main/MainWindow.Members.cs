@@ -1075,7 +1075,7 @@ public partial class MainWindow
     /// <summary>Pauses a prior transcription's dictation, so two recordings never sound at once.</summary>
     private void PausePriorDictation()
     {
-        var pause = (priorTranscriptionsWindow?.DataContext as PriorTranscriptionsViewModel)?.PauseCommand;
+        var pause = PriorTranscriptionsViewModel?.PauseCommand;
         if (pause != null && pause.CanExecute(null))
             pause.Execute(null);
     }
