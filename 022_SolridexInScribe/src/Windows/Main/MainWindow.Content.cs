@@ -910,15 +910,21 @@ public partial class MainWindow
         {
             if (text.Contains('<'))
             {
-                var html = new HtmlAgilityPack.HtmlDocument();
-                html.LoadHtml(text);
-                text = System.Net.WebUtility.HtmlDecode(html.DocumentNode.InnerText);
+                text = HtmlToText(text);
             }
             text = new RtfFormatProvider().Export(new TxtFormatProvider().Import(text));
         }
         templateViewModel.Content = text;
         templateViewModel.ContentFormat = ContentFormat.RTF;
         return text;
+    }
+
+    /// <summary>The text of an HTML document, its character references decoded.</summary>
+    private static string HtmlToText(string html)
+    {
+        var document = new HtmlAgilityPack.HtmlDocument();
+        document.LoadHtml(html);
+        return System.Net.WebUtility.HtmlDecode(document.DocumentNode.InnerText);
     }
 
     /// <summary>
@@ -1006,10 +1012,7 @@ public partial class MainWindow
         }
         using var stream = new MemoryStream();
         await AutoTextSubsystem.LoadContentAsync(file, stream, cancellationToken);
-        string html = Encoding.UTF8.GetString(stream.ToArray());
-        var document = new HtmlAgilityPack.HtmlDocument();
-        document.LoadHtml(html);
-        string text = System.Net.WebUtility.HtmlDecode(document.DocumentNode.InnerText).Trim();
+        string text = HtmlToText(Encoding.UTF8.GetString(stream.ToArray())).Trim();
         job.Comments = string.IsNullOrEmpty(job.Comments) ? text : job.Comments + Environment.NewLine + text;
     }
 
