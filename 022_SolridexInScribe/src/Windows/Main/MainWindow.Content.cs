@@ -74,6 +74,12 @@ public partial class MainWindow
     private void ApplyAuthorToJob(Uri author, Job job)
     {
         job.Author = author;
+        RefreshAvailableJob(job);
+    }
+
+    /// <summary>The job's list entry, where it has one, is rebuilt from the model.</summary>
+    private void RefreshAvailableJob(Job job)
+    {
         var viewModelJob = MainWindowViewModel.AvailableJobs.FirstOrDefault(i => i.LocalId == job.LocalId);
         if (viewModelJob != null)
         {
@@ -147,12 +153,7 @@ public partial class MainWindow
     private void ApplyDocumentTypeToJob(Uri documentType, Job job)
     {
         job.DocumentType = documentType;
-        var viewModelJob = MainWindowViewModel.AvailableJobs.FirstOrDefault(i => i.LocalId == job.LocalId);
-        if (viewModelJob != null)
-        {
-            ViewModelFactory.RefreshAvailableJobViewModel(viewModelJob, JobSubsystem, DatabaseSubsystem,
-                TransferSubsystem, TrainingSubsystem, MainWindowViewModel.ShowDocumentTypesByDescription);
-        }
+        RefreshAvailableJob(job);
     }
 
     /// <summary>
@@ -909,15 +910,21 @@ public partial class MainWindow
         {
             if (text.Contains('<'))
             {
-                var html = new HtmlAgilityPack.HtmlDocument();
-                html.LoadHtml(text);
-                text = System.Net.WebUtility.HtmlDecode(html.DocumentNode.InnerText);
+                text = HtmlToText(text);
             }
             text = new RtfFormatProvider().Export(new TxtFormatProvider().Import(text));
         }
         templateViewModel.Content = text;
         templateViewModel.ContentFormat = ContentFormat.RTF;
         return text;
+    }
+
+    /// <summary>The text of an HTML document, its character references decoded.</summary>
+    private static string HtmlToText(string html)
+    {
+        var document = new HtmlAgilityPack.HtmlDocument();
+        document.LoadHtml(html);
+        return System.Net.WebUtility.HtmlDecode(document.DocumentNode.InnerText);
     }
 
     /// <summary>
@@ -1005,10 +1012,7 @@ public partial class MainWindow
         }
         using var stream = new MemoryStream();
         await AutoTextSubsystem.LoadContentAsync(file, stream, cancellationToken);
-        string html = Encoding.UTF8.GetString(stream.ToArray());
-        var document = new HtmlAgilityPack.HtmlDocument();
-        document.LoadHtml(html);
-        string text = System.Net.WebUtility.HtmlDecode(document.DocumentNode.InnerText).Trim();
+        string text = HtmlToText(Encoding.UTF8.GetString(stream.ToArray())).Trim();
         job.Comments = string.IsNullOrEmpty(job.Comments) ? text : job.Comments + Environment.NewLine + text;
     }
 
