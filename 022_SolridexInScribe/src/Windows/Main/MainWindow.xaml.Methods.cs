@@ -357,13 +357,12 @@ namespace Solridex.InScribe.Windows.Main
                     ContentFormat contentFormat = job.TranscriptionContentType.GetEditorContentType();
                     if (contentFormat == ContentFormat.HTML)
                     {
-                        // Only the exact lowercase tags "<body>" and "</body>" are matched. A body
-                        // tag that carries attributes is not found and is handled as "no
-                        // transcription".
-                        int bodyHtmlStart = rtfString.IndexOf(@"<body>");
+                        // The export's body start tag carries the document's style attribute; an
+                        // empty document is exported as "<body />", which has no body section.
+                        int bodyHtmlStart = rtfString.IndexOf(@"<body");
                         int bodyHtmlEnd = rtfString.IndexOf(@"</body>");
 
-                        if (bodyHtmlStart < 0 || bodyHtmlEnd < 0)
+                        if (bodyHtmlStart < 0 || (bodyHtmlEnd < 0 && !rtfString.Contains(@"<body />")))
                         {
                             message = LocalizationSubsystem.Current.MainWindow.CommandBindings.GetDictationTemplatesNoTranscriptionMessage;
                             message = MessageResourceFormatter.FormatMessage(message, templateViewModel);
@@ -372,8 +371,8 @@ namespace Solridex.InScribe.Windows.Main
                         }
 
                         // Start is just past the opening tag. Example: "<html><body>x</body>"
-                        // gives start 12 and end 13.
-                        rtfStartIndex = bodyHtmlStart + @"<body>".Length;
+                        // gives start 12 and end 13; "<body />" gives start -1.
+                        rtfStartIndex = bodyHtmlEnd < 0 ? -1 : rtfString.IndexOf('>', bodyHtmlStart) + 1;
                         rtfEndIndex = bodyHtmlEnd;
                     }
                     else
