@@ -45,7 +45,7 @@ namespace Solridex.Editor.TelerikEx
         /// </summary>
         public async Task SplitDocumentAsync(Stream stream, ContentFormat format)
         {
-            GetFormatProvider(format, null).Export(Document.CutFromCaret(), stream);
+            GetFormatProvider(format, System.Text.Encoding.UTF8).Export(Document.CutFromCaret(), stream);
             await Task.Delay(0);
         }
 
