@@ -61,6 +61,21 @@ namespace Solridex.InScribe.Controls.AutoComplete
             base.OnPreviewKeyDown(e);
         }
 
+        /// <summary>
+        /// A value the binding brings from its source is the committed one, as when the command,
+        /// after it has run, writes the previous value back on a declined change.
+        /// </summary>
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            var binding = e.Property == SelectedValueProperty ? GetBindingExpression(SelectedValueProperty) : null;
+            if (binding?.ResolvedSource != null
+                && Equals(SelectedValue, binding.ResolvedSource.GetType().GetProperty(binding.ResolvedSourcePropertyName)?.GetValue(binding.ResolvedSource)))
+            {
+                committedValue = SelectedValue;
+            }
+        }
+
         private void Commit()
         {
             if (Equals(SelectedValue, committedValue))
