@@ -18,8 +18,10 @@
 // dictation, and the user's own make up the transcription log. The user's name, contact information and email
 // verification, its QA feedback (counted, and shown on a page for the signed-in user), the clients' associates,
 // address labels and patients' problem lists are served as InScribeService.Account.cs says, the header configuration
-// and artifact (patient) searches as InScribeService.Search.cs says. No document type groups, locations or QA programs
-// and no author's authenticators or associates are held: their feeds are empty. The user's link to transcription
+// and artifact (patient) searches as InScribeService.Search.cs says. A client links its QA program, served with its
+// rating categories and ratings, which a work item's QA rating settings may name. No document type groups, document
+// type locations or document type QA programs and no author's authenticators or associates are held: their feeds are
+// empty. The user's link to transcription
 // previews leads to nothing held here and answers 404.
 using System.Collections.Specialized;
 using System.Net;
@@ -215,7 +217,15 @@ public sealed partial class InScribeService : IDisposable,
                 await FeedAsync(request, "Header Configurations", SearchHeaderConfigurations(client, await ReadXmlContentAsync(request)).Select(HeaderConfigurationEntry)),
             ("GET", ["clients", var c, "pooldefaults"]) when FindClient(c)?.PoolDefaults is { } defaults =>
                 await AtomAsync(Entry(request.RequestUri, "Transcriptionist Client Pool Defaults", defaults)),
-            // No document type groups, locations or QA programs, and no author's authenticators or associates, are held.
+            // The client's QA program links its rating categories and its ratings; each rating links its category and program.
+            ("GET", ["clients", var c, "qaprograms", var q]) when FindQAProgram(c, q) is { } program =>
+                await AtomAsync(Entry(program.Url, program.Program.Name, program.Program, new Link(program.Url, "alternate"),
+                    Related(new Uri($"{program.Url}/ratings"), "QA Ratings"), Related(new Uri($"{program.Url}/categories"), "QA Rating Categories"))),
+            ("GET", ["clients", var c, "qaprograms", var q, "categories"]) when FindQAProgram(c, q) is { } program =>
+                await FeedAsync(request, "QA Rating Categories", program.Categories.Select(x => Entry(x.Url, x.Category.Name, x.Category))),
+            ("GET", ["clients", var c, "qaprograms", var q, "ratings"]) when FindQAProgram(c, q) is { } program =>
+                await FeedAsync(request, "QA Ratings", program.Ratings.Select(x => Entry(x.Url, x.Rating.Description, x.Rating, Related(x.Rating.Category, "QA Rating Category"), Related(program.Url, "QA Rating Program")))),
+            // No document type groups, locations or QA programs (a client's own QA program is served above), and no author's authenticators or associates, are held.
             ("GET", ["clients", _, "documenttypegroups" or "documenttypelocations" or "documenttypeprograms"] or ["clients", _, "users", _, "authenticators" or "associates"])
                 when FindClient(path[1]) is not null => await FeedAsync(request, path[^1], Enumerable.Empty<Entry>()),
             ("POST", ["clients", var c, "artifacts", "search"]) when FindClient(c) is { } client => await FeedAsync(request, "Artifacts", SearchArtifacts(client, await ReadXmlContentAsync(request))),
@@ -553,6 +563,8 @@ public sealed partial class InScribeService : IDisposable,
 
     private ProgramRecord FindProgram(string id) => data.Programs.SingleOrDefault(p => p.Id.ToString() == id);
 
+    private QAProgramRecord FindQAProgram(string c, string q) => FindClient(c)?.QAProgram is { } program && program.Url.Segments[^1] == q ? program : null;
+
     private static Entry Entry<T>(Uri id, string title, T model, params Link[] links)
     {
         var entry = new Entry { Id = id, Title = title ?? id.ToString(), Content = Content.Create(model, (IXmlSerializer<T>)(object)Serializer, typeof(T).Name, XmlModelObjectSerializer.NAMESPACE_ShadowSync) };
@@ -579,6 +591,8 @@ public sealed partial class InScribeService : IDisposable,
         entry.Links.AddRange(AccountLinks(client));
         if (client.Relationship != null)
             entry.Links.Add(Link("relationship", "Company Client Relationship"));
+        if (client.QAProgram != null)
+            entry.Links.Add(Related(client.QAProgram.Url, "QA Program"));
         entry.Links.AddRange(new[] { Link("headerconfigurations/search", "Header Configuration Search"), Link("artifacts/search", "Artifact Search"),
             Link("pooldefaults", "Transcriptionist Client Pool Defaults"), Link("documenttypegroups", "Document Type Groups"),
             Link("documenttypelocations", "Document Type Locations"), Link("documenttypeprograms", "Document Type QA Programs") });

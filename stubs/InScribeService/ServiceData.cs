@@ -49,6 +49,19 @@ internal sealed class ClientRecord
     public List<ProblemRecord> Problems;
     // The pool settings the client's new transcriptions take, or none.
     public PoolSettings PoolDefaults;
+    // The client's QA program, or none.
+    public QAProgramRecord QAProgram;
+}
+
+/// <summary>
+/// A QA program with its rating categories and its ratings, each rating naming its category.
+/// </summary>
+internal sealed class QAProgramRecord
+{
+    public Uri Url;
+    public QAProgram Program;
+    public List<(Uri Url, QACategory Category)> Categories;
+    public List<(Uri Url, QARating Rating)> Ratings;
 }
 
 /// <summary>
@@ -229,6 +242,14 @@ internal sealed class ServiceData
                     Url = new Uri($"{Of("patients", p.Attribute("Patient"))}/problemlist/{(int)p.Attribute("Id")}"), Patient = Of("patients", p.Attribute("Patient")),
                     Category = Of("problemlistcategories", p.Attribute("Category")), Html = p.Value,
                 }).ToList(),
+                QAProgram = c.Element("QAProgram") is { } q ? new QAProgramRecord
+                {
+                    Url = Of("qaprograms", q.Attribute("Id")), Program = new QAProgram { Name = (string)q.Attribute("Name"), Description = (string)q.Attribute("Description") },
+                    Categories = q.Elements("QACategory").Select(x => (Of("qacategories", x.Attribute("Id")), new QACategory
+                        { Name = (string)x.Attribute("Name"), MaxErrorCount = (int?)x.Attribute("MaxErrorCount"), MaxErrorDeduction = (decimal?)x.Attribute("MaxErrorDeduction"), SortOrder = (int?)x.Attribute("SortOrder") })).ToList(),
+                    Ratings = q.Elements("QARating").Select(x => (Of("qaratings", x.Attribute("Id")), new QARating
+                        { Category = Of("qacategories", x.Attribute("Category")), Description = (string)x.Attribute("Description"), Points = (decimal?)x.Attribute("Points"), SortOrder = (int?)x.Attribute("SortOrder") })).ToList(),
+                } : null,
             };
         }).ToList();
 
@@ -278,6 +299,8 @@ internal sealed class ServiceData
                         Priority = (int)w.Attribute("Priority"),
                         DateDictated = DateTimeOffset.Parse((string)w.Attribute("DateDictated"), CultureInfo.InvariantCulture),
                         PoolSettings = Model<PoolSettings>(w.Element("PoolSettings")),
+                        // The QA program its ratings come from, one of its client's.
+                        QARatingSettings = w.Element("QARatingSettings") is { } qa ? new QARatingSettings { Program = new($"{client.Url}/qaprograms/{(int)qa.Attribute("Program")}"), RatingsEnabled = (bool?)qa.Attribute("RatingsEnabled") } : null,
                     },
                 };
                 // The work item names the first of its client's header configurations that fits it.

@@ -159,6 +159,31 @@ namespace Solridex.Tests.InScribe
             Assert.Equal("audio/x-wav", job.DictationMediaType);
         }
 
+        /// <summary>
+        /// MainWindow's open path for a job with QA rating settings: GetDocumentTypeProgramAsync
+        /// loads the client's QA program (no document type program is held) with its categories and
+        /// ratings, and RefreshRatingsTreeAsync finds in the database the program the job names.
+        /// </summary>
+        [Fact]
+        public async Task ADownloadedJobsQAProgramLoadsWithItsCategoriesAndRatings()
+        {
+            var flow = await SignInAsync(1);
+            await transfer.DownloadMoreJobsAsync(false, default);
+            var job = Assert.Single(flow.Jobs.GetLoadedJobs());
+            Assert.True(job.QARatingSettings.RatingsEnabled);
+
+            var client = await caching.GetClientAsync(job.Client, job.ClientURL, default);
+            var company = await caching.GetCompanyAsync(await caching.GetCompanyUserAsync(default), default);
+            var program = await caching.GetQAProgramAsync(company, null, client.QAProgramURL, default);
+            await Task.WhenAll(caching.GetQAProgramRatingsAsync(program, default), caching.GetQAProgramCategoriesAsync(program, default));
+
+            Assert.True(database.TryGetCompanyQAProgram(job.QARatingSettings.Program, out var found));
+            Assert.True(database.TryGetCompanyQACategorysForCompanyQAProgram(found.Id, out var categories));
+            Assert.True(database.TryGetCompanyQARatingsForCompanyQAProgram(found.Id, out var ratings));
+            Assert.Equal(new[] { "Accuracy: Medical term misspelled, Dictated word left out", "Formatting: Section heading missing" },
+                categories.OrderBy(c => c.SortOrder).Select(c => $"{c.Name}: {string.Join(", ", ratings.Where(r => r.Category == c.Id).OrderBy(r => r.SortOrder).Select(r => r.Description))}"));
+        }
+
         [Fact]
         public async Task TheGrammarFindingsOfAParagraphAreKeptForTheSession()
         {

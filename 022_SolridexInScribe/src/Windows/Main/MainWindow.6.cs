@@ -225,7 +225,11 @@ public partial class MainWindow
             Task refreshDemographicsListsTask = this.RefreshDemographicsListsAsync(job, cancellationToken);
             Task refreshRatingsTreeTask = null;
             if (job.QARatingSettings != null && job.QARatingSettings.Program != null)
+            {
+                // The job's QA program, with its categories and ratings, goes in the database first, where the tree is built from.
+                await GetDocumentTypeProgramAsync(session, await CachingSubsystem.GetClientAsync(job.Client, job.ClientURL, cancellationToken), job.DocumentType, cancellationToken);
                 refreshRatingsTreeTask = RefreshRatingsTreeAsync(job.QARatingSettings.Program, cancellationToken);
+            }
             this.MainWindowViewModel.IsEditingEnabled = !job.IsDone;
             this.editorControl.IsReadOnly = job.IsLocked || job.IsDone;
             CompanyClientRelationship ccr;
