@@ -213,7 +213,7 @@ internal sealed class ServiceData
                 {
                     Url = Of("templates", t.Attribute("Id")),
                     File = Path.Combine(folder, (string)t.Attribute("File")),
-                    Info = new DocumentTemplateInfo { Description = (string)t.Attribute("Description"), Client = url, DocumentType = Of("documenttypes", t.Attribute("DocumentType")), User = Of("users", t.Attribute("Author")), Location = Of("locations", t.Attribute("Location")) },
+                    Info = new DocumentTemplateInfo { Description = (string)t.Attribute("Description"), Client = url, DocumentType = Of("documenttypes", t.Attribute("DocumentType")), User = Of("users", t.Attribute("Author")), Location = Of("locations", t.Attribute("Location")), MTNotes = (string)t.Attribute("MTNotes"), CanDismiss = (bool?)t.Attribute("CanDismiss") },
                 }).ToList(),
                 DictationTemplates = c.Elements("DictationTemplate").Select(t => (Of("dictationtemplates", t.Attribute("Id")),
                     new DictationTemplateInfo { Code = (string)t.Attribute("Code"), Client = url, DocumentType = Of("documenttypes", t.Attribute("DocumentType")) }, Path.Combine(folder, (string)t.Attribute("File")))).ToList(),

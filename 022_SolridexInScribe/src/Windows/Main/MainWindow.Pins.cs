@@ -330,6 +330,9 @@ public partial class MainWindow
                     WindowStartupLocation = WindowStartupLocation.CenterOwner,
                     Language = this.Language
                 };
+                // The open window is held until it closes, and then its Hide choice is stored.
+                this.mtNotesWindow = window;
+                window.Closed += async (s, e) => { this.mtNotesWindow = null; await this.UpdateMTNoteSettingAsync(window.MTNotesViewModel); };
 
                 // In modal use the caller waits until the window closes. Otherwise the dialog is
                 // queued on the dispatcher and this method returns without waiting.
