@@ -19,10 +19,10 @@
 // verification, its QA feedback (counted, and shown on a page for the signed-in user), the clients' associates,
 // address labels and patients' problem lists are served as InScribeService.Account.cs says, the header configuration
 // and artifact (patient) searches as InScribeService.Search.cs says. A client links its QA program, served with its
-// rating categories and ratings, which a work item's QA rating settings may name; a document template may carry MT
-// notes. No document type groups, document type locations or document type QA programs and no author's
-// authenticators or associates are held: their feeds are empty. The user's link to transcription
-// previews leads to nothing held here and answers 404.
+// rating categories and ratings, which a work item's QA rating settings may name; a work item may carry optional
+// variables (its discrete data), and a document template MT notes. No document type groups, document type locations
+// or document type QA programs and no author's authenticators or associates are held: their feeds are empty. The
+// user's link to transcription previews leads to nothing held here and answers 404.
 using System.Collections.Specialized;
 using System.Net;
 using System.Net.Http.Formatting;

@@ -301,6 +301,7 @@ internal sealed class ServiceData
                         PoolSettings = Model<PoolSettings>(w.Element("PoolSettings")),
                         // The QA program its ratings come from, one of its client's.
                         QARatingSettings = w.Element("QARatingSettings") is { } qa ? new QARatingSettings { Program = new($"{client.Url}/qaprograms/{(int)qa.Attribute("Program")}"), RatingsEnabled = (bool?)qa.Attribute("RatingsEnabled") } : null,
+                        OptionalVariables = w.Elements("OptionalVariable").Select(Model<OptionalVariable>).ToList(),
                     },
                 };
                 // The work item names the first of its client's header configurations that fits it.
