@@ -27,4 +27,5 @@ public class AuthorViewModel : ObservableViewModel
   public bool? UseCommaBeforeSuffix { get => _UseCommaBeforeSuffix; set => Set(ref _UseCommaBeforeSuffix, value); }
   private string _DisplayName;
   public string DisplayName { get => _DisplayName; set => Set(ref _DisplayName, value); }
+  public override string ToString() => DisplayName;
 }

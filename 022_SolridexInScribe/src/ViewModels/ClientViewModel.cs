@@ -25,4 +25,5 @@ public class ClientViewModel : ObservableViewModel
   public string State { get => _State; set => Set(ref _State, value); }
   private string _ZipCode;
   public string ZipCode { get => _ZipCode; set => Set(ref _ZipCode, value); }
+  public override string ToString() => Code;
 }

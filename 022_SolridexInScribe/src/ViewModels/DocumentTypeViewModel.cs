@@ -13,4 +13,5 @@ public class DocumentTypeViewModel : ObservableViewModel
   public Uri Id { get => _Id; set => Set(ref _Id, value); }
   private string _Title;
   public string Title { get => _Title; set => Set(ref _Title, value); }
+  public override string ToString() => Title;
 }

@@ -17,4 +17,5 @@ public class LocationViewModel : ObservableViewModel
   public string Code { get => _Code; set => Set(ref _Code, value); }
   private int? _LocationId;
   public int? LocationId { get => _LocationId; set => Set(ref _LocationId, value); }
+  public override string ToString() => Name;
 }
