@@ -1,4 +1,6 @@
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
 using Solridex.InScribe.ViewModels;
 
 namespace Solridex.InScribe.Windows.Associates;
@@ -16,6 +18,9 @@ public class AssociateDetailsWindow : Window
         var byName = DialogLayout.CommandButton("Search by Name", nameof(AssociateDetailsViewModel.SearchByNameCommand));
         var byId = DialogLayout.CommandButton("Search by ID", nameof(AssociateDetailsViewModel.SearchByIdCommand));
         var twimc = DialogLayout.CommandButton("To Whom It May Concern", nameof(AssociateDetailsViewModel.GenerateTWIMCCommand));
+        // A button shows only while the view model holds its command (Edit CC gives only search by name).
+        foreach (var button in new[] { byName, byId, twimc })
+            button.Style = new Style(typeof(Button)) { Triggers = { new DataTrigger { Binding = BindingOperations.GetBinding(button, Button.CommandProperty), Value = null, Setters = { new Setter(VisibilityProperty, Visibility.Collapsed) } } } };
         DialogLayout.Fill(this, "Associate Details",
             DialogLayout.Labeled("Code", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.Code))),
             DialogLayout.Labeled("First name", DialogLayout.BoundBox(associate + nameof(AssociateViewModel.FirstName))),
