@@ -11,7 +11,7 @@ public class SupportWindow : Window
     public SupportWindow()
     {
         DialogLayout.Fill(this, "Support",
-            DialogLayout.Text("For help with InScribe, contact your company's support desk or submit a ticket from the Help menu."),
+            DialogLayout.Text("For help with InScribe, contact your company's support desk or submit a ticket with About's Submit Diagnostics (in the ribbon's application menu)."),
             DialogLayout.Buttons(DialogLayout.Button("Close", (s, e) => SupportViewModel.IsDone = true, isDefault: true, isCancel: true)));
     }
 
