@@ -862,6 +862,7 @@ public partial class MainWindow
             // seeking it leaves the job's player where it was; it hears the session close itself.
             var priorTranscriptionAudioPlayerSubsystem = AudioPlayerSubsystem.Clone(AnalyticsSubsystem);
             SessionSubsystem.AddListener(priorTranscriptionAudioPlayerSubsystem);
+            priorTranscriptionAudioPlayerSubsystem.AddListener(new PriorDictationSink(viewModel));
             // The window's volume (its slider, Softer and Louder) is the cloned player's.
             priorTranscriptionAudioPlayerSubsystem.Volume = (double)viewModel.DictationVolume;
             viewModel.PropertyChanged += (s, e) =>
@@ -1039,6 +1040,45 @@ public partial class MainWindow
         {
             OperationSubsystem.UpdateOperationStatus(operation, strings.ViewPriorError);
             throw;
+        }
+    }
+
+    /// <summary>
+    /// Shows the prior dictation's position and duration in the prior transcriptions window, as this
+    /// window's own IAudioPlayerSubsystemSink does for the job's dictation.
+    /// </summary>
+    private sealed class PriorDictationSink(PriorTranscriptionsViewModel viewModel) : IAudioPlayerSubsystemSink
+    {
+        public Task AudioPlayerLoaded(bool canUseMediaControls, TimeSpan? duration)
+        {
+            viewModel.DictationDuration = duration.GetValueOrDefault(TimeSpan.Zero);
+            viewModel.DictationPosition = TimeSpan.Zero;
+            return Task.CompletedTask;
+        }
+
+        public Task AudioPlayerLoadFailed() => Task.CompletedTask;
+
+        public Task AudioPlayerAudioEmpty() => Task.CompletedTask;
+
+        public Task AudioPlayerFormatInvalid() => Task.CompletedTask;
+
+        public Task AudioPlayerUnloadedAsync()
+        {
+            viewModel.DictationDuration = TimeSpan.Zero;
+            viewModel.DictationPosition = TimeSpan.Zero;
+            return Task.CompletedTask;
+        }
+
+        public Task AudioPlayerPositionChangedAsync(TimeSpan position)
+        {
+            viewModel.DictationPosition = position;
+            return Task.CompletedTask;
+        }
+
+        public Task AudioPlayerDurationChangedAsync(TimeSpan duration)
+        {
+            viewModel.DictationDuration = duration;
+            return Task.CompletedTask;
         }
     }
 
