@@ -1,5 +1,6 @@
 // Stands for the Benchmark KB physician directory web service (Authentication/SignIn and Physician/Lookup),
-// which cannot be reached here. A loopback HTTP server that the tests start on 127.0.0.1 with a free port.
+// which cannot be reached here. A loopback HTTP server on 127.0.0.1 that the tests start on a free port and
+// Program.cs starts on a given one with the users and physicians of a data folder (SampleData).
 // It checks sign-ins against the users it is given, hands out session keys as a Set-Cookie value, refuses a
 // wrong password or an unknown session with 401, and answers lookups by searching the physicians it holds.
 // Bodies are JSON or XML, as the request's Content-Type says.
@@ -35,14 +36,20 @@ public sealed class BenchmarkKbService : IDisposable
 
     public Uri Endpoint { get; }
 
-    public BenchmarkKbService(IDictionary<string, string> users, IEnumerable<Physician> physicians)
+    /// <summary>
+    /// Starts listening on 127.0.0.1 at the given port, or at a free one when it is 0.
+    /// </summary>
+    public BenchmarkKbService(IDictionary<string, string> users, IEnumerable<Physician> physicians, int port = 0)
     {
         this.users = new Dictionary<string, string>(users);
         this.physicians = physicians.ToList();
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        if (port == 0)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+        }
         Endpoint = new Uri($"http://127.0.0.1:{port}/");
         listener.Prefixes.Add(Endpoint.ToString());
         listener.Start();
