@@ -3,7 +3,8 @@
 // clients with their authors, document types, locations, document templates and patients, and work items with
 // dictation audio and draft transcriptions (a new dictation has none), read from a data folder (SampleData, see
 // ServiceData.cs). It answers with Atom entries and feeds whose links point back at itself. The settings of a
-// client, an author and a document type hold their preferred transcription format. A client links the company's
+// client, an author and a document type hold their preferred transcription format (a client's also whether its
+// associate search takes in Benchmark KB, IsBenchmarkKBEnabled). A client links the company's
 // relationship with it (QA levels, whether work may be kept locally, associates, correction), the pool settings its
 // new transcriptions take, its comment tags and its dictation templates. A work item names the client's header
 // configuration that fits its document type, author and location, and carries the settings of its pool (QA

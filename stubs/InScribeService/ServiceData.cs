@@ -206,7 +206,7 @@ internal sealed class ServiceData
                     new DictationTemplateInfo { Code = (string)t.Attribute("Code"), Client = url, DocumentType = Of("documenttypes", t.Attribute("DocumentType")) }, Path.Combine(folder, (string)t.Attribute("File")))).ToList(),
                 Tags = c.Elements("TranscriptionTag").Select(t => new TranscriptionTag { Id = Of("tags", t.Attribute("Id")), Name = (string)t.Attribute("Name"), Color = (string)t.Attribute("Color") }).ToList(),
                 Patients = c.Elements("Patient").Select(p => new Patient { Id = Of("patients", p.Attribute("Id")), Code = (string)p.Attribute("Code"), Name = Name(p), Birthdate = (DateTimeOffset?)p.Attribute("Birthdate"), Gender = (string)p.Attribute("Gender") }).ToList(),
-                Settings = new ClientSettings { PreferredTranscriptionFormat = Format(c) },
+                Settings = new ClientSettings { PreferredTranscriptionFormat = Format(c), IsBenchmarkKBEnabled = (bool?)c.Attribute("IsBenchmarkKBEnabled") },
                 AuthorSettings = c.Elements("Author").ToDictionary(a => SettingsUrl(Of("users", a.Attribute("Id"))), a => new ClientUserSettings { PreferredTranscriptionFormat = Format(a) }),
                 DocumentTypeSettings = c.Elements("DocumentType").ToDictionary(d => SettingsUrl(Of("documenttypes", d.Attribute("Id"))), d => new DocumentTypeSettings { PreferredTranscriptionFormat = Format(d) }),
                 HeaderConfigurations = c.Elements("HeaderConfiguration").Select(h => new HeaderConfigurationRecord
