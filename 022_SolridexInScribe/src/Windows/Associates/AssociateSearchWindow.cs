@@ -28,6 +28,7 @@ public class AssociateSearchWindow : Window
 
         DialogLayout.Fill(this, "Associate Search",
             DialogLayout.Labeled("Name", DialogLayout.BoundBox(criteria + nameof(AssociateSearchCriteriaViewModel.FullName))),
+            DialogLayout.Labeled("Last name", DialogLayout.BoundBox(criteria + nameof(AssociateSearchCriteriaViewModel.LastName))),
             DialogLayout.Labeled("Code", DialogLayout.BoundBox(criteria + nameof(AssociateSearchCriteriaViewModel.Code))),
             DialogLayout.Labeled("Specialty", DialogLayout.BoundBox(criteria + nameof(AssociateSearchCriteriaViewModel.Specialty))),
             DialogLayout.Labeled("City", DialogLayout.BoundBox(criteria + nameof(AssociateSearchCriteriaViewModel.City))),
