@@ -186,7 +186,6 @@ namespace Solridex.InScribe.Windows.Main
         public ICommand DecreaseZoomLevel => DecreaseEditorZoomLevel;
         public ICommand IncreaseZoomLevel => IncreaseEditorZoomLevel;
         public ICommand PreviewDemographics_ID => PreviewDemographics;
-        public ICommand StopDictation => Stop;
         public ICommand AddAssociate => AddCC;
         public ICommand DeleteAssociate => DeleteCC;
         public ICommand EditAssociate => EditCC;
