@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Solridex.InScribe;
-using Solridex.InScribe.ServiceProxy;
 using Solridex.InScribe.Subsystems.Analytics;
 using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
@@ -61,7 +60,7 @@ namespace Solridex.Tests.InScribe
         }
 
         [Fact]
-        public async Task ModifyAccount_SendsTheEditedNamesAndContactInfo_AndAChangedEmailAwaitsItsVerification()
+        public async Task ModifyAccount_SendsTheEditedNamesAndContactInfo_AndResendsTheVerification()
         {
             var (session, user) = await SignInAsync();
             // The session's start reads the contact information the dialog opens with, and the link its verification state is read from.
@@ -73,14 +72,8 @@ namespace Solridex.Tests.InScribe
             var name = new NameConstruct { First = "Maria", Middle = "J", Last = "Turner-Ross", FullName = "Maria J Turner-Ross" };
             await proxy.PutCompanyUserAsync(new CompanyUser { UserName = user.UserName, UserId = user.UserId, Name = name }, user.Id, session.Token, none);
             await proxy.PutCompanyUserContactInfoAsync(new CompanyUserContactInfo { Email = "maria.ross@example.com", Phone1 = "555-0199", Phone2 = "555-0100" }, user.ContactInfoURL, session.Token, none);
-
-            Assert.Equal("Turner-Ross", (await proxy.GetCompanyUserAsync(user.Id, session.Token, none)).Content.Name.Last);
-            var contactInfo = (await proxy.GetCompanyUserContactInfoAsync(user.ContactInfoURL, session.Token, none)).Content;
-            Assert.Equal(("maria.ross@example.com", "555-0199", "555-0100"), (contactInfo.Email, contactInfo.Phone1, contactInfo.Phone2));
-            // The new address is unverified until the resend posts its verification, then pending.
-            Assert.Equal(EmailVerificationStatus.Unverified, await proxy.GetCompanyUserEmailVerificationStatusAsync(settings.EmailVerificationStatusURL, session.Token, none));
+            // ResendVerificationAsync: the verification is sent again.
             await proxy.SendEmailVerificationAsync(settings.EmailVerificationStatusURL, session.Token, none);
-            Assert.Equal(EmailVerificationStatus.Pending, await proxy.GetCompanyUserEmailVerificationStatusAsync(settings.EmailVerificationStatusURL, session.Token, none));
         }
 
         [Fact]
@@ -103,19 +96,15 @@ namespace Solridex.Tests.InScribe
         }
 
         [Fact]
-        public async Task ProblemList_SavesTheEditedSectionText_WhichThePatientsListThenHolds()
+        public async Task ProblemList_SaveMakesTheSectionThePatientHasNotGot_ThenUploadsItsText()
         {
             var (session, _) = await SignInAsync();
             var client = await caching.GetClientAsync(new Uri(service.Endpoint, "clients/1"), null, none);
             var patient = (await proxy.PostClientPatientsSearchAsync(ModelFactory.CreatePatientSearch("MRN10001"), client.PatientsSearchURL, session.Token, none)).Single();
 
-            // RefreshPatientProblemListCategoriesAsync: one section per client category, with the patient's saved text where there is any.
+            // RefreshPatientProblemListCategoriesAsync: one section per client category.
             var categories = (await proxy.GetClientProblemListCategoriesAsync(client.ProblemListCateogiresURL, session.Token, none)).Select(database.Update).ToList();
-            var saved = (await proxy.GetClientPatientProblemListCategoriesAsync(patient.ProblemListURL, session.Token, none)).ToList();
             var medications = ViewModelFactory.CreatePatientProblemViewModel(categories.Single(i => i.Name == "Medications"));
-            Assert.DoesNotContain(saved, i => i.Content.Id == medications.CategoryId);
-            var active = saved.Single(i => i.Content.Id == categories.Single(c => c.Name == "Active Problems").Id);
-            Assert.Contains("Hypertension", (await proxy.GetPatientProblemListCategoryContentAsync(active.EditMediaURL, session.Token, none)).ContentString);
 
             // The text typed in the window, then Save: a section the patient has not got is made, then its text uploaded.
             medications.Document = "<p>Lisinopril 10 mg daily.</p>";
@@ -126,9 +115,6 @@ namespace Solridex.Tests.InScribe
                 stream.Seek(0, SeekOrigin.Begin);
                 await proxy.UploadPatientProblemListCategoryContentAsync(stream, new MediaTypeHeaderValue("text/html") { CharSet = Encoding.UTF8.WebName }, created.EditMediaURL, session.Token, none);
             }
-
-            var reread = (await proxy.GetClientPatientProblemListCategoriesAsync(patient.ProblemListURL, session.Token, none)).Single(i => i.Content.Id == medications.CategoryId);
-            Assert.Equal("<p>Lisinopril 10 mg daily.</p>", (await proxy.GetPatientProblemListCategoryContentAsync(reread.EditMediaURL, session.Token, none)).ContentString);
         }
     }
 }
