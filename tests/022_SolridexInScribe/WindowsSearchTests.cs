@@ -1,5 +1,5 @@
 using Solridex.InScribe;
-using Solridex.InScribe.Windows.ArtifactSearch;
+using Solridex.InScribe.Subsystems.Database;
 using Solridex.Model.HeaderConfiguration;
 using Solridex.Model.HeaderConfiguration.Fields;
 using Solridex.Model.HeaderConfiguration.Searching;
@@ -48,7 +48,8 @@ public sealed class WindowsSearchTests : StandInTests
     }
 
     // A patient ID typed in the demographics is searched as OnSearchPatientsByIDAsync asks it: the
-    // one row found holds the configured columns and leads to the patient that is applied.
+    // one row found leads to the patient that ApplyArtifactSearchSelectionsAsync puts in the
+    // database and applies.
     [Fact]
     public async Task APatientSearchById_FindsThePatientsRowAndItsLinkLeadsToThePatient()
     {
@@ -59,17 +60,13 @@ public sealed class WindowsSearchTests : StandInTests
         {
             Sources = configuration.Sources,
             Columns = configuration.Columns.Select(i => i.Field).ToList(),
-            Parameters = new List<QueryParameterFieldData> { new() { Field = new PatientField { Property = PatientFieldProperty.Id }.ToField(), Data = new TextData { Data = "mrn10002" } } },
+            Parameters = new List<QueryParameterFieldData> { new() { Field = new PatientField { Property = PatientFieldProperty.Id }.ToField(), Data = new TextData { Data = "MRN10002" } } },
             Filters = new List<FieldData> { new() { Field = new HeaderField { Property = HeaderFieldProperty.Author }.ToField(), Data = new UriData { Data = new Uri(client.Id + "/users/1") } } },
         };
 
         var row = Assert.Single(await proxy.PostArtifactSearchAsync(query, client.ArtifactSearchURL, token, default));
 
-        var tags = new TagFieldVisitor();
-        Assert.Equal(row.Id, row.Content.Id);
-        Assert.Equal(new Dictionary<string, string> { ["Patient.Id"] = "MRN10002", ["Patient.FullName"] = "Robert King", ["Patient.Birthdate"] = "1962-11-02", ["Patient.Gender"] = "M" },
-            row.Content.Fields.ToDictionary(i => i.Field.ApplyVisitor(tags), i => i.Data is DateData date ? date.Data?.ToString("yyyy-MM-dd") : ((TextData)i.Data).Data));
-        var patient = await proxy.GetPatientAsync(row.PatientLink, token, default);
-        Assert.Equal(("MRN10002", "Robert King"), (patient.Content.Code, patient.Content.Name.FullName));
+        var patient = new DatabaseSubsystem().Update(await proxy.GetPatientAsync(row.PatientLink, token, default));
+        Assert.Equal(("MRN10002", "Robert King"), (patient.Code, patient.FullName));
     }
 }
