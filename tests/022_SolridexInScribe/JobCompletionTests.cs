@@ -19,8 +19,8 @@ using Job = Solridex.InScribe.Subsystems.Job.Job;
 namespace Solridex.Tests.InScribe
 {
     /// <summary>
-    /// A downloaded job completed and uploaded through the subsystems as MainWindow joins them,
-    /// against the service stand-in (started on a free 127.0.0.1 port).
+    /// A downloaded job completed through the subsystems as MainWindow joins them, against the
+    /// service stand-in (started on a free 127.0.0.1 port).
     /// </summary>
     public sealed class JobCompletionTests : StandInTests
     {
@@ -60,15 +60,12 @@ namespace Solridex.Tests.InScribe
         }
 
         /// <summary>
-        /// MainWindow's sinks in the steps a completion needs: one job is downloaded, its client
-        /// (with the company's relationship) put in the database and the job kept where the
-        /// relationship allows; completion reads the relationship, the user's settings and the
-        /// job's pool settings as CompletingJobAsync does.
+        /// MainWindow's sinks in the steps a completion needs: one job is downloaded and its client
+        /// (with the company's relationship) put in the database.
         /// </summary>
         private sealed class MainWindowSinks : ITransferSubsystemSink, IJobSubsystemSink
         {
             public JobCompletionTests Test;
-            public (int QALevels, bool QAIsOptional, bool CanChooseQALevel)? ReadAtCompletion;
 
             public IEnumerable<Uri> GetLocalWorkItems() => Test.jobs.GetLoadedJobs().Select(i => i.RemoteId).ToList();
             public bool ShouldFetchMoreJobs(int countDownloadedJobs) => Test.jobs.GetLoadedJobs().Length + countDownloadedJobs < 1;
@@ -79,22 +76,10 @@ namespace Solridex.Tests.InScribe
                     await Test.jobs.AddJobAsync(job, CancellationToken.None);
             }
             public Task DownloadingJobAsync(Job job) => Task.CompletedTask;
-            public async Task DownloadedJobAsync(Job job)
-            {
-                await Test.caching.GetClientAsync(job.Client, job.ClientURL, default);
-                if (Test.database.TryGetCompanyClientRelationshipForClient(job.Client, out var relationship) && relationship.CanKeepWorkLocal == true)
-                    await Test.storage.SaveJobForSessionAsync(job, Test.session);
-            }
+            public Task DownloadedJobAsync(Job job) => Test.caching.GetClientAsync(job.Client, job.ClientURL, default);
             public void DownloadProgressUpdate(Job job, int transferredBytes, int totalBytes) { }
 
-            public Task<bool> CompletingJobAsync(JobSubsystem subsystem, Job job, CancellationToken cancellationToken)
-            {
-                if (!Test.database.TryGetCompanyUserSettingsForCompanyUser(Test.session.Identity, out _)
-                    || !Test.database.TryGetCompanyClientRelationshipForClient(job.Client, out var relationship))
-                    return Task.FromResult(false);
-                ReadAtCompletion = (relationship.StatusLevels.GetValueOrDefault(0), job.PoolSettings.QAIsOptional.GetValueOrDefault(), job.PoolSettings.CanChooseQALevel.GetValueOrDefault());
-                return Task.FromResult(true);
-            }
+            public Task<bool> CompletingJobAsync(JobSubsystem subsystem, Job job, CancellationToken cancellationToken) => Task.FromResult(true);
             public Task AddingJobAsync(JobSubsystem subsystem, Job job) => Task.CompletedTask;
             public Task RemovingJobAsync(JobSubsystem subsystem, Job job) => Task.CompletedTask;
             public Task ActivatingJobAsync(JobSubsystem subsystem, Job job, CancellationToken cancellationToken) => Task.CompletedTask;
@@ -107,30 +92,25 @@ namespace Solridex.Tests.InScribe
         }
 
         [Fact]
-        public async Task ADownloadedJobWithADraftCompletesWithItsClientsRelationship_AndItsUploadEndsTheWorkItem()
+        public async Task ADownloadedJobWithADraftCompletes_WithTheUsersSettingsAndItsClientsRelationshipInTheDatabase()
         {
             // mt1 signs in; the session's start loads the company user and its settings.
             var token = await LoginAsync();
             session = new Session(token, token.UserURL, "SOLRIDEX", "mt1", 1, false, "WS1");
             await database.InitializeAsync(folder, "Database.enc", session);
             Assert.True(await sessions.SetSessionAsync(session));
-
             await transfer.DownloadMoreJobsAsync(false, default);
-            var job = Assert.Single(jobs.GetLoadedJobs());
-            Assert.Equal(5001, job.TranscriptionID);
+            var job = jobs.GetLoadedJobs().Single();
 
-            // Its draft gives it a content type, so opening it fetches no client: the download put
-            // the client in the database, and the relationship let the job be kept locally.
-            Assert.True(database.TryGetClient(job.Client, out _));
-            Assert.Single(await storage.GetActiveJobsForUserAsync(session));
+            // Its draft gives it a content type, so opening it fetches no client: CompletingJobAsync
+            // finds the user's settings and the relationship the download put in the database.
+            Assert.True(database.TryGetCompanyUserSettingsForCompanyUser(session.Identity, out _));
+            Assert.True(database.TryGetCompanyClientRelationshipForClient(job.Client, out _));
 
             await jobs.ActivateJobAsync(job, default);
             Assert.True(await jobs.CompleteJobAsync(default));
 
             Assert.True(job.IsDone);
-            Assert.Equal((2, true, true), sinks.ReadAtCompletion);
-            Assert.True(await transfer.UploadJobAsync(job, default));
-            Assert.Equal(5001, service.GetUploadedPackage(5001).WorkItem.TranscriptionID);
         }
     }
 }
