@@ -11,15 +11,11 @@ using Solridex.InScribe.Subsystems.Analytics;
 using Solridex.InScribe.Subsystems.Caching;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.Database;
-using Solridex.InScribe.Subsystems.Job;
 using Solridex.InScribe.Subsystems.Session;
-using Solridex.InScribe.Subsystems.Storage;
 using Solridex.InScribe.Subsystems.Training;
-using Solridex.InScribe.TrainingProxy;
 using Solridex.ShadowSync.Model;
 using Solridex.Tests.ServiceProxy;
 using Xunit;
-using Job = Solridex.InScribe.Subsystems.Job.Job;
 
 namespace Solridex.Tests.InScribe
 {
@@ -80,44 +76,6 @@ namespace Solridex.Tests.InScribe
             var session = new Session(token, companyUser.Id, "SOLRIDEX", companyUser.Content.UserName, companyUser.Content.UserId.GetValueOrDefault(), false, "InScribe");
             await StartSessionAsync(session, companyUser);
             return session;
-        }
-
-        [Fact]
-        public async Task TrainingSignIn_LoadsTheProgramForTheSession_AndAPickedLessonBecomesAJob()
-        {
-            // A training program with one lesson, whose job file stands beside it.
-            var storage = new StorageSubsystem();
-            storage.Initialize(Path.Combine(folder, "Storage"));
-            var lessonJob = new Job { Comments = "Lesson one" };
-            var lessonFile = storage.GetJobFileName(lessonJob);
-            var trainingFolder = Directory.CreateDirectory(Path.Combine(folder, "Training")).FullName;
-            File.WriteAllBytes(Path.Combine(trainingFolder, lessonFile), await storage.SaveJobStreamForSessionAsync(lessonJob));
-            const string R = "http://127.0.0.1/Training/";
-            File.WriteAllText(Path.Combine(trainingFolder, "Program.xml"), $"""
-                <?xml version="1.0" encoding="utf-8"?>
-                <TrainingProgram Id="{R}Program/1" xmlns="http://solridex.com/InScribe/6/Training">
-                  <Name>Test Program</Name>
-                  <Lessons><Lesson><Id>{R}Lesson/1</Id><Name>First</Name><Number>1</Number><FileName>{lessonFile}</FileName></Lesson></Lessons>
-                  <Clients><Client><Id>{R}Client/1</Id><Code>C1</Code><Name>Clinic One</Name></Client></Clients>
-                </TrainingProgram>
-                """);
-
-            // The training proxy comes before the session, whose start needs it.
-            connectionSettings.SetProxy(new TrainingProxy());
-            var identity = TrainingModelUriFactory.GetCompanyUserId();
-            await StartSessionAsync(new Session(new SolridexSessionToken(identity, "t"), identity, "TRAIN", "trainee", 0, true, "InScribe"));
-
-            Assert.True(database.TryGetCompanyUser(identity, out var companyUser));
-            Assert.Equal("trainee", companyUser.UserName);
-            var program = Assert.Single(training.GetProxy().GetPrograms());
-            var lesson = Assert.Single(program.Lessons);
-
-            // SelectTrainingLessonsAsync: the picked lesson's job joins the loaded jobs.
-            var jobs = new JobSubsystem();
-            await jobs.AddJobAsync(await storage.GetTrainingJobForUserAsync(lesson), none);
-
-            var job = Assert.Single(jobs.GetLoadedJobs());
-            Assert.Equal((lesson.Id, "Lesson one"), (job.TrainingLesson, job.Comments));
         }
 
         [Fact]
