@@ -105,7 +105,7 @@ namespace Solridex.Tests.InScribe
             var proxy = await ServiceProxyAsync();
             var session = await StartLiveSessionAsync(proxy, await proxy.LoginAsync("SOLRIDEX", "mt1", Secure("Passw0rd!"), "WS1", Version, "127.0.0.1", null, none));
 
-            // GetSupportPhoneNumber reads the company's support information before the ticket is filed.
+            // GetSupportPhoneNumber finds the signed-in user's company in the database and reads its support information through the caching subsystem.
             Assert.True(database.TryGetCompanyForCompanyUser(session.Identity, out var company));
             Assert.Equal("Solridex Transcription Services", (await caching.GetCompanySupportInformationAsync(company, none)).SystemName);
         }
