@@ -785,8 +785,12 @@ public partial class MainWindow
         {
             if (viewModel.EnableBenchmarkSearch)
             {
-                viewModel.BenchmarkSearchCriteria = criteria;
-                viewModel.BenchmarkSearchResults = new ObservableCollection<AssociateViewModel>(await SearchBenchmarkAssociatesAsync(criteria, userSettings, cancellationToken) ?? new List<AssociateViewModel>());
+                // Benchmark KB looks physicians up by last name: where none is given, the full name's last word, in a copy the window does not show.
+                viewModel.BenchmarkSearchCriteria = string.IsNullOrWhiteSpace(criteria.LastName)
+                    ? CreateAssociateSearchCriteriaViewModel(criteria.Code, criteria.FirstName, criteria.FullName?.Split(' ', StringSplitOptions.RemoveEmptyEntries).LastOrDefault(), criteria.FullName,
+                        criteria.Specialty, criteria.City, criteria.State, criteria.ZipCode, criteria.PunctuateGreeting ?? false, criteria.PageIndex, criteria.PageSize)
+                    : criteria;
+                viewModel.BenchmarkSearchResults = new ObservableCollection<AssociateViewModel>(await SearchBenchmarkAssociatesAsync(viewModel.BenchmarkSearchCriteria, userSettings, cancellationToken) ?? new List<AssociateViewModel>());
                 viewModel.SelectedBenchmarkSearchResult = viewModel.BenchmarkSearchResults.FirstOrDefault();
                 viewModel.UseBenchmarkSearchResult = results.Count == 0 && viewModel.BenchmarkSearchResults.Count > 0;
             }

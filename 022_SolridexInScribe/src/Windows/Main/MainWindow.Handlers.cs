@@ -1102,8 +1102,8 @@ public partial class MainWindow
       {
         throw new InvalidOperationException("Client entity not found.");
       }
-      // The typed name's last word is also the last name, which Benchmark KB looks physicians up by.
-      var criteria = CreateAssociateSearchCriteriaViewModel(null, null, associateName?.Split(' ', StringSplitOptions.RemoveEmptyEntries).LastOrDefault(), associateName, null, null, null, null,
+      // The typed name is the full name only; SearchAssociatesAsync hands Benchmark KB its last word as the last name.
+      var criteria = CreateAssociateSearchCriteriaViewModel(null, null, null, associateName, null, null, null, null,
         userSettings.AssociateSettings?.PunctuateGreeting ?? false, 0, 100);
       var searchViewModel = CreateAssociateSearchViewModel(criteria, session, clientEntity, userSettings, cancellationToken);
       await SearchAssociatesAsync(searchViewModel, session, clientEntity, userSettings, true, cancellationToken);
