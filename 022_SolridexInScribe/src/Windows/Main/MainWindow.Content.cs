@@ -502,6 +502,11 @@ public partial class MainWindow
                 var ratingNode = ViewModelFactory.CreateQARatingViewModel(rating);
                 ratingNode.Parent = categoryNode;
                 categoryNode.Items.Add(ratingNode);
+                foreach (var feedbackRating in MainWindowViewModel.CurrentJobQAFeedbackRatings.Where(i => i.RatingId == rating.Id))
+                {
+                    feedbackRating.Parent = ratingNode;
+                    ratingNode.Items.Add(feedbackRating);
+                }
             }
             MainWindowViewModel.QARatings.Add(categoryNode);
         }
