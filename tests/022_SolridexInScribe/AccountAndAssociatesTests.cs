@@ -85,8 +85,8 @@ namespace Solridex.Tests.InScribe
             Assert.True(database.TryGetClientAddressConfigurationForClient(client.Id, out var labels));
             Assert.Equal("ZIP code", labels.ZipLabel);
 
-            // SearchAssociatesAsync with the criteria OnSearchAssociateByFullNameAsync makes of the typed name.
-            var search = new Associate { Name = new NameConstruct { FullName = "baker" }, Address = new AddressConstruct() };
+            // SearchAssociatesAsync with the criteria OnSearchAssociateByFullNameAsync makes of the typed name: its full name only.
+            var search = new Associate { Name = new NameConstruct { FullName = "Carol Baker" }, Address = new AddressConstruct() };
             var containers = await proxy.PostClientAssociatesSearchAsync(search, client.AssociatesSearchURL, session.Token, none);
             var found = ViewModelFactory.CreateAssociateViewModels(database.Update(containers), AssociateCreationType.Normal, database).ToList();
 
