@@ -19,8 +19,8 @@ using Job = Solridex.InScribe.Subsystems.Job.Job;
 namespace Solridex.Tests.InScribe
 {
     /// <summary>
-    /// A downloaded job completed through the subsystems as MainWindow joins them, against the
-    /// service stand-in (started on a free 127.0.0.1 port).
+    /// A downloaded job completed and uploaded through the subsystems as MainWindow joins them,
+    /// against the service stand-in (started on a free 127.0.0.1 port).
     /// </summary>
     public sealed class JobCompletionTests : StandInTests
     {
@@ -92,7 +92,7 @@ namespace Solridex.Tests.InScribe
         }
 
         [Fact]
-        public async Task ADownloadedJobWithADraftCompletes_WithTheUsersSettingsAndItsClientsRelationshipInTheDatabase()
+        public async Task ADownloadedJobWithADraftCompletes_WithTheUsersSettingsAndItsClientsRelationshipInTheDatabase_AndItsUploadEndsTheWorkItem()
         {
             // mt1 signs in; the session's start loads the company user and its settings.
             var token = await LoginAsync();
@@ -111,6 +111,11 @@ namespace Solridex.Tests.InScribe
             Assert.True(await jobs.CompleteJobAsync(default));
 
             Assert.True(job.IsDone);
+
+            // DoUploadsAsync uploads it; the user's work items, read as the program reads them, no longer hold it.
+            Assert.True(await transfer.UploadJobAsync(job, default));
+            Assert.True(database.TryGetCompanyUser(session.Identity, out var user));
+            Assert.DoesNotContain(await proxy.GetCompanyUserWorkItems(user.WorkItemsURL, session.Token, default), i => i.Id == job.RemoteId);
         }
     }
 }
