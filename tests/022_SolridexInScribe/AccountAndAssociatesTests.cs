@@ -74,6 +74,11 @@ namespace Solridex.Tests.InScribe
             await proxy.PutCompanyUserContactInfoAsync(new CompanyUserContactInfo { Email = "maria.ross@example.com", Phone1 = "555-0199", Phone2 = "555-0100" }, user.ContactInfoURL, session.Token, none);
             // ResendVerificationAsync: the verification is sent again.
             await proxy.SendEmailVerificationAsync(settings.EmailVerificationStatusURL, session.Token, none);
+
+            // The service holds the edited names and contact information, read back as the session's start reads them.
+            var stored = (await proxy.GetCompanyUserAsync(user.Id, session.Token, none)).Content.Name;
+            var contactInfo = (await proxy.GetCompanyUserContactInfoAsync(user.ContactInfoURL, session.Token, none)).Content;
+            Assert.Equal(("Maria", "J", "Turner-Ross", "maria.ross@example.com", "555-0199", "555-0100"), (stored.First, stored.Middle, stored.Last, contactInfo.Email, contactInfo.Phone1, contactInfo.Phone2));
         }
 
         [Fact]
@@ -115,6 +120,9 @@ namespace Solridex.Tests.InScribe
                 stream.Seek(0, SeekOrigin.Begin);
                 await proxy.UploadPatientProblemListCategoryContentAsync(stream, new MediaTypeHeaderValue("text/html") { CharSet = Encoding.UTF8.WebName }, created.EditMediaURL, session.Token, none);
             }
+
+            // The section's text, read back as the problem list window reads it when it opens.
+            Assert.Equal("<p>Lisinopril 10 mg daily.</p>", (await proxy.GetPatientProblemListCategoryContentAsync(created.EditMediaURL, session.Token, none)).ContentString);
         }
     }
 }
