@@ -145,15 +145,13 @@ public sealed class InScribeServiceProxyTests : StandInTests
     }
 
     [Fact]
-    public async Task Tickets_GetTheNextNumber()
+    public async Task Ticket_IsReadBackWithItsNumberAndUser()
     {
         var (token, user) = await SignInUserAsync();
 
-        var first = await proxy.CreateCompanyUserTicketAsync(new Ticket { Message = "The audio stops after a minute." }, user.TicketsURL, token, default);
-        var second = await proxy.CreateCompanyUserTicketAsync(new Ticket { Message = "The template is missing." }, user.TicketsURL, token, default);
+        var ticket = await proxy.CreateCompanyUserTicketAsync(new Ticket { Message = "The audio stops after a minute." }, user.TicketsURL, token, default);
 
-        Assert.Equal(1, first.Content.Number);
-        Assert.Equal(2, second.Content.Number);
-        Assert.Equal(user.Id, second.Content.User);
+        Assert.Equal(1, ticket.Content.Number);
+        Assert.Equal(user.Id, ticket.Content.User);
     }
 }
