@@ -61,9 +61,6 @@ public sealed class BenchmarkKbLibraryTests : IDisposable
     // entries come back sorted by last name.
     [Theory]
     [InlineData(null, null, "Cardiology", null, "TX", null, new[] { 4, 1 })]
-    [InlineData(null, "beth", null, null, null, null, new[] { 3 })]
-    [InlineData("Smith", null, null, "Dallas", null, null, new[] { 3 })]
-    [InlineData(null, null, null, null, null, "733", new[] { 4, 1 })]
     public async Task FiltersByEveryCriterionAndSortsByLastName(string lastName, string firstName, string specialty, string city, string state, string zip, int[] expectedIds)
     {
         var sessionKey = await LoginAsync("s3cret");

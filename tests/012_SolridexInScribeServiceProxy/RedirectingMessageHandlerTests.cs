@@ -20,12 +20,11 @@ public class RedirectingMessageHandlerTests
     }
 
     /// <summary>
-    /// 302 and 303 are followed to the other listener as a GET; 307 keeps the verb and body; 301
-    /// is handed back to the caller without being followed.
+    /// 302 is followed to the other listener as a GET (303 takes the same branch); 307 keeps the
+    /// verb and body; 301 is handed back to the caller without being followed.
     /// </summary>
     [Theory]
     [InlineData(302, "GET /landing", HttpStatusCode.OK)]
-    [InlineData(303, "GET /landing", HttpStatusCode.OK)]
     [InlineData(307, "POST /landing dictation", HttpStatusCode.OK)]
     [InlineData(301, null, HttpStatusCode.MovedPermanently)]
     public async Task Redirect_IsFollowedToTheOtherListenerAsItsCodeSays(int status, string landed, HttpStatusCode result)

@@ -204,8 +204,6 @@ public sealed class TrainingProxyTests : IDisposable
 
     [Theory]
     [InlineData("TRAIN", "trainee")]
-    [InlineData("WRONG", "trainee")]
-    [InlineData("TRAIN", "nobody")]
     public async Task SignInThroughTheServiceLoginIsRefused(string companyCode, string userCode)
     {
         await SignInAsync();

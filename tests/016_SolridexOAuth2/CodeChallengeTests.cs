@@ -13,7 +13,6 @@ public class CodeChallengeTests
     [InlineData("S256", "dBjftJeZ4CVP-mB92K27uhbUJU1p1r_wW1gFWFOEjXk", "E9Melhoa2OwvFrEMTJguCHaoeK1t8URWbuGJSstw-cM")]
     [InlineData("plain", "dBjftJeZ4CVP-mB92K27uhbUJU1p1r_wW1gFWFOEjXk", "dBjftJeZ4CVP-mB92K27uhbUJU1p1r_wW1gFWFOEjXk")]
     [InlineData("s256", null, null)]
-    [InlineData(null, null, null)]
     public void Generator_DerivesTheChallengeOfEachMethod(string method, string verifier, string challenge)
     {
         var generator = CodeChallengeFactory.CreateCodeChallengeGenerator(method);

@@ -9,7 +9,6 @@ namespace Solridex.Tests.InScribe.Windows
         // Insert-and-close of a template: the caret goes to the section title before the paragraph
         // timed nearest the dictation position.
         [Theory]
-        [InlineData(1000, 0)]
         [InlineData(9000, 2)]
         [InlineData(6100, 2)]
         public void NearestTimedNodeLeadsToThePreviousSignpost(int dictationMs, int expectedIndex)

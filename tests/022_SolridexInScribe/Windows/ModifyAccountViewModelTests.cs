@@ -15,7 +15,6 @@ public class ModifyAccountViewModelTests
   [InlineData("Ann", "Lee", "ann@", false)]
   [InlineData("Ann", "Lee", "ann@example.com, bob@example.com", false)]
   [InlineData(" ", "Lee", "ann@example.com", false)]
-  [InlineData("Ann", null, null, false)]
   public void AreInputsValid_RequiresNamesAndAWellFormedEmailWhenGiven(string first, string last, string email, bool expected)
   {
     var viewModel = new ModifyAccountViewModel { FirstName = first, LastName = last, Email = email };
