@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace Solridex.Core.Json.Serializers;
 
 /// <summary>
@@ -13,13 +15,13 @@ public class StringSerializer : IJsonSerializer<string>
 
     async Task<string> IJsonSerializer<string>.DeserializeAsync(IJsonReader reader)
     {
-        // Numbers are read as double and formatted with the current culture, so 3 comes back as
+        // Numbers are read as double and formatted with the invariant culture, so 3 comes back as
         // "3".
         var value = reader.TokenType switch
         {
             JsonToken.Null => null,
             JsonToken.String => reader.Value as string,
-            JsonToken.Number => (await NullableDoubleSerializer.Instance.DeserializeAsync(reader)).ToString(),
+            JsonToken.Number => Convert.ToString(await NullableDoubleSerializer.Instance.DeserializeAsync(reader), CultureInfo.InvariantCulture),
             JsonToken.Boolean => (await NullableBooleanSerializer.Instance.DeserializeAsync(reader)).GetValueOrDefault() ? "true" : "false",
             var unhandled => throw new InvalidOperationException($"Unexpected token for deserialization: {unhandled}"),
         };
