@@ -108,7 +108,18 @@ public class RFC3339Serializer : IXmlSerializer<DateTimeOffset?>, IXmlSerializer
             if (offset == length)
                 throw new InvalidOperationException("Invalid RFC 3339 Date: missing milliseconds");
 
-            milliseconds = ByteScanner.ScanInt32(ref bytes, ref offset, ref length);
+            // Only the first three fraction digits are kept; shorter fractions are scaled up.
+            var fractionStart = offset;
+            while ((offset < length) && (bytes[offset] >= (byte)'0') && (bytes[offset] <= (byte)'9'))
+            {
+                if (offset - fractionStart < 3)
+                    milliseconds = milliseconds * 10 + (bytes[offset] - (byte)'0');
+                offset++;
+            }
+            if (offset == fractionStart)
+                throw new FormatException($"Expected a digit at position {fractionStart}");
+            for (var digits = offset - fractionStart; digits < 3; digits++)
+                milliseconds *= 10;
             
             if (offset == length)
                 throw new InvalidOperationException("Invalid RFC 3339 Date: missing offset");
