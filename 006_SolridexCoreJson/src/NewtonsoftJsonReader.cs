@@ -83,6 +83,11 @@ namespace Solridex.Core.Json
 
                 // This is a token that we don't support. Skip it and try one token later.
                 await this.innerReader.SkipAsync(CancellationToken.None);
+                if (!await innerReader.ReadAsync(CancellationToken.None))
+                {
+                    this.tokenType = JsonToken.None;
+                    return JsonToken.None;
+                }
             }
         }
 
