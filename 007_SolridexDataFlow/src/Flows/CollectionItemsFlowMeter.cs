@@ -25,8 +25,14 @@ namespace Solridex.DataFlow.Flows
 
 		void IFlowMeter<TList>.Flowing(TList value)
 		{
-			// A new list replaces the old sources without emptying them; only Stopped empties
-			// them.
+			// A new list empties the old sources before replacing them.
+			if (itemSources != null)
+			{
+				foreach (var s in itemSources)
+				{
+					s.Empty();
+				}
+			}
 			itemSources = new List<Source<TItem>>();
 			
 			foreach (TItem i in value)
@@ -40,7 +46,11 @@ namespace Solridex.DataFlow.Flows
 
 		void IFlowMeter<TList>.Stopped()
 		{
-			// Stopped assumes Flowing ran first; before that itemSources is null.
+			// Before Flowing runs, itemSources is null and there is nothing to empty.
+			if (itemSources == null)
+			{
+				return;
+			}
 			foreach (var i in itemSources)
 			{
 				i.Empty();
