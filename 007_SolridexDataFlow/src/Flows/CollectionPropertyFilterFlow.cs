@@ -61,6 +61,7 @@ namespace Solridex.DataFlow.Flows
 		void IFlowMeter<T0>.Flowing(T0 value)
 		{
 			DetachCollectionChangedHandler();
+			OnResetItems();
 			this.sourceCollection = value;
 			value.CollectionChanged += sourceValue_CollectionChanged;
 			this.hasSourceCollection = true;
@@ -72,12 +73,9 @@ namespace Solridex.DataFlow.Flows
 		{
 			DetachCollectionChangedHandler();
 
-			if (state != FlowState.Stopped)
-			{
-				// Reset unhooks every item and sends the stopped signal only if not already
-				// stopped.
-				OnResetItems();
-			}
+			// Reset unhooks every item and sends the stopped signal only if not already
+			// stopped.
+			OnResetItems();
 		}
 
 		private void sourceValue_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
