@@ -64,7 +64,8 @@ namespace Solridex.DataFlow {
 			public void Dispose() {
 				// A second Dispose returns here, so Detach runs at most once per instance.
 				if (isDisposed) return;
-				sourceFlow.Detach(this);
+				// A disposed flow has already cleared its meters and rejects Detach.
+				try { sourceFlow.Detach(this); } catch (InvalidOperationException) { }
 				// Clearing the references lets the flow and the delegates be collected even if
 				// this object is still held somewhere.
 				sourceFlow = null;
