@@ -87,6 +87,7 @@ namespace Solridex.Editor.Spellchecking.Sentry
                                 .Where(w => !string.IsNullOrWhiteSpace(w))
                                 .ToArray()
                             ;
+                            srcLines = allWords.ToList();
                             // Nothing left to compile, so the last -19 result is thrown below.
                             if (!allWords.Any()) break;
 
