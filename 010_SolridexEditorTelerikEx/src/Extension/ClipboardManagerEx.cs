@@ -69,7 +69,14 @@ namespace Solridex.Editor.TelerikEx.Extension
         #region Clear
         public static void Clear()
         {
-            ClipboardManager.Clear();
+            if (DisableCopyPaste)
+            {
+                ClipboardManager.Clear();
+            }
+            else
+            {
+                System.Windows.Clipboard.Clear();
+            }
         }
 
         #endregion
@@ -314,7 +321,7 @@ namespace Solridex.Editor.TelerikEx.Extension
             var rtfClipboardHandler = new ClipboardHandler();
             rtfClipboardHandler.DocumentFormatProvider = DocumentFormatProvidersManager.GetProviderByExtension("rtf");
             rtfClipboardHandler.ClipboardDataFormat = DataFormats.Rtf;
-            ClipboardHandlers.Add(rtfClipboardHandler);
+            _ClipboardHandlers.Add(rtfClipboardHandler);
 
             var htmlClipboardHandler = new ClipboardHandler();
             htmlClipboardHandler.DocumentFormatProvider = DocumentFormatProvidersManager.GetProviderByExtension("html");
@@ -322,12 +329,12 @@ namespace Solridex.Editor.TelerikEx.Extension
             // HTML clipboard data starts with a format header that must be stripped before the
             // HTML provider can import it.
             htmlClipboardHandler.ClipboardStringFilter = StripHtmlClipboardFormatHeaders;
-            ClipboardHandlers.Add(htmlClipboardHandler);
+            _ClipboardHandlers.Add(htmlClipboardHandler);
 
             var textClipboardHandler = new ClipboardHandler();
             textClipboardHandler.DocumentFormatProvider = DocumentFormatProvidersManager.GetProviderByExtension("txt");
             textClipboardHandler.ClipboardDataFormat = DataFormats.UnicodeText;
-            ClipboardHandlers.Add(textClipboardHandler);
+            _ClipboardHandlers.Add(textClipboardHandler);
         }
 
         #region GetText(System.Windows.Input.KeyEventArgs e)
