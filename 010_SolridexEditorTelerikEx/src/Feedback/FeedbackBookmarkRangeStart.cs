@@ -10,11 +10,15 @@ namespace Solridex.Editor.TelerikEx.Feedback
         public string Id { get; set; }
 
         /// <summary>
-        /// Id is not copied here, so a copied marker starts with no Id.
+        /// Id is copied here, so a copied marker keeps its Id.
         /// </summary>
         protected override void CopyContentFromOverride(DocumentElement fromElement)
         {
-            // Intentionally empty to satisfy abstract method
+            var source = fromElement as FeedbackBookmarkRangeStart;
+            if (source != null)
+            {
+                Id = source.Id;
+            }
         }
 
         protected override DocumentElement CreateNewElementInstance()
