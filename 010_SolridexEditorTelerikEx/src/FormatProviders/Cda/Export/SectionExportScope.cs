@@ -98,9 +98,14 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Cda.Export
                 // range.
                 if (this._titleRange.SectionLevel < titleRangeStart.SectionLevel)
                 {
-                    this._subsectionScopes.Add(new SectionExportScope(this));
+                    var lastSubsection = this._subsectionScopes.LastOrDefault();
+                    if (lastSubsection == null || lastSubsection._titleRange.SectionLevel >= titleRangeStart.SectionLevel)
+                    {
+                        this._subsectionScopes.Add(new SectionExportScope(this));
+                    }
 
-                    // The new subsection is empty, so it takes this title as its own.
+                    // A new subsection is empty, so it takes this title as its own; otherwise the
+                    // latest, shallower subsection nests the title itself.
                     paragraph.Accept(this.GetCurrentScope());
                     return VisitorAction.Skip;
                 }
