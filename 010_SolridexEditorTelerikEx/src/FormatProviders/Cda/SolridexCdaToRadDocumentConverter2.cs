@@ -88,6 +88,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Cda
             {
                 foreach (var feedbackBookmarkRangeStart in _feedbackBookmarkRanges)
                     feedbackBookmarkRangeStart.Value.Parent.Children.Remove(feedbackBookmarkRangeStart.Value);
+                _feedbackBookmarkRanges.Clear();
             }
 
             return _radDocument;
@@ -682,10 +683,10 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Cda
                             var paragraph = ProcessBlockElement(element, newStyle).OfType<Paragraph>().FirstOrDefault();
                             if (paragraph != null)
                             {
-                                foreach (var inline in paragraph.Inlines)
+                                foreach (var inline in paragraph.Inlines.ToList())
                                 {
-                                    var copiedInline = inline.CreateDeepCopy() as Inline;
-                                    listItemParagraph.Inlines.Add(copiedInline);
+                                    paragraph.Inlines.Remove(inline);
+                                    listItemParagraph.Inlines.Add(inline);
                                 }
                             }
                             break;
