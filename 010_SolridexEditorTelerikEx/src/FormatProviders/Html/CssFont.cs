@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -108,7 +109,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                         return Enumerable.Empty<KeyValuePair<CssProperty, string?>>();
                     }
 
-                    if (!IsValidSize(parts[0]))
+                    if (!IsValidSize(parts[0]) && !CssLength.TryParse(parts[0], out _))
                     {
                         return Enumerable.Empty<KeyValuePair<CssProperty, string?>>();
                     }
@@ -127,7 +128,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                 // A bare number is also a valid size, since unitless lengths parse. In "bold 700
                 // Arial", "700" is taken as the weight first, but in "12 Arial", "12" becomes the
                 // size.
-                if (IsValidSize(s))
+                if (IsValidSize(s) || CssLength.TryParse(s, out _))
                 {
                     fontSize = s;
                     continue;
@@ -363,7 +364,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                         return false;
                     }
 
-                    computedValue = $"{points}pt";
+                    computedValue = System.FormattableString.Invariant($"{points}pt");
                     return true;
             }
         }
@@ -502,9 +503,9 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
 
             // A bare number is a multiplier of the font size and is kept without a unit. It is
             // checked before CssLength, which would also accept it as a unitless length.
-            if (decimal.TryParse(v, out var decimalValue))
+            if (decimal.TryParse(v, NumberStyles.Number, CultureInfo.InvariantCulture, out var decimalValue))
             {
-                computedValue = $"{decimalValue}";
+                computedValue = decimalValue.ToString(CultureInfo.InvariantCulture);
                 return true;
             }
 
