@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using Telerik.Windows.Documents.Media;
 
@@ -228,9 +229,9 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                 throw new FormatException();
             }
 
-            // decimal.TryParse uses the current culture, so the decimal separator depends on the
-            // machine's culture.
-            if (!decimal.TryParse((m.Groups["number"].Value), out var value))
+            // decimal.TryParse uses the invariant culture, so the decimal separator is always a
+            // period, as in CSS.
+            if (!decimal.TryParse((m.Groups["number"].Value), NumberStyles.Number, CultureInfo.InvariantCulture, out var value))
             {
                 throw new FormatException();
             }
