@@ -30,9 +30,10 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
 
             var v = specifiedValue.ToLowerInvariant().Trim();
 
-            // Only the CSS 2 list-style-type keywords are accepted, and "none" is not among them.
+            // Only the CSS 2 list-style-type keywords are accepted, including "none".
             switch (v)
             {
+                case "none":
                 case "disc":
                 case "circle":
                 case "square":
