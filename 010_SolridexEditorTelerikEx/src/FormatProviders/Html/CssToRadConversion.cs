@@ -54,7 +54,13 @@ public static class CssToRadConversion
         // The tag is lower-cased before the lookup because the mapping keys are lower case.
         if (_htmlElementNamesToStyleNameMapping.TryGetValue(nodeName, out string? styleName))
         {
-            styleDefinition = document?.StyleRepository.GetValueOrNull(styleName, true);
+            StyleDefinition? repositoryStyle = document?.StyleRepository.GetValueOrNull(styleName, true);
+            if (repositoryStyle != null)
+            {
+                // Work on a copy so the shared repository style keeps its own values.
+                styleDefinition = new StyleDefinition(StyleType.Paragraph);
+                styleDefinition.CopyPropertiesFrom(repositoryStyle);
+            }
         }
 
         // A fresh paragraph style is used when the element has no named-style mapping, when the
