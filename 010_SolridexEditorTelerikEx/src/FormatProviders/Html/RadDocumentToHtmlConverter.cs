@@ -30,6 +30,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
         private XmlValidatingWriter _htmlWriter;
         private bool _isQT;
         private bool _pTagWritten;
+        private bool _paragraphStylePushed;
         /// <summary>
         /// The style stack keeps the CSS in effect, so each element writes only what differs from
         /// its parent. Every push has a pop when that element ends.
@@ -347,7 +348,8 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
             bool hasText = paragraph.ContainsText();
             // A paragraph with no text whose first inline is a horizontal rule is written as a
             // single hr; Skip keeps its children from being visited, so no paragraph element or
-            // style is opened for it.
+            // style is opened for it. Skip also leaves out the End call, so it is made here to
+            // close the list item opened above.
             if (!hasText)
             {
                 Inline firstInline = paragraph.Inlines.FirstOrDefault();
@@ -355,6 +357,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                 {
                     this._htmlWriter.WriteStartElement("hr");
                     this._htmlWriter.WriteEndElement("hr");
+                    this.VisitParagraphEnd(paragraph);
                     return VisitorAction.Skip;
                 }
             }
@@ -364,6 +367,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
 
             StyleDefinition styleDef = paragraph.ExtractStyleFromProperties();
             string ds = this.PushStyleAndGetCssString(styleDef);
+            this._paragraphStylePushed = true;
             // Only p elements carry the paragraph style; headings, pre and address keep their own
             // look, though the style is still pushed so it can be popped at the end.
             if (rootName== "p" && !string.IsNullOrWhiteSpace(ds))  // #5. if style empty-> omit the style attribute
@@ -437,8 +441,15 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
 
         public override VisitorAction VisitParagraphEnd(Paragraph paragraph)
         {
-            // When the paragraph was replaced by an hr, nothing was opened or pushed, so closing
-            // and popping are skipped; only the block markup ends are still written.
+            // The paragraph style is popped only when it was pushed; an hr paragraph pushes none.
+            if (this._paragraphStylePushed)
+            {
+                this.PopStyle();
+                this._paragraphStylePushed = false;
+            }
+
+            // When the paragraph element was closed early or never opened, closing it is skipped;
+            // open list items and lists are still closed below.
             if (this._pTagWritten)
             {
 
@@ -448,7 +459,6 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                     this._htmlWriter.WriteStartElement("br");
                     this._htmlWriter.WriteEndElement("br");
                 }
-                this.PopStyle();
 
                 // Reversed so nested inline markup elements close in the opposite order to how
                 // they were opened.
@@ -470,6 +480,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                 this._htmlWriter.WriteEndElement(rootName);
 
                 this._pTagWritten = false;
+            }
 
                 if (paragraph.IsInList)
                 {
@@ -525,7 +536,6 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                         }
                     }
                 }
-            }
 
             this.WriteCustomMarkupEndElements(paragraph);
             return VisitorAction.Continue;
