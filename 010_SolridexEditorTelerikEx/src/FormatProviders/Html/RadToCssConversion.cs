@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.Layout;
@@ -58,7 +59,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                     cssStyle[CssProperty.FontFamily] = styleDefinition.SpanProperties.FontFamily.Source;
                     // Editor sizes are in DIPs while CSS gets points; for example 16 DIP becomes
                     // 12pt at 96 DIP per inch.
-                    cssStyle[CssProperty.FontSize] = String.Format("{0}pt", Unit.DipToPoint(styleDefinition.SpanProperties.FontSize));
+                    cssStyle[CssProperty.FontSize] = String.Format(CultureInfo.InvariantCulture, "{0}pt", Unit.DipToPoint(styleDefinition.SpanProperties.FontSize));
                     cssStyle[CssProperty.Color] = GetColorCssValue(styleDefinition.SpanProperties.ForeColor);
 
                     if (styleDefinition.Type == StyleType.Character)
@@ -72,10 +73,10 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                 if (styleDefinition.ParagraphProperties != null)
                 {
                     cssStyle[CssProperty.TextAlign] = GetTextAlignCssValue(styleDefinition.ParagraphProperties.TextAlignment);
-                    cssStyle[CssProperty.MarginLeft] = String.Format("{0}pt", Unit.DipToPoint(styleDefinition.ParagraphProperties.LeftIndent));
-                    cssStyle[CssProperty.MarginRight] = String.Format("{0}pt", Unit.DipToPoint(styleDefinition.ParagraphProperties.RightIndent));
-                    cssStyle[CssProperty.MarginTop] = String.Format("{0}pt", Unit.DipToPoint(styleDefinition.ParagraphProperties.SpacingBefore));
-                    cssStyle[CssProperty.MarginBottom] = String.Format("{0}pt", Unit.DipToPoint(styleDefinition.ParagraphProperties.SpacingAfter));
+                    cssStyle[CssProperty.MarginLeft] = String.Format(CultureInfo.InvariantCulture, "{0}pt", Unit.DipToPoint(styleDefinition.ParagraphProperties.LeftIndent));
+                    cssStyle[CssProperty.MarginRight] = String.Format(CultureInfo.InvariantCulture, "{0}pt", Unit.DipToPoint(styleDefinition.ParagraphProperties.RightIndent));
+                    cssStyle[CssProperty.MarginTop] = String.Format(CultureInfo.InvariantCulture, "{0}pt", Unit.DipToPoint(styleDefinition.ParagraphProperties.SpacingBefore));
+                    cssStyle[CssProperty.MarginBottom] = String.Format(CultureInfo.InvariantCulture, "{0}pt", Unit.DipToPoint(styleDefinition.ParagraphProperties.SpacingAfter));
 
                     if (styleDefinition.Type == StyleType.Paragraph)
                     {
