@@ -159,14 +159,19 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
         {
             var id = node.GetUniqueId();
 
-            if(_visitingNodeIds.TryGetValue(id, out int number) && (number == node.ChildNodes.Count))
+            if(_visitedNodeIds.TryGetValue(id, out int number) && (number == node.ChildNodes.Count))
             {
                 return true;
             }
 
-            var parentId = node.GetUniqueId();
+            if (node.ParentNode == null)
+            {
+                return false;
+            }
 
-            if (_visitingNodeIds.TryGetValue(parentId, out int number1) && (number1 == node.ParentNode.ChildNodes.Count))
+            var parentId = node.ParentNode.GetUniqueId();
+
+            if (_visitedNodeIds.TryGetValue(parentId, out int number1) && (number1 == node.ParentNode.ChildNodes.Count))
             {
                 return true;
             }
