@@ -782,10 +782,9 @@ public static class RadDocumentExt
                     }
                 }
             }
-            // Operator precedence makes this (searchPreviousParagraph || !isForward); a forward
-            // walk of the previous paragraph therefore moves to the previous span box after the
-            // first one.
-            if (searchPreviousParagraph || !isForward ? !currPos.MoveToPreviousSpanBox() : !currPos.MoveToNextSpanBox())
+            // Steps to the previous span box for a backward walk and to the next one for a
+            // forward walk, in either paragraph.
+            if (!isForward ? !currPos.MoveToPreviousSpanBox() : !currPos.MoveToNextSpanBox())
             {
                 break;
             }
@@ -1138,9 +1137,8 @@ public static class RadDocumentExt
 
     public static bool IsParagraphEndParagraph(this Paragraph paragraph)
     {
-        // Compares the same expression with itself, so this test is always true; throws if the
-        // paragraph has no inlines.
-        if (paragraph.Inlines.First.FirstLayoutBox == paragraph.Inlines.First.FirstLayoutBox)
+        // True only when the paragraph's first layout box is also its last one.
+        if (paragraph.Inlines.First != null && paragraph.Inlines.First.FirstLayoutBox == paragraph.Inlines.Last.LastLayoutBox)
         {
             if (paragraph.Inlines.First.FirstLayoutBox is FormattingSymbolLayoutBox symbol)
             {
@@ -1426,7 +1424,7 @@ public static class RadDocumentExt
         }
         var inlineText = string.Empty;
         // Appends one char at a time while it is a letter, digit or dot; keeps going while the
-        // word is still empty.
+        // word is still empty and the position can still move.
         do
         {
             if (inlineText.Length > 0 && (char.IsLetterOrDigit(inlineText, 0) || inlineText == "."))
@@ -1442,7 +1440,10 @@ public static class RadDocumentExt
                 go2DownPos.MoveToNext();
             }
             inlineText = GetTextBetweenPositions(downPos, go2DownPos);
-            downPos.MoveToNext();
+            if (!downPos.MoveToNext())
+            {
+                break;
+            }
         } while (IsValidLetter(inlineText) || string.IsNullOrEmpty(word));
         return word.TrimEnd();
     }

@@ -76,6 +76,8 @@ namespace Telerik.Windows.Documents.Model
         }
 
         public LayoutBox FirstLayoutBox => GetAssociatedLayoutBoxes().FirstOrDefault();
+
+        public LayoutBox LastLayoutBox => GetAssociatedLayoutBoxes().LastOrDefault();
     }
 
     public class Span : Inline
