@@ -308,7 +308,7 @@ namespace Solridex.Editor.TelerikEx.Spellcheck.Scayt
             }
 
             DocumentPosition current = new DocumentPosition(begin);
-            while (b.Node != endBox.Node)
+            while (b?.Node != endBox?.Node)
             {
                 if (b != null)
                 {
@@ -921,12 +921,12 @@ namespace Solridex.Editor.TelerikEx.Spellcheck.Scayt
                 return;
             }
 
-            // The undo action moves the caret back to where it was when the word was ignored.
+            // The undo action moves the caret back to the start of the ignored word.
             var ignoreWord = new IgnoreOnceWord
             {
                 Word = badWord.Word,
                 IsDoubleWord = badWord.IsDoubleWord,
-                Position = new DocumentPosition(_editor.Document.CaretPosition)
+                Position = new DocumentPosition(badWord.TextRange.StartPosition)
             };
             UndoableCommand command = new UndoableCommand(_editor.Document);
             if (badWord.IsDoubleWord)
