@@ -270,7 +270,7 @@ namespace Solridex.Editor.TelerikEx
                             // a pasted list that starts the pasted content joins the caret's list
                             // and continues its numbering. Any other pasted list restarts its
                             // numbering at its first paragraph.
-                            if (listId != 0 && !isEmptyNonListParagraph && list.FirstParagraph.PreviousSibling == null)
+                            if (listId > 0 && !isEmptyNonListParagraph && list.FirstParagraph.PreviousSibling == null)
                             {
                                 // A pasted list that already has the caret's list ID keeps its
                                 // paragraphs as they are.
@@ -388,7 +388,8 @@ namespace Solridex.Editor.TelerikEx
                 {
                     // We don't allow normal copy/paste.
                     e.Cancel = true;
-                    this.RadRichTextBox.InsertFragment(frg);
+                    if (frg != null)
+                        this.RadRichTextBox.InsertFragment(frg);
                 }
                 this.Dispatcher.InvokeAsync(() =>
                 {
