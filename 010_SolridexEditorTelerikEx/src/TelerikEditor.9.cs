@@ -603,10 +603,9 @@ namespace Solridex.Editor.TelerikEx
         /// <seealso cref="SetNormalDocument(ContentFormat)"/>
         public async Task SetContentAsync(ContentFormat contentType, string content)
         {
-            // The provider comes from the stored content type, not from the contentType argument,
-            // so the format set by the last InitWorker or SetNormalDocument call decides how
-            // content is parsed.
-            var formatProvider = this.GetFormatProvider(_currentContentType, System.Text.Encoding.UTF8);
+            // The provider comes from the contentType argument, so the format of the given
+            // content decides how it is parsed.
+            var formatProvider = this.GetFormatProvider(contentType, System.Text.Encoding.UTF8);
 
             // The text is encoded as UTF-8 to match the encoding passed to the provider.
             byte[] data_buffer = System.Text.Encoding.UTF8.GetBytes(content);
