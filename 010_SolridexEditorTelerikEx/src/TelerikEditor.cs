@@ -226,7 +226,7 @@ namespace Solridex.Editor.TelerikEx
             while (this.SelectNextBracketedField(start, end))
             {
                 this.Delete(false);
-                start.MoveToPosition(this.Document.CaretPosition);
+                start.MoveToPosition(this.Document.Selection.IsEmpty ? this.Document.CaretPosition : this.Document.Selection.Ranges.Last.EndPosition);
             }
                 
 
@@ -841,7 +841,7 @@ namespace Solridex.Editor.TelerikEx
 
                     document.Selection.SelectAnnotationRange(contents);
 
-                    Delete(true);
+                    editor.Delete(true);
 
                     InsertFragment(fragment);
 
