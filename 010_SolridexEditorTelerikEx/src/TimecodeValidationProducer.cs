@@ -212,6 +212,8 @@ namespace Solridex.Editor.TelerikEx
                     DoSelection(section.SectionStartPosition, section.SectionEndPosition);
                     _timecodeValidationConsumer.ShowSectionOverlapValidationError(this, TimeCodeValidationStatus.SectionOverlap, section.SectionName, sectionOverlap.SectionName);
                     await _taskCompletion.Task;
+                    if (!_shouldContinue)
+                        return;
                 }
             }
         }
@@ -236,6 +238,8 @@ namespace Solridex.Editor.TelerikEx
                         if (!VALID_MSECTIME_FIELDS_REGEX.IsMatch(timeCode))
                         {
                             await ShowAndHighlightSectionErrorAsync(section.SectionName, range.StartPosition, range.EndPosition, TimeCodeValidationStatus.InvalidSectionFormat);
+                            if (!_shouldContinue)
+                                return;
                         }
                     }
                     await ValidateSectionTimecodesAsync(section);
@@ -258,6 +262,8 @@ namespace Solridex.Editor.TelerikEx
                         if (isSectionGapValidationRequired && previousSectionOfDocument.SectionEndMilliSeconds != section.SectionStartMilliSeconds)
                         {
                             await ShowAndHighlightSectionErrorAsync(section.SectionName, section.SectionStartPosition, section.SectionEndPosition, TimeCodeValidationStatus.SectionGap);
+                            if (!_shouldContinue)
+                                return;
                         }
                     }
 
@@ -266,6 +272,8 @@ namespace Solridex.Editor.TelerikEx
                     if (section.SectionStartMilliSeconds > _audioLength.TotalMilliseconds || section.SectionEndMilliSeconds > _audioLength.TotalMilliseconds)
                     {
                         await ShowAndHighlightSectionErrorAsync(section.SectionName, section.SectionStartPosition, section.SectionEndPosition, TimeCodeValidationStatus.ValueOutOfBounds);
+                        if (!_shouldContinue)
+                            return;
                     }
 
                     previousSectionOfDocument = isSectionGapValidationRequired ? section : previousSectionOfDocument;
