@@ -80,10 +80,10 @@ namespace Solridex.InScribe.ServiceProxy.Channels
           // Pairs with a null key or value are dropped rather than written as empty parameters.
           if (q.Key != null && q.Value != null)
           {
-            // UrlPathEncode escapes spaces as %20 and leaves most reserved characters as they are,
-            // so an "&" or "=" inside a value is not escaped.
-            var key = HttpUtility.UrlPathEncode(q.Key);
-            var value = HttpUtility.UrlPathEncode(q.Value);
+            // EscapeDataString escapes spaces as %20 and also escapes reserved characters,
+            // so an "&" or "=" inside a value is escaped.
+            var key = Uri.EscapeDataString(q.Key);
+            var value = Uri.EscapeDataString(q.Value);
             var s = sb.Length > 0 ? "&" : "";
             sb.Append($"{s}{key}={value}");
           }
