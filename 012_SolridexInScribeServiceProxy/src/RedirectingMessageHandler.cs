@@ -39,16 +39,24 @@ namespace Solridex.InScribe.ServiceProxy
                     request.Method = HttpMethod.Get;
                     request.Content = null;
                     // A missing Location header leaves RequestUri null, so the next send fails.
-                    request.RequestUri = response.Headers.Location;
+                    request.RequestUri = ResolveLocation(request.RequestUri, response.Headers.Location);
                 } else if (status == HttpStatusCode.RedirectKeepVerb) {
                     // This redirect requires the full handling
-                    request.RequestUri = response.Headers.Location;
+                    request.RequestUri = ResolveLocation(request.RequestUri, response.Headers.Location);
                 } else {
                     return response;
                 };
             } while (remainingRedirections-- > 0);
 
             throw new InvalidOperationException("Exceeded the maximum number of redirections");
+        }
+
+        private static Uri ResolveLocation(Uri current, Uri location)
+        {
+            if (location == null || location.IsAbsoluteUri || current == null) {
+                return location;
+            }
+            return new Uri(current, location);
         }
     }
 }
