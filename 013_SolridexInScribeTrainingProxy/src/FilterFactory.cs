@@ -60,7 +60,7 @@ namespace Solridex.InScribe.TrainingProxy
                 // '%' survives Regex.Escape, so it can be swapped for ".*" afterwards. Example:
                 // "ab%c" becomes "ab.*c", and with StartsWith it becomes "\Aab.*c", which matches
                 // "abXYc" but not "xabc".
-                string escaped = Regex.Escape(match).Replace("%", ".*").Trim();
+                string escaped = Regex.Escape(match.Trim()).Replace("%", ".*");
 
                 //Check for starts with
                 if (filterType == WildCardFilterMatchType.StartsWith)
