@@ -367,7 +367,7 @@ public static class TrainingModelFactory
                 MTNotes = item.MTNotes,
                 NonVisibleCharacters = item.NonVisibleCharacters,
                 TemplateNonVisibleCharacters = item.TemplateNonVisibleCharacters,
-                TemplateVisibleCharacters = item.TemplateNonVisibleCharacters,
+                TemplateVisibleCharacters = item.TemplateVisibleCharacters,
                 VisibleCharacters = item.VisibleCharacters
             },
             DictationTemplateURL= item.DictationTemplateURL,
