@@ -102,7 +102,7 @@ public static class TrainingModelUriFactory
 
     public static Uri GetDocumentTypeLocationsId(Uri clientId) => new(clientId.ToBaseUri(), "DocumentTypeLocations");
 
-    public static Uri GetDocumentTypeQAProgramsId(Uri clientId) => new(clientId.ToBaseUri(), "DocumentTemplateInfoSearch");
+    public static Uri GetDocumentTypeQAProgramsId(Uri clientId) => new(clientId.ToBaseUri(), "DocumentTypeQAPrograms");
 
     public static Uri GetCompanyUserClientPoolDefaultId(Uri clientId) => new(clientId.ToBaseUri(), "ClientPoolDefaults");
 
