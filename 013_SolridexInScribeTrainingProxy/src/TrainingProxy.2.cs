@@ -89,7 +89,7 @@ namespace Solridex.InScribe.TrainingProxy
                 CanSaveMobilePassword = false,
                 PreferredTranscriptionFormat = ContentTypes.HTMLUri,
                 RequiresAdditionalSignature = false,
-                SessionTimeout = TimeSpan.FromDays(1).Minutes,
+                SessionTimeout = (int)TimeSpan.FromDays(1).TotalMinutes,
                 Author = author.Id,
                 AuthorSettingsURL = author.AuthorSettingsURL
             };
