@@ -197,8 +197,12 @@ namespace Solridex.InScribe.TrainingProxy
                 // Codes are compared after trimming on both sides and ignoring case under the
                 // current culture, so a requested " ab12 " matches a stored "AB12". Sample
                 // patients with a null code are skipped.
-                var patientContainer = TrainingModelFactory.Create(this.GetPatient(i => i.Client == client.Id && i.Code != null && string.Equals(i.Code.Trim(), patient.Code.Trim(), StringComparison.CurrentCultureIgnoreCase)));
-                return Task.FromResult(new List<PatientContainer>() { patientContainer } as IEnumerable<PatientContainer>);
+                var matchedPatient = this.GetPatient(i => i.Client == client.Id && i.Code != null && string.Equals(i.Code.Trim(), patient.Code.Trim(), StringComparison.CurrentCultureIgnoreCase));
+                if (matchedPatient != null)
+                {
+                    var patientContainer = TrainingModelFactory.Create(matchedPatient);
+                    return Task.FromResult(new List<PatientContainer>() { patientContainer } as IEnumerable<PatientContainer>);
+                }
             }
             return Task.FromResult(Enumerable.Empty<PatientContainer>());
         }
