@@ -15,7 +15,7 @@ public class DataGridLengthXmlSerializer : IXmlSerializer<DataGridLength>
     {
         // The current culture is tried first, then the invariant culture. This way values saved in
         // either format still load. Example: "0,5" under de-DE reads as 0.5.
-        if (double.TryParse(stringValue, NumberStyles.Number, CultureInfo.CurrentCulture, out value))
+        if (double.TryParse(stringValue, NumberStyles.Float, CultureInfo.CurrentCulture, out value))
         {
             return true;
         }
