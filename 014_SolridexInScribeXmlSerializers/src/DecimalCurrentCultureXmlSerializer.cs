@@ -23,7 +23,11 @@ public class DecimalCurrentCultureXmlSerializer : IXmlSerializer<decimal?>
         {
             return Task.FromResult(default(decimal?));
         }
-        else if (decimal.TryParse(value, NumberStyles.Number, CultureInfo.CurrentCulture, out var result))
+        else if (decimal.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var result))
+        {
+            return Task.FromResult<decimal?>(result);
+        }
+        else if (decimal.TryParse(value, NumberStyles.Number, CultureInfo.CurrentCulture, out result))
         {
             return Task.FromResult<decimal?>(result);
         }
