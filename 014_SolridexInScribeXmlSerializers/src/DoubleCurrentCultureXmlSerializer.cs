@@ -23,11 +23,11 @@ public class DoubleCurrentCultureXmlSerializer : IXmlSerializer<double?>
         {
             return Task.FromResult(default(double?));
         }
-        else if (double.TryParse(value, NumberStyles.Number, CultureInfo.CurrentCulture, out var result))
+        else if (double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out var result))
         {
             return Task.FromResult<double?>(result);
         }
-        else if (double.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out result))
+        else if (double.TryParse(value, NumberStyles.Number | NumberStyles.AllowExponent, CultureInfo.InvariantCulture, out result))
         {
             return Task.FromResult<double?>(result);
         }
