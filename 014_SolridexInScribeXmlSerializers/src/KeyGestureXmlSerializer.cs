@@ -241,6 +241,7 @@ public class KeyGestureXmlSerializer : IXmlSerializer<KeyGesture>
                     modifierKeys.Add(ModifierKeys.Windows);
                     break;
                 case "CTRL":
+                case "CONTROL":
                     modifierKeys.Add(ModifierKeys.Control);
                     break;
                 case "ALT":
