@@ -25,6 +25,7 @@ namespace Solridex.Model.HeaderConfiguration.Fields
         /// Ordinal string equality on both parts; a null argument gives false.
         /// </summary>
         public bool Equals(UnknownField other) => other != null && other.Source == Source && other.Attribute == Attribute;
+        public override bool Equals(object obj) => Equals(obj as UnknownField);
         /// <summary>
         /// The hash adds the type name so it does not collide with typed fields that share the same
         /// Source.Attribute.
