@@ -114,9 +114,9 @@ namespace Solridex.OAuth2.Jwk
                 await StringSerializer.Instance.SerializeAsync(algorithm, jsonWriter);
             }
 
-            // Matches only when the value is a List; another IReadOnlyList implementation is
-            // silently omitted from the output, and the same holds for the certificate chain.
-            if (element.KeyOperations is List<string> keyOperations)
+            // Matches any read-only collection of strings, and the same holds for the
+            // certificate chain.
+            if (element.KeyOperations is IReadOnlyCollection<string> keyOperations)
             {
                 jsonWriter.WritePropertyName("key_ops");
                 await listSerializer1.SerializeAsync(keyOperations, jsonWriter);
@@ -134,7 +134,7 @@ namespace Solridex.OAuth2.Jwk
                 await StringSerializer.Instance.SerializeAsync(certificateThumbprintSHA256, jsonWriter);
             }
 
-            if (element.CertificateChain is List<string> certificateChain)
+            if (element.CertificateChain is IReadOnlyCollection<string> certificateChain)
             {
                 jsonWriter.WritePropertyName("x5c");
                 await listSerializer2.SerializeAsync(certificateChain, jsonWriter);
@@ -187,8 +187,7 @@ namespace Solridex.OAuth2.Jwk
 
                     case "key_ops":
                         var list0 = await listSerializer1.DeserializeAsync(jsonReader);
-                        // Copied into a List so the writer's List type check matches again on a
-                        // round trip.
+                        // Copied into a List before it is stored on the key.
                         data.KeyOperations = list0.ToList();
                         break;
 
