@@ -63,6 +63,18 @@ namespace Solridex.OAuth2.OpenId.Configuration
                 await AbsoluteUriSerializer.Instance.SerializeAsync(jwksUri, jsonWriter);
             }
 
+            if (element.RegistrationEndpoint is { } registrationEndpoint)
+            {
+                jsonWriter.WritePropertyName("registration_endpoint");
+                await AbsoluteUriSerializer.Instance.SerializeAsync(registrationEndpoint, jsonWriter);
+            }
+
+            if (element.RevocationEndpoint is { } revocationEndpoint)
+            {
+                jsonWriter.WritePropertyName("revocation_endpoint");
+                await AbsoluteUriSerializer.Instance.SerializeAsync(revocationEndpoint, jsonWriter);
+            }
+
             // Lists and the request-URI flag are not written, so a round trip drops them.
             jsonWriter.WriteEndObject();
 
@@ -110,6 +122,14 @@ namespace Solridex.OAuth2.OpenId.Configuration
 
                     case "jwks_uri":
                         data.JWKSUri = await AbsoluteUriSerializer.Instance.DeserializeAsync(jsonReader);
+                        break;
+
+                    case "registration_endpoint":
+                        data.RegistrationEndpoint = await AbsoluteUriSerializer.Instance.DeserializeAsync(jsonReader);
+                        break;
+
+                    case "revocation_endpoint":
+                        data.RevocationEndpoint = await AbsoluteUriSerializer.Instance.DeserializeAsync(jsonReader);
                         break;
 
                     // Skipping keeps the reader aligned on the next property when the document has
