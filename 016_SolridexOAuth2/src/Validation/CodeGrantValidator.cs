@@ -55,7 +55,7 @@ namespace Solridex.OAuth2.Validation {
                     return new CodeGrantValidationResult.Failure(serverError, description, codeFlowAuthorizationResponse.State);
                 }
                 string state = codeFlowAuthorizationResponse.State;
-                if (state == null || !shouldValidateState) {
+                if (state == null && shouldValidateState) {
                     string serverError = OAuthAuthorizationError.ServerError.GetErrorCode();
                     string description = "Unable to validate grant due to the following error: State is missing";
 
