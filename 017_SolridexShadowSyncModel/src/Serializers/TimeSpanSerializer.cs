@@ -22,7 +22,7 @@ namespace Solridex.ShadowSync.Model.Serializers
         Task<TimeSpan?> IXmlSerializer<TimeSpan?>.DeserializeAsync(XmlReader xmlReader)
         {
             var str = xmlReader.ReadElementContentAsString();
-            if (str != null)
+            if (!string.IsNullOrEmpty(str))
             {
                 TimeSpan t;
                 if (TimeSpan.TryParseExact(str, DAY_HOUR_MINUTE_SECOND_FORMAT, CultureInfo.InvariantCulture,
@@ -75,7 +75,7 @@ namespace Solridex.ShadowSync.Model.Serializers
                         break;
                 }
 
-                // Also reached for empty text, since no pattern accepts it.
+                // Reached when no pattern accepts the text.
                 throw new InvalidOperationException("Unable to convert to TimeSpan: " + str);
             }
             return Task.FromResult<TimeSpan?>(null);
