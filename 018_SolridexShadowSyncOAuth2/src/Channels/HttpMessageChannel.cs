@@ -81,10 +81,10 @@ public class HttpMessageChannel : IAuthorizationChannel
                     if (i.Value == null)
                         continue;
 
-                    // UrlPathEncode is path encoding: it does not escape '&' or '=', so such
-                    // characters in a key or value change how the query splits.
-                    var encodedKey = HttpUtility.UrlPathEncode(i.Key);
-                    var encodedValue = HttpUtility.UrlPathEncode(i.Value);
+                    // Keys and values are escaped as data, so '&' or '=' inside them keep
+                    // the query splitting as intended.
+                    var encodedKey = Uri.EscapeDataString(i.Key);
+                    var encodedValue = Uri.EscapeDataString(i.Value);
 
                     var separator = queryBuilder.Length > 0 ? "&" : "";
                     queryBuilder.Append($"{separator}{encodedKey}={encodedValue}");
