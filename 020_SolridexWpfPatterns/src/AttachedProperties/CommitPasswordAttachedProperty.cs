@@ -157,7 +157,7 @@ public class CommitPasswordAttachedProperty
         // its target.
         if (currentValue != previousValue && isKeyboard)
         {
-            GetCommand(passwordBox).Execute(previousValue, passwordBox);
+            GetCommand(passwordBox)?.Execute(previousValue, passwordBox);
         }
     }
 }
