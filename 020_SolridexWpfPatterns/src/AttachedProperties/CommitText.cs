@@ -27,7 +27,7 @@ public class CommitText
     /// Establishes the variable that binds the ModelView component to the view.
     /// </summary>
     public static readonly DependencyProperty TextProperty =
-        DependencyProperty.RegisterAttached("Text", typeof(string), typeof(CommitText), new FrameworkPropertyMetadata(null, OnViewModelTextChanged));
+        DependencyProperty.RegisterAttached("Text", typeof(string), typeof(CommitText), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnViewModelTextChanged));
 
     private static void SetBehaviorData(TextBox element, bool value)
     {
