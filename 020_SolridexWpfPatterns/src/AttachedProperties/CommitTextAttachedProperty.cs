@@ -155,7 +155,7 @@ namespace Solridex.WpfPatterns.AttachedProperties
             {
                 // The binding is pushed first, so the source already holds the new text when the
                 // command runs. The command receives the old text as its parameter.
-                textBox.GetBindingExpression(TextBox.TextProperty).UpdateSource();
+                textBox.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
 
                 var command = GetCommand(textBox);
 
