@@ -175,7 +175,7 @@ namespace Solridex.InScribe.ClipboardManagement
 					} else if (document.attachEvent) {
 						var frames = document.getElementsByTagName('frame');
 						for(var counter = 0; counter < frames.length; counter++){
-							var currrentWindow = frames[counter].contentWindow;
+							(function(currrentWindow){
 							currrentWindow.document.body.attachEvent('oncopy', function (e) { copyPasteEventHandler(currrentWindow); return false; });
 							currrentWindow.document.body.attachEvent('oncut', function (e) { copyPasteEventHandler(currrentWindow); return false; });
 							currrentWindow.document.body.attachEvent('onpaste', function(e){
@@ -202,6 +202,7 @@ namespace Solridex.InScribe.ClipboardManagement
 									}
 									return false;				
 								});
+							})(frames[counter].contentWindow);
 						}
 					}
 			}";
@@ -446,7 +447,7 @@ namespace Solridex.InScribe.ClipboardManagement
 
 			traceSource.TraceEvent(TraceEventType.Information, 0, $"ClipboardManager: Registering InScribe Custom Clipboard events to webView2 browser:{browser.Name}");
 
-			browser.CoreWebView2.ExecuteScriptAsync(CustomClipboardBrowserScript);
+			browser.CoreWebView2.ExecuteScriptAsync("(" + CustomClipboardBrowserScript + ")();");
 		}
 
 		#region PRIVATE/INTERNAL METHODS
