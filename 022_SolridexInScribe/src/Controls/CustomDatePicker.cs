@@ -77,7 +77,7 @@ namespace Solridex.InScribe.Controls
                 {
                     // If MinimumDate exceeds MaximumDate, a date below the minimum is raised to it
                     // and stays above the maximum.
-                    if (SelectedDate.Value > MaximumDate.Value)
+                    if (SelectedDate.Value > MaximumDate.Value && !(MinimumDate.HasValue && MinimumDate.Value > MaximumDate.Value))
                     {
                         SelectedDate = MaximumDate.Value;
                     }
