@@ -39,11 +39,11 @@ internal static class XmlExtensions
     }
     public static double? ReadElementContentAsNullableDouble(this XmlReader xmlReader)
     {
-        return double.TryParse(xmlReader.ReadElementContentAsString(), out var result) ? result : (double?)null;
+        return double.TryParse(xmlReader.ReadElementContentAsString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result) ? result : (double?)null;
     }
     public static decimal? ReadElementContentAsNullableDecimal(this XmlReader xmlReader)
     {
-        return decimal.TryParse(xmlReader.ReadElementContentAsString(), out var result) ? result : (decimal?)null;
+        return decimal.TryParse(xmlReader.ReadElementContentAsString(), NumberStyles.Number, CultureInfo.InvariantCulture, out var result) ? result : (decimal?)null;
     }
     public static DateTime? ReadElementContentAsNullableDateTime(this XmlReader xmlReader)
     {
