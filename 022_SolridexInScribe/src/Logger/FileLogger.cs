@@ -12,6 +12,7 @@ namespace Solridex.InScribe.Logger
     {
         public readonly FileLoggerProvider loggerProvider;
         private StreamWriter streamWriter;
+        private readonly object writeLock = new object();
         public FileLogger(FileLoggerProvider fileLoggerProvider)
         {
             loggerProvider = fileLoggerProvider;
@@ -43,7 +44,10 @@ namespace Solridex.InScribe.Logger
             {
                 // The format is "message-stacktrace". With no exception it ends in a bare dash.
                 string message = string.Format("{0}-{1}", formatter(state, exception), exception?.StackTrace ?? "");
-                streamWriter.WriteLine(message);
+                lock (writeLock)
+                {
+                    streamWriter.WriteLine(message);
+                }
             }
         }
 
