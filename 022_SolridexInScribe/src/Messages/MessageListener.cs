@@ -77,9 +77,11 @@ namespace Solridex.InScribe.Messages
 
 		public async Task<string> ReceiveMessageAsync(CancellationToken cancellationToken)
 		{
+			bool connected = false;
 			try
 			{
 				await serverStream.WaitForConnectionAsync(cancellationToken);
+				connected = true;
 
 				// The first four bytes carry the message length in the machine's own byte order,
 				// matching BitConverter.GetBytes in MessageSender.
@@ -110,6 +112,10 @@ namespace Solridex.InScribe.Messages
 				// This runs on every path, so a Stop event is traced for successes, failures and
 				// null results alike.
 				traceSource.TraceEvent(TraceEventType.Stop, 0);
+				if (connected)
+				{
+					serverStream.Disconnect();
+				}
 			}
 
 			return null;
