@@ -297,14 +297,22 @@ namespace Solridex.InScribe.Subsystems.ConnectionSettings
 				// region.
 				foreach (KeyValuePair<string, LoginCredentials> credential in connectionSettings.Credentials)
 				{
-					if (credential.Value.ServerId.Equals(regionServerId, StringComparison.InvariantCultureIgnoreCase))
+					if (string.Equals(credential.Value.ServerId, regionServerId, StringComparison.InvariantCultureIgnoreCase))
 					{
-						// The login is rebuilt with the replacement server id. Its user name,
+						// The login moves to the replacement server id. Its user name,
 						// company code and last-login time carry over.
-						loginCredentials[credential.Key] = ModelFactory.CreateLoginCredential(credential.Value.UserName,
-																							  credential.Value.CompanyCode,
-																							  credential.Value.LastLogin.Value.DateTime,
-																							  replacementRegionServerId);
+						if (credential.Value.LastLogin.HasValue)
+						{
+							loginCredentials[credential.Key] = ModelFactory.CreateLoginCredential(credential.Value.UserName,
+																								  credential.Value.CompanyCode,
+																								  credential.Value.LastLogin.Value.DateTime,
+																								  replacementRegionServerId);
+						}
+						else
+						{
+							credential.Value.ServerId = replacementRegionServerId;
+							loginCredentials[credential.Key] = credential.Value;
+						}
 					}
 					else
 					{
