@@ -244,6 +244,10 @@ public partial class DatabaseSubsystem
                     Entities.ClientDocumentType entity = await ((Core.IXmlSerializer<Entities.ClientDocumentType>)ser).DeserializeAsync(xmlReader);
                     this.entitiesClientDocumentType[entity.Id] = entity;
                 }
+                else if (entityName == "ClientAssociate") {
+                    Entities.ClientAssociate entity = await ((Core.IXmlSerializer<Entities.ClientAssociate>)ser).DeserializeAsync(xmlReader);
+                    this.entitiesClientAssociate[entity.Id] = entity;
+                }
                 else if (entityName == "Company") {
                     Entities.Company entity = await ((Core.IXmlSerializer<Entities.Company>)ser).DeserializeAsync(xmlReader);
                     this.entitiesCompany[entity.Id] = entity;
