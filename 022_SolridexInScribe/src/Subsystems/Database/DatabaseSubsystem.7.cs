@@ -125,9 +125,8 @@ public partial class DatabaseSubsystem
         target.Specialty = source.Specialty ?? target.Specialty;
         target.AutoFax = source.AutoFax ?? target.AutoFax;
         target.Code = source.Code ?? target.Code;
-        // This copies unconditionally, unlike the neighbouring fields. Whatever the incoming
-        // DeliveryType holds, including its default or null, replaces the cached value.
-        target.DeliveryType = source.DeliveryType;
+        // Like the neighbouring fields, a null incoming DeliveryType keeps the cached value.
+        target.DeliveryType = source.DeliveryType ?? target.DeliveryType;
         target.Email = source.Email ?? target.Email;
         target.Fax = source.Fax ?? target.Fax;
         target.Phone = source.Phone ?? target.Phone;
