@@ -141,10 +141,10 @@ namespace Solridex.InScribe.Subsystems.Operation
                 }
                 else
                 {
-                    // A zero timeout turns this into a non-blocking try. If it fails while isBusy
-                    // is false, the slot is held with no active operation, and an exception is
-                    // thrown.
-                    if (!await semaphore.WaitAsync(TimeSpan.Zero, cancellationToken))
+                    // For a caller that will not wait, a zero timeout turns this into a non-blocking
+                    // try. If it fails while isBusy is false, the slot is held with no active
+                    // operation, and an exception is thrown.
+                    if (!await semaphore.WaitAsync(operation.ShouldWaitWhenBusy ? Timeout.InfiniteTimeSpan : TimeSpan.Zero, cancellationToken))
                     {
                         traceSource.TraceEvent(
                             TraceEventType.Error, 0, $"Operation Subsystem was not busy, but was unable to immediately enter the semaphore"
