@@ -246,9 +246,8 @@ namespace Solridex.InScribe.Subsystems.Transfer
     }
 
     /// <summary>
-    /// Returns false only when the main dictation file can't be fetched. The transcript, latent
-    /// timing data and STT draft are optional. A missing correction file is not caught here, so it
-    /// reaches the caller.
+    /// Returns false only when the main dictation file or a listed correction file can't be
+    /// fetched. The transcript, latent timing data and STT draft are optional.
     /// </summary>
     public async Task<bool> DownloadJobAsync(Job.Job job, bool useWAVFile,
       TransferSubsystem.TransferProgressDelegate transferProgressDelegate, CancellationToken cancellationToken)
@@ -296,7 +295,7 @@ namespace Solridex.InScribe.Subsystems.Transfer
                                            .GetTranscriptionContentTypeUri(transcriptionContentString.MediaType)
                                          ?? ServiceProxyContentTypesExtensions.GetDefaultTranscriptionContentType();
 
-          byte[] bytes = Encoding.UTF8.GetBytes(transcriptionContentString.ContentString);
+          byte[] bytes = Encoding.UTF8.GetBytes(transcriptionContentString.ContentString ?? String.Empty);
 
           using (MemoryStream stream = new MemoryStream(bytes))
           {
@@ -353,8 +352,16 @@ namespace Solridex.InScribe.Subsystems.Transfer
                                                      this.session.Token,
                                                      cancellationToken);
 
-          // The correction file result is not checked for null, unlike the main dictation file
-          // above.
+          // The correction file result is checked for null, like the main dictation file above.
+          if (correctionFile == null)
+          {
+            this.traceSource.TraceEvent(TraceEventType.Information,
+                                        0,
+                                        "Unable to retrieve the correction dictation file");
+
+            return false;
+          }
+
           job.CorrectionDictationMediaType = correctionFile.MediaType;
 
           using (MemoryStream stream = new MemoryStream(correctionFile.ContentBytes))
