@@ -56,7 +56,7 @@ namespace Solridex.InScribe.ValueConverters
                 if (nDbl.IsAbsolute)
                     return nDbl.Value;
                 if (nDbl.IsStar)
-                    return -1; //treat as star
+                    return -1.0; //treat as star
 
             }
             return null;
