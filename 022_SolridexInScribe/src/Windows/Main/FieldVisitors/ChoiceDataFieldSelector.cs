@@ -77,7 +77,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
             var binding = new Binding(bindingPath)
             {
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
-                Mode = BindingMode.TwoWay
+                Mode = state.IsReadOnly ? BindingMode.OneWay : BindingMode.TwoWay
             };
             // SelectedValue is compared by the "StringValue" path, so a job value that is not
             // among the choices leaves nothing selected.
@@ -91,13 +91,15 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
             // two-way binding.
             var clearValueCommand = new ActionCommand(delegate (object i) 
             { 
-                ctrl.SelectedItem = null;
+                if (!ctrl.IsReadOnly)
+                    ctrl.SelectedItem = null;
             });
             ctrl.InputBindings.Add(new KeyBinding(clearValueCommand, Key.Delete, ModifierKeys.None));
             ctrl.Margin = new Thickness(1);
             // IsReadOnly on a ComboBox only blocks typed text; selecting from the list still
-            // works.
+            // works, so a read-only field also ignores the mouse and binds one-way.
             ctrl.IsReadOnly = state.IsReadOnly;
+            ctrl.IsHitTestVisible = !state.IsReadOnly;
             return ctrl;
         }
 
