@@ -129,9 +129,7 @@ namespace Solridex.InScribe.Windows.Main.FieldVisitors
                 case PatientFieldProperty.Id:
                     return Check(job.Patient.Id);
                 case PatientFieldProperty.MiddleName:
-                    // MiddleName is checked against FullName, so it reports data whenever a full
-                    // name is present.
-                    return Check(job.Patient.FullName);
+                    return Check(job.Patient.MiddleName);
                 default:
                     return false;
             }
