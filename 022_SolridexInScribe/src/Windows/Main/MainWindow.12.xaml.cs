@@ -184,11 +184,11 @@ namespace Solridex.InScribe.Windows.Main
                     if (userSettings.PasswordLastChangedDate == null)
                     {
                         var inconsistentPassword = InScribePassword.EncryptNew(userSettings.Password);
-                        // The two negations cancel out, so the date lands CalculateLeftover days
-                        // after now. For example, a leftover of 30 gives diff = -30, and
-                        // AddDays(30) gives the date 30 days ahead.
+                        // The negation places the date CalculateLeftover days before now. For
+                        // example, a leftover of 30 gives diff = -30, and AddDays(-30) gives the
+                        // date 30 days back.
                         var diff = -InScribePassword.CalculateLeftover(inconsistentPassword, DateTime.Now);
-                        var fromInconsistentDate = DateTime.Now.AddDays(-diff);
+                        var fromInconsistentDate = DateTime.Now.AddDays(diff);
                         userSettings.PasswordLastChangedDate = fromInconsistentDate;
                     }
 
