@@ -96,9 +96,9 @@ namespace Solridex.InScribe.Windows.Main
 				// overwrite newer results.
 				var refreshClientListsFuction = new Func<Task>(async () =>
 				{
+					var refreshClientCancellationTokenSource = new CancellationTokenSource();
 					try
 					{
-						var refreshClientCancellationTokenSource = new CancellationTokenSource();
 						var refreshClientCancellationToken = refreshClientCancellationTokenSource.Token;
 						// The linked token is cancelled when either the session ends or a newer
 						// refresh cancels this one.
@@ -195,7 +195,7 @@ namespace Solridex.InScribe.Windows.Main
 					}
 					finally
 					{
-						if (refreshClientsCancellationTokenSource != null)
+						if (refreshClientsCancellationTokenSource == refreshClientCancellationTokenSource)
 						{
 							refreshClientsCancellationTokenSource = null;
 						}
@@ -215,9 +215,9 @@ namespace Solridex.InScribe.Windows.Main
 				// previous user refresh, not a client refresh.
 				var refreshUserListsFuction = new Func<Task>(async () =>
 				{
+					var refreshUserCancellationTokenSource = new CancellationTokenSource();
 					try
 					{
-						var refreshUserCancellationTokenSource = new CancellationTokenSource();
 						var refreshUserCancellationToken = refreshUserCancellationTokenSource.Token;
 						var mergedCancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(sessionCancellationToken, refreshUserCancellationToken);
 						var mergedCancellationToken = mergedCancellationTokenSource.Token;
@@ -297,7 +297,7 @@ namespace Solridex.InScribe.Windows.Main
 					}
 					finally
 					{
-						if (refreshUsersCancellationTokenSource != null)
+						if (refreshUsersCancellationTokenSource == refreshUserCancellationTokenSource)
 						{
 							refreshUsersCancellationTokenSource = null;
 						}
