@@ -88,9 +88,9 @@ namespace Solridex.InScribe.Windows.Main
 				var benchmarkPassword = userSettings.BenchmarkSiteKey ?? userSettings.BenchmarkPassword;
 
 				string benchmarkSessionKey;
-				benchmarkSessionKey = await benchmarkLibrary.LoginAsync(benchmarkUserName, benchmarkPassword, SettingsSubsystem.GetBenchmarkKBIntegratorID(), SettingsSubsystem.GetBenchmarkKBIntegratorPassword(), cancellationToken);
+				benchmarkSessionKey = await benchmarkLibrary.LoginAsync(benchmarkUserName, benchmarkPassword, SettingsSubsystem.GetBenchmarkKBIntegratorID(), SettingsSubsystem.GetBenchmarkKBIntegratorPassword(), linkedCancellationToken.Token);
 
-				var physicians = await benchmarkLibrary.AssociateSearchAsync(benchmarkSessionKey, startRecord, numberOfRecords, lastName, firstName, specialty, city, state, zipCode, cancellationToken);
+				var physicians = await benchmarkLibrary.AssociateSearchAsync(benchmarkSessionKey, startRecord, numberOfRecords, lastName, firstName, specialty, city, state, zipCode, linkedCancellationToken.Token);
 				if (physicians != null)
 				{
 					var associates = ViewModelFactory.CreateAssociateViewModels(DatabaseSubsystem.Create(physicians.ToList()), AssociateCreationType.Normal, DatabaseSubsystem).ToList();
