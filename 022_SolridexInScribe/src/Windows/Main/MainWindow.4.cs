@@ -459,6 +459,12 @@ public partial class MainWindow : IAudioPlayerSubsystemSink, IConnectionSettings
 					}
 
 					EventLogger.Log(LoggingLevel.Debug, "Queueing final result update");
+					Debug.Assert(priorTranscriptionsViewModel.SearchResults is not null);
+					priorTranscriptionsViewModel.SearchResults.Clear();
+					foreach (var uniqueTape in uniqueTapes)
+					{
+						priorTranscriptionsViewModel.SearchResults.Add(uniqueTape);
+					}
 				}
 			};
 			// The command handler owns the busy flags: it sets them before searching and clears
@@ -800,6 +806,8 @@ public partial class MainWindow : IAudioPlayerSubsystemSink, IConnectionSettings
 				catch (Exception e)
 				{
 					OperationSubsystem.UpdateOperationStatus(operation, LocalizationSubsystem.Current.MainWindow.CommandBindings.PriorTranscriptionsCorrectError);
+					this.RestoreProofState();
+					throw;
 				}
                 finally
                 {
