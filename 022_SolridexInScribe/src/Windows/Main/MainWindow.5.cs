@@ -107,11 +107,13 @@ namespace Solridex.InScribe.Windows.Main
 
 	    var viewModelProducer = viewModel.ToProducer();
 	    var rows = new List<ServiceProxy.Containers.HeaderConfigurationSearchRowContainer>();
+	    var rethrowSearchErrors = true;
+	    PropertyChangedEventHandler rowVMPropertyChange = null;
 
 	    // Runs one search and rebuilds Results, and the captured rows list, from the response.
-	    // Cancellation and any other exception are swallowed. The code after the first search then
-	    // reads rows as they stand, which after a failure is the empty list or the previous
-	    // results.
+	    // Cancellation is swallowed. Any other exception is traced and shown in the search message,
+	    // and is rethrown to the caller while no window is shown. After a swallowed failure rows
+	    // stand as the empty list or the previous results.
 	    var searchFunction = new Func<Query, Task>(async (  criteria ) =>
 				                            {
 								viewModel.IsSearching = true;
@@ -157,6 +159,11 @@ namespace Solridex.InScribe.Windows.Main
 						                                {
 							                                var tag = field.Field.ApplyVisitor(tagFieldVisitor);
 							                                searchRow.FieldValues[tag] = field.Data?.ApplyVisitor(rawDataVisitor);
+						                                }
+
+						                                if (rowVMPropertyChange != null)
+						                                {
+							                                searchRow.PropertyChanged += rowVMPropertyChange;
 						                                }
 
 						                                viewModel.Results.Add(searchRow);
@@ -229,8 +236,14 @@ namespace Solridex.InScribe.Windows.Main
 								catch (OperationCanceledException)
 								{
 								}
-								catch (Exception)
+								catch (Exception e)
 								{
+									traceSource.TraceEvent(TraceEventType.Error, 0, "Artifact search failed: {0}", e);
+									viewModel.SearchMessage = "Search failed.";
+									if (rethrowSearchErrors)
+									{
+										throw;
+									}
 								}
 				                                finally
 				                                {
@@ -355,6 +368,7 @@ namespace Solridex.InScribe.Windows.Main
 	    }
 
 	    // Present the artifact search window and let the user make a choice.
+	    rethrowSearchErrors = false;
 	    var window = new ArtifactSearchWindow { DataContext = viewModel, Owner = this };
 
 	    // Cancel clears the selection and closes with a false result, so the method returns no
@@ -428,7 +442,7 @@ namespace Solridex.InScribe.Windows.Main
 		// Checking a row unchecks every other checked row with a different key. This keeps a
 		// multi-select to one patient and visit pair. Unchecking a row, or changing any other
 		// property, does nothing here.
-		PropertyChangedEventHandler rowVMPropertyChange = (propChangeSender, propChangeArgs) =>
+		rowVMPropertyChange = (propChangeSender, propChangeArgs) =>
 		{
 		    var rowVM = propChangeSender as ArtifactSearchRowViewModel;
 		    if (rowVM == null) return;
