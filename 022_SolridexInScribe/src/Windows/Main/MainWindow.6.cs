@@ -150,10 +150,11 @@ public partial class MainWindow
                 using (var memoryStream = new MemoryStream())
                 {
                     await this.editorControl.SaveDocumentAsync(memoryStream, utf8Encoding);
+                    memoryStream.Seek(0L, SeekOrigin.Begin);
                     await job.LoadDocumentAsync(memoryStream);
                 }
             }
-            if (MainWindowViewModel.CurrentJob?.STTDraft != null)
+            if (MainWindowViewModel.CurrentJob?.STTDraft?.Content != null)
             {
                 // The draft is always loaded as RTF, whatever format the job itself uses.
                 byte[] byteArray = Encoding.UTF8.GetBytes(MainWindowViewModel.CurrentJob?.STTDraft.Content);
