@@ -474,11 +474,11 @@ namespace Solridex.InScribe.Windows.Main
                     throw new InvalidOperationException("Client entity not found.");
                 }
 
-                // The return value is ignored, so clientSettings is read below on the assumption
-                // that it was found.
+                // The return value is ignored; a missing clientSettings is treated as the
+                // document-type check being off.
                 DatabaseSubsystem.TryGetClientSettingsForClient(client.Id, out ClientSettings clientSettings);
 
-                if (clientSettings.MatchDocumentTypeOnAppend.GetValueOrDefault())
+                if ((clientSettings?.MatchDocumentTypeOnAppend).GetValueOrDefault())
                 {
                     // Artifacts exist when the job has at least one patient order or has a patient
                     // visit.
@@ -494,7 +494,7 @@ namespace Solridex.InScribe.Windows.Main
                         {
                             LocalizedStrings localizedStrings = LocalizationSubsystem.Current;
                             ClientLabelsViewModel clientLabelsViewModel = MainWindowViewModel.Labels;
-                            string attachedArtifactsName = GetAttachedArtifactsTargetLabel(oldHeaderConfigurationEntity.Model.ArtifactSearching.Target, clientLabelsViewModel, localizedStrings);
+                            string attachedArtifactsName = oldHeaderConfigurationEntity == null ? string.Empty : GetAttachedArtifactsTargetLabel(oldHeaderConfigurationEntity.Model.ArtifactSearching.Target, clientLabelsViewModel, localizedStrings);
                             if (MessageBox.Show(string.Format(LocalizationSubsystem.Current.MainWindow.CommandBindings.AppendTranscriptionAppointmentOrderMismatchMessage, attachedArtifactsName),
                                     LocalizationSubsystem.Current.MainWindow.CommandBindings.AppendTranscriptionWarningCaption,
                                     MessageBoxButton.OKCancel, MessageBoxImage.Warning) == MessageBoxResult.Cancel)
@@ -514,7 +514,7 @@ namespace Solridex.InScribe.Windows.Main
                 // The link ID is set before the prior transcription's data is applied to the job.
                 job.AppendTranscriptionID = appendTranscriptionID;
                 ModelPersistence.ApplyPriorTranscriptionViewModelModelToJob(
-                    transcriptionViewModel, job, keepArtifacts, clientSettings.MatchDocumentTypeOnAppend.GetValueOrDefault());
+                    transcriptionViewModel, job, keepArtifacts, (clientSettings?.MatchDocumentTypeOnAppend).GetValueOrDefault());
 
                 OperationSubsystem.UpdateOperationStatus(operation, LocalizationSubsystem.Current.MainWindow.CommandBindings.AppendTranscriptionComplete);
             }
