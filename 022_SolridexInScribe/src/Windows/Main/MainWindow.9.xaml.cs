@@ -201,11 +201,10 @@ public partial class MainWindow : IAudioPlayerSubsystemSink,
 		{
 			Client clientEntity = await CachingSubsystem.GetClientAsync(clientId, clientURL, cancellationToken);
 			ClientSettings clientSettingsEntity = await CachingSubsystem.GetClientSettingsAsync(clientEntity, cancellationToken);
-			// These two calls are started and not awaited, so they run as background preloads; the
-			// lookups below read the database directly and may find nothing if the preload has not
-			// finished, in which case that preference stays null.
-			_ = CachingSubsystem.GetClientUsersAsync(clientEntity, cancellationToken);
-			_ = CachingSubsystem.GetClientDocumentTypesAsync(clientEntity, cancellationToken);
+			// These two calls are awaited so the lookups below, which read the database directly,
+			// see the client's users and document types.
+			await CachingSubsystem.GetClientUsersAsync(clientEntity, cancellationToken);
+			await CachingSubsystem.GetClientDocumentTypesAsync(clientEntity, cancellationToken);
 
 			Uri? authorTranscriptionFormat = null;
 			if (authorId != null && DatabaseSubsystem.TryGetClientUser(authorId, out ClientUser? clientUser))
