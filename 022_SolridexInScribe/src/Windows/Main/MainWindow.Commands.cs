@@ -106,7 +106,7 @@ public partial class MainWindow
     // QA level choice is offered when the pool marks QA optional or allows choosing the level, but
     // never for a correction job. A missing PoolSettings counts as neither option, and a null or
     // zero CorrectionTranscriptionID counts as not a correction. Example: QAIsOptional true with
-    // CorrectionTranscriptionID 57 gives false.
+    // CorrectionTranscriptionID 57 leaves the flow empty.
     var jobCanChooseLevelFlow = 
       jobFlow.Select(
         static job =>
@@ -120,7 +120,8 @@ public partial class MainWindow
           bool isCorrection = (job.CorrectionTranscriptionID ?? 0) != 0;
 
           return (isOptional || canChooseLevel) && !isCorrection;
-        });
+        })
+        .IsTrue();
 
     var dictationIndexJobFlow = jobFlow.PropertyHasValue(nameof(Job.Job.DictationIndex), static i => i.DictationIndex);
 
