@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Threading;
 using System.Windows;
+using System.Windows.Threading;
 
 using Solridex.InScribe.Controls;
 using Solridex.InScribe.ServiceProxy;
@@ -43,7 +44,7 @@ public partial class MainWindow
                 {
                     MainWindowViewModel.WindowConfiguration.CommentTagsPanelWidth = commentTagsControl.ActualWidth;
                     MainWindowViewModel.WindowConfiguration.CommentsPanelWidth = -1d;
-                });
+                }, DispatcherPriority.Loaded);
             }
         }
         finally
@@ -75,7 +76,7 @@ public partial class MainWindow
                 {
                     MainWindowViewModel.WindowConfiguration.AuthorizersPanelWidth = additionalAuthenticatorsControl.ActualWidth;
                     MainWindowViewModel.WindowConfiguration.CommentsPanelWidth = -1d;
-                });
+                }, DispatcherPriority.Loaded);
             }
         }
         finally
