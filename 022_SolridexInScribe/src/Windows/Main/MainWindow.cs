@@ -162,8 +162,8 @@ namespace Solridex.InScribe.Windows.Main
         /// </summary>
         ICommand CreateSubmitDiagnosticsCommand(AboutViewModel aboutViewModel, Session? session, CompanyUser? companyUser, Operation operation, CancellationToken cancellationToken)
         {
-            // Async void lambda: the rethrow after the error box escapes to the dispatcher as an
-            // unhandled exception rather than to whoever called the command.
+            // Async void lambda: nothing awaits it, so failures are reported and logged here
+            // rather than passed to whoever called the command.
             Action submitDiagnosticsFunction = async () =>
             {
                 try
@@ -189,11 +189,11 @@ namespace Solridex.InScribe.Windows.Main
                     }
                     OperationSubsystem.UpdateOperationStatus(operation, "Submit Ticket Cancelled.");
                 }
-                catch (Exception)
+                catch (Exception exception)
                 {
                     OperationSubsystem.UpdateOperationStatus(operation, "Submit Ticket Failed.");
                     MessageBox.Show("Unable to Submit Ticket.", "Submit Ticket Failed", MessageBoxButton.OK, MessageBoxImage.Error);
-                    throw;
+                    traceSource.TraceEvent(TraceEventType.Error, 0, "Submit Ticket Failed: {0}", exception);
                 }
             };
 
