@@ -526,7 +526,7 @@ namespace Solridex.InScribe.Windows.Main
                         // the dispatcher work releases it once.
                         editorSemaphore = new Semaphore(0, 1);
 
-                        await this.Dispatcher.InvokeAsync(async () =>
+                        await await this.Dispatcher.InvokeAsync(async () =>
                         {
                             RadDocument currentDocument = editorControl.CopyDocument();
 
