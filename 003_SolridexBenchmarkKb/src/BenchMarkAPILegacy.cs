@@ -88,7 +88,7 @@ namespace Solridex.BenchmarkKb
             using (var handler = new HttpClientHandler { UseCookies = false })
             using (var httpClient = new HttpClient(handler))
             using (var request = BenchmarkKBHelper.CreateModelRequest(requestUrl, content, sessionKey, Content_Type))
-            using (var response = await httpClient.SendAsync(request))
+            using (var response = await httpClient.SendAsync(request, cancellationToken))
             {
                 //check for error
                 if (response is null)
@@ -163,7 +163,7 @@ namespace Solridex.BenchmarkKb
             // response headers rather than from a container.
             using (HttpClient? httpClient = new HttpClient())
             using (var request = BenchmarkKBHelper.CreateModelRequest(requestUrl, content, null, Content_Type))
-            using (var response = await httpClient.SendAsync(request))
+            using (var response = await httpClient.SendAsync(request, cancellationToken))
             {
                 //check for error
                 if (response is null)
