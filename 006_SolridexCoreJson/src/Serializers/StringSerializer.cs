@@ -28,8 +28,8 @@ namespace Solridex.Core.Json.Serializers
 
                 case JsonToken.Number:
                     // Numbers pass through double, so a long integer such as 9007199254740993
-                    // loses precision, and ToString follows the current culture's number format.
-                    return (await NullableDoubleSerializer.Instance.DeserializeAsync(reader)).ToString();
+                    // loses precision; the text uses the invariant culture's number format.
+                    return System.Convert.ToString(await NullableDoubleSerializer.Instance.DeserializeAsync(reader), System.Globalization.CultureInfo.InvariantCulture);
 
                 case JsonToken.Boolean:
                     // Booleans come back as lowercase "true" or "false", matching JSON literals
