@@ -18,6 +18,8 @@ public class Field : IEquatable<Field>
             && string.Equals(Attribute, other.Attribute);
     }
 
+    public override bool Equals(object obj) => Equals(obj as Field);
+
     public override int GetHashCode()
     {
         // Consistent with Equals: equal Source and Attribute give the same "Source.Attribute"

@@ -17,6 +17,7 @@ namespace Solridex.Model.HeaderConfiguration.Fields
         /// values match.
         /// </summary>
         public bool Equals(HeaderField other) => other?.Property == Property;
+        public override bool Equals(object obj) => Equals(obj as HeaderField);
         /// <summary>
         /// Hashes the type name plus Property, so it stays consistent with Equals on Property
         /// alone.

@@ -15,6 +15,7 @@ namespace Solridex.Model.HeaderConfiguration.Fields
         /// Equality depends only on Property, and a null argument yields false.
         /// </summary>
         public bool Equals(OrderField other) => other?.Property == Property;
+        public override bool Equals(object obj) => Equals(obj as OrderField);
         /// <summary>
         /// The type name is mixed into the hash to separate it from other field kinds with the same
         /// property name.

@@ -15,6 +15,7 @@ namespace Solridex.Model.HeaderConfiguration.Fields
         /// Equal when Property matches; a null argument gives false.
         /// </summary>
         public bool Equals(PatientField other) => other?.Property == Property;
+        public override bool Equals(object obj) => Equals(obj as PatientField);
         /// <summary>
         /// The hash mixes in the type name so it agrees with Property-based equality.
         /// </summary>

@@ -15,6 +15,7 @@ namespace Solridex.Model.HeaderConfiguration.Fields
         /// Equality is on Property only; null gives false.
         /// </summary>
         public bool Equals(PatientVisitField other) => other?.Property == Property;
+        public override bool Equals(object obj) => Equals(obj as PatientVisitField);
         /// <summary>
         /// The hash includes the type name, matching equality on Property.
         /// </summary>
