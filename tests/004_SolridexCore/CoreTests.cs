@@ -51,6 +51,13 @@ public class InjectionTests
         Assert.False(NullableInt32ToString.Instance.TryReverse("3000000000", out _));
         Assert.False(EnumToString<Color>.Create(false).TryReverse("green", out _));
     }
+
+    [Fact]
+    public void RFC3339FractionsOfAnyLengthAreReadAsMilliseconds()
+    {
+        Assert.Equal(new DateTimeOffset(2018, 9, 19, 1, 2, 3, 500, TimeSpan.Zero), RFC3339Serializer.ParseDateTimeOffset("2018-09-19T01:02:03.5Z"));
+        Assert.Equal(new DateTimeOffset(2018, 9, 19, 1, 2, 3, 123, TimeSpan.FromHours(2)), RFC3339Serializer.ParseDateTimeOffset("2018-09-19T01:02:03.1234567+02:00"));
+    }
 }
 
 public class JsonTests

@@ -88,5 +88,14 @@ namespace Solridex.Tests.InScribeXmlSerializers
             Assert.Equal(2.5, await ReadAsync<double?>(new DoubleCurrentCultureXmlSerializer(), "<v>2,5</v>"));
             Assert.Equal("<v>2.5</v>", await WriteAsync<double?>(new DoubleCurrentCultureXmlSerializer(), 2.5));
         }
+
+        [Fact]
+        public async Task WrittenNumbersReadBackUnderACommaCulture()
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Assert.Equal(1.5, await RoundTripAsync<double?>(new DoubleCurrentCultureXmlSerializer(), 1.5));
+            Assert.Equal(0.00001, await RoundTripAsync<double?>(new DoubleCurrentCultureXmlSerializer(), 0.00001));
+            Assert.Equal(1234.5m, await RoundTripAsync<decimal?>(new DecimalCurrentCultureXmlSerializer(), 1234.5m));
+        }
     }
 }
