@@ -23,7 +23,7 @@ namespace Solridex.WpfPatterns.AttachedProperties
         /// Establishes the variable that binds the ModelView component to the view.
         /// </summary>
         public static readonly DependencyProperty TextProperty =
-            DependencyProperty.RegisterAttached("Text", typeof(string), typeof(CommitTextOnGotAndLostFocusAttachedProperty), new FrameworkPropertyMetadata(null, OnViewModelTextChanged));
+            DependencyProperty.RegisterAttached("Text", typeof(string), typeof(CommitTextOnGotAndLostFocusAttachedProperty), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnViewModelTextChanged));
 
         private static void SetBehaviorData(TextBox element, bool value)
         {
