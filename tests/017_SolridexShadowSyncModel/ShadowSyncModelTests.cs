@@ -135,6 +135,16 @@ public class XmlModelObjectSerializerTests
         Assert.True(Assert.Single(folder.Configurations).IsStat);
     }
 
+    [Fact]
+    public async Task EmptyDictationLengthReadsAsNull()
+    {
+        var copy = await ((IXmlSerializer<WorkItem>)Serializer).DeserializeDocumentAsync(
+            "<WorkItem xmlns:s='http://solridex.com/ShadowSync'><s:DictationLength/><s:TranscriptionID>42</s:TranscriptionID></WorkItem>");
+
+        Assert.Null(copy.DictationLength);
+        Assert.Equal(42, copy.TranscriptionID);
+    }
+
     [Theory]
     [InlineData("<WorkItem xmlns:s='http://solridex.com/ShadowSync'><s:DictationLength>soon</s:DictationLength></WorkItem>", typeof(InvalidOperationException))]
     [InlineData("<WorkItem xmlns:s='http://solridex.com/ShadowSync'><s:DueDate>tomorrow</s:DueDate></WorkItem>", typeof(FormatException))]
