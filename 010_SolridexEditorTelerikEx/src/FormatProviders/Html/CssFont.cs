@@ -513,7 +513,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
             {
                 // CssLength.Parse ignores trailing text after the unit, so a value like "2emfoo"
                 // is accepted as "2em".
-                computedValue = $"{length.Value}{length.Unit}";
+                computedValue = System.FormattableString.Invariant($"{length.Value}{length.Unit}");
                 return true;
             }
 
