@@ -109,7 +109,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                         if (styleDefinition.TableProperties.CellSpacing > 0)
                         {
                             cssStyle[CssProperty.BorderCollapse] = "separate";
-                            cssStyle[CssProperty.BorderSpacing] = String.Format("{0}px", styleDefinition.TableProperties.CellSpacing);
+                            cssStyle[CssProperty.BorderSpacing] = String.Format(CultureInfo.InvariantCulture, "{0}px", styleDefinition.TableProperties.CellSpacing);
                         }
                         else
                         {
@@ -141,7 +141,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                 if (row.Height > 0)
                 {
                     // Height is emitted only when positive, so auto-sized rows get no height.
-                    cssStyle[CssProperty.Height] = String.Format("{0}px", row.Height);
+                    cssStyle[CssProperty.Height] = String.Format(CultureInfo.InvariantCulture, "{0}px", row.Height);
                 }
             }
 
@@ -287,10 +287,10 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
         {
             CssStyle cssStyle = new CssStyle();
 
-            cssStyle[CssProperty.PaddingLeft] = String.Format("{0}px", padding.Left);
-            cssStyle[CssProperty.PaddingRight] = String.Format("{0}px", padding.Right);
-            cssStyle[CssProperty.PaddingTop] = String.Format("{0}px", padding.Top);
-            cssStyle[CssProperty.PaddingBottom] = String.Format("{0}px", padding.Bottom);
+            cssStyle[CssProperty.PaddingLeft] = String.Format(CultureInfo.InvariantCulture, "{0}px", padding.Left);
+            cssStyle[CssProperty.PaddingRight] = String.Format(CultureInfo.InvariantCulture, "{0}px", padding.Right);
+            cssStyle[CssProperty.PaddingTop] = String.Format(CultureInfo.InvariantCulture, "{0}px", padding.Top);
+            cssStyle[CssProperty.PaddingBottom] = String.Format(CultureInfo.InvariantCulture, "{0}px", padding.Bottom);
 
             return cssStyle;
         }
@@ -312,10 +312,10 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
             };
 
             var firstParagraph = list.Paragraphs.FirstOrDefault();
-            cssStyle[CssProperty.MarginTop] = firstParagraph == null ? "0px" : $"{firstParagraph.SpacingBefore}px";
+            cssStyle[CssProperty.MarginTop] = firstParagraph == null ? "0px" : FormattableString.Invariant($"{firstParagraph.SpacingBefore}px");
 
             var lastParagraph = list.Paragraphs.LastOrDefault();
-            cssStyle[CssProperty.MarginBottom] = lastParagraph == null ? "0px" : $"{lastParagraph.SpacingAfter}px";
+            cssStyle[CssProperty.MarginBottom] = lastParagraph == null ? "0px" : FormattableString.Invariant($"{lastParagraph.SpacingAfter}px");
 
             return cssStyle;
         }
@@ -373,25 +373,25 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
 
             if (left != null)
             {
-                cssStyle[CssProperty.BorderLeftWidth] = String.Format("{0}px", left.Thickness);
+                cssStyle[CssProperty.BorderLeftWidth] = String.Format(CultureInfo.InvariantCulture, "{0}px", left.Thickness);
                 cssStyle[CssProperty.BorderLeftStyle] = GetBorderStyleCssValue(left.Style);
                 cssStyle[CssProperty.BorderLeftColor] = GetColorCssValue(left.Color);
             }
             if (right != null)
             {
-                cssStyle[CssProperty.BorderRightWidth] = String.Format("{0}px", right.Thickness);
+                cssStyle[CssProperty.BorderRightWidth] = String.Format(CultureInfo.InvariantCulture, "{0}px", right.Thickness);
                 cssStyle[CssProperty.BorderRightStyle] = GetBorderStyleCssValue(right.Style);
                 cssStyle[CssProperty.BorderRightColor] = GetColorCssValue(right.Color);
             }
             if (top != null)
             {
-                cssStyle[CssProperty.BorderTopWidth] = String.Format("{0}px", top.Thickness);
+                cssStyle[CssProperty.BorderTopWidth] = String.Format(CultureInfo.InvariantCulture, "{0}px", top.Thickness);
                 cssStyle[CssProperty.BorderTopStyle] = GetBorderStyleCssValue(top.Style);
                 cssStyle[CssProperty.BorderTopColor] = GetColorCssValue(top.Color);
             }
             if (bottom != null)
             {
-                cssStyle[CssProperty.BorderBottomWidth] = String.Format("{0}px", bottom.Thickness);
+                cssStyle[CssProperty.BorderBottomWidth] = String.Format(CultureInfo.InvariantCulture, "{0}px", bottom.Thickness);
                 cssStyle[CssProperty.BorderBottomStyle] = GetBorderStyleCssValue(bottom.Style);
                 cssStyle[CssProperty.BorderBottomColor] = GetColorCssValue(bottom.Color);
             }
@@ -417,9 +417,9 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
             switch (tableWidth.Type)
             {
                 case TableWidthUnitType.Fixed:
-                    return String.Format("{0}px", tableWidth.Value);
+                    return String.Format(CultureInfo.InvariantCulture, "{0}px", tableWidth.Value);
                 case TableWidthUnitType.Percent:
-                    return String.Format("{0}%", tableWidth.Value);
+                    return String.Format(CultureInfo.InvariantCulture, "{0}%", tableWidth.Value);
                 case TableWidthUnitType.Auto:
                     return "100%";
                 default:
@@ -440,9 +440,9 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
             switch (columnWidth.Type)
             {
                 case TableWidthUnitType.Fixed:
-                    return String.Format("{0}px", columnWidth.Value);
+                    return String.Format(CultureInfo.InvariantCulture, "{0}px", columnWidth.Value);
                 case TableWidthUnitType.Percent:
-                    return String.Format("{0}%", columnWidth.Value);
+                    return String.Format(CultureInfo.InvariantCulture, "{0}%", columnWidth.Value);
                 default:
                     return "auto";
             }
