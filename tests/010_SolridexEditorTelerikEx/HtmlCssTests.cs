@@ -1,3 +1,4 @@
+using System.Globalization;
 using Solridex.Editor.TelerikEx.FormatProviders.Html;
 using Xunit;
 
@@ -51,5 +52,32 @@ public class HtmlCssTests
 
         Assert.Equal("none", style["border-left-style"]);
         Assert.Equal("3px", style["border-left-width"]);
+    }
+
+    [Fact]
+    public void DecimalLengthsReadAndWriteWithAPeriodInAnyCulture()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("sl-SI");
+        try
+        {
+            var parent = Computed("line-height:1.5em", Computed(string.Empty));
+            var style = Computed("font-size:10.5pt;line-height:1.5", parent);
+
+            Assert.Equal(("1.5em", "10.5pt", "1.5"), (parent["line-height"], style["font-size"], style["line-height"]));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
+    public void FontShorthandWithARelativeSizeIsApplied()
+    {
+        var style = Computed("font:1.5em Arial", Computed("font-size:12pt"));
+
+        Assert.Equal("18pt", style["font-size"]);
+        Assert.Equal("Arial", style["font-family"]);
     }
 }
