@@ -1,6 +1,7 @@
 using System.Text;
 using System.Xml.Linq;
 using Solridex.Editor.TelerikEx.Cda;
+using Solridex.Editor.TelerikEx.Feedback;
 using Solridex.Editor.TelerikEx.FormatProviders.Cda;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Lists;
@@ -106,5 +107,44 @@ public class CdaExportTests
         Assert.Equal(styleCode, (string)td.Attribute("styleCode"));
         Assert.Equal("2", (string)td.Attribute("colspan"));
         Assert.Null(td.Attribute("rowspan"));
+    }
+
+    [Fact]
+    public void Deeper_title_after_a_subsection_nests_under_that_subsection()
+    {
+        var doc = new RadDocument();
+        var section = new Section();
+        doc.Sections.Add(section);
+        foreach (var (title, level) in new[] { ("A", 0), ("B", 1), ("C", 2), ("D", 1) })
+        {
+            var titleStart = new SectionTitleRangeStart { Code = title, SectionLevel = level };
+            var titleEnd = new SectionTitleRangeEnd();
+            titleEnd.PairWithStart(titleStart);
+            section.Blocks.Add(Para(titleStart, new Span(title), titleEnd));
+            section.Blocks.Add(Para(new Span(title + " text")));
+        }
+
+        var top = Assert.Single(Export(doc).Elements(Cda + "component")).Element(Cda + "section");
+        var subsections = top.Elements(Cda + "component").Select(c => c.Element(Cda + "section")).ToList();
+
+        Assert.Equal(new[] { "B", "D" }, subsections.Select(s => s.Element(Cda + "title").Value));
+        var nested = Assert.Single(subsections[0].Elements(Cda + "component")).Element(Cda + "section");
+        Assert.Equal("C", nested.Element(Cda + "title").Value);
+    }
+
+    [Fact]
+    public void Copied_document_exports_feedback_bookmark_with_its_id()
+    {
+        var doc = new RadDocument();
+        var section = new Section();
+        doc.Sections.Add(section);
+        var start = new FeedbackBookmarkRangeStart { Id = "fb1" };
+        var end = new FeedbackBookmarkRangeEnd();
+        end.PairWithStart(start);
+        section.Blocks.Add(Para(start, new Span("marked"), end));
+
+        var copy = (RadDocument)doc.CreateDeepCopy();
+
+        Assert.Contains("fb1.begin", Export(copy).Descendants(Cda + "content").Select(c => (string)c.Attribute("bookmarkId")));
     }
 }
