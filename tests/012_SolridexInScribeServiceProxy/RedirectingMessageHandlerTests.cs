@@ -45,6 +45,32 @@ public class RedirectingMessageHandlerTests
     }
 
     /// <summary>
+    /// A relative Location is taken against the address that answered with it.
+    /// </summary>
+    [Fact]
+    public async Task RelativeRedirect_IsFollowedOnTheSameListener()
+    {
+        var redirected = false;
+        using var listener = new LoopbackListener((body, response) =>
+        {
+            if (redirected)
+            {
+                return Answer(body, response);
+            }
+            redirected = true;
+            response.StatusCode = 302;
+            response.RedirectLocation = "landing";
+            return Task.CompletedTask;
+        });
+        using var client = new HttpClient(new RedirectingMessageHandler());
+
+        using var response = await client.GetAsync(new Uri(listener.BaseUri, "start"));
+
+        Assert.Equal(new[] { "GET /start", "GET /landing" }, listener.Requests);
+        Assert.Equal("landed", await response.Content.ReadAsStringAsync());
+    }
+
+    /// <summary>
     /// A listener that keeps redirecting gets the first send plus MaxAutomaticRedirections more,
     /// then the handler gives up.
     /// </summary>

@@ -136,6 +136,24 @@ public sealed class TrainingProxyTests : IDisposable
         Assert.Equal(39, ((IntegerData)row.Content.Fields[2].Data).Data);
     }
 
+    [Fact]
+    public async Task PatientSearchesWithAnUnknownCodeOrAWildcardBeforeASpaceDoNotFail()
+    {
+        await SignInAsync();
+        var client = await ClientOneAsync();
+
+        Assert.Empty(await proxy.PostClientPatientsSearchAsync(new Patient { Code = "MRN999" }, client.PatientsSearchURL, token, none));
+
+        var query = new Query
+        {
+            Sources = new List<string> { "Patient" },
+            Parameters = new List<QueryParameterFieldData> { new() { Field = new Field { Source = "Patient", Attribute = "LastName" }, Data = new TextData { Data = "D%e " } } },
+            Columns = new List<Field> { new() { Source = "Patient", Attribute = "FullName" } },
+        };
+        var row = Assert.Single(await proxy.PostArtifactSearchAsync(query, client.ArtifactSearchURL, token, none));
+        Assert.Equal("Jane Doe", ((TextData)row.Content.Fields[0].Data).Data);
+    }
+
     [Theory]
     [InlineData("Patient", "Header", "Author", "No Criteria Specified")]
     [InlineData("Order2", "Patient", "LastName", "No Source Specified")]
