@@ -120,6 +120,17 @@ namespace Solridex.Tests.InScribe
             Assert.Equal(2, (await storage.GetActiveJobsForUserAsync(session)).Count());
         }
 
+        [Fact]
+        public async Task AJobWhoseCorrectionDictationIsNotFoundIsReportedAsNotDownloaded()
+        {
+            var flow = await SignInAsync(1);
+            await transfer.DownloadMoreJobsAsync(false, default);
+            var job = Assert.Single(flow.Jobs.GetLoadedJobs());
+            job.CorrectionDictationURL = new Uri(job.DictationURL + "/correction");
+
+            Assert.False(await transfer.DownloadJobAsync(job, false, delegate { }, default));
+        }
+
         /// <summary>
         /// MainWindow's open path (ActivatingJobAsync, then ActivatedJobAsync) for a downloaded new
         /// dictation, which comes without a draft and so without a content type.

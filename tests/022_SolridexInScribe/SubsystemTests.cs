@@ -95,5 +95,24 @@ namespace Solridex.Tests.InScribe
             await reloaded.InitializeAsync(settings, null);
             Assert.Equal("mt/ACME", Assert.Single(reloaded.GetLoginCredentials(aus)).UserNameandCompanyCode);
         }
+
+        [Fact]
+        public async Task ConnectionSettingsMoveALoginWithoutLastLoginOffTheRetiredRegion_AndKeepOneWithoutServer()
+        {
+            const string anz = "https://transcription.region-one.example/ShadowSync/#anz";
+            const string aus = "https://transcription.region-one-au.example/ShadowSync/";
+            string settings = Path.Combine(folder, "Connection.xml");
+            var old = new ConnectionSettingsSubsystem();
+            await old.InitializeAsync(settings, null);
+            old.Update(new Server { Id = anz, Name = "ANZ", LastConnection = DateTimeOffset.Now });
+            old.Update(new Server { Id = aus, Name = "AUS" });
+            old.Update(new LoginCredentials { Id = "c0", UserName = "none", CompanyCode = "ACME" });
+            old.Update(new LoginCredentials { Id = "c1", UserName = "mt", CompanyCode = "ACME", ServerId = anz });
+            await old.SaveAsync();
+
+            var migrated = new ConnectionSettingsSubsystem();
+            await migrated.InitializeAsync(settings, null);
+            Assert.Equal("mt/ACME", Assert.Single(migrated.GetLoginCredentials(aus)).UserNameandCompanyCode);
+        }
     }
 }
