@@ -143,7 +143,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                 return false;
             }
 
-            computedValue = $"{length.Value}{length.Unit}";
+            computedValue = System.FormattableString.Invariant($"{length.Value}{length.Unit}");
             return true;
         }
 

@@ -112,7 +112,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
             {
                 // The output is rebuilt from the parsed parts, so the unit keeps the case it was
                 // written with and any trailing text is dropped. For example, "0px" gives "0".
-                computedValue = $"{result.Value}{result.Unit}";
+                computedValue = System.FormattableString.Invariant($"{result.Value}{result.Unit}");
                 return true;
             }
 

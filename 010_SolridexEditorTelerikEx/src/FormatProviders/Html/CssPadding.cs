@@ -110,7 +110,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
 
                 // The unit case is kept and trailing text is dropped. A zero becomes "0" without a
                 // unit.
-                computedValue = $"{parsedValue.Value}{parsedValue.Unit}";
+                computedValue = System.FormattableString.Invariant($"{parsedValue.Value}{parsedValue.Unit}");
                 return true;
             }
 

@@ -46,7 +46,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
                 {
                     return false;
                 }
-                lengths.Add($"{length.Value}{length.Unit}");
+                lengths.Add(System.FormattableString.Invariant($"{length.Value}{length.Unit}"));
             }
 
             computedValue = string.Join(" ", lengths);

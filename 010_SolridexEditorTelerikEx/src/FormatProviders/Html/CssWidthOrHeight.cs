@@ -24,7 +24,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
             CssLength length;
             if (CssLength.TryParse(lowerValue, out length))
             {
-                computedValue = $"{length.Value}{length.Unit}";
+                computedValue = System.FormattableString.Invariant($"{length.Value}{length.Unit}");
                 return true;
             }
 
