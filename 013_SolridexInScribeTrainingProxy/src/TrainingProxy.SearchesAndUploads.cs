@@ -446,7 +446,7 @@ namespace Solridex.InScribe.TrainingProxy
         #region STT emulators and XSLT Model Transform
 
         #region GetLatentInformationAsync
-        public Task<DictationLatentContainer> GetLatentInformationAsync(Uri latnetInfoUrl, ISessionToken session, CancellationToken cancellationToken)
+        public Task<DictationLatentContainer> GetLatentInformationAsync(Uri latentInfoUrl, ISessionToken session, CancellationToken cancellationToken)
         {
             return Task.FromResult(default(DictationLatentContainer));
         }
