@@ -67,10 +67,10 @@ namespace Solridex.InScribe.ZipArchives
 
                 // The entry stream is closed before the next entry is created, because an
                 // update-mode archive allows only one open entry stream at a time.
-                using (var zipSteam = entry.Open())
+                using (var zipStream = entry.Open())
                 using (var filestream = new FileStream(backupFile, FileMode.Open, FileAccess.Read))
                 {
-                    await filestream.CopyToAsync(zipSteam);
+                    await filestream.CopyToAsync(zipStream);
                 }
 
                 var contentItem = new BackupContentItem
