@@ -760,7 +760,7 @@ namespace Solridex.InScribe.Subsystems.Job
                 // RemovingJobAsync for the jobs being cleared.
                 if (job != null)
                 {
-                    await OnDeactivateJobAsync(job, currentObservers, false, cancellationToken); //Did not want to checkt the SempahoreSlim for deactivating active job
+                    await OnDeactivateJobAsync(job, currentObservers, false, cancellationToken); //Did not want to checkt the SemaphoreSlim for deactivating active job
                 }
 
                 // Recent jobs are wiped too. Cleared jobs are not recorded as recent the way
