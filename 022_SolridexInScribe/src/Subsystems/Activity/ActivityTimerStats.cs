@@ -61,7 +61,7 @@ namespace Solridex.InScribe.Subsystems.Activity
         }
 
         /// <summary>
-        /// Add two ActivityTimeStats together.
+        /// Add two ActivityTimerStats together.
         /// </summary>
         /// <param name="stats1">The first stats</param>
         /// <param name="stats2">The second stats</param>
