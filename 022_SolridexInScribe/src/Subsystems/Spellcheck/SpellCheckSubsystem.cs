@@ -35,7 +35,7 @@ namespace Solridex.InScribe.Subsystems.Spellcheck
         /// Writes the words of every user dictionary, once each, into the first one and removes the
         /// others, so the user is left with a single custom dictionary.
         /// </summary>
-        public async Task ConvertRebelDictionary(CancellationToken cancellationToken)
+        public async Task MergeCustomDictionariesAsync(CancellationToken cancellationToken)
         {
             var files = (await dictionarySubsystem.GetUserDictionaryFilesAsync(cancellationToken)).ToList();
             if (files.Count < 2)

@@ -258,7 +258,7 @@ namespace Solridex.InScribe.Windows.Main
                     // only when IsDone is set after the conversion finishes.
                     var progressCancellationToken = CancellationToken.None;
                     var progressTask = AskForProgressAsync(progressViewModel, this, progressCancellationToken);
-                    await this.SpellCheckSubsystem.ConvertRebelDictionary(cancellationToken);
+                    await this.SpellCheckSubsystem.MergeCustomDictionariesAsync(cancellationToken);
                     progressViewModel.IsDone = true;
                     await progressTask;
                 }
