@@ -782,12 +782,12 @@ public partial class MainWindow
 }
 
 /// <summary>
-/// The members the pieces expect that MainWindow.4.cs held (it stays out of the build, see the
+/// The members the pieces expect that MainWindow.PriorTranscriptions.cs held (it stays out of the build, see the
 /// csproj), playback and job helpers, the dialogs and the shortcut list helpers.
 /// </summary>
 public partial class MainWindow
 {
-    #region Jump and prior transcriptions (MainWindow.4.cs)
+    #region Jump and prior transcriptions (MainWindow.PriorTranscriptions.cs)
 
     /// <summary>
     /// Gets the job subsystem ready for a jump, allowing it 15 seconds.
@@ -831,7 +831,7 @@ public partial class MainWindow
     /// <summary>
     /// Opens the prior transcriptions window for the job (in place of one already open), its search
     /// options from the job and the user's PriorTranscriptionsSettings, and wires the view model's
-    /// commands as MainWindow.4.cs does with the names the project holds: the search goes to the
+    /// commands as MainWindow.PriorTranscriptions.cs does with the names the project holds: the search goes to the
     /// company user's transcriptions search, View shows the chosen transcription's text, the
     /// dictation plays on a clone of the audio player, and Append links the chosen transcription
     /// to the job. Correcting, viewing in a new window and the same-job-tape search are left out
