@@ -1269,7 +1269,7 @@ public partial class MainWindow
     }
 
     /// <summary>Gives the keyboard focus back to the main window after another program took it.</summary>
-    private void ToggleFocusBackToDeepl()
+    private void FocusBackToEditor()
     {
         Activate();
         editorControl.Focus();

@@ -345,7 +345,7 @@ namespace Solridex.InScribe.Windows.Main
                     });
                     // Focus is handed back after the browser launch, which would otherwise keep
                     // it.
-                    this.ToggleFocusBackToDeepl();
+                    this.FocusBackToEditor();
                 }
                 viewModel.OpenBenchmarkKBWebsiteCommand = new ActionCommand(_ => openBenchmarkKBWebsiteFunction());
 
