@@ -35,7 +35,7 @@ public partial class MainWindow
             {
                 MainWindowViewModel.WindowConfiguration.AuthorizersPanelWidth = MINIMIZED_LISTPANEL_SIZE;
                 MainWindowViewModel.WindowConfiguration.AssociatesPanelWidth = MINIMIZED_LISTPANEL_SIZE;
-                MainWindowViewModel.WindowConfiguration.CommentTagsPanelWidth = -1d;
+                MainWindowViewModel.WindowConfiguration.CommentTagsPanelWidth = MAXIMIZED_LISTPANEL_SIZE;
                 MainWindowViewModel.WindowConfiguration.CommentsPanelWidth = MINIMIZED_LISTPANEL_SIZE;
                 // This is queued on the dispatcher so it runs after the width changes above have
                 // been handled. It then pins the panel at its measured ActualWidth and hands -1d
@@ -43,7 +43,7 @@ public partial class MainWindow
                 await Dispatcher.InvokeAsync(() =>
                 {
                     MainWindowViewModel.WindowConfiguration.CommentTagsPanelWidth = commentTagsControl.ActualWidth;
-                    MainWindowViewModel.WindowConfiguration.CommentsPanelWidth = -1d;
+                    MainWindowViewModel.WindowConfiguration.CommentsPanelWidth = MAXIMIZED_LISTPANEL_SIZE;
                 }, DispatcherPriority.Loaded);
             }
         }
@@ -65,7 +65,7 @@ public partial class MainWindow
             var session = this.SessionSubsystem.GetCurrentSession();
             if (this.SettingsSubsystem.GetInScribeUserSettingsWithDefaults().ResizeListPanelsOnFocus.GetValueOrDefault())
             {
-                MainWindowViewModel.WindowConfiguration.AuthorizersPanelWidth = -1d;
+                MainWindowViewModel.WindowConfiguration.AuthorizersPanelWidth = MAXIMIZED_LISTPANEL_SIZE;
                 MainWindowViewModel.WindowConfiguration.AssociatesPanelWidth = MINIMIZED_LISTPANEL_SIZE;
                 MainWindowViewModel.WindowConfiguration.CommentTagsPanelWidth = MINIMIZED_LISTPANEL_SIZE;
                 MainWindowViewModel.WindowConfiguration.CommentsPanelWidth = MINIMIZED_LISTPANEL_SIZE;
@@ -75,7 +75,7 @@ public partial class MainWindow
                 await Dispatcher.InvokeAsync(() =>
                 {
                     MainWindowViewModel.WindowConfiguration.AuthorizersPanelWidth = additionalAuthenticatorsControl.ActualWidth;
-                    MainWindowViewModel.WindowConfiguration.CommentsPanelWidth = -1d;
+                    MainWindowViewModel.WindowConfiguration.CommentsPanelWidth = MAXIMIZED_LISTPANEL_SIZE;
                 }, DispatcherPriority.Loaded);
             }
         }
@@ -100,7 +100,7 @@ public partial class MainWindow
                 MainWindowViewModel.WindowConfiguration.AuthorizersPanelWidth = MINIMIZED_LISTPANEL_SIZE;
                 MainWindowViewModel.WindowConfiguration.AssociatesPanelWidth = MINIMIZED_LISTPANEL_SIZE;
                 MainWindowViewModel.WindowConfiguration.CommentTagsPanelWidth = MINIMIZED_LISTPANEL_SIZE;
-                MainWindowViewModel.WindowConfiguration.CommentsPanelWidth = -1d;
+                MainWindowViewModel.WindowConfiguration.CommentsPanelWidth = MAXIMIZED_LISTPANEL_SIZE;
             }
 
             // This returns a completed task so the method matches the async signatures of the
@@ -128,7 +128,7 @@ public partial class MainWindow
                 MainWindowViewModel.WindowConfiguration.AuthorizersPanelWidth = MINIMIZED_LISTPANEL_SIZE;
                 MainWindowViewModel.WindowConfiguration.AssociatesPanelWidth = MINIMIZED_LISTPANEL_SIZE;
                 MainWindowViewModel.WindowConfiguration.CommentTagsPanelWidth = MINIMIZED_LISTPANEL_SIZE;
-                MainWindowViewModel.WindowConfiguration.CommentsPanelWidth = -1d;
+                MainWindowViewModel.WindowConfiguration.CommentsPanelWidth = MAXIMIZED_LISTPANEL_SIZE;
             }
 
             return Task.FromResult(0);
