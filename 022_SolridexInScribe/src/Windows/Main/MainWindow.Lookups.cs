@@ -232,13 +232,13 @@ public partial class MainWindow : IAudioPlayerSubsystemSink,
 				// 2, so any disagreement or missing preference falls back to 1. A null author or
 				// document type preference counts as the default content type id, so a default of
 				// 2 lets a missing preference agree with an explicit 2.
-				if (authorPreferredTranscriptionFormatTypeId == 2 && documentTypePreferredTranscriptionFormatTypeId == 2)
+				if (authorPreferredTranscriptionFormatTypeId == ContentTypes.CDA && documentTypePreferredTranscriptionFormatTypeId == ContentTypes.CDA)
 				{
-					return ContentTypes.GetUri(2);
+					return ContentTypes.GetUri(ContentTypes.CDA);
 				}
 				else
 				{
-					return ContentTypes.GetUri(1);
+					return ContentTypes.GetUri(ContentTypes.HTML);
 				}
 			}
 
