@@ -330,7 +330,7 @@ namespace Solridex.InScribe.Windows.Main
                 // Status 3 is treated as verified: the activation banner is hidden and false is
                 // returned, so the tick handler does not restart the timer and polling ends for
                 // this session.
-                if (emailVerificationStatus == 3)
+                if (emailVerificationStatus == EmailVerificationStatus.Verified)
                 {
                     MainWindowViewModel.ShowActivateEmailVerification = false;
                     return false;
@@ -340,7 +340,7 @@ namespace Solridex.InScribe.Windows.Main
                 bool hasPromptedOnce = MainWindowViewModel.HasPromptedForEmailVerification;
                 // The policy is compared with the first entry of ValueToName; when it matches, the
                 // user is never prompted, but the banner below is still shown.
-                bool emailVerficationPolicyAllows = companyUserSettings.EmailVerificationPolicy != EmailVerificationPolicyType.ValueToName[0];
+                bool emailVerficationPolicyAllows = companyUserSettings.EmailVerificationPolicy != EmailVerificationPolicyType.ValueToName[EmailVerificationPolicyType.None];
 
                 string? statusMessage;
                 if (emailAddressIsNotEmpty)
@@ -454,7 +454,7 @@ namespace Solridex.InScribe.Windows.Main
                 int emailVerificationStatus = await proxy.GetCompanyUserEmailVerificationStatusAsync(uri, session.Token, accountCancellationToken);
                 // Reads the status fresh rather than trusting the caller; status 3 means verified,
                 // matching the check in RefreshEmailVerificationStatusAsync.
-                bool wasVerified = emailVerificationStatus == 3;
+                bool wasVerified = emailVerificationStatus == EmailVerificationStatus.Verified;
 
                 var source = new Source<ModifyAccountViewModel>();
                 string? firstName = companyUserEntity.FirstName;
