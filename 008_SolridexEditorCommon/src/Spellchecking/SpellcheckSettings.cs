@@ -261,11 +261,11 @@ public class SpellcheckSettings : INotifyPropertyChanged
 	/// <remarks>
 	/// This setting is initially <c>true</c>.
 	/// </remarks>
-	[Obsolete("AllowAccentedCaps is being forced to true at all times to prevent application hanging issues when spellchecking large runs of all caps. See Azure DevOps Work Item #29273 (https://devops.example/_workitems/edit/29273) for more detail. This property will be removed in a future update.")]
+	[Obsolete("AllowAccentedCaps is being forced to true at all times to prevent application hanging issues when spellchecking large runs of all caps. This property will be removed in a future update.")]
 	public bool AllowAccentedCaps
 	{
 		// Forcing AllowAccentedCaps to true at all times to prevent application hanging issues when
-		// spellchecking large runs of all caps. See Azure DevOps Work Item #29273 for more detail.
+		// spellchecking large runs of all caps.
 		get { return true; }
 		// The assigned value is dropped. There is no backing field, the getter always returns
 		// true, and PropertyChanged is never raised, so a binding to this property never sees a

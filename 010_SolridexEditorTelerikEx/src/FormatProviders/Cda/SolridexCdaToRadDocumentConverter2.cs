@@ -363,7 +363,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Cda
                 if (!string.IsNullOrWhiteSpace(span.Text))
                     return false;
 
-                // Per WI26309, we need to process embedded nbsp's, which is a bit dicey...
+                // We need to process embedded nbsp's, which is a bit dicey...
                 if (span.Text?.Contains('\u00a0') ?? false)
                     return false;
             }

@@ -118,7 +118,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
         /// </summary>
         public override VisitorAction VisitDocumentStart(RadDocument document)
         {
-            // XQ-53444 HSRV5 Export to Word - issue with tooltips - STYLE needs an attribute to mark it for the html to word converter to use for filtering.
+            // STYLE needs an attribute to mark it for the html to word converter to use for filtering.
             this._htmlWriter.WriteComment("solridex-html");
             // Document element -> Head element
             this._htmlWriter.WriteStartElement("head");
@@ -379,7 +379,7 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
             // so VisitParagraphEnd knows there is an element to close.
             this._pTagWritten = true;
 
-            // XQ-36176 to prevent tafel and brief words from being changed as they are typed.
+            // To prevent tafel and brief words from being changed as they are typed.
             if (this._isQT)
             {
                 this._htmlWriter.WriteStartElement("font");

@@ -845,7 +845,7 @@ namespace Solridex.Editor.TelerikEx.Spellcheck.Scayt
                 RespectDocumentProtection = false
             };
 
-            // issue + 1124 - in SCAYT word wasn't deleted (or replaced) as undo point.
+            // In SCAYT word wasn't deleted (or replaced) as undo point.
             // Need to wrap it with UndoScope
             using (new UndoScope(editor, "Spellcheck", false))
             {
