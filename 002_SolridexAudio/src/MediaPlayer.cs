@@ -39,7 +39,7 @@ namespace Solridex.Audio
         // Low level management of Audio packet processing
         private IWavePlayer wavePlayer;
 
-        // This represends a IWaveStream (the audio soruce stream of finished packets) with Channel mixer coercion (8 bit -> 32 bit)
+        // This represends a WaveStream (the audio soruce stream of finished packets) with Channel mixer coercion (8 bit -> 32 bit)
         private WaveChannel32 waveChannel32;
 
         // Intermediate processor/buffer for a WaveStream that allows variable speed audio playback

@@ -951,7 +951,7 @@ namespace Solridex.Editor.TelerikEx
                                             {
                                                 // It's expected that the document will change as a result of the above code.
                                                 // So we reset _docChangeTcs once we have made sure we know about the change.
-                                                // Then, by the time we reach it in the next 'do' loop as implicity CheckforDocChange(),
+                                                // Then, by the time we reach it in the next 'do' loop as implicity CheckForDocChanged(),
                                                 // we will be able to confirm that the doc had been changed by the above code only.
                                                 ResetDocChangeTcs();
                                             }

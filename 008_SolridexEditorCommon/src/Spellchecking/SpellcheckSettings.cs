@@ -415,9 +415,9 @@ public class SpellcheckSettings : INotifyPropertyChanged
 	/// </note>
 	/// <note type="caution">
 	/// Performance will be greatly affected when allowing word replacements based on phoenetics.
-	/// The more suggestions allowed (see <see cref="SpellCheckEngine.MaximumSuggestions"/>), the
+	/// The more suggestions allowed, the
 	/// greater the affect on performance. The same is true for lowering
-	/// <see cref="SpellCheckEngine.SuggestionThresholdLevel"/>. It is recommended that applications
+	/// the suggestion threshold level. It is recommended that applications
 	/// that are competely offline and provide spell checking (editors) should provide the user with
 	/// settings to allow or disallow phonetics based suggestions; by default however, phonetics
 	/// suggestions should be off. This will guarantee optimum performance. If a user wants to check

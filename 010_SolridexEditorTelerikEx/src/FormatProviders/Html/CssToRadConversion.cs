@@ -854,7 +854,7 @@ public static class CssToRadConversion
     }
 
     /// <summary>
-    /// Parses a string that represents a CSS vertical-align property and converts it into Radvertical-align.
+    /// Parses a string that represents a CSS vertical-align property and converts it into RadVerticalAlignment.
     /// </summary>
     /// <param name="computedCssVerticalAlign">The vertical align property as defined in CSS.</param>
     /// <param name="verticalAlignment">The parsed vertical align. If the parsing fails it is set to RadVerticalAlignment.Top.</param>

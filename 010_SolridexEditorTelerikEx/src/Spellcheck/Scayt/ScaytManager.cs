@@ -154,7 +154,7 @@ namespace Solridex.Editor.TelerikEx.Spellcheck.Scayt
         }
 
         /// <summary>
-        /// Observe changes on each UI layer that is a ScaytLayer. We want to know when their bounds change so
+        /// Observe changes on each UI layer that is a ScaytUILayer. We want to know when their bounds change so
         /// that we can repaint them. The UILayersBuilder instance becomes available after the editor is fully initialized,
         /// so the call to this method initially has no effect but we install a UILayersChanged handler that calls it
         /// again, after the editor is fully initialized.
