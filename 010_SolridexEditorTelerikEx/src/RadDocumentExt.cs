@@ -619,7 +619,7 @@ public static class RadDocumentExt
     {
         var retval = new List<LayoutWord>();
 
-        if (caretPosition == (DocumentPosition)null)
+        if (caretPosition == null)
         {
             caretPosition = document.CaretPosition;
         }
@@ -668,7 +668,7 @@ public static class RadDocumentExt
         LayoutWord currLayoutWord = null;
 
         // Stops one word past maximumWords at most; the surplus is trimmed after the loop.
-        while (currPos != (DocumentPosition)null &&
+        while (currPos != null &&
             (isForward ? currPos.CompareTo(end) <= 0 : currPos.CompareTo(end) >= 0)
             && retval.Count <= maximumWords)
         {
@@ -864,7 +864,7 @@ public static class RadDocumentExt
     /// </summary>
     public static InlineLayoutBox GetPreviousVisualLayoutBox(this DocumentPosition position)
     {
-        if (position == (DocumentPosition)null)
+        if (position == null)
         {
             return null;
         }
