@@ -594,8 +594,7 @@ namespace Solridex.Editor.TelerikEx
         {
             if (Document is null)
                 return string.Empty;
-            var selected = Document.Selection.GetSelectedText();
-            return selected;
+            return Document.Selection.GetSelectedText();
         }
 
         public void AddDictionary(string dictionaryPath)

@@ -645,8 +645,7 @@ public partial class TelerikEditor : RadRichTextBox, IEditor, ITelerikEditor, IS
 
 	private ISpellcheckerOptions GetSpellcheckerOptionsImpl()
 	{
-		var options = this.GetService<ISpellcheckerFactory>().SpellcheckerOptions;
-		return options;
+		return this.GetService<ISpellcheckerFactory>().SpellcheckerOptions;
 	}
 	
 	private async Task SpellCheckAsyncImpl(ISpellcheckConsumer consumer)

@@ -21,8 +21,7 @@ namespace Solridex.Core.Json
         {
             // The reader must already be on StartArray or on Null.
             var collectionSerializer = ReadOnlyCollectionSerializer.Create(itemSerializer);
-            var result = await collectionSerializer.DeserializeAsync(reader);
-            return result;
+            return await collectionSerializer.DeserializeAsync(reader);
         }
 
         /// <summary>

@@ -330,8 +330,7 @@ namespace Solridex.Editor.TelerikEx.Spellcheck.Scayt
         /// </summary>
         private BadWord BadWordFromPosition(DocumentPosition pos)
         {
-            var i = GetBadWords().FirstOrDefault(w => w.TextRange.ContainsPos(pos));
-            return i;
+            return GetBadWords().FirstOrDefault(w => w.TextRange.ContainsPos(pos));
         }
 
         private IEnumerable<BadWord> GetBadWords()
