@@ -261,11 +261,11 @@ public class SpellcheckSettings : INotifyPropertyChanged
 	/// <remarks>
 	/// This setting is initially <c>true</c>.
 	/// </remarks>
-	[Obsolete("AllowAccentedCaps is being forced to true at all times to prevent application hanging issues when spellchecking large runs of all caps. See Azure DevOps Work Item #29273 (https://devops.example/_workitems/edit/29273) for more detail. This property will be removed in a future update.")]
+	[Obsolete("AllowAccentedCaps is being forced to true at all times to prevent application hanging issues when spellchecking large runs of all caps. This property will be removed in a future update.")]
 	public bool AllowAccentedCaps
 	{
 		// Forcing AllowAccentedCaps to true at all times to prevent application hanging issues when
-		// spellchecking large runs of all caps. See Azure DevOps Work Item #29273 for more detail.
+		// spellchecking large runs of all caps.
 		get { return true; }
 		// The assigned value is dropped. There is no backing field, the getter always returns
 		// true, and PropertyChanged is never raised, so a binding to this property never sees a
@@ -415,9 +415,9 @@ public class SpellcheckSettings : INotifyPropertyChanged
 	/// </note>
 	/// <note type="caution">
 	/// Performance will be greatly affected when allowing word replacements based on phoenetics.
-	/// The more suggestions allowed (see <see cref="SpellCheckEngine.MaximumSuggestions"/>), the
+	/// The more suggestions allowed, the
 	/// greater the affect on performance. The same is true for lowering
-	/// <see cref="SpellCheckEngine.SuggestionThresholdLevel"/>. It is recommended that applications
+	/// the suggestion threshold level. It is recommended that applications
 	/// that are competely offline and provide spell checking (editors) should provide the user with
 	/// settings to allow or disallow phonetics based suggestions; by default however, phonetics
 	/// suggestions should be off. This will guarantee optimum performance. If a user wants to check

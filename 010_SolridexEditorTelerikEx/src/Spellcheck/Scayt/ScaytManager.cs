@@ -154,7 +154,7 @@ namespace Solridex.Editor.TelerikEx.Spellcheck.Scayt
         }
 
         /// <summary>
-        /// Observe changes on each UI layer that is a ScaytLayer. We want to know when their bounds change so
+        /// Observe changes on each UI layer that is a ScaytUILayer. We want to know when their bounds change so
         /// that we can repaint them. The UILayersBuilder instance becomes available after the editor is fully initialized,
         /// so the call to this method initially has no effect but we install a UILayersChanged handler that calls it
         /// again, after the editor is fully initialized.
@@ -330,8 +330,7 @@ namespace Solridex.Editor.TelerikEx.Spellcheck.Scayt
         /// </summary>
         private BadWord BadWordFromPosition(DocumentPosition pos)
         {
-            var i = GetBadWords().FirstOrDefault(w => w.TextRange.ContainsPos(pos));
-            return i;
+            return GetBadWords().FirstOrDefault(w => w.TextRange.ContainsPos(pos));
         }
 
         private IEnumerable<BadWord> GetBadWords()
@@ -845,7 +844,7 @@ namespace Solridex.Editor.TelerikEx.Spellcheck.Scayt
                 RespectDocumentProtection = false
             };
 
-            // issue + 1124 - in SCAYT word wasn't deleted (or replaced) as undo point.
+            // In SCAYT word wasn't deleted (or replaced) as undo point.
             // Need to wrap it with UndoScope
             using (new UndoScope(editor, "Spellcheck", false))
             {
