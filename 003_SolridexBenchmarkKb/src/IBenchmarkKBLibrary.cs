@@ -1,14 +1,15 @@
+using System.Collections.Generic;
 using System.Security;
 
 namespace Solridex.BenchmarkKb
 {
-    internal interface IBenchmarkKBLibrary
+    public interface IBenchmarkKBLibrary
     {
         /// <summary>
-        /// Login returns the raw session cookie, and that value is what AssociateSearchAsync takes
-        /// as its session key.
+        /// Login and search operations. The search is paged by firstRecord and numberOfRecords and
+        /// takes its session key as a plain string.
         /// </summary>
-        Task<string> LoginAsync(string username, SecureString password, string integratorID, SecureString integratorPassword, CancellationToken cancellationToken);
-        Task<List<PhysicianEntry>> AssociateSearchAsync(string sessionKey, int firstRecord, int numberOfRecords, string lastName, string firstName, string specialty, string city, string state, string zip, CancellationToken cancellationToken);
+        System.Threading.Tasks.Task<string> LoginAsync(string username, SecureString password, string integratorID, SecureString integratorPassword, System.Threading.CancellationToken cancellationToken);
+        System.Threading.Tasks.Task<List<PhysicianEntry>> AssociateSearchAsync(string sessionKey, int firstRecord, int numberOfRecords, string lastName, string firstName, string specialty, string city, string state, string zip, System.Threading.CancellationToken cancellationToken);
     }
 }
