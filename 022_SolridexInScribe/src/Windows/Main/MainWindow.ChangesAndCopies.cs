@@ -101,7 +101,7 @@ namespace Solridex.InScribe.Windows.Main
                 }
                 else
                 {
-                    string insertAssociateFormat = await GetInsertAssocioateFormatTextAsync(selectedAssociate, cancellationToken);
+                    string insertAssociateFormat = await GetInsertAssociateFormatTextAsync(selectedAssociate, cancellationToken);
 
                     // An empty format text, from a cancelled dialog or an empty chosen format,
                     // inserts nothing and is reported as cancelled.
@@ -133,7 +133,7 @@ namespace Solridex.InScribe.Windows.Main
             }
         }
 
-        private async Task<string> GetInsertAssocioateFormatTextAsync(AssociateViewModel selectedAssociate, System.Threading.CancellationToken cancellationToken)
+        private async Task<string> GetInsertAssociateFormatTextAsync(AssociateViewModel selectedAssociate, System.Threading.CancellationToken cancellationToken)
         {
             InsertAssociatesFormatViewModel insertAssociateFormatModel = new InsertAssociatesFormatViewModel();
 
