@@ -10,7 +10,7 @@
 // configuration that fits its document type, author and location, and carries the settings of its pool (QA
 // choices, delivery, prior transcriptions, invalidation, correction). Sign-in checks the password (401 when wrong,
 // 403 with the password rules when expired) and hands out a session token; OAuth sign-in runs the ShadowSync
-// code flow and refresh through 018's server flows, behind a small sign-in page. Checkout gives the user the first
+// code flow and refresh through Solridex.ShadowSync.OAuth2's server flows, behind a small sign-in page. Checkout gives the user the first
 // pool item it does not already hold, check-in puts it back, an uploaded transcription package is kept and ends its
 // work item, a work item put back invalidated leaves the user and the pool, and a ticket gets the next number. The
 // company's support information names it. The user's settings hold its permissions (the pool, patients, uploads, new
@@ -306,7 +306,7 @@ public sealed partial class InScribeService : IDisposable,
 
     #endregion
 
-    #region OAuth: the authorize page and the token endpoint, on 018's server flows
+    #region OAuth: the authorize page and the token endpoint, on Solridex.ShadowSync.OAuth2's server flows
 
     /// <summary>
     /// A valid authorize request gets a sign-in page that posts back to the same address; posted
