@@ -114,9 +114,20 @@ public class JsonTests
         Assert.Null(read.Active);
         Assert.Equal(new[] { "a", "b" }, read.Tags);
 
-        var bridged = await new PersonSerializer().DeserializeDocumentStringAsync("{\"age\":true,\"extra\":{\"x\":[1]},\"name\":\"B\"}");
-        Assert.Equal(1, bridged.Age);
-        Assert.Equal("B", bridged.Name);
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("sv-SE");
+        try
+        {
+            var bridged = await new PersonSerializer().DeserializeDocumentStringAsync("{\"age\":true,\"extra\":{\"x\":[1]},\"name\":\"B\",\"tags\":[9007199254740993,2.5]}");
+            Assert.Equal(1, bridged.Age);
+            Assert.Equal("B", bridged.Name);
+            // Numbers read as text keep every digit and a period, whatever the culture.
+            Assert.Equal(new[] { "9007199254740993", "2.5" }, bridged.Tags);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Theory]

@@ -27,9 +27,9 @@ namespace Solridex.Core.Json.Serializers
                     return reader.Value as string;
 
                 case JsonToken.Number:
-                    // Numbers pass through double, so a long integer such as 9007199254740993
-                    // loses precision; the text uses the invariant culture's number format.
-                    return System.Convert.ToString(await NullableDoubleSerializer.Instance.DeserializeAsync(reader), System.Globalization.CultureInfo.InvariantCulture);
+                    // An integer keeps all its digits; other numbers pass through double. The text
+                    // uses the invariant culture's number format.
+                    return reader.Value is long or int ? System.Convert.ToString(reader.Value, System.Globalization.CultureInfo.InvariantCulture) : System.Convert.ToString(await NullableDoubleSerializer.Instance.DeserializeAsync(reader), System.Globalization.CultureInfo.InvariantCulture);
 
                 case JsonToken.Boolean:
                     // Booleans come back as lowercase "true" or "false", matching JSON literals

@@ -15,13 +15,13 @@ public class StringSerializer : IJsonSerializer<string>
 
     async Task<string> IJsonSerializer<string>.DeserializeAsync(IJsonReader reader)
     {
-        // Numbers are read as double and formatted with the invariant culture, so 3 comes back as
-        // "3".
+        // Numbers are formatted with the invariant culture, so 3 comes back as "3". Integers keep
+        // all their digits; other numbers are read as double.
         var value = reader.TokenType switch
         {
             JsonToken.Null => null,
             JsonToken.String => reader.Value as string,
-            JsonToken.Number => Convert.ToString(await NullableDoubleSerializer.Instance.DeserializeAsync(reader), CultureInfo.InvariantCulture),
+            JsonToken.Number => reader.Value is long or int ? Convert.ToString(reader.Value, CultureInfo.InvariantCulture) : Convert.ToString(await NullableDoubleSerializer.Instance.DeserializeAsync(reader), CultureInfo.InvariantCulture),
             JsonToken.Boolean => (await NullableBooleanSerializer.Instance.DeserializeAsync(reader)).GetValueOrDefault() ? "true" : "false",
             var unhandled => throw new InvalidOperationException($"Unexpected token for deserialization: {unhandled}"),
         };
