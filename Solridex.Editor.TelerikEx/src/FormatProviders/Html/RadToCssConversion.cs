@@ -258,24 +258,26 @@ namespace Solridex.Editor.TelerikEx.FormatProviders.Html
             }
 
             // Works on a copy; each Set call returns a new instance, so the result must be
-            // reassigned each time.
+            // reassigned each time. An edge on the table's outside takes the table's outer border,
+            // an edge between cells its inside border.
             TableCellBorders borders = new TableCellBorders(cell.Borders);
+            TableBorders tableBorders = tableStyleDefinition.TableProperties.Borders;
 
             if (cell.Borders.Left.Style == BorderStyle.Inherit)
             {
-                borders = borders.SetLeft(tableStyleDefinition.TableProperties.Borders.Left);
+                borders = borders.SetLeft(cell.GridColumnIndex == 0 ? tableBorders.Left : tableBorders.InsideVertical);
             }
             if (cell.Borders.Right.Style == BorderStyle.Inherit)
             {
-                borders = borders.SetRight(tableStyleDefinition.TableProperties.Borders.Right);
+                borders = borders.SetRight(cell.GridColumnIndex + cell.ColumnSpan >= table.Grid.Columns.Count ? tableBorders.Right : tableBorders.InsideVertical);
             }
             if (cell.Borders.Top.Style == BorderStyle.Inherit)
             {
-                borders = borders.SetTop(tableStyleDefinition.TableProperties.Borders.Top);
+                borders = borders.SetTop(cell.Row.GridRowIndex == 0 ? tableBorders.Top : tableBorders.InsideHorizontal);
             }
             if (cell.Borders.Bottom.Style == BorderStyle.Inherit)
             {
-                borders = borders.SetBottom(tableStyleDefinition.TableProperties.Borders.Bottom);
+                borders = borders.SetBottom(cell.Row.GridRowIndex + cell.RowSpan >= table.Rows.Count ? tableBorders.Bottom : tableBorders.InsideHorizontal);
             }
 
             return borders;            
