@@ -114,11 +114,14 @@ namespace Solridex.Editor.TelerikEx
             // For 0,1,2 timecodes, there is nothing to validate
             if (sectionMsecTimeRanges.Count() > 2)
             {
-                // Only the inner tags (all except first and last) are highlighted, each with
-                // status None, one at a time as the consumer continues.
+                // Each inner tag (all except first and last) must lie between the tags before and
+                // after it; one that does not is highlighted, one at a time as the consumer continues.
                 for (int i = 1; i < sectionMsecTimeRanges.Count() - 1; i++)
                 {
-                    await ShowAndHighlightSectionErrorAsync(section.SectionName, sectionMsecTimeRanges[i].StartPosition, sectionMsecTimeRanges[i].EndPosition, TimeCodeValidationStatus.None);
+                    int timeValue = GetTimeValueFromTimeStamp(sectionMsecTimeRanges[i]);
+                    if (timeValue >= GetTimeValueFromTimeStamp(sectionMsecTimeRanges[i - 1]) && timeValue <= GetTimeValueFromTimeStamp(sectionMsecTimeRanges[i + 1]))
+                        continue;
+                    await ShowAndHighlightSectionErrorAsync(section.SectionName, sectionMsecTimeRanges[i].StartPosition, sectionMsecTimeRanges[i].EndPosition, TimeCodeValidationStatus.TimeStampOverlap);
                     if (!_shouldContinue)
                         return;
                 }

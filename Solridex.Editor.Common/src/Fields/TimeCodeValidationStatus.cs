@@ -5,7 +5,7 @@ namespace Solridex.Editor.Common.Fields;
 /// </summary>
 public enum TimeCodeValidationStatus
 {
-    /// <summary>The time code is correct (the producer still highlights inner time codes with it).</summary>
+    /// <summary>The time code is correct.</summary>
     None,
     Missing,
     SectionOverlap,
