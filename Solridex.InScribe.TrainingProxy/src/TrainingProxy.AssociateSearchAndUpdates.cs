@@ -287,13 +287,8 @@ namespace Solridex.InScribe.TrainingProxy
 
         private DocumentType Update(DocumentType newEntity)
         {
-            // The default header configuration is filled in before the lookup, so for a stored
-            // document type line 237 never sees a null here. An update without a header
-            // configuration therefore resets the stored one to DefaultHeaderConfigurationId
-            // instead of keeping it, unless that default is itself null. A newly added document
-            // type is stored with the default already set.
-            newEntity.HeaderConfiguration = newEntity.HeaderConfiguration ?? DefaultHeaderConfigurationId;
-
+            // An update without a header configuration keeps the stored one; a newly added
+            // document type is stored with DefaultHeaderConfigurationId when it has none.
             if (documentTypes.TryGetValue(newEntity.Id, out DocumentType documentType))
             {
                 documentType.Client = newEntity.Client ?? documentType.Client;
@@ -310,6 +305,7 @@ namespace Solridex.InScribe.TrainingProxy
             }
             else
             {
+                newEntity.HeaderConfiguration = newEntity.HeaderConfiguration ?? DefaultHeaderConfigurationId;
                 this.documentTypes.Add(newEntity.Id, newEntity);
 
                 return newEntity;

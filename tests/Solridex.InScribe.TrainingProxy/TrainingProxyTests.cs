@@ -220,6 +220,34 @@ public sealed class TrainingProxyTests : IDisposable
         Assert.Single(training.GetPrograms());
     }
 
+    [Fact]
+    public async Task ADocumentTypeRepeatedWithoutAHeaderConfigurationKeepsTheOneLoadedBefore()
+    {
+        var earlier = Directory.CreateTempSubdirectory("training-").FullName;
+        try
+        {
+            File.WriteAllText(Path.Combine(earlier, "Program.xml"), $"""
+                <TrainingProgram Id="{R}Program/2" xmlns="http://solridex.com/InScribe/6/Training">
+                  <Name>Earlier</Name>
+                  <Lessons><Lesson><Id>{R}Lesson/2</Id><Name>Second</Name><Number>2</Number><FileName>lesson2.wav</FileName></Lesson></Lessons>
+                  <DocumentTypes><DocumentType><Id>{C1}/DocumentType/10</Id><HeaderConfiguration>{C1}/HeaderConfiguration/9</HeaderConfiguration></DocumentType></DocumentTypes>
+                  <HeaderConfigurations><HeaderConfiguration><Id>{C1}/HeaderConfiguration/9</Id><Client>{C1}</Client></HeaderConfiguration></HeaderConfigurations>
+                </TrainingProgram>
+                """);
+            training.SetSessionSettings(userURL, "trainee", 7, userURL, "TRAIN");
+            await training.LoadProgramsAsync(new[] { earlier, folder });
+            var client = await ClientOneAsync();
+
+            var found = await proxy.PostClientHeaderConfigurationSearchAsync(
+                new SelectionCriteria { Client = client.Id, DocumentType = new Uri(C1 + "/DocumentType/10") }, null, token, none);
+            Assert.Equal(new Uri(C1 + "/HeaderConfiguration/9"), Assert.Single(found).Id);
+        }
+        finally
+        {
+            Directory.Delete(earlier, true);
+        }
+    }
+
     [Theory]
     [InlineData("TRAIN", "trainee")]
     public async Task SignInThroughTheServiceLoginIsRefused(string companyCode, string userCode)
