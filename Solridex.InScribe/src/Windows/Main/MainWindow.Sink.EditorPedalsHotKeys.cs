@@ -451,13 +451,13 @@ public partial class MainWindow :
             ICommand command = action.Command;
             // We always want to respect CanExecute state for HotKeys.
 
-            if (command is RoutedCommand routedCommand
-            && routedCommand.CanExecute(null, this))
+            if (command is RoutedCommand routedCommand)
             {
                 // If this is a RoutedCommand, execute it with a valid IInputElement.
-                routedCommand.Execute(null, this);
+                if (routedCommand.CanExecute(null, this))
+                    routedCommand.Execute(null, this);
             }
-            else
+            else if (command.CanExecute(null))
             {
                 // Otherwise, just execute its associated delegate.
                 command.Execute(null);
