@@ -68,15 +68,15 @@ namespace Solridex.Diagnostics.GoogleAnalytics
         }
 
         /// <summary>
-        /// Creates a new HttpClient for each hit and reads the response body without checking its
-        /// status.
+        /// Creates a new HttpClient for each hit, disposed with its response, and reads the
+        /// response body without checking its status.
         /// </summary>
         public async Task TrackHitAsync(IHit hit)
         {
             var s = await Build(hit);
-            var httpClient = new HttpClient();
-            var content = new StringContent(s);
-            var httpResponse = await httpClient.PostAsync(CollectUri, content);
+            using var httpClient = new HttpClient();
+            using var content = new StringContent(s);
+            using var httpResponse = await httpClient.PostAsync(CollectUri, content);
             await httpResponse.Content.ReadAsStringAsync();
         }
 
