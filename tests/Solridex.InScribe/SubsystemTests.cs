@@ -114,5 +114,29 @@ namespace Solridex.Tests.InScribe
             await migrated.InitializeAsync(settings, null);
             Assert.Equal("mt/ACME", Assert.Single(migrated.GetLoginCredentials(aus)).UserNameandCompanyCode);
         }
+
+        private sealed class FailingCompletionSink : Solridex.InScribe.Subsystems.Operation.IOperationSubsystemSink
+        {
+            public Task StartingOperationAsync(Solridex.InScribe.Subsystems.Operation.OperationSubsystem operationSubsystem, Solridex.InScribe.Subsystems.Operation.Operation operation) => Task.CompletedTask;
+            public void UpdatedStatus(Solridex.InScribe.Subsystems.Operation.OperationSubsystem operationSubsystem, string status) { }
+            public void UpdatedOperationStatus(Solridex.InScribe.Subsystems.Operation.OperationSubsystem operationSubsystem, Solridex.InScribe.Subsystems.Operation.Operation operation, string status) { }
+            public Task CompletingOperationAsync(Solridex.InScribe.Subsystems.Operation.OperationSubsystem operationSubsystem, Solridex.InScribe.Subsystems.Operation.Operation operation) => throw new InvalidOperationException("sink failed");
+        }
+
+        [Fact]
+        public async Task AnOperationCompletesAndFreesTheSubsystemEvenWhenASinkFailsToComplete()
+        {
+            var operations = new Solridex.InScribe.Subsystems.Operation.OperationSubsystem();
+            operations.AddListener(new FailingCompletionSink());
+            var first = new Solridex.InScribe.Subsystems.Operation.Operation { Description = "first" };
+            await operations.StartOperationAsync(first, default);
+
+            await operations.CompleteOperationAsync(first);
+
+            Assert.False(operations.IsBusy);
+            var next = new Solridex.InScribe.Subsystems.Operation.Operation { Description = "next" };
+            await operations.StartOperationAsync(next, default);
+            Assert.Same(next, operations.CurrentOperation);
+        }
     }
 }

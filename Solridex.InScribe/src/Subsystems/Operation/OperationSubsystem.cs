@@ -274,20 +274,21 @@ namespace Solridex.InScribe.Subsystems.Operation
 
                 try
                 {
-                    // The state is cleared and the semaphore released only after every sink's
-                    // completion succeeds. If a sink throws, the error is logged, the operation
-                    // stays current and the slot stays held, so later starts either wait or fail
-                    // with Busy.
+                    // The state is cleared and the semaphore released once every sink's
+                    // completion has run. If a sink throws, the error is logged and the operation
+                    // still completes, so later starts are not held back.
                     await Task.WhenAll(currentObservers.Select(i => i.CompletingOperationAsync(this, operation)));
-
-                    currentOperation = null;
-                    isBusy = false;
-                    semaphore.Release();
                 }
                 catch (Exception ex)
                 {
                     traceSource.TraceEvent(TraceEventType.Error, 0, $"An error occurred while completing the operation: {ex}");
 
+                }
+                finally
+                {
+                    currentOperation = null;
+                    isBusy = false;
+                    semaphore.Release();
                 }
             }
             finally
