@@ -343,9 +343,7 @@ public partial class MainWindow : IAudioPlayerSubsystemSink, IConnectionSettings
 				// search
 				var searchStopwatchLabel = this.PerformanceSubsystem.Start(PerformanceTypes.PriorTranscriptionsSearch);
 				EventLogger.Log(LoggingLevel.Debug, "Invoking GetDictations");
-				// The filter built above is not passed in; this call always uses a payload filter
-				// that includes dictation and leaves out archived items, and caps the count at
-				// LimitedSearchResults.
+				// The filter built above is passed in, and the count capped at LimitedSearchResults.
 				var searchResults = await proxy.GetDictationsAsync(
 					operationSubsystem: this.OperationSubsystem,
 					cancellationToken: operationCancellationTokenSource.Token,
@@ -354,11 +352,7 @@ public partial class MainWindow : IAudioPlayerSubsystemSink, IConnectionSettings
 						EventLogger.Log(LoggingLevel.Debug, "Search progress: {0}/{1}", completed, total);
 						EventLogger.ProgressReport(completed, total);
 					},
-					searchFilter: new SearchFilterByPayloadFilter(includeDictation: true,
-					    includeHeaderData: false,
-					    includeRawHeaderData: false,
-					    includePayloadElements: false,
-					    includeArchived: false),
+					searchFilter: searchFilter,
 					maxCount: (int)LimitedSearchResults);
 				this.PerformanceSubsystem.Stop(searchStopwatchLabel);
 
