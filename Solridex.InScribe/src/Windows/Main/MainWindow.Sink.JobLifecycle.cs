@@ -433,8 +433,9 @@ public partial class MainWindow
 
                 // QA can only be ticked in the dialog when the pool makes QA optional or lets the
                 // user choose a level, and no correction transcription is attached. When it can be
-                // ticked, questionable text pre-checks it even if the job was not marked.
-                CompleteTranscriptionViewModel completeViewModel = new CompleteTranscriptionViewModel() { IsDone = false, HasQuestionableData = questionableData, HasComments = hasComments, CanMarkForQA = markForQAOverrideAllowed, IsMarkedForQA = markForQAOverrideAllowed ? job.IsMarkedForQA | questionableData : false, IsMarkedForReview = job.IsMarkedForClientReview };
+                // ticked, questionable text pre-checks it even if the job was not marked; when it
+                // cannot, the job's own mark stays.
+                CompleteTranscriptionViewModel completeViewModel = new CompleteTranscriptionViewModel() { IsDone = false, HasQuestionableData = questionableData, HasComments = hasComments, CanMarkForQA = markForQAOverrideAllowed, IsMarkedForQA = markForQAOverrideAllowed ? job.IsMarkedForQA | questionableData : job.IsMarkedForQA, IsMarkedForReview = job.IsMarkedForClientReview };
                 if (await this.AskForCompleteTranscriptionAsync(completeViewModel, cancellationToken))
                 {
                     job.IsMarkedForClientReview = completeViewModel.IsMarkedForReview;
