@@ -7,6 +7,7 @@ using Solridex.InScribe.ServiceProxy.Containers;
 using Solridex.InScribe.Subsystems.ConnectionSettings;
 using Solridex.InScribe.Subsystems.ConnectionSettings.Entities;
 using Solridex.InScribe.Subsystems.Database;
+using Solridex.InScribe.Subsystems.Operation;
 using Solridex.InScribe.Subsystems.Session;
 using Xunit;
 
@@ -115,26 +116,26 @@ namespace Solridex.Tests.InScribe
             Assert.Equal("mt/ACME", Assert.Single(migrated.GetLoginCredentials(aus)).UserNameandCompanyCode);
         }
 
-        private sealed class FailingCompletionSink : Solridex.InScribe.Subsystems.Operation.IOperationSubsystemSink
+        private sealed class FailingCompletionSink : IOperationSubsystemSink
         {
-            public Task StartingOperationAsync(Solridex.InScribe.Subsystems.Operation.OperationSubsystem operationSubsystem, Solridex.InScribe.Subsystems.Operation.Operation operation) => Task.CompletedTask;
-            public void UpdatedStatus(Solridex.InScribe.Subsystems.Operation.OperationSubsystem operationSubsystem, string status) { }
-            public void UpdatedOperationStatus(Solridex.InScribe.Subsystems.Operation.OperationSubsystem operationSubsystem, Solridex.InScribe.Subsystems.Operation.Operation operation, string status) { }
-            public Task CompletingOperationAsync(Solridex.InScribe.Subsystems.Operation.OperationSubsystem operationSubsystem, Solridex.InScribe.Subsystems.Operation.Operation operation) => throw new InvalidOperationException("sink failed");
+            public Task StartingOperationAsync(OperationSubsystem operationSubsystem, Operation operation) => Task.CompletedTask;
+            public void UpdatedStatus(OperationSubsystem operationSubsystem, string status) { }
+            public void UpdatedOperationStatus(OperationSubsystem operationSubsystem, Operation operation, string status) { }
+            public Task CompletingOperationAsync(OperationSubsystem operationSubsystem, Operation operation) => throw new InvalidOperationException("sink failed");
         }
 
         [Fact]
         public async Task AnOperationCompletesAndFreesTheSubsystemEvenWhenASinkFailsToComplete()
         {
-            var operations = new Solridex.InScribe.Subsystems.Operation.OperationSubsystem();
+            var operations = new OperationSubsystem();
             operations.AddListener(new FailingCompletionSink());
-            var first = new Solridex.InScribe.Subsystems.Operation.Operation { Description = "first" };
+            var first = new Operation { Description = "first" };
             await operations.StartOperationAsync(first, default);
 
             await operations.CompleteOperationAsync(first);
 
             Assert.False(operations.IsBusy);
-            var next = new Solridex.InScribe.Subsystems.Operation.Operation { Description = "next" };
+            var next = new Operation { Description = "next" };
             await operations.StartOperationAsync(next, default);
             Assert.Same(next, operations.CurrentOperation);
         }
